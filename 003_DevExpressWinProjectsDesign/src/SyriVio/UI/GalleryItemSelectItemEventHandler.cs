@@ -1,0 +1,9 @@
+using System;
+namespace DevExpress.Win.Projects.Design.SyriVio.UI {
+    /// <summary>
+    /// Marked not CLS-compliant, which exempts this delegate from the assembly's CLS compliance
+    /// checks.
+    /// </summary>
+    [CLSCompliant(false)]
+    public delegate void GalleryItemSelectItemHandler(object sender, GalleryItemSelectedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace RMS.Import
+{
+    /// <summary>
+    /// Has no members, so nothing in it affects a load.
+    /// </summary>
+    class RpLoader
+    {
+    }
+}

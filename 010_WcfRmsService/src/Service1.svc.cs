@@ -1,0 +1,38 @@
+using RMS.Global;
+using RMS.Logs;
+using RMS.Portfolio;
+using RMS.Reports;
+using RMS.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+
+namespace WcfRmsService
+{
+    public partial class RmsService1 : IRmsService1
+    {
+        List<profile> IRmsService1.GetProfiles(string sUserName)
+        {
+            List<profile> cApps = null;
+            try
+            {
+                if (Variables.cMarketPicture != null)
+                {
+                    cApps = Variables.cMarketPicture.Where(ml => ml.Key.StartsWith(sUserName)).Select(ml =>
+                    new profile
+                    {
+                        UserName = sUserName,
+                        Profile = ml.Key.Substring(sUserName.Length + 1)
+                    }).ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.WriteLog(this, ex);
+            }
+
+            return cApps;
+        }
+    }
+}
