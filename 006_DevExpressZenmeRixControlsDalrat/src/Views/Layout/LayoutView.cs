@@ -2,25 +2,11 @@ using System;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Drawing;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Printing;
 using System.Windows.Forms;
 using DevExpress.ZenmeRix.Controls.DalratraGrid.Columns;
-using DevExpress.ZenmeRix.Controls.DalratraEditors.Controls;
-using DevExpress.ZenmeRix.Controls.DalratraEditors.Repository;
-using DevExpress.ZenmeRix.Controls.DalratraEditors.ViewInfo;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Layout.ViewInfo;
-using DevExpress.ZenmeRix.Controls.DalratraEditors;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Design;
-using DevExpress.ZenmeRix.Controls.DalratraEditors.Drawing;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Grid;
 using DevExpress.ZenmeRix.Controls.Utils;
 using DevExpress.ZenmeRix.Controls.Utils.Controls;
 using DevExpress.ZenmeRix.Controls.Utils.Serializing;
-using DevExpress.ZenmeRix.Controls.Data;
-using DevExpress.ZenmeRix.Controls.Utils.Animation;
-using DevExpress.ZenmeRix.Controls.DalratraLayout;
-using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Grid.ViewInfo;
 using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Base;
 namespace DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Layout {
 	public class LayoutViewOptionsCarouselMode : ViewBaseOptions {

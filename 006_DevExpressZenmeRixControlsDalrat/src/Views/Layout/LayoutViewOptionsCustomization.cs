@@ -1,8 +1,6 @@
 namespace DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Layout {
 	using System.ComponentModel;
 	using DevExpress.ZenmeRix.Controls.Utils.Controls;
-	using DevExpress.ZenmeRix.Controls.Data.Utils;
-	using DevExpress.ZenmeRix.Controls.Utils.Serializing.Helpers;
 	using DevExpress.ZenmeRix.Controls.Utils.Serializing;
 	using DevExpress.ZenmeRix.Controls.DalratraGrid;
 	using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Base;

@@ -4,7 +4,6 @@ namespace DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Layout {
 	using DevExpress.ZenmeRix.Controls.DalratraGrid.Views.Base;
 	using DevExpress.ZenmeRix.Controls.Utils.Serializing;
 	using DevExpress.ZenmeRix.Controls.Utils;
-	using DevExpress.ZenmeRix.Controls.Utils.Drawing;
 	using DevExpress.ZenmeRix.Controls.DalratraGrid;
     /// <summary>
     /// Card arrangement options for when the view shows several cards at once: stretching on each
