@@ -95,22 +95,22 @@ namespace DevExpress.Projects.SyriVio {
 
             switch(platformName) {
                 case "WinForms":
-                    platform = new WinFormsPlatformInfo(PlatformType.WinForms, platformName, (PlatformType x, object proj) => proj != null && ProjectHeuristicHelper.IsXafProject(proj));
+                    platform = new WinFormsPlatformInfo((int)PlatformType.WinForms, platformName, (PlatformType x, object proj) => proj != null && ProjectHeuristicHelper.IsXafProject(proj));
                     break;
                 case "WPF":
-                    platform = new WpfPlatformInfo(PlatformType.WPF, platformName, (PlatformType x, object proj) => proj != null && ProjectHeuristicHelper.IsXafProject(proj));
+                    platform = new WpfPlatformInfo((int)PlatformType.WPF, platformName, (PlatformType x, object proj) => proj != null && ProjectHeuristicHelper.IsXafProject(proj));
                     break;
                 case "Silverlight":
-                    platform = new SilverlightPlatformInfo(PlatformType.Silverlight, platformName, null);
+                    platform = new SilverlightPlatformInfo((int)PlatformType.Silverlight, platformName, null);
                     break;
                 case "ASP.NET":
-                    platform = new AspPlatformInfo(PlatformType.Asp, platformName, null);
+                    platform = new AspPlatformInfo((int)PlatformType.Asp, platformName, null);
                     break;
 				case "Windows 10 Apps":
-					platform = new UwpPlatformInfo(PlatformType.UWP, platformName, null);
+					platform = new UwpPlatformInfo((int)PlatformType.UWP, platformName, null);
 					break;
                 case "XAF":
-                    platform = new XafPlatformInfo(PlatformType.XAF, platformName, null);
+                    platform = new XafPlatformInfo((int)PlatformType.XAF, platformName, null);
                     break;
                 default:
                     // RaiseException always throws, so the null platform is never returned.

@@ -1,4 +1,3 @@
-using DevExpress.Projects.SyriVio.Data;
 namespace DevExpress.Projects.SyriVio {
 	public class TemplateDataModelCache {
 		private static TemplateDataModelCache instance = null;

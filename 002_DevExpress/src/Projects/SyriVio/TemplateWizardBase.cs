@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using EnvDTE;
 using Microsoft.VisualStudio.TemplateWizard;
 using System.Windows;
+using Window = System.Windows.Window;
 using System.IO.IsolatedStorage;
 using System.Windows.Interop;
 using System.ComponentModel;
@@ -147,7 +148,7 @@ namespace DevExpress.Projects.SyriVio {
 			projectNameStorageCore = CreateProjectNameStorage(this);
 			GalleryCommandResult result = CreateCommandRunner().RunCommand(replacements);
 			// Stop ends the run without showing any dialog.
-			if(result == GalleryCommandResult.Stop) return;
+			if(result == GalleryCommandResult.Processed) return;
 			OnRunStarted();
 			// The shared data model cache is cleared only after a Continue run; other results keep
 			// it for later use.
