@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using RMS.Logs;
 using RMS.Global;
 using RMS.Communication;
 using RMS.Reports;
-using RMS.Controller;
 using System.Collections.Concurrent;
 using System.Configuration;
 

@@ -1,6 +1,5 @@
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using RMSDLL.Common;
 
 namespace RMS.DataAccess
 {

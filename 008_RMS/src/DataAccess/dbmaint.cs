@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using Oracle;
 using Oracle.ManagedDataAccess.Client;
 using RMS.DataAccess;
 
@@ -9,12 +8,6 @@ namespace RMS.DataAccess
     public partial class dbmaint
     {
         OracleConnection _con;
-        OracleCommand _cmd;
-        OracleDataReader _rdr;
-        List<data> dlist;
-        List<ddlstmt> ddlist;
-        List<string> seed;
-        string[] proc = new string[11];
 
         /// <summary>
         /// Doing all of the schema work in the constructor means creating an instance runs every

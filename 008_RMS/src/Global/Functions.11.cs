@@ -14,14 +14,11 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Oracle.ManagedDataAccess.Client;
 using RMS.DataAccess;
-using RMS.IntegratedInterface;
 using RMS.Logs;
 using RMS.Masters;
 using RMS.Masters.RPF;
 using RMS.Rate;
-using RMS.RealTime;
 using RMS.Reports;
-using WinSCP;
 
 namespace RMS.Global
 {

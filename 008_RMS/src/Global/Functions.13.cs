@@ -14,21 +14,14 @@ using System.Windows.Forms;
 using System.Xml;
 using Excel;
 using Oracle.ManagedDataAccess.Client;
-using RMS.Ack;
 using RMS.Communication;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Import;
-using RMS.Login;
 using RMS.Logs;
 using RMS.Masters;
-using RMS.NCL;
 using RMS.Rate;
 using RMS.Reports;
-using RMS.Risk;
-using RMSDLL;
-using WinSCP;
-using static DefinitionFile;
 namespace RMS.Global
 {
     public partial class Functions

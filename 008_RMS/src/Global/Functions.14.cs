@@ -9,22 +9,13 @@ using System.Data;
 using System.Windows.Forms;
 using System.Data.Sql;
 using System.Data.SqlClient;
-using CSCompress;
-using FileIOCompress;
-using BINCOMPLib;
 using Excel;
-using Ionic.Zip;
 using RMS.Logs;
 using RMS.Masters;
 using RMS.DataAccess;
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Types;
-using HTTPAccess;
 using RMS.Import;
-using RMS.DataBaseManagement;
-using RMS.CommFunc;
 using RMS.Reports;
-using Dynamic.Json;
 
 namespace RMS.Global
 {

@@ -5,7 +5,7 @@ namespace RMS.Global
 {
     public partial class Functions
     {
-        public static void GetCalculatepeakmargin_T()
+        public static void GetCalculatepeakmargin()
         {
             // The whole pass runs only when Debuginfo is exactly "N" or peakmarginrequired is
             // exactly "Y". Both comparisons are case-sensitive, and any other value skips every

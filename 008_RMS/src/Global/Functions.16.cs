@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using RMS.Masters;
-using RMS.Masters.Models.Masters;
-using RMS.Models.Trade;
 using RMS.Reports; 
 using RMS.Trades;
-using FOCustomerMargin = RMS.Masters.FOCustomerMargin;
-using FOMCXNormalMargin = RMS.Masters.FOMCXNormalMargin;
-using SegmentWisePeakMargin = RMS.Masters.SegmentWisePeakMargin;
 
 namespace RMS.Global
 {
-    public class Functions
+    public partial class Functions
     {
         
         public static void GetCalculatepeakmargin(string vtype, string Exchange)

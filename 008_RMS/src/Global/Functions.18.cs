@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using Oracle.ManagedDataAccess.Client;
-using WinSCP;
 using System.Data.SqlClient;
 using System.Net.Mail;
 using RMS.Masters;
@@ -34,7 +33,7 @@ namespace RMS.Global
                     Variables.cSegmentInfo[segment].PositionAlert = "N";
                 }
                 // This fills cPeakMarginClient and cPeakMarginSegment, which are read below.
-                GetCalculatepeakmargin_T();
+                GetCalculatepeakmargin();
                 if (Variables.cPeakMarginClient != null)
                 {
                     // Every margin value is rounded to 2 places before it is stored, for example

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Mail;
 using System.Net.Sockets;
 using RMS.Trades;
-using RMS.Funds;
 using RMS.Logs;
 
 namespace RMS.Global

@@ -7,10 +7,9 @@ using System.Linq;
 using System.Collections.Concurrent;
 using RMS.Rate;
 using System.Security.Cryptography;
-using WinSCP;
 namespace RMS.Global
 {
-    public class Functions
+    public partial class Functions
     {
 
 

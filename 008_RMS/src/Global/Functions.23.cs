@@ -45,7 +45,7 @@ namespace RMS.Global
             Variables.cTmCode.Clear();
             Variables.cTmCodeSegs.Clear();
             Variables.cTmCodeSeg.Clear();
-            RMS.DataAccess.OracleDataAccess.GetConnection(out cn);
+            RMS.DataAccess.OracleDataAccess.GetConnection(ref cn);
             try
             {
                 Logs.LogWriter.UpdateStatusMessage("Tm Master Start Loading");
@@ -403,7 +403,7 @@ namespace RMS.Global
                     OracleConnection cn = null;
                     // A new connection is opened for each key. An error on one key is logged and
                     // the loop moves on to the next key.
-                    if (DataAccess.OracleDataAccess.GetConnection(out cn))
+                    if (DataAccess.OracleDataAccess.GetConnection(ref cn))
                     {
                         using (OracleCommand cmd2 = cn.CreateCommand())
                         {
@@ -469,7 +469,7 @@ namespace RMS.Global
         public static void GetScripupdateinsert(string sh_code, string bsecode, string nsesymbol, string nseseries, string isin)
         {
             OracleConnection cn = null;
-            RMS.DataAccess.OracleDataAccess.GetConnection(out cn);
+            RMS.DataAccess.OracleDataAccess.GetConnection(ref cn);
             try
             {
                 string s = string.Empty;
@@ -591,7 +591,7 @@ namespace RMS.Global
                         OracleCommand cr = null;
                         OracleConnection cm = null;
 
-                        RMS.DataAccess.OracleDataAccess.GetConnection(out cm);
+                        RMS.DataAccess.OracleDataAccess.GetConnection(ref cm);
                         cr = new OracleCommand();
                         cr.CommandType = System.Data.CommandType.Text;
                         cr.Connection = cm;

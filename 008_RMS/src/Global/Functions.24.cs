@@ -13,7 +13,6 @@ using RMS.Masters;
 using RMS.Reports;
 using System.Data;
 using Oracle.ManagedDataAccess.Client;
-using RMS.Compliance;
 
 namespace RMS.Global
 {

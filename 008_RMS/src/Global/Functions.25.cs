@@ -1,15 +1,10 @@
-using Dynamic;
 using Newtonsoft.Json;
 using Oracle.ManagedDataAccess.Client;
 using RMS.Communication;
 using RMS.DataAccess;
-using RMS.ErrorLogs;
 using RMS.Import;
 using RMS.Logs;
-using RMS.Network;
 using RMS.Reports;
-using RMS.Schedulers;
-using RMS.Settings;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -26,7 +21,6 @@ using System.Security.Cryptography;
 using System.ServiceModel;
 using System.Windows.Forms;
 using System.Xml;
-using zlib;
 
 namespace RMS.Global
 {
@@ -519,7 +513,7 @@ namespace RMS.Global
         public static void downloadupdate()
         {
             var client = new WebClient();
-            client.DownloadFile("https://updates.example/RMSUPDATE.zip", "RMSU.ZIP");
+            client.DownloadFile(ConfigurationManager.AppSettings["UPDATEURL"] ?? "https://updates.example/RMSUPDATE.zip", "RMSU.ZIP");
         }
 
         /// <summary>

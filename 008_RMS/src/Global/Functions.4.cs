@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using RMS;
 using RMS.Masters;
 using RMS.Rate;
-using RMS.DiskLog;
 using RMS.DataAccess;
 using RMS.Logs;
 using RMS.Import;
@@ -17,7 +16,6 @@ using System.Net.Http.Headers;
 using System.Net.Http;
 using System.Linq;
 using Newtonsoft.Json;
-using zlib;
 
 namespace RMS.Global
 {

@@ -1,4 +1,3 @@
-using ExcelFunction;
 using Newtonsoft.Json;
 using RMS.DataAccess;
 using RMS.Logs;
@@ -13,17 +12,13 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Timers;
-using RMS.RiskManager;
 using System.Windows.Forms;
 using System.Net.Http;
-using RMS.Masters.IMP;
-using RMS.Servers;
 using System.ServiceModel;
 using System.Data.Common;
 using System.Data.Odbc;
 using Oracle.ManagedDataAccess.Client;
 using System.Data.SqlTypes;
-using Dynamic;
 using System.Data.OleDb;
 namespace RMS.Global
 {

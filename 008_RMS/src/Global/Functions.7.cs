@@ -12,7 +12,7 @@ using RMS.Logs;
 
 namespace RMS.Global
 {
-    public class Functions
+    public partial class Functions
     {
         /// <summary>
         /// Rebuilds the three NCDEX lookups from the rate table for contracts expiring on or after
@@ -150,7 +150,7 @@ namespace RMS.Global
                             {
                                 if(Variables.cRbirefrate.ContainsKey(cMCXCDRate.Symbol.Substring(3,3)))
                                 {
-                                    cMCXCDRate.nMulti = Variables.cRbirefrate[cMCXCDRate.Symbol.Substring(3, 3)].Rate;
+                                    cMCXCDRate.nMulti = (double)Variables.cRbirefrate[cMCXCDRate.Symbol.Substring(3, 3)].Rate;
                                 }
                             }
                         }
@@ -234,7 +234,7 @@ namespace RMS.Global
                             {
                                 if (Variables.cRbirefrate.ContainsKey(cCNSECDRate.Symbol.Substring(3, 3)))
                                 {
-                                    cCNSECDRate.nMulti = Variables.cRbirefrate[cCNSECDRate.Symbol.Substring(3, 3)].Rate;
+                                    cCNSECDRate.nMulti = (double)Variables.cRbirefrate[cCNSECDRate.Symbol.Substring(3, 3)].Rate;
                                 }
                             }
                         }
@@ -399,7 +399,7 @@ namespace RMS.Global
                             {
                                 if (Variables.cRbirefrate.ContainsKey(cBSECDRate.Symbol.Substring(3, 3)))
                                 {
-                                    cBSECDRate.nMulti = Variables.cRbirefrate[cBSECDRate.Symbol.Substring(3, 3)].Rate;
+                                    cBSECDRate.nMulti = (double)Variables.cRbirefrate[cBSECDRate.Symbol.Substring(3, 3)].Rate;
                                 }
                             }
                         }

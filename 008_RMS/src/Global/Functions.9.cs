@@ -13,7 +13,7 @@ using RMS.Trades;
 
 namespace RMS.Global
 {
-    public class Functions
+    public partial class Functions
     {
 
 
@@ -21,7 +21,7 @@ namespace RMS.Global
         {
             OracleConnection con = null;
             DataSet ds = new DataSet();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             try
             {
 
@@ -158,7 +158,7 @@ namespace RMS.Global
         {
             OracleConnection con = null;
             DataSet ds = new DataSet();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             try
             {
 
@@ -199,7 +199,7 @@ namespace RMS.Global
         {
             OracleConnection con = null;
             DataSet ds = new DataSet();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             LogWriter.UpdateStatusMessage("Adjustment Positionfile  Start Loading");
             try
             {
@@ -301,7 +301,7 @@ namespace RMS.Global
         {
             OracleConnection con = null;
             DataSet ds = new DataSet();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             LogWriter.UpdateStatusMessage("Adjustment Positionfile  Start Loading");
             try
             {
@@ -331,7 +331,7 @@ namespace RMS.Global
                 Variables.CustMaping = new ConcurrentDictionary<string, custmapping>();
             else
                 Variables.CustMaping.Clear();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             LogWriter.UpdateStatusMessage("Custmapping  Start Loading");
             try
             {
@@ -369,7 +369,7 @@ namespace RMS.Global
         {
             OracleConnection con = null;
             DataSet ds = new DataSet();
-            OracleDataAccess.GetConnection(out con);
+            OracleDataAccess.GetConnection(ref con);
             LogWriter.UpdateStatusMessage("Adjustment Symbol CHANGE Positionfile  Start Loading");
             try
             {

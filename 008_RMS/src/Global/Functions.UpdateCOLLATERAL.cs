@@ -3,18 +3,7 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using NSE.RMS.SharedModel.Concrete.Account;
-using NSE.RMS.SharedModel.Concrete.Base.Tables;
-using NSE.RMS.SharedModel.Concrete.DailyBasis;
-using NSE.RMS.SharedModel.Concrete.Fo;
-using NSE.RMS.SharedModel.Concrete.Member;
-using NSE.RMS.SharedModel.Concrete.Rms;
-using zlib;
-using zlibnet;
-using Dynamic;
 using Oracle.ManagedDataAccess.Client;
-using Excel = Microsoft.Office.Interop.Excel;
-using WinSCP;
 using System.Data.SqlClient;
 using System.ServiceModel;
 using System.Data.Odbc;
@@ -25,9 +14,7 @@ using RMS.Masters;
 using System.Data.OleDb;
 using RMS.DataAccess;
 using RMS.Logs;
-using RMS.Models;
 using System.Security.Cryptography;
-using RMS.Db_Stuff;
 
 namespace RMS.Global
 {

@@ -20,7 +20,6 @@ using System.Net.Http.Headers;
 using System.Net.WebSockets;
 using System.Net.Http;
 using Newtonsoft.Json;
-using Oracle.ManagedDataAccess.Types;
 
 namespace RMS.Global
 {

@@ -15,7 +15,7 @@ namespace RMS.Global
     /// loader logs the exception and shows a message box rather than rethrowing, so callers carry
     /// on after a failed load.
     /// </summary>
-    public class Functions
+    public partial class Functions
     {
         /// <summary>
         /// Entries are only added or updated, never removed. A user who loses all 'Y' rows keeps

@@ -17,10 +17,6 @@ using RMS.Rate;
 using RMS.Reports;
 using RMS.Trades;
 using RMS.Utility;
-using RMSDLL;
-using RMSV2;
-using zlib;
-using Err = RMS.Utility.Err;
 using usermenu = RMS.Masters.menu.usermenu;
 
 namespace RMS.Global
@@ -190,7 +186,6 @@ namespace RMS.Global
 		public static List<group> cGroup1;
 		public static ConcurrentDictionary<string, Databaselink> cDblink;
 		public static SMSSender cSMSSender;
-		public static Crossmarginsave cCrossMarginSave;
 		public static EmailSender cEmailSender;
 		public static List<NSEEQTrade> cNSEEQTrade;
 		public static List<MCXEQTrade> cMCXEQTrade;
@@ -375,7 +370,6 @@ namespace RMS.Global
 		public static bool BODInprogress = false;
 		public static bool SPEEDFO = false;
 		public static string varonly = "N";
-		public static NseExtranetApi Nseexapi = null;
 		/// <summary>
 		/// Starts as an empty string rather than null, so it can be appended to or displayed
 		/// without a null check.
@@ -390,6 +384,7 @@ namespace RMS.Global
 		public static ConcurrentDictionary<string, FONETPosition> cFONETPositiondtrng = null;
 		public static ConcurrentDictionary<string, FONETPosition> cFONETPositiondtrnggaldatec = null;
 		public static ConcurrentDictionary<string, FONETPosition> cFONETPositiondtrngback = null;
+		public static ConcurrentDictionary<string, FONETPosition> cFONETPositiondtrngpratham = null;
 		public static ConcurrentDictionary<string, ClientDetail> dtrngClientCode = null;
 		public static ConcurrentDictionary<string, EQNETPosition> cEQNETPositiondtrngback= null;
 		public static ConcurrentDictionary<string, CttMaster> cCttMaster = null;

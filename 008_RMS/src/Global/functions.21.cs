@@ -15,14 +15,10 @@ using System.Windows.Forms;
 using RMS.Communication;
 using System.Linq;
 using Oracle.ManagedDataAccess.Client;
-using RMS.Cryptography;
-using RMS.Memory.MemoryMapFile;
 using System.Data.SqlClient;
 using System.IO.Compression;
 using System.Runtime.Remoting.Contexts;
 using System.Net.Mail;
-using WinSCP;
-using zlib;
 using System.Security.AccessControl;
 using RMS.Masters.RPF;
 
@@ -38,7 +34,7 @@ namespace RMS.Global
             string ResString = string.Empty;
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://rms-server.example:8089");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["LICENCESERVER"] ?? "http://rms-server.example:8089");
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Accept = "Accept=text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
@@ -61,7 +57,7 @@ namespace RMS.Global
             string ResString = string.Empty;
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:8089");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["LICENCESERVERIP"] ?? "http://203.0.113.10:8089");
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Accept = "Accept=text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";

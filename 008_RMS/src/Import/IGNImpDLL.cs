@@ -1,13 +1,5 @@
 using System.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
-using FILOSDBCLASS;
-using IRMSMarginCLASS;
-using IRMSNITHSSERVICECLASS;
-using RMSMTMClass;
-using IRMSDBCLASS;
-using GSTPLMTMCLASS;
-using GSTCLASS;
-using GSTSERVICECLASS;
 namespace RMS.Import
 {
     #region "Events Handler"

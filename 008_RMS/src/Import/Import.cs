@@ -1,5 +1,4 @@
 using System.Data.OleDb;
-using RMS.Utilities;
 using System.ServiceModel;
 using Excel;
 

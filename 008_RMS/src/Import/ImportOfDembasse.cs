@@ -1,5 +1,4 @@
 using RMS.DataAccess;
-using RMS.ImportDataEnt;
 using RMS.Logs;
 using System;
 using System.Data;

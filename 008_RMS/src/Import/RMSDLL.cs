@@ -4,7 +4,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Threading;
 using Excel;
-using zlib;
 using Oracle.ManagedDataAccess.Client;
 using System.Runtime.InteropServices.ComTypes;
 

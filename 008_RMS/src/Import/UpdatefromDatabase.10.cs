@@ -8,8 +8,6 @@ using Oracle.ManagedDataAccess.Client;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Process;
-using static RMS.Global.Constants;
 
 
 namespace RMS.Import

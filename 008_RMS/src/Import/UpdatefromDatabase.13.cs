@@ -10,7 +10,6 @@ using RMS;
 using Oracle.ManagedDataAccess.Client;
 using RMS.Global;
 using RMS.Logs;
-using Excel = Microsoft.Office.Interop.Excel;  
 
 namespace RMS.Import
 {

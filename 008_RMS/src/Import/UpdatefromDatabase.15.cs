@@ -5,7 +5,6 @@ using Oracle.ManagedDataAccess.Client;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Manager;
 using RMS.Reports;
 
 namespace RMS.Import

@@ -7,13 +7,12 @@ namespace RMS.Import
     /// Copies client master rows from one linked trading database into rmsc_rmspartymst through the
     /// RMSPARTYMSTUPDATE procedure, then refreshes exposure timing for that database.
     /// </summary>
-    public class UpdatefromDatabase
+    public partial class UpdatefromDatabase
     {
         /// <summary>
         /// When true, the next call truncates the client table first and then sets this back to
         /// false, so only the first database in a run of calls starts from an empty table.
         /// </summary>
-        public bool Delete { get; set; }
         /// <summary>
         /// Db is a database link name that is concatenated into every query. The name picks the
         /// query shape: the four COMDATA/FXDATA/COMPRO/FXPRO names, NSEPRO, names starting with

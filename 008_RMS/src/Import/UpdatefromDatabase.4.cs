@@ -34,7 +34,7 @@ namespace RMS.Import
                 // Commodity and FX sources hold no equity holdings, so they are skipped. The
                 // arbitrage database is skipped in the block below and handled only by the
                 // ARBITPOSITION branch.
-                if (Db != "COMDATA" && Db != "FXDATA" && Db != "COMPRO" && Db != "FXPRO" && GetUpdate(Db, "CAP", RMS.Global.updtype.DPBEN))
+                if (Db != "COMDATA" && Db != "FXDATA" && Db != "COMPRO" && Db != "FXPRO" && GetUpdate(Db, "CAP", updtype.DPBEN))
                 {
                     string Arbitdb = System.Configuration.ConfigurationManager.AppSettings["ARBITDATACM"];
                     string consetup = ConfigurationManager.AppSettings["BENHOLDINGASONDATE"];

@@ -1,7 +1,4 @@
 using RMS.DataAccess;
-using RMS.Email;
-using RMS.Encryption;
-using RMS.ftp;
 using RMS.Global;
 using RMS.Logs;
 using System;

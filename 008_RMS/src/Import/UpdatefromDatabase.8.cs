@@ -1,31 +1,17 @@
 using System;
 using System.Linq;
 using RMS.Global;
-using RMS.Logbase;
 using System.Xml.XPath;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using RMS.DB;
 using RMS.DataAccess;
 using RMS.Logs;
-using RMS.Mail;
 using Oracle.ManagedDataAccess.Client;
-using RMS.Master;
 using System.Data.SqlClient;
 
 namespace RMS.Import
 {
-    /// <summary>
-    /// These values select which update kind GetUpdate checks for a database and segment.
-    /// </summary>
-    public enum updtype
-    {
-        /// <summary>
-        /// ALL takes the value 0 because the following members start at 1.
-        /// </summary>
-        ALL, CON = 1, CAD = 2, FUT = 3, COLLATRAL = 4
-    }
     public partial class UpdatefromDatabase
     {
         private void UpdateCollateralsegmentwise(string Db)

@@ -1,5 +1,3 @@
-using ClaimCollateral.Services;
-using Oracle.ManagedDataAccess.Types;
 using RMS.Global;
 using RMS.DataAccess;
 using RMS.Logs;

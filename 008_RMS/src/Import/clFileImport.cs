@@ -1,17 +1,9 @@
 using System;
 using System.Configuration;
 using System.IO;
-using ClassLibrary;
 using System.Collections.Generic;
-using CommonDAL;
-using CommonDAL.CHTRMS.Addon;
 using System.Globalization;
 using Oracle.ManagedDataAccess.Client;
-using dStore;
-using HOSysImp;
-using TorreroApp2;
-using ConfigDLL;
-using Repository;
 using Newtonsoft.Json;
 
 namespace RMS.Import

@@ -12,7 +12,6 @@ using RMS.DataAccess;
 
 using RMS.Logs;
 using Oracle.ManagedDataAccess.Client;
-using Oracle.ManagedDataAccess.Types;
 #endregion
 namespace RMS.Import
 {

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using RMS.Communication;
 using RMS.Logs;
 using RMS.Global;
 using RMS.Utility;
-using RMS.PoolManager;
 using RMS.Reports;
 
 namespace RMS.Masters

@@ -9,8 +9,6 @@ using System.Net.Http;
 using System.ServiceModel;
 using RMS.DataAccess;
 using RMS.Global;
-using RMS.Utilities;
-using RMS.ExchangeAdapters;
 
 
 namespace RMS.Masters

@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using RMS.TCP;
 using RMS.Logs;
 using RMS.Global;
 

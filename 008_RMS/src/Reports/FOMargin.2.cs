@@ -4,7 +4,6 @@ using System.Linq;
 using RMS.Masters;
 using RMS.Global;
 using RMS.Logs;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace RMS.Reports
 {

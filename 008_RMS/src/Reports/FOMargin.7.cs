@@ -1,4 +1,3 @@
-using RMS.Configurations;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Masters.RPF;

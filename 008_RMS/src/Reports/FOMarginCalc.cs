@@ -5,10 +5,8 @@ using System.Linq;
 using RMS.Global;
 using RMS.Masters.RPF;
 using RMS.Logs;
-using RMS.RMSITS;
 using System.Data;
 using RMS.Masters;
-using RMS.Connections;
 
 
 

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using IRMS;
 
 namespace RMS.Reports
 {

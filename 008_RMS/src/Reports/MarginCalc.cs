@@ -3,21 +3,16 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using RMS.DAL;
 using RMS.Logs;
 using RMS.Global;
 using RMS.Masters;
-using RMS.Connections;
-using RMS.Settings;
-using RMS.Finance;
 
 
 
 
 namespace RMS.Reports
 {
-    [Serializable]
-    public class FOMargin
+    public partial class FOMargin
     {
 
 
@@ -596,7 +591,7 @@ namespace RMS.Reports
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
                             // The multiplier match ignores expiry, so it takes the first FX
                             // contract found for the symbol.
-                            comultiplier = Global.Variables.cMCXCDRateSymbol.First(
+                            comultiplier = (decimal)Global.Variables.cMCXCDRateSymbol.First(
                           x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                         catch(Exception ex)
@@ -619,7 +614,7 @@ namespace RMS.Reports
                         {
                             _LotSize = Global.Variables.cNSECDRateSymbol.First(
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
-                            comultiplier = Global.Variables.cNSECDRateSymbol.First(
+                            comultiplier = (decimal)Global.Variables.cNSECDRateSymbol.First(
                            x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                         catch(Exception ex)
@@ -644,7 +639,7 @@ namespace RMS.Reports
                         {
                             _LotSize = Global.Variables.cMCXRateSymbol.First(
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
-                            comultiplier = Global.Variables.cMCXRateSymbol.First(
+                            comultiplier = (decimal)Global.Variables.cMCXRateSymbol.First(
                           x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                     }
@@ -657,7 +652,7 @@ namespace RMS.Reports
                         {
                             _LotSize = Global.Variables.cNCDEXRateSymbol.First(
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
-                            comultiplier = Global.Variables.cNCDEXRateSymbol.First(
+                            comultiplier = (decimal)Global.Variables.cNCDEXRateSymbol.First(
                           x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                     }
@@ -676,7 +671,7 @@ namespace RMS.Reports
                         {
                             _LotSize = Global.Variables.cBSECDRateSymbol.First(
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
-                            comultiplier = Global.Variables.cBSECDRateSymbol.First(
+                            comultiplier = (decimal)Global.Variables.cBSECDRateSymbol.First(
                           x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                     }
@@ -693,7 +688,7 @@ namespace RMS.Reports
                         {
                             _LotSize = Global.Variables.cDGCXRatesymbol.First(
                          x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX" && x.Value.ExpiryDate.Date == ExpiryDate.Date).Value.MktLot;
-                            comultiplier = Global.Variables.cDGCXRatesymbol.First(
+                            comultiplier = (decimal)Global.Variables.cDGCXRatesymbol.First(
                           x => x.Value.Symbol.ToString().ToUpper() == Symbol.ToUpper() && x.Value.OptionType == "FX").Value.Comultipler;
                         }
                     }

@@ -525,14 +525,14 @@ namespace RMS.Reports
                             nTotalNetQty += rec.NetQty;
                             if (Segment == "MCX" || Segment == "BSECOM" || Segment == "NSECOM")
                             {
-                                _Elm_long += rec.NetQty * rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_long / 100;
-                                _nAddLongMargin += rec.NetQty * cFutureInfo.Price * rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_LONG / 100;
-                                _nSplLongMargin += rec.NetQty * cFutureInfo.Price * rec.Comultiplier * rec.LotSize * _cMarginParam.nSPL_CASH_LONG / 100;
+                                _Elm_long += rec.NetQty * (decimal)rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_long / 100;
+                                _nAddLongMargin += rec.NetQty * cFutureInfo.Price * (decimal)rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_LONG / 100;
+                                _nSplLongMargin += rec.NetQty * cFutureInfo.Price * (decimal)rec.Comultiplier * rec.LotSize * _cMarginParam.nSPL_CASH_LONG / 100;
                             }
                             else if (Segment == "NCDEX")
                             {
-                                _nAddLongMargin += rec.NetQty * cFutureInfo.Price * rec.Comultiplier * (_cMarginParam.nADD_MGN_LONG / 100);
-                                _nSplLongMargin += rec.NetQty * cFutureInfo.Price * rec.Comultiplier * (_cMarginParam.nSPL_CASH_LONG / 100);
+                                _nAddLongMargin += rec.NetQty * cFutureInfo.Price * (decimal)rec.Comultiplier * (_cMarginParam.nADD_MGN_LONG / 100);
+                                _nSplLongMargin += rec.NetQty * cFutureInfo.Price * (decimal)rec.Comultiplier * (_cMarginParam.nSPL_CASH_LONG / 100);
                             }
                         }
                         else
@@ -540,26 +540,26 @@ namespace RMS.Reports
                             nCurrentNetQty += rec.NetQty;
                             if (Segment == "MCX" || Segment == "BSECOM" || Segment == "NSECOM")
                             {
-                                _nAddShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_SHORT / 100;
-                                _nSplShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * rec.LotSize * _cMarginParam.nSPL_CASH_SHORT / 100;
-                                _Elm_short += Math.Abs(rec.NetQty) * rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_short / 100;
+                                _nAddShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_SHORT / 100;
+                                _nSplShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * rec.LotSize * _cMarginParam.nSPL_CASH_SHORT / 100;
+                                _Elm_short += Math.Abs(rec.NetQty) * (decimal)rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_short / 100;
                             }
                             else if (Segment == "NCDEX")
                             {
-                                _nAddShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * (_cMarginParam.nADD_MGN_SHORT / 100);
-                                _nSplShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * (_cMarginParam.nSPL_CASH_SHORT / 100);
+                                _nAddShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * (_cMarginParam.nADD_MGN_SHORT / 100);
+                                _nSplShortMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * (_cMarginParam.nSPL_CASH_SHORT / 100);
                             }
                         }
                         if (Segment == "MCX")
                         {
-                            _nTenderMargin += (Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_PREEXPIRY
+                            _nTenderMargin += (Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * rec.LotSize * _cMarginParam.nADD_MGN_PREEXPIRY
                                 + _cMarginParam.nTENDER_MGN) / 100;
-                            _nDeliveryMargin += Math.Abs(rec.NetQty) * rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nDELLIVERY_MGN / 100;
+                            _nDeliveryMargin += Math.Abs(rec.NetQty) * (decimal)rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nDELLIVERY_MGN / 100;
                         }
                         else if (Segment == "NCDEX")
                         {
-                            _nTenderMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * rec.Comultiplier * (_cMarginParam.nADD_MGN_PREEXPIRY + _cMarginParam.nTENDER_MGN) / 100;
-                            _nDeliveryMargin += Math.Abs(rec.NetQty) * rec.Comultiplier * cFutureInfo.Price * _cMarginParam.nDELLIVERY_MGN / 100;
+                            _nTenderMargin += Math.Abs(rec.NetQty) * cFutureInfo.Price * (decimal)rec.Comultiplier * (_cMarginParam.nADD_MGN_PREEXPIRY + _cMarginParam.nTENDER_MGN) / 100;
+                            _nDeliveryMargin += Math.Abs(rec.NetQty) * (decimal)rec.Comultiplier * cFutureInfo.Price * _cMarginParam.nDELLIVERY_MGN / 100;
                         }
                     }
                     catch (Exception ee) { LogWriter.WriteLog(this, ee); }
@@ -796,11 +796,11 @@ namespace RMS.Reports
                                     }
                                     if (rec.NetQty > 0)
                                     {
-                                        _Elm_long += rec.NetQty * rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_long / 100;
+                                        _Elm_long += rec.NetQty * (decimal)rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_long / 100;
                                     }
                                     else
                                     {
-                                        _Elm_short += Math.Abs(rec.NetQty) * rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_short / 100;
+                                        _Elm_short += Math.Abs(rec.NetQty) * (decimal)rec.Comultiplier * rec.LotSize * cFutureInfo.Price * _cMarginParam.nElm_short / 100;
                                     }
                                     if (rec.Symbol == "CRUDEOIL")
                                     {
@@ -985,11 +985,11 @@ namespace RMS.Reports
                                 nDelta += NetPos.NetQty * cScanArray.Delta;
                                 if (Segment == "MCX" || Segment == "MCXCD" || Segment == "NSECD" || Segment == "BSECD" || Segment == "DGCX" || Segment == "BSECOM" || Segment == "NSECOM")
                                 {
-                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * NetPos.Comultiplier * NetPos.LotSize * cScanArray.Price);
+                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * (decimal)NetPos.Comultiplier * NetPos.LotSize * cScanArray.Price);
                                 }
                                 else if (Segment == "NCDEX")
                                 {
-                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * NetPos.Comultiplier * cScanArray.Price);
+                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * (decimal)NetPos.Comultiplier * cScanArray.Price);
                                 }
                                 else
                                 {
@@ -1152,19 +1152,19 @@ namespace RMS.Reports
                     {
                         if (dSum >= ar.Max() + ar1.Max() + ContractSpread)
                         {
-                            _nSpanMargin = dSum * _netpos.LotSize * _netpos.Comultiplier;
-                            _nScan = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
-                            _Som = dSum * _netpos.LotSize * _netpos.Comultiplier;
+                            _nSpanMargin = dSum * _netpos.LotSize * (decimal)_netpos.Comultiplier;
+                            _nScan = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
+                            _Som = dSum * _netpos.LotSize * (decimal)_netpos.Comultiplier;
                         }
                         else
                         {
-                            _nSpanMargin = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ContractSpread * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
-                            _nScan = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
+                            _nSpanMargin = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ContractSpread * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
+                            _nScan = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
                             _Som = 0;
                         }
                         _TimeRisk = (ar[0] + ar[1]) / 2;
                         _PairedLoss = GetPairedLoss(ref ar);
-                        _FuturePriceRisk = ((ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (_PairedLoss * _netpos.LotSize * _netpos.Comultiplier)) / 2 - (_TimeRisk * _netpos.LotSize * _netpos.Comultiplier);
+                        _FuturePriceRisk = ((ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (_PairedLoss * _netpos.LotSize * (decimal)_netpos.Comultiplier)) / 2 - (_TimeRisk * _netpos.LotSize * (decimal)_netpos.Comultiplier);
                     }
                     else
                     {
@@ -1397,11 +1397,11 @@ namespace RMS.Reports
                                 // and raw quantity times price otherwise.
                                 if (Segment == "MCX" || Segment == "MCXCD" || Segment == "NSECD" || Segment == "BSECD" || Segment == "DGCX" || Segment == "BSECOM" || Segment == "NSECOM")
                                 {
-                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * NetPos.Comultiplier * NetPos.LotSize * cScanArray.Price);
+                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * (decimal)NetPos.Comultiplier * NetPos.LotSize * cScanArray.Price);
                                 }
                                 else if (Segment == "NCDEX")
                                 {
-                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * NetPos.Comultiplier * cScanArray.Price);
+                                    nBhavPrice = nBhavPrice + (NetPos.NetQty * (decimal)NetPos.Comultiplier * cScanArray.Price);
                                 }
                                 else
                                 {
@@ -1592,14 +1592,14 @@ namespace RMS.Reports
                     {
                         if (dSum >= ar.Max() + ar1.Max() + ContractSpread)
                         {
-                            _nSpanMargin = dSum * _netpos.LotSize * _netpos.Comultiplier;
-                            _nScan = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
-                            _Som = dSum * _netpos.LotSize * _netpos.Comultiplier;
+                            _nSpanMargin = dSum * _netpos.LotSize * (decimal)_netpos.Comultiplier;
+                            _nScan = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
+                            _Som = dSum * _netpos.LotSize * (decimal)_netpos.Comultiplier;
                         }
                         else
                         {
-                            _nSpanMargin = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ContractSpread * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
-                            _nScan = (ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * _netpos.Comultiplier);
+                            _nSpanMargin = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ContractSpread * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
+                            _nScan = (ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (ar1.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier);
                             _Som = 0;
                         }
                         // Time risk is the mean of the first two scenarios. Future price risk
@@ -1607,7 +1607,7 @@ namespace RMS.Reports
                         // Example: max 100, paired 60, time risk 10 gives (100+60)/2-10 = 70.
                         _TimeRisk = (ar[0] + ar[1]) / 2;
                         _PairedLoss = GetPairedLoss(ref ar);
-                        _FuturePriceRisk = ((ar.Max() * _netpos.LotSize * _netpos.Comultiplier) + (_PairedLoss * _netpos.LotSize * _netpos.Comultiplier)) / 2 - (_TimeRisk * _netpos.LotSize * _netpos.Comultiplier);
+                        _FuturePriceRisk = ((ar.Max() * _netpos.LotSize * (decimal)_netpos.Comultiplier) + (_PairedLoss * _netpos.LotSize * (decimal)_netpos.Comultiplier)) / 2 - (_TimeRisk * _netpos.LotSize * (decimal)_netpos.Comultiplier);
                     }
                     else
                     {

@@ -1,4 +1,3 @@
-using RMS.Constants;
 using RMS.Global;
 using RMS.Logs;
 using System;

@@ -4,7 +4,7 @@ using System.Linq;
 using RMS.Logs;
 using System.Linq.Expressions;
 using RMS.Global;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Data;
 
 

@@ -1,11 +1,7 @@
 using RMS.Global;
-using Rms.Loaddetails;
 using RMS.Logs;
-using RMS.Margin;
 using RMS.Rate;
 using RMS.Reports;
-using RMS.SEBIMargin;
-using RMS.SP;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,4 @@
-using NetPositionRMS.Utility;
-using RMS.Adapter.ICEX;
 using RMS.Global;
-using RMS.Model.Boardmap;
 using RMS.Reports;
 using System;
 using System.Collections.Concurrent;

@@ -3,19 +3,11 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Linq.Expressions;
-using zlib;
 using RMS.Rate;
-using RMS.Bund;
-using RMS.Conn;
 using RMS.Logs;
-using RMS.Dclar;
 using RMS.Global;
-using RMS.Mutual;
 using RMS.Reports;
-using RMS.GLobal;
 using RMS.Masters;
-using RMS.files;
-using static RMS.Masters.BseOnlineMFSipCancel;
 
 namespace RMS.Trades
 {

@@ -7,8 +7,6 @@ using RMS.Logs;
 using RMS.Rate;
 using RMS.Reports;
 using System.Xml.Serialization;
-using RMS.Offline;
-using RMS.FO.Clienttds;
 
 
 namespace RMS.Trades

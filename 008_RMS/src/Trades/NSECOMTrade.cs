@@ -4,7 +4,6 @@ using RMS.Global;
 using RMS.Logs;
 using RMS.Rate;
 using RMS.Reports;
-using RMS.Position;
 using Oracle.ManagedDataAccess.Client;
 
 

@@ -51,7 +51,7 @@ namespace RMS.Trades
                     return;
                 }
                 #endregion
-                Segment = "NSEFO";
+                Segment = FOSegment;
 
                 TradeNo = fields[0].Trim();
                 TradeStatus = fields[1].Trim();
@@ -184,67 +184,82 @@ namespace RMS.Trades
                     }
                 }
 
-                // The mapped ClientCode must be set before the position keys are built, because
-                // every client-side dictionary key below starts with ClientCode.
-                UpdateClientCodeinTrade();
-                if (Variables.cNSEFOTrade == null)
-                {
-                    Variables.cNSEFOTrade = new List<NSEFOTrade>();
-                }
-                try
-                {
-                    // Only trades dated on the business date are kept and posted. Earlier-dated
-                    // records are parsed but never added to cNSEFOTrade or to any position.
-                    if (TradeDate.Date == Variables.BusinessDate.Date)
-                    {
-                        // tradelock is an instance field, so each new trade gets its own lock
-                        // object. It therefore does not serialise work between different trades.
-                        lock (tradelock)
-                        {
-                            UpdateTrade();
-                            Variables.cNSEFOTrade.Add(this);
-                            if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.para["SMSBATCHTIME"] == "N")
-                            {
-                                SendSms(Symbol + " " + ExpiryDate.ToString("dd-MMM-yyyy") + 
-                                    " " + (OptionType != "FX" ? OptionType + StrikePrice.ToString() : "") + 
-                                    (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
-                            }
-                            GetSegment();
-                            // The net-position update and the cross-margin update run at the same
-                            // time. They write to different dictionaries, which are
-                            // ConcurrentDictionary instances, so neither has to wait for the
-                            // other.
-                            Parallel.Invoke(
-                                    () =>
-                                    {
-                                        AddToNetPosition();
-                                    },
-                                    () =>
-                                    {
-                                        // Cross-margin entries are built only for futures, where
-                                        // InstrumentType starts with "FUT". The same fill is
-                                        // applied twice, once under the exchange client code and
-                                        // once under the mapped client code. Substring throws if
-                                        // InstrumentType has fewer than three characters, and the
-                                        // surrounding catch drops that exception.
-                                        if (Variables.crossmargin == "Y" && InstrumentType.Substring(0, 3) == "FUT")
-                                        {
-                                            Parallel.Invoke(
-                                                () => { AdToNetposCross(OrgClientCode); },
-                                                () => { AdToNetposCross(ClientCode); }
-                                                );
-                                        }
-                                    });
-                        }
-                    }
-                }
-                catch (Exception ex)
-                { }
+                Post();
 
             }
             catch (Exception exc)
             {
             }
+        }
+
+        /// <summary>
+        /// The segment a parsed line belongs to; MCXFOTrade and BSEFOTrade post their lines the same way.
+        /// </summary>
+        protected virtual string FOSegment { get { return "NSEFO"; } }
+
+        protected virtual void Keep()
+        {
+            Variables.cNSEFOTrade.Add(this);
+        }
+
+        protected void Post()
+        {
+            // The mapped ClientCode must be set before the position keys are built, because
+            // every client-side dictionary key below starts with ClientCode.
+            UpdateClientCodeinTrade();
+            if (Variables.cNSEFOTrade == null)
+            {
+                Variables.cNSEFOTrade = new List<NSEFOTrade>();
+            }
+            try
+            {
+                // Only trades dated on the business date are kept and posted. Earlier-dated
+                // records are parsed but never added to cNSEFOTrade or to any position.
+                if (TradeDate.Date == Variables.BusinessDate.Date)
+                {
+                    // tradelock is an instance field, so each new trade gets its own lock
+                    // object. It therefore does not serialise work between different trades.
+                    lock (tradelock)
+                    {
+                        UpdateTrade();
+                        Keep();
+                        if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.para["SMSBATCHTIME"] == "N")
+                        {
+                            SendSms(Symbol + " " + ExpiryDate.ToString("dd-MMM-yyyy") + 
+                                " " + (OptionType != "FX" ? OptionType + StrikePrice.ToString() : "") + 
+                                (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
+                        }
+                        GetSegment();
+                        // The net-position update and the cross-margin update run at the same
+                        // time. They write to different dictionaries, which are
+                        // ConcurrentDictionary instances, so neither has to wait for the
+                        // other.
+                        Parallel.Invoke(
+                                () =>
+                                {
+                                    AddToNetPosition();
+                                },
+                                () =>
+                                {
+                                    // Cross-margin entries are built only for futures, where
+                                    // InstrumentType starts with "FUT". The same fill is
+                                    // applied twice, once under the exchange client code and
+                                    // once under the mapped client code. Substring throws if
+                                    // InstrumentType has fewer than three characters, and the
+                                    // surrounding catch drops that exception.
+                                    if (Variables.crossmargin == "Y" && InstrumentType.Substring(0, 3) == "FUT")
+                                    {
+                                        Parallel.Invoke(
+                                            () => { AdToNetposCross(OrgClientCode); },
+                                            () => { AdToNetposCross(ClientCode); }
+                                            );
+                                    }
+                                });
+                    }
+                }
+            }
+            catch (Exception ex)
+            { }
         }
 
         //11-07-2013

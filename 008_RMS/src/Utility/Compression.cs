@@ -1,4 +1,3 @@
-using ZLibNet;
 
 namespace RMS.Utility
 {
@@ -133,7 +132,7 @@ namespace RMS.Utility
                     instream.Flush();
                     instream.Close();
 
-                    ZLibNet.GZipStream gzipStream = new ZLibNet.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), ZLibNet.CompressionMode.Decompress, true);
+                    System.IO.Compression.GZipStream gzipStream = new System.IO.Compression.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), System.IO.Compression.CompressionMode.Decompress, true);
 
                     try
                     {

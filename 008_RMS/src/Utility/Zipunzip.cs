@@ -1,5 +1,4 @@
 using System.IO;
-using ZLibNet;
 
 namespace RMS.Utility
 {

@@ -1,0 +1,16 @@
+// Stands in for Oracle.ManagedDataAccess.Client.OracleException (ODP.NET): the server's error, carried from MariaDB.
+using System;
+using System.Data.Common;
+
+namespace Oracle.ManagedDataAccess.Client
+{
+    public sealed class OracleException : DbException
+    {
+        public int Number { get; }
+
+        internal OracleException(string message, int number, Exception inner) : base(message, inner)
+        {
+            Number = number;
+        }
+    }
+}
