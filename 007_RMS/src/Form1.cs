@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using RMS.Logs;
 using RMS.Notis;
-using RMS.Properties;
 namespace RMS
 {
     public partial class Form1 : Form
@@ -223,13 +222,13 @@ namespace RMS
                 // A dump file named with today's date as eight digits (day, month, year) restores
                 // the segment's count and last request from the "count~lastreq" text returned by
                 // CountrecordInFile. Both parts must parse as Int64.
-                if (File.Exists("TradeFO_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
                 {
-                    if (!File.Exists("TradeFO_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
                         File.Delete("TradeFO_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
-                        string[] fre = Variables.CountrecordInFile("TradeFO_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
+                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
                         Variables.noofrecs["NSEFO"].nofrecs = Convert.ToInt64(fre[0]);
                         Variables.noofrecs["NSEFO"].lastreq = Convert.ToInt64(fre[1]);
                     }
@@ -345,13 +344,13 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECM", new segmentrecs(0));
                 }
-                if (File.Exists("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
                 {
-                    if (!File.Exists("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
                         File.Delete("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
-                        string[] fre = Variables.CountrecordInFile("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
+                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
                         Variables.noofrecs["NSECM"].nofrecs = Convert.ToInt64(fre[0]);
                         Variables.noofrecs["NSECM"].lastreq = Convert.ToInt64(fre[1]);
                     }
@@ -399,13 +398,13 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECD", new segmentrecs(0));
                 }
-                if (File.Exists("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
                 {
-                    if (!File.Exists("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
                         File.Delete("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
-                        string[] fre = Variables.CountrecordInFile("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
+                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
                         Variables.noofrecs["NSECD"].nofrecs = Convert.ToInt64(fre[0]);
                         Variables.noofrecs["NSECD"].lastreq = Convert.ToInt64(fre[1]);
                     }

@@ -18,7 +18,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
         GalleryCommandResult IGalleryCommandRunner.RunCommand(Dictionary<string, string> replacements) {
             DevExpress.Utils.Design.GalleryStartupContext context = DevExpress.Utils.Design.DXGalleryServiceProvider.Service.GetStartupContext();
             if(context.IsNull)
-                return GalleryCommandResult.Close;
+                return GalleryCommandResult.Skipped;
             string data = context.Parameters;
             GalleryCommandBase command = GalleryCommandBase.CreateCommand(data, dte, args);
             // Execute receives the same string that was used to pick the command.

@@ -43,4 +43,8 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
             : base("ExtensionType must supports the IGalleryExtension interface") {
         }
     }
+    public class TemplateNotFoundGalleryExtensionException : Exception {
+        public TemplateNotFoundGalleryExtensionException() {
+        }
+    }
 }

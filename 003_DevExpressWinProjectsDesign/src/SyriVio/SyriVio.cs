@@ -53,7 +53,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
             // The owner handle is read from DteCore's main window inside the callback, not
             // captured in advance.
             DevExpress.Design.UI.DXDesignWindow.ShowModal(designWindow, (disignWindowCore) => {
-                return new IntPtr(DteCore.MainWindow.HWnd);
+                return DteCore.MainWindow.HWnd;
             });
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using EnvDTE;
 using VSLangProj;
-using DevExpress.Projects.VSTemplateInfrastructure;
 using DevExpress.DalratraEditors;
 using DevExpress.DalratraEditors.Repository;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using EnvDTE;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using DevExpress.SyriVio.Localization;
 
 namespace DevExpress.Win.Projects.Design.SyriVio {
     [CLSCompliant(false)]

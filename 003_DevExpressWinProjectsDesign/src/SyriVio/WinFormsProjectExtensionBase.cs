@@ -54,7 +54,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio
         /// parameters supplied elsewhere.
         /// </summary>
         protected void AddNewItem(string templateId, string itemName) {
-            new ItemHelper((EnvDTE.DTE)args.DTE, new ItemOptions(templateId, CheckItemName(itemName), new WizardArgsInfo(args.DTE, new Dictionary<string, string>(), WizardRunKind.AsNewItem))).AddItem();
+            new ItemHelper((EnvDTE.DTE)args.DTE, new ItemOptions(templateId, CheckItemName(itemName), new WizardArgsInfo(args.DTE, new Dictionary<string, string>(), WizardRunKind.AsNewItem, new object[0]))).AddItem();
         }
         protected void RenameItem(ProjectItem item, string itemName) {
             DTEUtils.RenameItem(item, CheckItemName(itemName));

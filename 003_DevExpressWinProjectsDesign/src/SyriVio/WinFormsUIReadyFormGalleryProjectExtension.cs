@@ -23,7 +23,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio
 		/// </summary>
 		protected override void DoWork(object dteObj, object solution, string projectName) {
 			EnvDTE.DTE dte = (EnvDTE.DTE)dteObj;
-            new ItemHelper(dte, new ItemOptions(GetTemplateId(), GetItemName(), new WizardArgsInfo(dteObj, new Dictionary<string, string>(), WizardRunKind.AsNewItem))).AddItem();
+            new ItemHelper(dte, new ItemOptions(GetTemplateId(), GetItemName(), new WizardArgsInfo(dteObj, new Dictionary<string, string>(), WizardRunKind.AsNewItem, new object[0]))).AddItem();
 		}
         public override void Initialize(GalleryExtensionArgs args, string lang)
 		{
@@ -34,7 +34,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio
 		/// Any language other than C# gets the Visual Basic file name.
 		/// </summary>
 		string GetItemName() {
-			if(args.Language == TemplateLanguage.CS)
+			if(args.Language == TemplateLanguage.CSharp)
 				return "Form1.cs";
 			return "Form1.vb";
 		}

@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using DevExpress.Win.Projects.Design.SyriVio.VS;
 using DevExpress.Win.Projects.Design.Helpers;
 using DevExpress.Projects.SyriVio;
-using DevExpress.Projects.Common;
-using DevExpress.Projects.WizardExtensions;
 
 namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
 	using DevExpress.Utils.Design;
@@ -17,8 +15,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
 	using System.Xml.Linq;
 	using System.Linq;
 	using Microsoft.VisualStudio.TemplateWizard;
-	using DevExpress.Win.Projects.Utils;
-	using WizardExtensions = DevExpress.Projects.WizardExtensions;
 	using System.Windows;
 
 	[System.CLSCompliant(false)]

@@ -26,7 +26,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
         /// </summary>
         protected bool ShouldSaveSln {
             get {
-                if(ExtensionSettings.DeploymentType == DeploymentType.Scc)
+                if(ExtensionSettings.DeploymentType == DeploymentType.WebSpecific)
                     return false;
                 return ExtensionSettings.IsExclusiveProject;
             }
@@ -48,7 +48,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
         /// "app" counts as a change.
         /// </summary>
         protected bool CanCheckProjectStructure(string name) {
-            if(ExtensionSettings.DeploymentType == DeploymentType.Scc)
+            if(ExtensionSettings.DeploymentType == DeploymentType.WebSpecific)
                 return false;
             return !string.Equals(ExtensionSettings.ProjectName, name, StringComparison.Ordinal);
         }

@@ -15,7 +15,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
 	using DevExpress.Win.Projects.Design.Helpers;
 	using EnvDTE;
 	using Microsoft.VisualStudio.TemplateWizard;
-	using DevExpress.Projects.Common;
 	using DevExpress.Utils.About;
 
 	[System.CLSCompliant(false)]

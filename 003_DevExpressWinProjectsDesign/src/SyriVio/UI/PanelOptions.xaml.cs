@@ -28,7 +28,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
                 param.EnvironmentCore = viewModel.Environment;
         }
         #region IOptionsPanel Members
-        public DevExpress.SyriVio.Extensions.ITopWindow Window { get { return viewModel.TopWindow; } }
+        public ITopWindow Window { get { return viewModel.TopWindow; } }
         public void SelectElementName() {
             tbElementName.Focus();
             tbElementName.SelectAll();

@@ -7,7 +7,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
     /// ItemDescriptionControl
     /// </summary>
     [System.CLSCompliant(false)]
-    public class ItemDescriptionControl : System.Windows.Controls.UserControl, DevExpress.Win.Projects.Design.SyriVio.UI.IChildElement, DevExpress.Win.Projects.Design.SyriVio.UI.IAllowGenerateValidationSupports, System.Windows.Markup.IComponentConnector {
+    public class ItemDescriptionControl : System.Windows.Controls.UserControl, DevExpress.Win.Projects.Design.SyriVio.IChildElement, DevExpress.Win.Projects.Design.SyriVio.IAllowGenerateValidationSupports, System.Windows.Markup.IComponentConnector {
         
         private PanelOptions panelOptions;
         
@@ -26,7 +26,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
             this.panelOptions = this.CreateOptionsPanel(this.viewModel);
             this.InitializeComponent();
             this.DataContext = viewModel;
-            System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Win.Projects.Design.SyriVio.UI.ItemDescriptionControl), DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel.ExtensionControl.GalleryExtensionChangedEvent, new DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel.GalleryExtensionChangedEventHandler(this.OnGalleryExtensionChanged));
+            System.Windows.EventManager.RegisterClassHandler(typeof(DevExpress.Win.Projects.Design.SyriVio.UI.ItemDescriptionControl), DevExpress.Win.Projects.Design.SyriVio.ExtensionControl.GalleryExtensionChangedEvent, new DevExpress.Win.Projects.Design.SyriVio.GalleryExtensionChangedEventHandler(this.OnGalleryExtensionChanged));
         }
         
         private void OnLoaded(object sender, System.Windows.RoutedEventArgs e) {
@@ -46,7 +46,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
             }
         }
         
-        private void OnGalleryExtensionChanged(object sender, DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel.GalleryExtensionChangedEventArg e) {
+        private void OnGalleryExtensionChanged(object sender, DevExpress.Win.Projects.Design.SyriVio.GalleryExtensionChangedEventArg e) {
             this.DoUpdateChildrens();
         }
         
@@ -89,15 +89,15 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
             }
         }
 
-        void DevExpress.Win.Projects.Design.SyriVio.UI.IChildElement.OnPrepareGeneration() {
+        void DevExpress.Win.Projects.Design.SyriVio.IChildElement.OnPrepareGeneration() {
             this.viewModel.OnPrepareGeneration();
         }
 
-        void DevExpress.Win.Projects.Design.SyriVio.UI.IChildElement.OnClosed() {
+        void DevExpress.Win.Projects.Design.SyriVio.IChildElement.OnClosed() {
             this.viewModel.Clear();
         }
 
-        bool DevExpress.Win.Projects.Design.SyriVio.UI.IAllowGenerateValidationSupports.AllowGenerate {
+        bool DevExpress.Win.Projects.Design.SyriVio.IAllowGenerateValidationSupports.AllowGenerate {
             get {
                 if (this.OptionsPanel.HasError()) {
                     return false;

@@ -17,6 +17,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio.VSIntegration {
         /// <summary>
         /// Adds the given template to the given project, using the supplied DTE instance.
         /// </summary>
-        void AddItem(DTE dte, Project project, TemplateInfo templateInfo);
+        void AddItem(EnvDTE.DTE dte, Project project, TemplateInfo templateInfo);
     }
 }

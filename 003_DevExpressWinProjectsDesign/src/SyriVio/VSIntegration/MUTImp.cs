@@ -94,8 +94,8 @@ namespace DevExpress.Win.Projects.Design.SyriVio.VSIntegration {
             Window mainWindow = ((_DTE)project.DTE).MainWindow;
             // Makes the dialog owned by the IDE main window when that window has a handle, so it
             // stays above it. Without a handle the dialog has no owner.
-            if(mainWindow != null && mainWindow.HWnd != 0)
-                new System.Windows.Interop.WindowInteropHelper(dialog).Owner = new IntPtr(mainWindow.HWnd);
+            if(mainWindow != null && mainWindow.HWnd != IntPtr.Zero)
+                new System.Windows.Interop.WindowInteropHelper(dialog).Owner = mainWindow.HWnd;
             bool? result = dialog.ShowDialog();
             // Only an explicit true counts as Ok. Both false and null mean Cancel.
             if(!!result.GetValueOrDefault() && result.HasValue)

@@ -66,9 +66,9 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel {
 				return false;
 			if(!AcceptLanguage(template))
 				return false;
-			if(Environment.Settings.UsageMode == GalleryUsageMode.WebForm && template.IsWebTemplate )
+			if(Environment.Settings.UsageMode == GalleryUsageMode.Application && template.IsWebTemplate )
 				return false;
-			if (Environment.Settings.UsageMode == GalleryUsageMode.RichClient && !template.IsWebTemplate)
+			if (Environment.Settings.UsageMode == GalleryUsageMode.WebSite && !template.IsWebTemplate)
 				return false;
 			// With all platforms selected, acceptance depends on ShouldAddItem for the
 			// all-platforms value. Otherwise the template's own platform must equal the one asked
@@ -100,9 +100,9 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel {
 			// is kept.
 			if(!language.HasValue)
 				return true;
-			if(((template.DisableLanguageFlags & LanguageFlags.Cs) > 0) && language == TemplateLanguage.Cs)
+			if(((template.DisableLanguageFlags & LanguageFlags.CSharp) > 0) && language == TemplateLanguage.CSharp)
 				return false;
-			if(((template.DisableLanguageFlags & LanguageFlags.Vb) > 0) && language == TemplateLanguage.VisualBasic)
+			if(((template.DisableLanguageFlags & LanguageFlags.VisualBasic) > 0) && language == TemplateLanguage.VisualBasic)
 				return false;
 		  return true;
 		}
@@ -135,7 +135,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel {
 		}
 		public abstract CategoryInfo CategoryInfo { get; }
 		public GalleryItem GetDefaultItem(CategoryInfo category) {
-			TemplateInfo template = category.GetDefaultTemplate(Environment.Settings.TemplateType, Environment.Settings.UsageMode == GalleryUsageMode.RichClient);
+			TemplateInfo template = category.GetDefaultTemplate(Environment.Settings.TemplateType, Environment.Settings.UsageMode == GalleryUsageMode.WebSite);
 			// Matching is by reference, so the default template must be the same instance
 			// LoadItems wrapped. The result is null when filtering removed it.
 			return System.Linq.Enumerable.FirstOrDefault(Items, item => object.ReferenceEquals(item.GetTemplate(), template));

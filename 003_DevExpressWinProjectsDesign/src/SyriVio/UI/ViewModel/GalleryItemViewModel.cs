@@ -50,7 +50,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel {
       if(templateType == TemplateType.Item)
         return Visibility.Visible;
       PlatformType platformType = DataModel.GetKnownPlatformType(TemplateInfo.Platform);
-      if(templateType == TemplateType.Project && platformType == PlatformType.WebForms)
+      if(templateType == TemplateType.Project && platformType == PlatformType.Asp)
         return Visibility.Visible;
       return Visibility.Hidden;
     }

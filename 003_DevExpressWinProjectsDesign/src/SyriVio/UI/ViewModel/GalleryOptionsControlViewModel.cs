@@ -104,7 +104,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel {
       return result;
     }
     protected TemplateLanguage GetDefaultLanguage() {
-      TemplateLanguage result = TemplateLanguage.Cs;
+      TemplateLanguage result = TemplateLanguage.CSharp;
       if(Environment.Settings.TemplateType == TemplateType.Project) {
         // For project templates the language comes from settings, which must hold a value here.
         return Environment.Settings.Language.Value;

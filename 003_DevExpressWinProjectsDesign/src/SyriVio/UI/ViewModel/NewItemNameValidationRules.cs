@@ -117,7 +117,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI.ViewModel
         protected bool ShouldCheckProjectExistance {
             get {
                 if (Param == null || !Param.IsReady) return false;
-                if (Param.EnvironmentCore.Settings.DeploymentType != DeploymentType.Normal) return false;
+                if (Param.EnvironmentCore.Settings.DeploymentType != DeploymentType.Default) return false;
 
                 var wizardArgs = Param.EnvironmentCore.WizardArgsInfo;
                 return wizardArgs.RunKind != WizardRunKind.AsNewItem;

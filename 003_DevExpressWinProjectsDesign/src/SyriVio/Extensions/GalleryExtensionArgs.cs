@@ -1,0 +1,22 @@
+namespace DevExpress.SyriVio.Extensions {
+    /// <summary>
+    /// What an extension is told about the item being made.
+    /// </summary>
+    [System.CLSCompliant(false)]
+    public class GalleryExtensionArgs {
+        public GalleryExtensionArgs(object dte) : this(dte, null, null, null, null) {
+        }
+        public GalleryExtensionArgs(object dte, string itemName, object template, IGalleryContext parentContext, IGalleryExtension extensionObj) {
+            DTE = dte;
+            ItemName = itemName;
+            Template = template;
+            ParentContext = parentContext;
+            ExtensionObj = extensionObj;
+        }
+        public object DTE { get; private set; }
+        public string ItemName { get; private set; }
+        public object Template { get; private set; }
+        public IGalleryContext ParentContext { get; private set; }
+        public IGalleryExtension ExtensionObj { get; private set; }
+    }
+}
