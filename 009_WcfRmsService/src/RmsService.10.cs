@@ -7,10 +7,7 @@ using System.ServiceModel;
 
 using RMS.Global;
 using RMS.Logs;
-using SyterenExcel;
 using RMS.Masters;
-using RMS.Configuration;
-using RMS.Utilities;
 using System.Data;
 using System.Net.Mail;
 using RMS.Reports;

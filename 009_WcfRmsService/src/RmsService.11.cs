@@ -4,22 +4,14 @@ using System.Linq;
 using System.ServiceModel;
 using RMS.Masters;
 using RMS.Reports;
-using RMS.Client;
-using RMS.Dealer;
 using RMS.Global;
-using RMS.Classes;
-using RMS.CustomReports;
 using System.Data;
 using RMS;
 using RMS.Logs;
-using RMS.UserRights;
-using RMS.Variables;
-using RMSDLL;
 
 namespace WcfRmsService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService : IRmsService
+    public partial class RmsService : IRmsService
     {
         List<FoNetPosition> IRmsService.GetCombineNetPosition(string userinfo, string UserName)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RMS.ExchangeCls;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Trades;

@@ -1,7 +1,5 @@
-using RMS.DataClasses.Allocation;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Middleware.Models.HoldingAllocations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

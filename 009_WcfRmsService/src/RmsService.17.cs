@@ -1,10 +1,6 @@
-using RMS.Applications;
-using RMS.Authentications;
-using RMS.FileUtility;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Masters;
-using RMS.SmartAPI;
 using RMS.Trades;
 using System;
 using System.Collections.Generic;

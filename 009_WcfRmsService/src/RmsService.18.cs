@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using RMS.FO;
 using RMS.Trades;
-using RMS.ExposureView;
 using Global = RMS.Global;
 
 namespace WcfRmsService

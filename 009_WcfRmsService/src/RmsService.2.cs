@@ -9,8 +9,7 @@ namespace WcfRmsService
     /// Each client session gets its own service instance. Both methods read shared collections
     /// under RMS.Global.Variables and build new lists, so they keep no per-session state.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService : IRmsService
+    public partial class RmsService : IRmsService
     {
         /// <summary>
         /// This returns derivative positions row by row, followed by equity and holding rows

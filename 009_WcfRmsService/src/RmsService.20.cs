@@ -1,15 +1,6 @@
-using RMS.Account;
-using RMS.BarCode;
-using RMS.CashPosition;
-using RMS.CollateralRule;
-using RMS.CommaClient;
-using RMS.Common;
-using RMS.Extension;
-using RMS.FutureOptionPosition;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Trades;
-using RMS.Transfers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

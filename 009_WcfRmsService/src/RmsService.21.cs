@@ -7,7 +7,6 @@ using RMS.Logs;
 using RMS.Rate;
 
 namespace WcfRmsService {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
     public partial class RmsService : IRmsService {
         /// <summary>
         /// Builds the instrument master for one segment from the in-memory rate collections held in

@@ -1,10 +1,8 @@
 using RMS.Logs;
 using RMS.Masters;
 using RMS.Trades;
-using RMSDLL;
 using System;
 using System.Linq;
-using RMS.Database;
 using System.Security.Policy;
 using System.Resources;
 using System.Collections.Generic;

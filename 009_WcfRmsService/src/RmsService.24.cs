@@ -4,17 +4,10 @@ using System.Linq;
 using RMS;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Connections;
-using RMS.Administator;
-using RMS.Accounts;
 using RMS.Trades;
-using RMS.Limits;
-using RMS.Accouting;
-using RMS.DataBaseConnectivity;
 using System.Data;
 using WcfRmsService;
 using System.ServiceModel;
-using RMS.OrderEntry.LimitRMS;
 using Newtonsoft.Json;
 namespace WcfRmsService
 {

@@ -1,7 +1,6 @@
 using RMS.Global;
 using RMS.Logs;
 using RMS.Trades;
-using RMSCommonFile;
 using System;
 using System.Collections.Generic;
 using System.Linq;

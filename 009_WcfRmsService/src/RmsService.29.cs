@@ -1,12 +1,8 @@
-using RMS.Common;
-using RMS.Configs.ClassConfig;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Masters;
 using RMS.Reports;
-using RMS.SharedMemory;
 using RMS.Trades;
-using RMS.Enum;
 
 using System;
 using System.Collections.Generic;

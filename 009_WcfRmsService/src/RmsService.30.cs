@@ -1,27 +1,11 @@
-using RMS.Activity;
 using RMS.Global;
-using RMS.Master;
-using RMS.Position;
 using RMS.Trades;
-using RMS.WorkStation;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceModel;
-using WcfRmsService.HelperClasses;
-using RMS.DAL;
-using RMS.NonTrading;
-using RMS.Files;
-using System.Data.Entity;
-using RMS.Definition;
-using RMS.MarketInformation;
-using RMS.Limits;
-using RMS.PMS.DAL;
 using RMS.Logs;
-using RMS.TradePosition;
-using RMS.Parameters;
-using RmsService.HelperClasses;
 
 namespace WcfRmsService
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using RMS;
-using RMS.Controller;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Database;
 using System.ServiceModel;
-using RMS.Modifymaster;
 
 namespace WcfRmsService
 {

@@ -8,8 +8,7 @@ using RMS.Global;
 
 namespace WcfRmsService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService : IRmsService
+    public partial class RmsService : IRmsService
     {
         List<TerminaWise> IRmsService.GetCtclWiseFo(string sExchange, string userinfo, string UserName)
         {

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using RMS.BaseForm;
-using RMS.BAL;
-using RMS.Class.RmsTableClass;
-using RMS.Form;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Models;
 using RMS.Trades;
 
 namespace WcfRmsService

@@ -1,11 +1,6 @@
-using RMS.BoData;
-using RMS.Connection;
-using RMS.FO;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Mail;
-using RMS.Margin;
-using RMS.NonBoData;
+using RMS.Reports;
 using System;
 using System.Collections.Generic;
 using System.Data;

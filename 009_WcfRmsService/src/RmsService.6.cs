@@ -1,5 +1,4 @@
 using RMS;
-using RMS.Enums;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Masters;

@@ -1,8 +1,5 @@
-using RMS.Dealer;
-using RMS.Get_Data_Dll;
 using RMS.Global;
 using RMS.Logs;
-using RMSDLL;
 using System;
 using System.Collections.Generic;
 using System.Data;

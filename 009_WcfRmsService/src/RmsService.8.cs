@@ -5,8 +5,6 @@ using System.Linq;
 using System.ServiceModel;
 using RMS.Masters;
 using RMS.Reports;
-using RMS.TradingDesk;
-using RMS.Utilities;
 using System.Security.Cryptography;
 using RMS.Global;
 using System.ServiceModel.Description;

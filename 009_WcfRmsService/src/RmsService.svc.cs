@@ -1,4 +1,3 @@
-using RMS.Login;
 using RMS.Masters;
 using RMS.Global;
 using RMS.Reports;
@@ -14,7 +13,7 @@ using static System.ServiceModel.OperationContext;
 namespace WcfRmsService
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService : IRmsService
+    public partial class RmsService : IRmsService
     {
 
         List<HoldingVlueClientWise> IRmsService.GetHoldingValueEx(string sExchange, string userinfo, string UserName)

@@ -1,5 +1,4 @@
 using System;
-using RMSDLL;
 using System.Runtime.Serialization;
 
 namespace WcfRmsService

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using ReportDLL;
-using Dynamic;
 using System.Data.SqlClient;
 using System.Net.Sockets;
 

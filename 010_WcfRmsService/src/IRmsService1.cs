@@ -3,20 +3,7 @@ using System.ServiceModel;
 using WcfRmsService;
 using RMS.Masters;
 using RMS.Masters.menu;
-using RMS.Masters.RiskManagement;
-using RMS.Enums;
-using RMS.Classes;
-using RMS.External;
-using RMS.Orders;
-using RMS.RiskManagements;
-using RMS.Dealer;
-using RMS.Messages;
-using RMS.Masters.SuperUser;
 using RMS.Reports;
-using RMS.Reports.manrpt;
-using RMS.RiskManagements.MarginSquareOff;
-using Monitoring;
-using RMS.Global.Networks;
 using RMS.Logs;
 
 namespace WcfRmsService

@@ -4,16 +4,12 @@ using System.Linq;
 using RMS.Masters;
 using RMS.Masters.menu;
 using RMS.Global;
-using RMS.Enums;
-using RMS.Classes;
 using System.ServiceModel;
 using RMS.Reports;
-using RMS.Reports.manrpt;
 
 namespace WcfRmsService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService1 : IRmsService1
+    public partial class RmsService1 : IRmsService1
     {
 
         List<mmenu> IRmsService1.Getmenuforweb(string user)

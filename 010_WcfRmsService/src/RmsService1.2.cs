@@ -1,16 +1,12 @@
-using RMS.DataBaseLogic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using RMS.Logs;
 using RMS.Global;
-using RMS.Exchange;
-using RMS.Logs.Models;
 using System.Diagnostics.CodeAnalysis;
 using RMS.Masters;
 
-using RMS.Contracts.FO;
 using RMS.Rate;
 using RMS.Reports;
 

@@ -1,4 +1,3 @@
-using RMSDLL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

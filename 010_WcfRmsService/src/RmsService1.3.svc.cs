@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using RMS.Reports;
 using RMS.Global;
-using RMS.Orders;
 using System.ServiceModel;
 using RMS.Import;
 using RMS.Logs;
-using Dynamic;
-using RMS.Process;
 using RMS.Communication;
 using RMS.Masters;
 using System.Dynamic;
@@ -150,7 +147,7 @@ namespace WcfRmsService
                             {
                                 if (Variables.cSMSSender == null)
                                     Variables.cSMSSender = new SMSSender();
-                                Variables.cSMSSender.SendSMS(new SMS(m.MobileNo, m.Message));
+                                Variables.cSMSSender.SendSMS(new RMS.Communication.SMS(m.MobileNo, m.Message));
                                 flag = true;
                             }
                             else { flag = false; }
@@ -211,7 +208,7 @@ namespace WcfRmsService
                         {
                             if (Variables.cSMSSender == null)
                                 Variables.cSMSSender = new SMSSender();
-                            Variables.cSMSSender.SendSMS(new SMS(m.MobileNo, m.SmsMessage));
+                            Variables.cSMSSender.SendSMS(new RMS.Communication.SMS(m.MobileNo, m.SmsMessage));
                             flag = true;
                         }
                         else { flag = false; }

@@ -13,8 +13,7 @@ namespace WcfRmsService
     /// Each client session gets its own instance, but all instances read the same static
     /// collections in Variables.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService1 : IRmsService1
+    public partial class RmsService1 : IRmsService1
     {
         List<PositionLimts> IRmsService1.GetPositionLimits(string userinfo, string UserName, string sExchange)
         {

@@ -8,12 +8,8 @@ using System.Collections.Concurrent;
 using RMS;
 using RMS.Masters;
 using RMS.Logs;
-using RMS.QueryManager;
 using RMS.Global;
 using RMS.Reports;
-using RMS.Outlook;
-using RMS.MySql;
-using RMS.RMS_DB;
 
 namespace WcfRmsService
 {

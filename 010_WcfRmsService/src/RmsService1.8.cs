@@ -7,7 +7,6 @@ using RMS.Global;
 using RMS.Masters;
 using RMS.Logs;
 using RMS.Reports;
-using Dynamic;
 using System.Data;
 using System.Net.Http;
 using System.Security.Cryptography;

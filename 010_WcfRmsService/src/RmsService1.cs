@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Data.SqlClient;
-using RMS.DataBase;
 using RMS.Global;
 using RMS.Logs;
 using RMS.Rate;
-using RMS.PaymentRecon;
-using RMS.BankIntegration;
 using RMS.Reports;
-using RMS.RMSInterface;
 
 namespace WcfRmsService
 {
@@ -55,11 +51,11 @@ namespace WcfRmsService
                                               // passed.
                                               Symbol = mg.Value.Symbol + "-" + mg.Value.ExpiryDate.ToString("ddMMMyy") + "-" + mg.Value.OptionType + "-" + mg.Value.StrikePrice.ToString("0.00"),
                                               Expirydate = mg.Value.ExpiryDate,
-                                              LotSize = mg.Value.LotSize,
+                                              LotSize = (double)mg.Value.LotSize,
                                               Price = mg.Value.UnderlayingPrice,
                                               SpanMargin = mg.Value.MaxScan,
                                               ExpMargin = mg.Value.ExpMArgin,
-                                              LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                              LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                           }).ToList();
                         }
                         else
@@ -72,11 +68,11 @@ namespace WcfRmsService
                                           {
                                               Symbol = mg.Value.Symbol + "-" + mg.Value.ExpiryDate.ToString("ddMMMyy") + "-" + mg.Value.OptionType + "-" + mg.Value.StrikePrice.ToString("0.00"),
                                               Expirydate = mg.Value.ExpiryDate,
-                                              LotSize = mg.Value.LotSize,
+                                              LotSize = (double)mg.Value.LotSize,
                                               Price = mg.Value.UnderlayingPrice,
                                               SpanMargin = mg.Value.MaxScan,
                                               ExpMargin = mg.Value.ExpMArgin,
-                                              LotValue = mg.Value.LotSize * (double)mg.Value.UnderlayingPrice,
+                                              LotValue = (double)mg.Value.LotSize * (double)mg.Value.UnderlayingPrice,
                                           }).ToList();
                         }
                         break;
@@ -90,11 +86,11 @@ namespace WcfRmsService
                                           // Symbol and differ only by Expirydate.
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "BSECD":
@@ -104,11 +100,11 @@ namespace WcfRmsService
                                       {
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "MCXFO":
@@ -118,11 +114,11 @@ namespace WcfRmsService
                                       {
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "MCXCD":
@@ -132,11 +128,11 @@ namespace WcfRmsService
                                       {
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "DGCX":
@@ -146,11 +142,11 @@ namespace WcfRmsService
                                       {
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "NSECD":
@@ -160,11 +156,11 @@ namespace WcfRmsService
                                       {
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "MCX":
@@ -177,7 +173,7 @@ namespace WcfRmsService
                                           // these members at their defaults.
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
@@ -188,7 +184,7 @@ namespace WcfRmsService
                                           SplShortMargin = mg.Value.SplShortMargin,
                                           DeliveryMargin = mg.Value.DeliveryMargin,
                                           TenderMargin = mg.Value.TenderMargin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                     case "NCDEX":
@@ -200,7 +196,7 @@ namespace WcfRmsService
                                           // comultiplier, but not DeliveryMargin or TenderMargin.
                                           Symbol = mg.Value.Symbol,
                                           Expirydate = mg.Value.ExpiryDate,
-                                          LotSize = mg.Value.LotSize,
+                                          LotSize = (double)mg.Value.LotSize,
                                           Price = mg.Value.UnderlayingPrice,
                                           SpanMargin = mg.Value.MaxScan,
                                           ExpMargin = mg.Value.ExpMArgin,
@@ -209,7 +205,7 @@ namespace WcfRmsService
                                           comultiplier = (double)mg.Value.comultiplier,
                                           SplLongMargin = mg.Value.SplLongMargin,
                                           SplShortMargin = mg.Value.SplShortMargin,
-                                          LotValue = mg.Value.LotSize * mg.Value.UnderlayingPrice,
+                                          LotValue = (double)mg.Value.LotSize * mg.Value.UnderlayingPrice,
                                       }).ToList();
                         break;
                 }

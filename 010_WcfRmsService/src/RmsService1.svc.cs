@@ -2,15 +2,13 @@ using RMS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
 
-using RMS.Surveillance;
 using RMS.Trades;
-using RMS.SymInfo;
 using System.IO.Ports;
 using RMS.Global;
 using RMS.Logs;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using Dynamic;
 
 namespace WcfRmsService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    public class RmsService1 : IRmsService1
+    public partial class RmsService1 : IRmsService1
     {
 
         List<EqNetPosition1> IRmsService1.GetEqNetPositionlimit(string userinfo, string UserName)

@@ -1,8 +1,6 @@
 using RMS.Global;
 using RMS.Logs;
-using RMS.Portfolio;
 using RMS.Reports;
-using RMS.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

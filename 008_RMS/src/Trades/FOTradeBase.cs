@@ -406,6 +406,18 @@ namespace RMS.Trades
                         }
                     } 
                 }
+                // MCX F&O contracts take lot size and prices from the MCX F&O rate master.
+                if (Segment == "MCXFO" && Variables.cMCXFORateSymbol != null)
+                {
+                    MCXFORate cMCXFORate;
+                    if (Variables.cMCXFORateSymbol.TryGetValue(netpos.InstrumentType + netpos.Symbol + netpos.ExpiryDate.ToString("ddMMyyyy") + netpos.OptionType + netpos.StrikePrice.ToString("0.00"), out cMCXFORate))
+                    {
+                        netpos.LotSize = cMCXFORate.LotSize;
+                        netpos.PreLtp = cMCXFORate.PreclosePrice;
+                        netpos.Ltp = cMCXFORate.Ltp;
+                        netpos.TagMCXFORate(ref cMCXFORate);
+                    }
+                }
             }
             catch (Exception ex)
             {
