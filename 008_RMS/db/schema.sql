@@ -63,6 +63,9 @@ DELIMITER ;
 
 USE backoffice;
 
+CREATE OR REPLACE VIEW cols AS
+  SELECT UPPER(table_name) table_name, UPPER(column_name) column_name FROM information_schema.columns WHERE table_schema = 'backoffice';
+
 CREATE TABLE IF NOT EXISTS partymst (
   par_code VARCHAR2(10) PRIMARY KEY, par_name VARCHAR2(100), shortnm VARCHAR2(30),
   par_add1 VARCHAR2(60), par_add2 VARCHAR2(60), par_add3 VARCHAR2(60), par_add4 VARCHAR2(60),

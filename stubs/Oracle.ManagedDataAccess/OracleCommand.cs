@@ -70,6 +70,6 @@ namespace Oracle.ManagedDataAccess.Client
                 return OracleSql.Run(() => new OracleDataReader(cmd));
         }
 
-        public void Dispose() { }
+        public void Dispose() => Parameters.Clear();
     }
 }

@@ -44,7 +44,7 @@ namespace Oracle.ManagedDataAccess.Client
             return i;
         }
 
-        public void Close() { }
-        public void Dispose() { }
+        public void Close() => rows.Clear();
+        public void Dispose() => Close();
     }
 }

@@ -34,6 +34,7 @@ namespace Oracle.ManagedDataAccess.Client
             if (CreateTable.IsMatch(sql)) // every Oracle row has a ROWID
                 sql = sql.Insert(sql.LastIndexOf(')'), ", ROWID BIGINT NOT NULL AUTO_INCREMENT UNIQUE INVISIBLE");
             sql = Regex.Replace(sql, @"\blimit\b", "\"$0\"", RegexOptions.IgnoreCase); // a column name in Oracle, a keyword in MariaDB
+            sql = Regex.Replace(sql, @"\)\s+enable\b", ")", RegexOptions.IgnoreCase); // "constraint ... enable"
             if (sql.Contains("(+)"))
                 sql = OuterJoins(sql.Replace("(+)", "\u0001"), hasColumn).Replace("\u0001", "(+)");
             int k = 0;

@@ -49,7 +49,7 @@ namespace RMS.Trades
                 OrderNo = fields[26].Trim();
                 OrderTime = fields[29].Substring(12, 8).Trim();
                 CTCLID = fields[34].Trim();
-                Segment = FOSegment;
+                Segment = "MCXFO";
                 TrnSource = "NORMAL";
                 Post();
             }
@@ -58,8 +58,6 @@ namespace RMS.Trades
                 LogWriter.Log(ex);
             }
         }
-
-        protected override string FOSegment { get { return "MCXFO"; } }
 
         protected override void Keep()
         {

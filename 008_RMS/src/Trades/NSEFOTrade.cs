@@ -51,7 +51,7 @@ namespace RMS.Trades
                     return;
                 }
                 #endregion
-                Segment = FOSegment;
+                Segment = "NSEFO";
 
                 TradeNo = fields[0].Trim();
                 TradeStatus = fields[1].Trim();
@@ -193,10 +193,8 @@ namespace RMS.Trades
         }
 
         /// <summary>
-        /// The segment a parsed line belongs to; MCXFOTrade and BSEFOTrade post their lines the same way.
+        /// Keeps a posted trade in the day's list of its segment; MCXFOTrade and BSEFOTrade post the same way.
         /// </summary>
-        protected virtual string FOSegment { get { return "NSEFO"; } }
-
         protected virtual void Keep()
         {
             Variables.cNSEFOTrade.Add(this);

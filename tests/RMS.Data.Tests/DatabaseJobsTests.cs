@@ -1,0 +1,87 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using RMS.Global;
+using RMS.Import;
+using Xunit;
+
+namespace RMS.Data.Tests
+{
+    // The jobs that run the code's Oracle SQL for real, on MariaDB through the Oracle stand-in.
+    public class DatabaseJobsTests : IClassFixture<RmsDatabase>
+    {
+        [Fact]
+        public void UpdateDatabaseCreatesTheRmscTables()
+        {
+            var tables = RmsDatabase.Query("select table_name from user_tables").Rows.Cast<DataRow>().Select(r => (string)r[0]).ToList();
+            Assert.Contains("RMSC_ADJ_CONTRACTS", tables);
+            Assert.Contains("RMSC_TEAMDEPOSIT", tables);
+            Assert.Contains("RMSC_ADJ_EXPIRYCHANGE", tables);
+        }
+
+        [Fact]
+        public void ClientMasterLoadsDepositThroughTheOuterJoin()
+        {
+            RmsDatabase.Execute("insert into rmsc_rmspartymst(par_code, par_name) values(:p0, :p1)", "CM1", "With deposit");
+            RmsDatabase.Execute("insert into rmsc_rmspartymst(par_code, par_name) values(:p0, :p1)", "CM2", "Without deposit");
+            RmsDatabase.Execute("insert into rmsc_deposit(clientcd, deposit) values(:p0, :p1)", "CM1", 2500.5m);
+
+            Functions.LoadClientMaster();
+
+            Assert.Equal(2500.5, Variables.cClientMaster["CM1"].Deposit);
+            Assert.Equal(0, Variables.cClientMaster["CM2"].Deposit);
+        }
+
+        [Fact]
+        public void ClientMasterUpdateCopiesPartiesFromTheBackOfficeLink()
+        {
+            RmsDatabase.Execute("delete from partymst@backoffice");
+            RmsDatabase.Execute("delete from branchmst@backoffice");
+            RmsDatabase.Execute("insert into branchmst@backoffice(code, regioncode) values(:p0, :p1)", "BR1", "WEST");
+            foreach (var party in new[] { "BO1", "BO2" })
+                RmsDatabase.Execute("insert into partymst@backoffice(par_code, par_name, branchind, groupcode) values(:p0, :p1, :p2, 'Sundry Debtors/Creditors')",
+                    party, "Party " + party, party == "BO1" ? "BR1" : "BR9");
+            var update = new UpdatefromDatabase();
+            update.dblist.Add(new DBMASTER { Action = true, DBname = "backoffice", Delete = true });
+
+            update.update("Client Master");
+
+            var rows = RmsDatabase.Query("select par_code, regionid from rmsc_rmspartymst order by par_code").Rows;
+            Assert.Equal(new object[] { "BO1", "WEST" }, rows[0].ItemArray);
+            Assert.Equal(new object[] { "BO2", DBNull.Value }, rows[1].ItemArray);
+            Assert.Equal(2, rows.Count);
+        }
+
+        [Fact]
+        public void TradeFileLandsInTheTradeTableByArrayBinding()
+        {
+            RmsDatabase.Execute("delete from rmsc_rmstrnfo");
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { BseFoTrade("101", "SENSEX", "2550", "10"), BseFoTrade("102", "", "2600", "4") });
+            Variables.TradeUpdateinDataBase = true;
+            var import = new clTradeImport { iFileId = 4, sFileName = file, Batch = 10, lfromoffset = -1, Dbname = "ORCL", dbUser = "rms", dbPassword = "rms" };
+
+            import.importtradefile();
+
+            var rows = RmsDatabase.Query("select tradeno, buysellind, trn_qty, tradeprice from rmsc_rmstrnfo where exchange = 'BFO' order by tradeno").Rows;
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(new[] { 101m, 1m, 10m, 25.5m }, rows[0].ItemArray.Select(Convert.ToDecimal));
+            Assert.Equal(new[] { 102m, 2m, -4m, 26m }, rows[1].ItemArray.Select(Convert.ToDecimal));
+        }
+
+        // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
+        // field marks a sell.
+        private static string BseFoTrade(string tradeNo, string symbol, string pricePaise, string qty)
+        {
+            var f = Enumerable.Repeat("X", 45).ToArray();
+            f[0] = tradeNo;
+            f[1] = " 2026-12-11 10:15:30";
+            f[14] = pricePaise;
+            f[15] = qty;
+            f[31] = symbol;
+            f[43] = f[44] = "2026-12-11 10:15:00";
+            return string.Join(",", f);
+        }
+    }
+}
