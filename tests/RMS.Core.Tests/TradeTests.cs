@@ -1,0 +1,36 @@
+using System.Linq;
+using RMS.Global;
+using RMS.Trades;
+using Xunit;
+
+namespace RMS.Core.Tests
+{
+    public class TradeTests
+    {
+        [Theory]
+        [InlineData("NSEEQ", "1001,11,INFY,EQ,INFOSYS,RL,RL,1500.00,12345,1,1,10,1500.00,1,C001,TR1,N,,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O1,,11 Dec 2026 09:59:00,111111111111", 10)]
+        [InlineData("NSEFO", "2001,11,FUTSTK,INFY,31Dec2026,,XX,,,RL,,12345,1,2,300,1500.00,1,C001,S1,,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O2,NIL,11 Dec 2026 09:59:00,111111111111", -300)]
+        [InlineData("BSEEQ", "1,U1,500209,,150000,10,,,10:00:00,2026-12-11,C001,O3,,S,T3,CLIENT,,A,,2026-12-11 09:59:00,11,111111111111", -10)]
+        [InlineData("MCX", "3001,11,,FUTCOM,GOLD,31Dec2026,,,,,,RL,N,U1,1,1,2,75000.00,1,C001,,,TM1,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O4,,,11 Dec 2026 09:59:00,,,,,111111111111", 2)]
+        [InlineData("MCXFO", "3002,11,,FUTCOM,GOLD,31Dec2026,,,,,,RL,N,U1,1,1,2,75000.00,1,C001,,,TM1,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O4,,,11 Dec 2026 09:59:00,,,,,111111111111", 200)]
+        [InlineData("BSEFO", "4001,2026-12-11 10:00:00,11,D,,,,,,,,,,,8000000,20,,870001,,,,,,,,,,,,,,U1,,O5,,C001,,,,,,C,,2026-12-11 09:59:00,", 20)]
+        public void TradeLineBecomesNetPosition(string segment, string line, int netQty)
+        {
+            Day.Start();
+            Functions.initilizevar();
+            switch (segment)
+            {
+                case "NSEEQ": new NSEEQTrade(line); break;
+                case "NSEFO": new NSEFOTrade(line); break;
+                case "BSEEQ": new BSEEQTrade(line); break;
+                case "MCX": new MCXTrade(line); break;
+                case "MCXFO": new MCXFOTrade(line); break;
+                case "BSEFO": new BSEFOTrade(line); break;
+            }
+            int qty = segment.EndsWith("EQ")
+                ? Variables.cEQNETPosition.Values.Where(p => p.Client == "C001" && p.Segment == segment).Sum(p => p.NetQty)
+                : Variables.cFONETPosition.Values.Where(p => p.Client == "C001" && p.Segment == segment).Sum(p => p.NetQty);
+            Assert.Equal(netQty, qty);
+        }
+    }
+}
