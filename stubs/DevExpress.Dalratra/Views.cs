@@ -173,12 +173,12 @@ namespace DevExpress.DalratraGrid.Views.Grid
             g.Columns.Clear();
             foreach (var c in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
             {
-                var dc = new DataGridViewTextBoxColumn
-                {
-                    Name = c.Name, DataPropertyName = c.FieldName, HeaderText = HeaderOf(c), Width = c.Width, Tag = c,
-                    ReadOnly = c.OptionsColumn.ReadOnly || !c.OptionsColumn.AllowEdit, Frozen = c.Fixed == FixedStyle.Left,
-                    SortMode = OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable
-                };
+                // A true/false field is ticked in a check box, any other shown as text.
+                var type = Source.GetItemProperties(null).Find(c.FieldName, true)?.PropertyType;
+                DataGridViewColumn dc = type == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                dc.Name = c.Name; dc.DataPropertyName = c.FieldName; dc.HeaderText = HeaderOf(c); dc.Width = c.Width; dc.Tag = c;
+                dc.ReadOnly = c.OptionsColumn.ReadOnly || !c.OptionsColumn.AllowEdit; dc.Frozen = c.Fixed == FixedStyle.Left;
+                dc.SortMode = OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 dc.DefaultCellStyle.Format = c.DisplayFormat.FormatString;
                 if (c.AppearanceCell.Font != null) dc.DefaultCellStyle.Font = c.AppearanceCell.Font;
                 g.Columns.Add(dc);

@@ -9,11 +9,37 @@ using Variables = RMS.Global.Variables;
 
 namespace RMS.http
 {
-    public class GetProcess
+    public partial class GetProcess
     {
         public GetProcess()
         {
 
+        }
+
+        /// <summary>
+        /// The RMS reply when RMSAPI is not "1": the same report as Getdata1, as comma-separated
+        /// text, a header line of field names and one line per row. Getdata1's error text is
+        /// passed through as it is.
+        /// </summary>
+        public static string Getdata(string usertype, string user, string[] data)
+        {
+            string json = Getdata1(usertype, user, data);
+            if (!json.StartsWith("["))
+                return json;
+            var rows = Newtonsoft.Json.Linq.JArray.Parse(json).Children<Newtonsoft.Json.Linq.JObject>().ToList();
+            if (rows.Count == 0)
+                return string.Empty;
+            var names = rows[0].Properties().Select(p => p.Name).ToList();
+            return string.Join("\n", new[] { string.Join(",", names) }.Concat(rows.Select(r => string.Join(",", names.Select(n => (string)r[n])))));
+        }
+
+        /// <summary>
+        /// The CAPWEB reply for a registration id, which is a client code: that client's margin
+        /// summary as the client itself would get it from Getdata1.
+        /// </summary>
+        public static string GetValues(string regId)
+        {
+            return Getdata1("CLIENT", regId, new[] { "MARGINSUM", regId });
         }
     }
 

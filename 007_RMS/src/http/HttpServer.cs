@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using RMS;
 using RMS.Global;
 using RMS.Logs;
-using RMS.Notis;
 using RMS.Reports;
 using RMS.Trades;
 using RMS.http;

@@ -1,4 +1,3 @@
-using RMS.UI.DB;
 using System;
 
 namespace RMS.UI.Master

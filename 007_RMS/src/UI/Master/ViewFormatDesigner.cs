@@ -6,7 +6,6 @@ using System.IO;
 using System.Drawing;
 using RMS.Global;
 using RMS.Logs;
-using RMS.DataAccessLayer;
 using System.Net.Mail;
 using RMS.UI.Misc;
 namespace RMS.UI.Master

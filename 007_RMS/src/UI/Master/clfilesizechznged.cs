@@ -2,7 +2,6 @@ using RMS.Logs;
 using RMS.Import;
 using System;
 using DevExpress.DalratraEditors;
-using DevExpress.DalratraGrid.Views.Layout.ViewInfo;
 using System.Timers;
 using System.ComponentModel;
 using System.Diagnostics.PerformanceData;

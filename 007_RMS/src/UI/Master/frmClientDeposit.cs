@@ -6,7 +6,6 @@ using RMS.DataAccess;
 using RMS.Logs;
 using Oracle.ManagedDataAccess.Client;
 using DevExpress.DalratraGrid.Columns;
-using RMS.UI.Utility;
 using DevExpress.DalratraEditors;
 
 namespace RMS.UI.Master

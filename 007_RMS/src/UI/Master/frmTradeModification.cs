@@ -1,4 +1,3 @@
-using DevExpress.Printing.Native;
 using DevExpress.DalratraGrid.Columns;
 using DevExpress.DalratraGrid.Views.Base;
 using DevExpress.DalratraGrid.Views.Grid;
@@ -13,6 +12,13 @@ namespace RMS.UI.Master
 {
     public partial class frmTradeModification : Form
     {
+        List<TradeModify> trd1;
+
+        public frmTradeModification()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Search handler. It looks up booked trades in one in-memory trade collection, chosen by
         /// the texts of comboBox1 and comboBox2, and copies each match into a new TradeModify row.

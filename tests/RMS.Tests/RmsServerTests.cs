@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Windows.Forms;
+using DevExpress.DalratraGrid;
+using Newtonsoft.Json;
+using Oracle.ManagedDataAccess.Client;
+using RMS.DataAccess;
+using RMS.Global;
+using RMS.Rate;
+using RMS.Trades;
+using RMS.UI;
+using RMS.UI.Master;
+using Xunit;
+
+namespace RMS.Tests
+{
+    // Right behind the licence check: the database login the licence would have set, the schema the
+    // code keeps itself, a little start-of-day data, then the one method the check starts.
+    public class ServerFixture
+    {
+        // A trade file of the day, watched by importer 901 (RMSC_FILE_DETAIL, module TRADEIMP).
+        public static readonly string TradeFile = Path.Combine(Path.GetTempPath(), "rms-trades-901.txt");
+
+        public ServerFixture()
+        {
+            Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+            Variables.Db = "ORCL";
+            Variables.User = "rms";
+            Variables.passwd = "rms";
+            // The schema the code makes (dbmaint), the upgrade and the segments a licence for all of
+            // them enables, then the start of day; they report what they could not do in message
+            // boxes, answered here.
+            Ui.Answering(() =>
+            {
+                new dbmaint();
+                new DatabaseMaintenance().UpdateDatabase();
+                Db.Exec("update rmsc_segment_info set enabled = 1");
+                File.WriteAllText(TradeFile, "");
+                Db.Exec("delete from RMSC_FILE_DETAIL where FILEID = 901");
+                Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) select 901, 'TRADEIMP', min(SEGMENT_ID), 'test trades', :p0, :p1, 'Y' from RMSC_SEGMENT_INFO",
+                    Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
+                Program.StartServer();
+            }).ForEach(Console.WriteLine);
+        }
+    }
+
+    static class Db
+    {
+        public static void Exec(string sql, params object[] values)
+        {
+            OracleConnection con = null;
+            OracleDataAccess.GetConnection(ref con);
+            using (OracleCommand cmd = con.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.Add(new OracleParameter("p" + i, values[i]));
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static DataTable Query(string sql)
+        {
+            OracleConnection con = null;
+            OracleDataAccess.GetConnection(ref con);
+            DataSet ds = new DataSet();
+            new OracleDataAdapter(sql, con).Fill(ds);
+            return ds.Tables[0];
+        }
+    }
+
+    static class Ui
+    {
+        public static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        // Runs a user action and answers the modal message boxes it shows, returning their texts.
+        public static List<string> Answering(Action act)
+        {
+            var texts = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    texts.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try { act(); } finally { timer.Stop(); }
+            return texts;
+        }
+    }
+
+    public class LicenceTests
+    {
+        [Fact]
+        public void Without_a_licence_the_server_stops_at_the_check()
+        {
+            int hosts = Program.Hosts.Count;
+            string db = Variables.Db, user = Variables.User, pwd = Variables.passwd;
+            var shown = Ui.Answering(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
+            Variables.Db = db; Variables.User = user; Variables.passwd = pwd;
+            Assert.Equal("Unauthorised Access of services", shown.Last());
+            Assert.Equal(hosts, Program.Hosts.Count);
+        }
+    }
+
+    public class ServerTests : IClassFixture<ServerFixture>
+    {
+        [Fact]
+        public void Main_window_opens_each_admin_screen()
+        {
+            using (var main = new frmMain())
+            {
+                main.Show();
+                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
+                Ui.Answering(() => { foreach (ToolStripItem item in menu.DropDownItems) item.PerformClick(); Application.DoEvents(); });
+                Assert.Equal(new[] { "frmSetting", "frmClientDeposit", "frmUpdaterate", "frmTradeModification", "UpdateFromDataBase" },
+                    main.OwnedForms.Select(f => f.GetType().Name));
+            }
+        }
+
+        [Fact]
+        public void Deposit_editor_shows_the_rows_and_saves_an_added_one()
+        {
+            Db.Exec("delete from RMSC_DEPOSIT where CLIENTCD in ('TD1', 'TD2')");
+            Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT_NSEEQ) values ('TD1', 100)");
+            using (var form = new frmClientDeposit())
+            {
+                form.Show();
+                var table = (DataTable)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                Assert.Contains(table.Rows.Cast<DataRow>(), r => (string)r["CLIENTCD"] == "TD1");
+                Ui.Field<Button>(form, "button3").PerformClick();
+                DataRowView added = table.DefaultView[table.DefaultView.Count - 1];
+                added["CLIENTCD"] = "TD2";
+                added["DEPOSIT_NSEEQ"] = 250;
+                added.EndEdit();
+                Assert.Equal(new[] { "Update Successfully" }, Ui.Answering(() => Ui.Field<Button>(form, "button4").PerformClick()));
+            }
+            Assert.Equal(250m, Convert.ToDecimal(Db.Query("select DEPOSIT_NSEEQ from RMSC_DEPOSIT where CLIENTCD = 'TD2'").Rows[0][0]));
+        }
+
+        [Fact]
+        public void Rate_screen_applies_a_csv_file_to_the_rates_in_memory()
+        {
+            Variables.cNSEEQRateSymbol["TESTSYMEQ"] = new NSEEQRate { ISINCode = "INTEST000001", Ltp = 10 };
+            string csv = Path.GetTempFileName();
+            File.WriteAllText(csv, "TESTSYM,EQ,EQ,123.45\n");
+            using (var form = new frmUpdaterate())
+            {
+                form.Show();
+                Ui.Field<RadioButton>(form, "rbnseeq").Checked = true;
+                Ui.Field<CheckBox>(form, "cbcmmtm").Checked = true;
+                Ui.Field<TextBox>(form, "txtpath").Text = csv;
+                Ui.Answering(() => Ui.Field<Button>(form, "button1").PerformClick());
+            }
+            Assert.Equal(123.45, Variables.cNSEEQRateSymbol["TESTSYMEQ"].Ltp);
+        }
+
+        [Fact]
+        public void Trade_modification_lists_loaded_trades_by_segment()
+        {
+            Variables.cNSEEQTrade.Add(new NSEEQTrade { Segment = "NSEEQ", ClientCode = "TM1", OrgClientCode = "TM1", TradeNo = "9001", Symbol = "TESTSYM" });
+            using (var form = new frmTradeModification())
+            {
+                form.Show();
+                Ui.Field<ComboBox>(form, "comboBox1").SelectedItem = "NSEEQ";
+                Ui.Field<ComboBox>(form, "comboBox2").SelectedItem = "CLIENTCODE";
+                Ui.Field<TextBox>(form, "textBox1").Text = "tm1";
+                Ui.Field<Button>(form, "button1").PerformClick();
+                var rows = (List<TradeModify>)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                Assert.Equal("9001", rows.Single().TradeNo);
+                Assert.True(Ui.Field<Button>(form, "button2").Enabled);
+            }
+        }
+
+        [Fact]
+        public void Update_from_databases_lists_the_db_links()
+        {
+            using (var form = new UpdateFromDataBase())
+            {
+                var links = (System.Collections.IList)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                var hosts = Db.Query("select host from USER_DB_LINKS where USERNAME = 'SYSADM'").Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim().ToUpper());
+                Assert.NotEmpty(hosts);
+                Assert.Equal(hosts, links.Cast<object>().Select(l => TypeDescriptor.GetProperties(l)["DBname"].GetValue(l)));
+            }
+        }
+
+        [Fact]
+        public void Http_api_answers_the_margins_of_a_posted_client()
+        {
+            string body = JsonConvert.SerializeObject(new[] { new WcfRmsService.GetGridDataCombo { Client = "API1", Segment = "NSEFO", Symbol = "NIFTY", InstrumentType = "FUTIDX", Expirydate = DateTime.Today, OptionType = "XX", Qty = 50 } });
+            string reply = new WebClient().UploadString("http://127.0.0.1:" + System.Configuration.ConfigurationManager.AppSettings["HttpPort"] + "/?API=1", body);
+            Assert.Contains(JsonConvert.DeserializeObject<string[]>(reply), l => l.StartsWith("2,API1,"));
+        }
+
+        [Fact]
+        public void Services_answer_on_their_ports()
+        {
+            Variables.cNSEEQTrade.Add(new NSEEQTrade { Segment = "NSEEQ", ClientCode = "WCF1", OrgClientCode = "WCF1", TradeNo = "9002", Symbol = "TESTSYM" });
+            var rms = new ChannelFactory<WcfRmsService.IRmsService>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
+            Assert.Contains(rms.GetTradeEq("NSEEQ"), t => t.ClientCode == "WCF1");
+            var rms1 = new ChannelFactory<WcfRmsService.IRmsService1>(new BasicHttpBinding(), "http://127.0.0.1:8734/RmsService1.svc").CreateChannel();
+            Assert.NotNull(rms1.GetDataMargin(new List<WcfRmsService.GetGridDataCombo>()));
+            var alerts = new DuplexChannelFactory<WcfSubPub.IAlertService>(new InstanceContext(new Callback()), new NetTcpBinding(SecurityMode.None), "net.tcp://127.0.0.1:8735/AlertService").CreateChannel();
+            alerts.Subscribe(new WcfSubPub.RmsSubscriber { Loginid = "T1", Ip = "127.0.0.1" });
+            Assert.Contains(Variables.subs.Values, s => s.GLoginid == "T1");
+        }
+
+        class Callback : WcfSubPub.IAlertContract
+        {
+            public void AlertChange(WcfSubPub.RmsMessage rmsm) { }
+        }
+
+        [Fact]
+        public void Trade_import_watches_the_days_trade_files()
+        {
+            var importer = Variables.objtrade1.Single(t => t.FileId == 901);
+            File.AppendAllText(ServerFixture.TradeFile, "1,11,TESTSYM,EQ\n");
+            for (int i = 0; i < 150 && importer.FileSize == 0; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(new FileInfo(ServerFixture.TradeFile).Length, importer.FileSize);
+        }
+
+        [Fact]
+        public void Rate_receiver_takes_packets_on_its_port()
+        {
+            long before = Variables.cBroadcast.nPacketReceived;
+            new UdpClient().Send(new byte[] { 1, 2, 3 }, 3, "127.0.0.1", int.Parse(System.Configuration.ConfigurationManager.AppSettings["BroadcastPort"]));
+            for (int i = 0; i < 50 && Variables.cBroadcast.nPacketReceived == before; i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(before + 1, Variables.cBroadcast.nPacketReceived);
+        }
+    }
+}
