@@ -24,6 +24,12 @@ CREATE OR REPLACE VIEW user_indexes AS
   SELECT DISTINCT UPPER(index_name) index_name, UPPER(table_name) table_name FROM information_schema.statistics WHERE table_schema = 'rms';
 CREATE OR REPLACE VIEW user_constraints AS
   SELECT UPPER(constraint_name) constraint_name, UPPER(table_name) table_name FROM information_schema.table_constraints WHERE constraint_schema = 'rms';
+-- The db links: every other database of the server is a back-office database the links reach
+-- as SYSADM; the host (the name the code keeps in RMSC_SEGMENT_INFO.DBNAME) is its name.
+-- PASSWORD stays null, as Oracle shows it.
+CREATE OR REPLACE VIEW user_db_links AS
+  SELECT UPPER(schema_name) db_link, 'SYSADM' username, CAST(NULL AS CHAR(30)) password, UPPER(schema_name) host
+  FROM information_schema.schemata WHERE schema_name NOT IN ('rms', 'mysql', 'information_schema', 'performance_schema', 'sys');
 
 DELIMITER //
 -- Oracle functions MariaDB lacks. TRUNC is called on dates only; TO_DATE with the formats the
@@ -66,6 +72,9 @@ USE backoffice;
 CREATE OR REPLACE VIEW cols AS
   SELECT UPPER(table_name) table_name, UPPER(column_name) column_name FROM information_schema.columns WHERE table_schema = 'backoffice';
 
+-- The exchange holidays; the RMS user reads them through the view rms.holiday, as through a synonym.
+CREATE TABLE IF NOT EXISTS holiday (hdate DATE PRIMARY KEY);
+CREATE OR REPLACE VIEW rms.holiday AS SELECT hdate FROM holiday;
 CREATE TABLE IF NOT EXISTS partymst (
   par_code VARCHAR2(10) PRIMARY KEY, par_name VARCHAR2(100), shortnm VARCHAR2(30),
   par_add1 VARCHAR2(60), par_add2 VARCHAR2(60), par_add3 VARCHAR2(60), par_add4 VARCHAR2(60),

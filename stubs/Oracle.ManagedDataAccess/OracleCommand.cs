@@ -61,7 +61,7 @@ namespace Oracle.ManagedDataAccess.Client
         public object ExecuteScalar()
         {
             using (var cmd = Build(0))
-                return OracleSql.Run(cmd.ExecuteScalar);
+                return OracleSql.Run(() => OracleSql.Number(cmd.ExecuteScalar()));
         }
 
         public OracleDataReader ExecuteReader()

@@ -28,7 +28,9 @@ namespace Oracle.ManagedDataAccess.Client
         public int Fill(DataSet dataSet, string srcTable)
         {
             inner = new MySqlDataAdapter(SelectCommand.Build(0));
-            return OracleSql.Run(() => inner.Fill(dataSet, srcTable));
+            int n = OracleSql.Run(() => inner.Fill(dataSet, srcTable));
+            OracleSql.Numbers(dataSet.Tables[srcTable]);
+            return n;
         }
 
         public int Update(DataSet dataSet, string srcTable)

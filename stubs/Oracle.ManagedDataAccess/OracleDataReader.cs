@@ -21,6 +21,7 @@ namespace Oracle.ManagedDataAccess.Client
                 {
                     var row = new object[r.FieldCount];
                     r.GetValues(row);
+                    for (int i = 0; i < row.Length; i++) row[i] = OracleSql.Number(row[i]);
                     rows.Add(row);
                 }
             }

@@ -2,6 +2,7 @@
 // cannot take, converts bound values, and turns MariaDB errors into OracleException.
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Text;
 using System.Globalization;
@@ -19,6 +20,7 @@ namespace Oracle.ManagedDataAccess.Client
         private static readonly Regex Link = new Regex(@"\b(?:\w+\.)?(\w+)@(\w+)");
         private static readonly Regex Bind = new Regex(@"(?<![\w:]):(\w+)");
         private static readonly Regex DateText = new Regex(@"^(\d{1,2}-[A-Za-z]{3}-\d{4})( \d{1,2}:\d\d(:\d\d)?( [AP]M)?)?$");
+        private static readonly Regex XmlAgg = new Regex(@"\bxmlagg\s*\(\s*xmlelement\s*\(\s*\w+\s*,([^()]*)\)\s*\)\s*\.\s*extract\s*\(\s*\u0002\d+\u0002\s*\)", RegexOptions.IgnoreCase);
 
         internal static string Rewrite(string sql, OracleParameterCollection parameters, bool byName, Func<string, string, bool> hasColumn)
         {
@@ -35,6 +37,7 @@ namespace Oracle.ManagedDataAccess.Client
                 sql = sql.Insert(sql.LastIndexOf(')'), ", ROWID BIGINT NOT NULL AUTO_INCREMENT UNIQUE INVISIBLE");
             sql = Regex.Replace(sql, @"\blimit\b", "\"$0\"", RegexOptions.IgnoreCase); // a column name in Oracle, a keyword in MariaDB
             sql = Regex.Replace(sql, @"\)\s+enable\b", ")", RegexOptions.IgnoreCase); // "constraint ... enable"
+            sql = Calls(XmlAgg.Replace(sql, "group_concat($1 separator '')")); // xmlagg(xmlelement(e, x)).extract('//text()')
             if (sql.Contains("(+)"))
                 sql = OuterJoins(sql.Replace("(+)", "\u0001"), hasColumn).Replace("\u0001", "(+)");
             int k = 0;
@@ -81,6 +84,21 @@ namespace Oracle.ManagedDataAccess.Client
                     + " " + (rest.Count > 0 ? string.Join(" and ", rest) : "1=1") + " " + s.Substring(where.Index + where.Length);
             }
             return s;
+        }
+
+        // Calls MariaDB takes in another form: TO_CHAR(number), RTRIM(text, set of one character).
+        private static string Calls(string sql)
+        {
+            foreach (Match m in Regex.Matches(sql, @"\b(to_char|rtrim)\s*\(", RegexOptions.IgnoreCase).Cast<Match>().Reverse())
+            {
+                int open = m.Index + m.Length - 1, end = Close(sql, open);
+                var args = Split(sql.Substring(open + 1, end - open - 1), ",");
+                string name = m.Groups[1].Value.ToLowerInvariant(), call = null;
+                if (name == "to_char" && args.Count == 1) call = "cast(" + args[0] + " as char)";
+                if (name == "rtrim" && args.Count == 2) call = "trim(trailing " + args[1] + " from " + args[0] + ")";
+                if (call != null) sql = sql.Substring(0, m.Index) + call + sql.Substring(end + 1);
+            }
+            return sql;
         }
 
         // Whether the FROM item (table [alias] or (subquery) alias) is the one the column belongs to.
@@ -149,6 +167,21 @@ namespace Oracle.ManagedDataAccess.Client
             var s = v as string;
             if (s == null) return v ?? DBNull.Value;
             return s.Length == 0 ? (object)DBNull.Value : Date(s);
+        }
+
+        // Oracle's NUMBER keeps no trailing zeros: 5.00 from a DECIMAL(22,2) column reads as 5.
+        internal static object Number(object v) => v is decimal d ? d / 1.000000000000000000000000000000000m : v;
+
+        internal static void Numbers(DataTable table)
+        {
+            foreach (DataColumn c in table.Columns)
+                if (c.DataType == typeof(decimal))
+                    foreach (DataRow r in table.Rows)
+                        if (r.RowState == DataRowState.Unchanged && r[c] is decimal)
+                        {
+                            r[c] = Number(r[c]);
+                            r.AcceptChanges();
+                        }
         }
 
         internal static T Run<T>(Func<T> action)

@@ -37,18 +37,19 @@ namespace RMS.Tests
             Variables.passwd = "rms";
             // The schema the code makes (dbmaint), the upgrade and the segments a licence for all of
             // them enables, then the start of day; they report what they could not do in message
-            // boxes, answered here.
+            // boxes, answered here. A start of day that reports a failure fails every test at once.
             Ui.Answering(() =>
             {
                 new dbmaint();
                 new DatabaseMaintenance().UpdateDatabase();
-                Db.Exec("update rmsc_segment_info set enabled = 1");
-                File.WriteAllText(TradeFile, "");
-                Db.Exec("delete from RMSC_FILE_DETAIL where FILEID = 901");
-                Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) select 901, 'TRADEIMP', min(SEGMENT_ID), 'test trades', :p0, :p1, 'Y' from RMSC_SEGMENT_INFO",
-                    Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
-                Program.StartServer();
             }).ForEach(Console.WriteLine);
+            Db.Exec("update rmsc_segment_info set enabled = 1");
+            File.WriteAllText(TradeFile, "");
+            Db.Exec("delete from RMSC_FILE_DETAIL where FILEID = 901");
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) select 901, 'TRADEIMP', min(SEGMENT_ID), 'test trades', :p0, :p1, 'Y' from RMSC_SEGMENT_INFO",
+                Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
+            var shown = Ui.Answering(Program.StartServer);
+            if (shown.Count > 0) throw new InvalidOperationException(string.Join("\n", shown));
         }
     }
 
@@ -118,14 +119,18 @@ namespace RMS.Tests
         [Fact]
         public void Main_window_opens_each_admin_screen()
         {
-            using (var main = new frmMain())
+            Assert.Empty(Ui.Answering(() =>
             {
-                main.Show();
-                var menu = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
-                Ui.Answering(() => { foreach (ToolStripItem item in menu.DropDownItems) item.PerformClick(); Application.DoEvents(); });
-                Assert.Equal(new[] { "frmSetting", "frmClientDeposit", "frmUpdaterate", "frmTradeModification", "UpdateFromDataBase" },
-                    main.OwnedForms.Select(f => f.GetType().Name));
-            }
+                using (var main = new frmMain())
+                {
+                    main.Show();
+                    var menu = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
+                    foreach (ToolStripItem item in menu.DropDownItems) item.PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "frmSetting", "frmClientDeposit", "frmUpdaterate", "frmTradeModification", "UpdateFromDataBase" },
+                        main.OwnedForms.Select(f => f.GetType().Name));
+                }
+            }));
         }
 
         [Fact]
@@ -133,18 +138,21 @@ namespace RMS.Tests
         {
             Db.Exec("delete from RMSC_DEPOSIT where CLIENTCD in ('TD1', 'TD2')");
             Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT_NSEEQ) values ('TD1', 100)");
-            using (var form = new frmClientDeposit())
+            Assert.Equal(new[] { "Update Successfully" }, Ui.Answering(() =>
             {
-                form.Show();
-                var table = (DataTable)Ui.Field<GridControl>(form, "gridControl1").DataSource;
-                Assert.Contains(table.Rows.Cast<DataRow>(), r => (string)r["CLIENTCD"] == "TD1");
-                Ui.Field<Button>(form, "button3").PerformClick();
-                DataRowView added = table.DefaultView[table.DefaultView.Count - 1];
-                added["CLIENTCD"] = "TD2";
-                added["DEPOSIT_NSEEQ"] = 250;
-                added.EndEdit();
-                Assert.Equal(new[] { "Update Successfully" }, Ui.Answering(() => Ui.Field<Button>(form, "button4").PerformClick()));
-            }
+                using (var form = new frmClientDeposit())
+                {
+                    form.Show();
+                    var table = (DataTable)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                    Assert.Contains(table.Rows.Cast<DataRow>(), r => (string)r["CLIENTCD"] == "TD1");
+                    Ui.Field<Button>(form, "button3").PerformClick();
+                    DataRowView added = table.DefaultView[table.DefaultView.Count - 1];
+                    added["CLIENTCD"] = "TD2";
+                    added["DEPOSIT_NSEEQ"] = 250;
+                    added.EndEdit();
+                    Ui.Field<Button>(form, "button4").PerformClick();
+                }
+            }));
             Assert.Equal(250m, Convert.ToDecimal(Db.Query("select DEPOSIT_NSEEQ from RMSC_DEPOSIT where CLIENTCD = 'TD2'").Rows[0][0]));
         }
 
@@ -154,14 +162,17 @@ namespace RMS.Tests
             Variables.cNSEEQRateSymbol["TESTSYMEQ"] = new NSEEQRate { ISINCode = "INTEST000001", Ltp = 10 };
             string csv = Path.GetTempFileName();
             File.WriteAllText(csv, "TESTSYM,EQ,EQ,123.45\n");
-            using (var form = new frmUpdaterate())
+            Assert.Equal(new[] { "Updated" }, Ui.Answering(() =>
             {
-                form.Show();
-                Ui.Field<RadioButton>(form, "rbnseeq").Checked = true;
-                Ui.Field<CheckBox>(form, "cbcmmtm").Checked = true;
-                Ui.Field<TextBox>(form, "txtpath").Text = csv;
-                Ui.Answering(() => Ui.Field<Button>(form, "button1").PerformClick());
-            }
+                using (var form = new frmUpdaterate())
+                {
+                    form.Show();
+                    Ui.Field<RadioButton>(form, "rbnseeq").Checked = true;
+                    Ui.Field<CheckBox>(form, "cbcmmtm").Checked = true;
+                    Ui.Field<TextBox>(form, "txtpath").Text = csv;
+                    Ui.Field<Button>(form, "button1").PerformClick();
+                }
+            }));
             Assert.Equal(123.45, Variables.cNSEEQRateSymbol["TESTSYMEQ"].Ltp);
         }
 
@@ -169,29 +180,35 @@ namespace RMS.Tests
         public void Trade_modification_lists_loaded_trades_by_segment()
         {
             Variables.cNSEEQTrade.Add(new NSEEQTrade { Segment = "NSEEQ", ClientCode = "TM1", OrgClientCode = "TM1", TradeNo = "9001", Symbol = "TESTSYM" });
-            using (var form = new frmTradeModification())
+            Assert.Empty(Ui.Answering(() =>
             {
-                form.Show();
-                Ui.Field<ComboBox>(form, "comboBox1").SelectedItem = "NSEEQ";
-                Ui.Field<ComboBox>(form, "comboBox2").SelectedItem = "CLIENTCODE";
-                Ui.Field<TextBox>(form, "textBox1").Text = "tm1";
-                Ui.Field<Button>(form, "button1").PerformClick();
-                var rows = (List<TradeModify>)Ui.Field<GridControl>(form, "gridControl1").DataSource;
-                Assert.Equal("9001", rows.Single().TradeNo);
-                Assert.True(Ui.Field<Button>(form, "button2").Enabled);
-            }
+                using (var form = new frmTradeModification())
+                {
+                    form.Show();
+                    Ui.Field<ComboBox>(form, "comboBox1").SelectedItem = "NSEEQ";
+                    Ui.Field<ComboBox>(form, "comboBox2").SelectedItem = "CLIENTCODE";
+                    Ui.Field<TextBox>(form, "textBox1").Text = "tm1";
+                    Ui.Field<Button>(form, "button1").PerformClick();
+                    var rows = (List<TradeModify>)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                    Assert.Equal("9001", rows.Single().TradeNo);
+                    Assert.True(Ui.Field<Button>(form, "button2").Enabled);
+                }
+            }));
         }
 
         [Fact]
         public void Update_from_databases_lists_the_db_links()
         {
-            using (var form = new UpdateFromDataBase())
+            var hosts = Db.Query("select host from USER_DB_LINKS where USERNAME = 'SYSADM'").Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim().ToUpper());
+            Assert.Contains("BACKOFFICE", hosts);
+            Assert.Empty(Ui.Answering(() =>
             {
-                var links = (System.Collections.IList)Ui.Field<GridControl>(form, "gridControl1").DataSource;
-                var hosts = Db.Query("select host from USER_DB_LINKS where USERNAME = 'SYSADM'").Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim().ToUpper());
-                Assert.NotEmpty(hosts);
-                Assert.Equal(hosts, links.Cast<object>().Select(l => TypeDescriptor.GetProperties(l)["DBname"].GetValue(l)));
-            }
+                using (var form = new UpdateFromDataBase())
+                {
+                    var links = (System.Collections.IList)Ui.Field<GridControl>(form, "gridControl1").DataSource;
+                    Assert.Equal(hosts, links.Cast<object>().Select(l => TypeDescriptor.GetProperties(l)["DBname"].GetValue(l)));
+                }
+            }));
         }
 
         [Fact]

@@ -62,7 +62,8 @@ namespace RMS
             Functions.Loadrate();
             Functions.Loadrate1();
             // One importer per trade file of RMSC_FILE_DETAIL; their shared timer watches the files
-            // and imports what is appended.
+            // and imports what is appended, TradeBatch lines a read.
+            Variables.TradeBatch = int.Parse(ConfigurationManager.AppSettings["TradeBatch"]);
             Variables.objtrade1 = Variables.objtrade.Select(t => new clTradeImportMaster1
             {
                 FileId = t.FileId, FilePath = t.FilePath, Description = t.Description, FileImported = t.FileImported, FileSize = t.FileSize,
