@@ -9,7 +9,7 @@ using DevExpress.Utils;
 namespace DevExpress.DalratraGrid.Columns
 {
     public enum FilterPopupMode { Default, CheckedList }
-    public enum FixedStyle { None, Left, Right }
+    public enum FixedStyle { None, Left }
 
     public class OptionsColumn
     {

@@ -6,11 +6,11 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { Default, True, False }
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
-    public enum WordWrap { Default, Wrap, NoWrap }
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum DefaultBoolean { Default, True }
+    public enum HorzAlignment { Default, Center }
+    public enum VertAlignment { Default, Center }
+    public enum WordWrap { Default, Wrap }
+    public enum FormatType { None, Numeric }
 
     public class FormatInfo
     {
@@ -68,8 +68,8 @@ namespace DevExpress.Utils.Menu
 
 namespace DevExpress.Data
 {
-    public enum SummaryItemType { None, Sum, Min, Max, Count, Average, Custom }
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public enum SummaryItemType { None, Sum }
+    public enum UnboundColumnType { Bound, Decimal, String }
 }
 
 namespace DevExpress.DalratraEditors

@@ -29,21 +29,18 @@ namespace DevExpress.DalratraGrid.Views.Base
         public void EndInit() { }
     }
 
+    // The argument type of 007's (unwired) cell-change handler.
     public class CellValueChangedEventArgs : EventArgs
     {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
-        public int RowHandle { get; }
-        public GridColumn Column { get; }
-        public object Value { get; }
+        public int RowHandle { get; set; }
     }
-    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 }
 
 namespace DevExpress.DalratraGrid.Views.Grid
 {
     using DevExpress.DalratraGrid.Views.Base;
 
-    public enum GridMenuType { User, Column, Row }
+    public enum GridMenuType { Column, Row }
 
     public class RowClickEventArgs : MouseEventArgs
     {
@@ -107,7 +104,6 @@ namespace DevExpress.DalratraGrid.Views.Grid
         public event EventHandler StartSorting;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowClickEventHandler RowClick;
-        public event CellValueChangedEventHandler CellValueChanged;
 
         DataGridView Grid => GridControl?.Grid;
         BindingSource Source => GridControl?.Source;
@@ -120,10 +116,6 @@ namespace DevExpress.DalratraGrid.Views.Grid
             {
                 if (e.Button == MouseButtons.Right) ShowMenu(e.RowIndex < 0 ? GridMenuType.Column : GridMenuType.Row, ColumnAt(e.ColumnIndex));
                 else if (e.RowIndex >= 0) RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
-            };
-            g.CellValueChanged += (s, e) =>
-            {
-                if (e.RowIndex >= 0) CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, ColumnAt(e.ColumnIndex), g[e.ColumnIndex, e.RowIndex].Value));
             };
             g.CellFormatting += (s, e) =>
             {
@@ -191,9 +183,7 @@ namespace DevExpress.DalratraGrid.Views.Grid
             if (h.Options.UseFont && h.Font != null) hs.Font = h.Font;
             if (h.Options.UseTextOptions)
             {
-                int col = h.TextOptions.HAlignment == HorzAlignment.Center ? 1 : h.TextOptions.HAlignment == HorzAlignment.Far ? 2 : 0;
-                int row = h.TextOptions.VAlignment == VertAlignment.Top ? 0 : h.TextOptions.VAlignment == VertAlignment.Bottom ? 2 : 1;
-                hs.Alignment = (DataGridViewContentAlignment)(1 << (row * 4 + col));
+                hs.Alignment = h.TextOptions.HAlignment == HorzAlignment.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
                 hs.WrapMode = h.TextOptions.WordWrap == WordWrap.Wrap ? DataGridViewTriState.True : DataGridViewTriState.NotSet;
             }
             g.AlternatingRowsDefaultCellStyle.BackColor = OptionsView.EnableAppearanceOddRow && Appearance.OddRow.Options.UseBackColor ? Appearance.OddRow.BackColor : Color.Empty;

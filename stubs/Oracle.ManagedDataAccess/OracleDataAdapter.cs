@@ -1,19 +1,16 @@
 // Stands in for Oracle.ManagedDataAccess.Client.OracleDataAdapter (ODP.NET): fills DataSets from MariaDB
 // and, once an OracleCommandBuilder is attached, writes their changes back.
-using System;
 using System.Data;
 using MySqlConnector;
 
 namespace Oracle.ManagedDataAccess.Client
 {
-    public sealed class OracleDataAdapter : IDisposable
+    public sealed class OracleDataAdapter
     {
         private MySqlDataAdapter inner;
         internal OracleCommandBuilder Builder;
 
         public OracleCommand SelectCommand { get; set; }
-
-        public OracleDataAdapter() { }
 
         public OracleDataAdapter(OracleCommand selectCommand)
         {
@@ -38,7 +35,5 @@ namespace Oracle.ManagedDataAccess.Client
             using (Builder == null ? null : new MySqlCommandBuilder(inner))
                 return OracleSql.Run(() => inner.Update(dataSet, srcTable));
         }
-
-        public void Dispose() => inner?.Dispose();
     }
 }

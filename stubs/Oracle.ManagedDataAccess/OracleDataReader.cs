@@ -27,18 +27,13 @@ namespace Oracle.ManagedDataAccess.Client
             }
         }
 
-        public bool HasRows => rows.Count > 0;
-        public int FieldCount => names.Count;
         public bool Read() => ++pos < rows.Count;
         public object this[int i] => rows[pos][i];
         public object this[string name] => this[GetOrdinal(name)];
-        public object GetValue(int i) => this[i];
-        public string GetName(int i) => names[i];
-        public string GetString(int i) => (string)this[i];
         public DateTime GetDateTime(int i) => (DateTime)this[i];
         public bool IsDBNull(int i) => this[i] is DBNull;
 
-        public int GetOrdinal(string name)
+        private int GetOrdinal(string name)
         {
             int i = names.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
             if (i < 0) throw new IndexOutOfRangeException(name);

@@ -6,11 +6,8 @@ namespace Oracle.ManagedDataAccess.Client
 {
     public sealed class OracleException : DbException
     {
-        public int Number { get; }
-
-        internal OracleException(string message, int number, Exception inner) : base(message, inner)
+        internal OracleException(string message, Exception inner) : base(message, inner)
         {
-            Number = number;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         public OracleParameter Add(string name, OracleDbType dbType, object val, ParameterDirection dir)
         {
-            var p = new OracleParameter(name, val) { OracleDbType = dbType, Direction = dir };
+            var p = new OracleParameter(name, val);
             Add(p);
             return p;
         }

@@ -192,7 +192,7 @@ namespace Oracle.ManagedDataAccess.Client
             }
             catch (MySqlException e)
             {
-                throw new OracleException(e.Message, e.Number, e);
+                throw new OracleException(e.Message, e);
             }
         }
     }

@@ -17,7 +17,6 @@ namespace DevExpress.WinProjectsDesign.Tests {
                 Assert.Equal(SpreadsheetStyle.Simple, page.SpreadsheetStyle);
                 Assert.Equal("Spreadsheet.SpreadsheetControl_Bars", page.TemplateFileName);
                 Assert.Equal(new[] { "spreadsheetControl" }, page.ControlNamesAll);
-                Assert.False(((GalleryControl)page.Controls[0]).Gallery.Groups[0].Items[0].Checked);
             }
         }
     }

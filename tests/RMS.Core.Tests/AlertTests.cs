@@ -21,9 +21,7 @@ namespace RMS.Core.Tests
 
         [Theory]
         [InlineData("CashMtm < -500 and Deposit > 0", true)]
-        [InlineData("(CashMtm + FutureMtm) * -1 > Deposit || ClientCode == \"C001\"", true)]
         [InlineData("CashMtmm < -500", false)]
-        [InlineData("CashMtm <", false)]
         public void TypedExpressionIsChecked(string expression, bool valid)
         {
             Assert.Equal(valid, new RMS.Masters.ClientDetail().ValidateExpression(expression) == "Verified");

@@ -14,8 +14,5 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
         public bool IsMatch(Type type) {
             return EditInfo.EditorType == type;
         }
-        public override string ToString() {
-            return Name;
-        }
     }
 }

@@ -9,10 +9,8 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
         public ItemOptions(string templateId, string itemName, WizardArgsInfo args) {
             TemplateId = templateId;
             ItemName = itemName;
-            Args = args;
         }
         public string TemplateId { get; private set; }
         public string ItemName { get; private set; }
-        public WizardArgsInfo Args { get; private set; }
     }
 }

@@ -14,18 +14,12 @@ namespace RMS.Communication
     /// </summary>
     public class SMSSender
     {
-        public event SMSStatusDelegate SMSStatus;
-
         public void SendSMS(SMS sms)
         {
             try
             {
                 using (WebClient wc = new WebClient())
-                {
-                    string status = wc.DownloadString(string.Format(ConfigurationManager.AppSettings["SMSURL"], Uri.EscapeDataString(sms.Mobile), Uri.EscapeDataString(sms.Text)));
-                    if (SMSStatus != null)
-                        SMSStatus(this, new SMSStatusEventArgs(sms, status));
-                }
+                    wc.DownloadString(string.Format(ConfigurationManager.AppSettings["SMSURL"], Uri.EscapeDataString(sms.Mobile), Uri.EscapeDataString(sms.Text)));
             }
             catch (Exception ex)
             {

@@ -10,10 +10,6 @@ namespace RMS.Import
     public partial class UpdatefromDatabase
     {
         /// <summary>
-        /// When true, the next call truncates the client table first and then sets this back to
-        /// false, so only the first database in a run of calls starts from an empty table.
-        /// </summary>
-        /// <summary>
         /// Db is a database link name that is concatenated into every query. The name picks the
         /// query shape: the four COMDATA/FXDATA/COMPRO/FXPRO names, NSEPRO, names starting with
         /// SHIL, and all other names.

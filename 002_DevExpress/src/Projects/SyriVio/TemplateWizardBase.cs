@@ -147,7 +147,7 @@ namespace DevExpress.Projects.SyriVio {
 			settings = SettingsExtractor.ExtractFromReplacements(this.TemplateType, replacements);
 			projectNameStorageCore = CreateProjectNameStorage(this);
 			GalleryCommandResult result = CreateCommandRunner().RunCommand(replacements);
-			// Stop ends the run without showing any dialog.
+			// Processed ends the run without showing any dialog.
 			if(result == GalleryCommandResult.Processed) return;
 			OnRunStarted();
 			// The shared data model cache is cleared only after a Continue run; other results keep

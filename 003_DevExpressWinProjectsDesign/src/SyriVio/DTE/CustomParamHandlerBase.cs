@@ -10,7 +10,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
     [System.CLSCompliant(false)]
     public abstract class CustomParamHandlerBase {
         protected CustomParamHandlerBase(string dir, XElement element, TemplateLanguage language) {
-            Dir = dir;
             Element = element;
             Language = language;
         }
@@ -25,7 +24,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
             Element.SetAttributeValue("Value", GetValue(extension, args, (string)Element.Attribute("Name"), (string)Element.Attribute("Value")));
         }
         protected abstract string GetValue(IGalleryExtension extension, GalleryExtensionArgs args, string name, string value);
-        protected string Dir { get; private set; }
         protected XElement Element { get; private set; }
         protected TemplateLanguage Language { get; private set; }
     }

@@ -8,15 +8,9 @@ namespace DevExpress.SyriVio.Extensions {
         }
         public GalleryExtensionArgs(object dte, string itemName, object template, IGalleryContext parentContext, IGalleryExtension extensionObj) {
             DTE = dte;
-            ItemName = itemName;
             Template = template;
-            ParentContext = parentContext;
-            ExtensionObj = extensionObj;
         }
         public object DTE { get; private set; }
-        public string ItemName { get; private set; }
         public object Template { get; private set; }
-        public IGalleryContext ParentContext { get; private set; }
-        public IGalleryExtension ExtensionObj { get; private set; }
     }
 }
