@@ -66,7 +66,7 @@ namespace BackOffice.Tests
             Send("DEM^NSEEQ^C1^INFY^10^10^0^10^EQ^INFY^EQ^^^^0^INE009A01021^0");
             Assert.Equal(c1 + 250, Deposit("C1", c1 + 250));
             Assert.Equal(c2 + 60, Deposit("C2", c2 + 60));
-            for (int i = 0; i < 50 && !Variables.cEQHolding.ContainsKey("C1INE009A01021NSEEQ"); i++)
+            for (int i = 0; i < 50 && (Variables.cEQHolding == null || !Variables.cEQHolding.ContainsKey("C1INE009A01021NSEEQ")); i++)
                 Thread.Sleep(200);
             Assert.Equal(10, Variables.cEQHolding["C1INE009A01021NSEEQ"].Ben_Holding);
             Assert.Equal(shown + 3, ((ListBox)form.Controls[0]).Items.Count);

@@ -68,9 +68,9 @@ namespace NotisApi.Tests
             Directory.SetCurrentDirectory(dir);
             File.WriteAllText("exchange.txt", string.Format(trade, 1) + "\n");
             HttpListener exchange = StartExchange(seg, Path.Combine(dir, "exchange.txt"), out string baseadd);
-            // What lic and Form1 set before a segment starts.
+            // What lic and Form1 set before a segment starts; a first start stores no FILE value,
+            // so the trade file is written by default.
             Variables.MemberId = "12345";
-            Variables.WriteFile = true;
             Variables.nseeq = new Dictionary<int, Nsecmsymbol>();
             Variables.noofrecs = new Dictionary<string, segmentrecs> { { seg, new segmentrecs(0) } };
             NotisApiReader reader = new NotisApiReader("12345", "U1", "PW", baseadd, seg, "1");

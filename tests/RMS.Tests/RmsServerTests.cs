@@ -53,6 +53,10 @@ namespace RMS.Tests
         }
     }
 
+    // One server a test run: every test class that needs it joins this collection.
+    [CollectionDefinition("Server")]
+    public class ServerCollection : ICollectionFixture<ServerFixture> { }
+
     static class Db
     {
         public static void Exec(string sql, params object[] values)
@@ -114,7 +118,8 @@ namespace RMS.Tests
         }
     }
 
-    public class ServerTests : IClassFixture<ServerFixture>
+    [Collection("Server")]
+    public class ServerTests
     {
         [Fact]
         public void Main_window_opens_each_admin_screen()

@@ -14,8 +14,8 @@ namespace RMS.Notis
     public class Variables
     {
         public static string baseRegistryKey = RMS.Global.Variables.baseRegistryKey;
-        public static bool WriteFile;
-        public static bool Writedump;
+        public static bool WriteFile = true;
+        public static bool Writedump = true;
         public static Dictionary<string, segmentrecs> noofrecs;
         public static Dictionary<int, Nsecmsymbol> nseeq;
         public static string MemberId;
