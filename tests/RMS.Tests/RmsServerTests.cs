@@ -139,46 +139,57 @@ namespace RMS.Tests
         }
 
         [Fact]
-        public void Deposit_editor_shows_the_rows_and_saves_an_added_one()
+        public void Deposit_editor_saves_an_added_a_changed_and_a_deleted_row()
         {
-            Db.Exec("delete from RMSC_DEPOSIT where CLIENTCD in ('TD1', 'TD2')");
-            Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT_NSEEQ) values ('TD1', 100)");
+            Db.Exec("delete from RMSC_DEPOSIT where CLIENTCD in ('TD1', 'TD2', 'TD3')");
+            Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT_NSEFO) select 'TD1', 80000 from dual union all select 'TD3', 5 from dual");
             Assert.Equal(new[] { "Update Successfully" }, Ui.Answering(() =>
             {
-                using (var form = new frmClientDeposit())
+                using (var main = new frmMain())
                 {
-                    form.Show();
-                    var table = (DataTable)Ui.Field<GridControl>(form, "gridControl1").DataSource;
-                    Assert.Contains(table.Rows.Cast<DataRow>(), r => (string)r["CLIENTCD"] == "TD1");
+                    var form = Screens.Open<frmClientDeposit>(main, "Client Deposit Editor");
+                    var grid = Ui.Field<GridControl>(form, "gridControl1");
+                    DataView rows = ((DataTable)grid.DataSource).DefaultView;
                     Ui.Field<Button>(form, "button3").PerformClick();
-                    DataRowView added = table.DefaultView[table.DefaultView.Count - 1];
+                    DataRowView added = rows[rows.Count - 1];
                     added["CLIENTCD"] = "TD2";
                     added["DEPOSIT_NSEEQ"] = 250;
                     added.EndEdit();
+                    DataRowView changed = rows.Cast<DataRowView>().Single(r => (string)r["CLIENTCD"] == "TD1");
+                    changed["DEPOSIT_NSEFO"] = 95000;
+                    changed.EndEdit();
+                    Screens.ClickRow(grid, rows.Cast<DataRowView>().ToList().FindIndex(r => (string)r["CLIENTCD"] == "TD3"));
+                    Ui.Field<Button>(form, "button2").PerformClick();
                     Ui.Field<Button>(form, "button4").PerformClick();
                 }
             }));
-            Assert.Equal(250m, Convert.ToDecimal(Db.Query("select DEPOSIT_NSEEQ from RMSC_DEPOSIT where CLIENTCD = 'TD2'").Rows[0][0]));
+            var saved = Db.Query("select CLIENTCD, nvl(DEPOSIT_NSEEQ, 0) + nvl(DEPOSIT_NSEFO, 0) from RMSC_DEPOSIT where CLIENTCD like 'TD_' order by CLIENTCD").Rows.Cast<DataRow>();
+            Assert.Equal(new[] { "TD1 95000", "TD2 250" }, saved.Select(r => r[0] + " " + Convert.ToDecimal(r[1])));
         }
 
         [Fact]
-        public void Rate_screen_applies_a_csv_file_to_the_rates_in_memory()
+        public void Rate_screen_applies_a_csv_file_with_a_blank_line_and_updates_again()
         {
             Variables.cNSEEQRateSymbol["TESTSYMEQ"] = new NSEEQRate { ISINCode = "INTEST000001", Ltp = 10 };
+            Variables.cNSEEQRateSymbol["TESTSYM2EQ"] = new NSEEQRate { ISINCode = "INTEST000002", Ltp = 10 };
             string csv = Path.GetTempFileName();
-            File.WriteAllText(csv, "TESTSYM,EQ,EQ,123.45\n");
-            Assert.Equal(new[] { "Updated" }, Ui.Answering(() =>
+            Assert.Equal(new[] { "Updated", "Updated" }, Ui.Answering(() =>
             {
-                using (var form = new frmUpdaterate())
+                using (var main = new frmMain())
                 {
-                    form.Show();
+                    var form = Screens.Open<frmUpdaterate>(main, "Update Rate Mannual");
                     Ui.Field<RadioButton>(form, "rbnseeq").Checked = true;
                     Ui.Field<CheckBox>(form, "cbcmmtm").Checked = true;
-                    Ui.Field<TextBox>(form, "txtpath").Text = csv;
-                    Ui.Field<Button>(form, "button1").PerformClick();
+                    foreach (string text in new[] { "TESTSYM,EQ,EQ,123.45\n\nTESTSYM2,EQ,EQ,67.8\n", "TESTSYM,EQ,EQ,130\n" })
+                    {
+                        File.WriteAllText(csv, text);
+                        Ui.Field<TextBox>(form, "txtpath").Text = csv;
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
                 }
             }));
-            Assert.Equal(123.45, Variables.cNSEEQRateSymbol["TESTSYMEQ"].Ltp);
+            Assert.Equal(130, Variables.cNSEEQRateSymbol["TESTSYMEQ"].Ltp);
+            Assert.Equal(67.8, Variables.cNSEEQRateSymbol["TESTSYM2EQ"].Ltp);
         }
 
         [Fact]

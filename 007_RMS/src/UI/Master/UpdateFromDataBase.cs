@@ -478,10 +478,11 @@ namespace RMS.UI.Master
                     string[] RMTLCODE = new string[i];
                     string[] REMARKS = new string[i];
                     string[] SMSSEND = new string[i];
+                    string[] RECTYPE = new string[i];
                     // Each branch here must match the count branch above it.
                     if (Db.ToUpper() == "COMDATA" || Db.ToUpper() == "FXDATA" || Db.ToUpper() == "FXPRO" || Db.ToUpper() == "COMPRO") {
                         // distinct shortcode is considered , logic used in ALL client FO_NET option
-                        oracleCommand = new OracleCommand("select PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                        oracleCommand = new OracleCommand("select " + (Db.ToUpper().StartsWith("CO") ? "3" : "2") + " rectype,PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                          ",BRANCHIND_SUB SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,RMTLCODE,REMARKS,NVL(SMSSEND,'N') SMSSEND from partymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM BRANCHMST@" + Db +
                                                           ") B," +
                                                           "(SELECT  DISTINCT PARTY_CD,NVL(SHORTCODE,PARTY_CD)  SHORTCODE FROM " +
@@ -492,7 +493,7 @@ namespace RMS.UI.Master
                     else if (Db.ToUpper() == "NSEPRO") {
                         // NSEPRO has no RMTLCODE or SMSSEND columns here, so literals keep every
                         // column name the reader expects.
-                        oracleCommand = new OracleCommand("select PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                        oracleCommand = new OracleCommand("select '1' rectype,PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                          ",SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,'' RMTLCODE,REMARKS,'' AS SMSSEND from partymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM BRANCHMST@" + Db +
                                                          ") B" +
                                                          " WHERE CODE=BRANCHIND and groupcode='Sundry Debtors/Creditors' and nvl(acstatus,'Enable') like 'Enable%'", oracleConnection);
@@ -501,28 +502,28 @@ namespace RMS.UI.Master
                     else if (Db.ToUpper() == "ZENDETIA" || Db.ToUpper() == "ELBELIO")
                     {
                         // distinct shortcode is considered , logic used in ALL client FO_NET option
-                        oracleCommand = new OracleCommand(" select PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                        oracleCommand = new OracleCommand(" select '3' rectype,PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                         ",BRANCHIND_SUB SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,RMTLCODE,REMARKS,NVL(SMSSEND,'N') SMSSEND from COpartymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM COBRANCHMST@" + Db +
                                                          ") B," +
                                                          "(SELECT  DISTINCT PARTY_CD,NVL(SHORTCODE,PARTY_CD)  SHORTCODE FROM " +
                                                          " COPARTYMST_FIXES@" + Db + " WHERE NVL(ACSTATUS,'Enable') LIKE 'Enable%') C " +
                                                          " WHERE CODE=BRANCHIND AND PARTY_CD=PAR_CODE and groupcode='Sundry Debtors/Creditors' " +
                                                          " UNION ALL " +
-                                                         " select PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                                                         " select '2' rectype,PAR_CODE,PAR_NAME,nvl(SHORTCODE,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                         ",BRANCHIND_SUB SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,RMTLCODE,REMARKS,NVL(SMSSEND,'N') SMSSEND from FXpartymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM FXBRANCHMST@" + Db +
                                                          ") B," +
                                                          "(SELECT  DISTINCT PARTY_CD,NVL(SHORTCODE,PARTY_CD)  SHORTCODE FROM " +
                                                          " FXPARTYMST_FIXES@" + Db + " WHERE NVL(ACSTATUS,'Enable') LIKE 'Enable%') C " +
                                                          " WHERE CODE=BRANCHIND AND PARTY_CD=PAR_CODE and groupcode='Sundry Debtors/Creditors' " +
                                                          " UNION ALL " +
-                                                         " select PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                                                         " select '1' rectype,PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                          ",SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,RMTLCODE,REMARKS, NVL(SMSSEND,'N') SMSSEND from partymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM BRANCHMST@" + Db +
                                                          ") B" +
                                                          " WHERE CODE=BRANCHIND and groupcode='Sundry Debtors/Creditors' and nvl(acstatus,'Enable') like 'Enable%' ", oracleConnection);
                     }
                     else
                     {
-                        oracleCommand = new OracleCommand("select PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
+                        oracleCommand = new OracleCommand("select '1' rectype,PAR_CODE,PAR_NAME,nvl(SHORTNM,PAR_CODE)SHORTNM,PAR_ADD1,PAR_ADD2,PAR_ADD3,PAR_ADD4,PINCODE, PHNOS,MOBILENO,EMAILNO,BRANCHIND" +
                                                          ",SUBBRANCHIND,GROUPCLIENT,MOBILENOS,CATG,B.REGIONCODE REGIONID,RMTLCODE,REMARKS, NVL(SMSSEND,'N') SMSSEND from partymst@" + Db + ", (SELECT CODE ,nvl(REGIONCODE,'NOREGION') REGIONCODE FROM BRANCHMST@" + Db +
                                                          ") B" +
                                                          " WHERE CODE=BRANCHIND and groupcode='Sundry Debtors/Creditors' and nvl(acstatus,'Enable') like 'Enable%'", oracleConnection);
@@ -550,6 +551,7 @@ namespace RMS.UI.Master
                         RMTLCODE[count] = oracleDataReader["RMTLCODE"].ToString();
                         REMARKS[count] = oracleDataReader["REMARKS"].ToString();
                         SMSSEND[count] = oracleDataReader["SMSSEND"].ToString();
+                        RECTYPE[count] = oracleDataReader["RECTYPE"].ToString();
                         count++;
                         // Rows go to the database in batches of 50000. With 120000 rows, calls go
                         // out after rows 50000 and 100000, and the call after the loop sends the
@@ -602,6 +604,8 @@ namespace RMS.UI.Master
 
                                 oracleCommand2.Parameters.Add("pSMSSEND",
                                   OracleDbType.Varchar2, ParameterDirection.Input).Value = SMSSEND;
+                                oracleCommand2.Parameters.Add("pRECTYPE",
+                                  OracleDbType.Varchar2, ParameterDirection.Input).Value = RECTYPE;
                                 
 
                                 // ArrayBindCount limits the call to the first count entries of
@@ -609,7 +613,7 @@ namespace RMS.UI.Master
                                 // from the previous batch, and this keeps them from being sent
                                 // twice.
                                 oracleCommand2.ArrayBindCount = count;
-                                oracleCommand2.CommandText = "begin RMSPARTYMSTUPDATE(:pPAR_CODE,:pPAR_NAME,:pSHORTNM,:pPAR_ADD1,:pPAR_ADD2,:pPAR_ADD3,:pPAR_ADD4,:pPINCODE,:pPHNOS,:pMOBILENO,:pEMAILNO,:pBRANCHIND,:pSUBBRANCHIND,:pGROUPCLIENT,:pMOBILENOS,:pCATG,:pREGIONID,:pRMTLCODE,:pREMARKS,:pSMSSEND); end;";
+                                oracleCommand2.CommandText = "begin RMSPARTYMSTUPDATE(:pPAR_CODE,:pPAR_NAME,:pSHORTNM,:pPAR_ADD1,:pPAR_ADD2,:pPAR_ADD3,:pPAR_ADD4,:pPINCODE,:pPHNOS,:pMOBILENO,:pEMAILNO,:pBRANCHIND,:pSUBBRANCHIND,:pGROUPCLIENT,:pMOBILENOS,:pCATG,:pREGIONID,:pRMTLCODE,:pREMARKS,:pSMSSEND,:pRECTYPE); end;";
 
                                 // A failed batch is logged and reported, and reading goes on with
                                 // the next batch. Rows of the failed batch are not written, while
@@ -678,11 +682,13 @@ namespace RMS.UI.Master
                                 OracleDbType.Varchar2, ParameterDirection.Input).Value = REMARKS;
                             oracleCommand2.Parameters.Add("pSMSSEND",
                                   OracleDbType.Varchar2, ParameterDirection.Input).Value = SMSSEND;
+                            oracleCommand2.Parameters.Add("pRECTYPE",
+                                  OracleDbType.Varchar2, ParameterDirection.Input).Value = RECTYPE;
 
 
                             oracleCommand2.ArrayBindCount = count;
                             oracleCommand2.CommandText =
-                                "begin RMSPARTYMSTUPDATE(:pPAR_CODE,:pPAR_NAME,:pSHORTNM,:pPAR_ADD1,:pPAR_ADD2,:pPAR_ADD3,:pPAR_ADD4,:pPINCODE,:pPHNOS,:pMOBILENO,:pEMAILNO,:pBRANCHIND,:pSUBBRANCHIND,:pGROUPCLIENT,:pMOBILENOS,:pCATG,:pREGIONID,:pRMTLCODE,:pREMARKS,:pSMSSEND); end;";
+                                "begin RMSPARTYMSTUPDATE(:pPAR_CODE,:pPAR_NAME,:pSHORTNM,:pPAR_ADD1,:pPAR_ADD2,:pPAR_ADD3,:pPAR_ADD4,:pPINCODE,:pPHNOS,:pMOBILENO,:pEMAILNO,:pBRANCHIND,:pSUBBRANCHIND,:pGROUPCLIENT,:pMOBILENOS,:pCATG,:pREGIONID,:pRMTLCODE,:pREMARKS,:pSMSSEND,:pRECTYPE); end;";
                             try {
                                 if (count > 0) {
                                     oracleCommand2.ExecuteNonQuery();

@@ -67,7 +67,7 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[0] != null || str[0] != string.Empty)
+                                if (str[0] != null && str[0] != string.Empty)
                                 {
                                     // The rate key is symbol and series joined with no separator,
                                     // so "ABC" and "EQ" give "ABCEQ".
@@ -131,7 +131,7 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null || str[1] != string.Empty)
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
                                     if (Variables.cNSEEQRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim()))
                                     {
@@ -194,7 +194,7 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null || str[1] != string.Empty)
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
                                     // Futures carry no strike or option type in the file, so they
                                     // are keyed with OptionType "FX" and strike "0.00". Position
@@ -249,7 +249,7 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null || str[1] != string.Empty)
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
                                     string StrikePrice = "0.00", OptionType = "FX";
 
@@ -303,7 +303,7 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null || str[1] != string.Empty)
+                            if (str[1] != null && str[1] != string.Empty)
                             {
                                 string StrikePrice = "0.0000", OptionType = "FX";
 
@@ -350,7 +350,7 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null || str[1] != string.Empty)
+                            if (str[1] != null && str[1] != string.Empty)
                             {
                                 string StrikePrice = "0.0000", OptionType = "FX";
 
@@ -399,7 +399,7 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null || str[1] != string.Empty)
+                            if (str[1] != null && str[1] != string.Empty)
                             {
                                 string StrikePrice = "0.0000", OptionType = "FX";
 
