@@ -53,6 +53,23 @@ namespace DevExpress.Projects.Tests {
             Assert.Equal(0xCBF43926U, BitConverter.ToUInt32(File.ReadAllBytes(path), 14));
         }
 
+        /// <summary>
+        /// The package folder gets the manifest with its placeholders replaced, the content types
+        /// and the item template zip.
+        /// </summary>
+        [Fact]
+        public void CreatePackageWritesManifestAndContentTypes() {
+            Storage.Files = new[] { new FileDescriptor { FileName = "Form.cs", FileContent = new byte[] { 1 } } };
+            string dir = TempPath(), root = Path.Combine(dir, "DevExpress.TemplateGallery.v16.2");
+            new VSIXInstallHelper(new InstallInfo(new VisualStudioConfiguration_14_0(), dir, TemplateType.Item, SupportedLanguage.CS, new Generator(), "T", "T.v16.2.zip")).CreatePackage();
+            string manifest = File.ReadAllText(Path.Combine(root, "extension.vsixmanifest"));
+            Assert.DoesNotContain("$", manifest);
+            Assert.Contains("<Identifier Id=\"DevExpress.TemplateGallery.v16.2\">", manifest);
+            Assert.Contains("<VisualStudio Version=\"14.0\">", manifest);
+            Assert.Contains("Extension=\"zip\"", File.ReadAllText(Path.Combine(root, "[Content_Types].xml")));
+            Assert.Single(Directory.GetFiles(Path.Combine(root, "ItemTemplates"), "T.v16.2.zip", SearchOption.AllDirectories));
+        }
+
         [Fact]
         public void DecompressReadsOtherWritersZipAndSkipsEntriesOutsideTarget() {
             string zipPath = TempPath() + ".zip", target = TempPath();

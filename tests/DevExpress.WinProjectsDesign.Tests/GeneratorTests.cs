@@ -61,6 +61,12 @@ namespace DevExpress.WinProjectsDesign.Tests {
             Assert.DoesNotContain("class MyEditPainter", code);
         }
         [Fact]
+        public void CustomEditorWithViewInfoButNoPainterNamesNoButtonObjectPainter() {
+            string code = CreateEditor(false, "PopupContainerEdit", false);
+            Assert.Contains("public class MyEditViewInfo : PopupBaseEditViewInfo\n", code);
+            Assert.DoesNotContain("ButtonObjectPainter", code);
+        }
+        [Fact]
         public void CustomEditorOnPlainPopupEditorExtendsThePopupForm() {
             var editors = EditorRegistrationInfo.Default.Editors;
             if(!editors.Exists(x => x.Name == "PopupBaseEdit"))

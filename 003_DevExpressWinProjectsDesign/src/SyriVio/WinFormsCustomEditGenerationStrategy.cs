@@ -39,8 +39,6 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
                 CreateViewInfoType(editorType);
             if (this.Options.AllowCreatePainter) {
                 CreatePainterType(editorType);
-                // The object painter class is only created when painters are allowed. The view
-                // info's activation method checks ShouldCreateObjectPainter alone.
                 if (this.Options.ShouldCreateObjectPainter())
                     CreateObjectPainterType(editorType);
             }

@@ -61,10 +61,10 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
         }
         /// <summary>
         /// The drop-down button of a popup editor is drawn by an object painter, which the view
-        /// info creates.
+        /// info creates; it is generated only together with the painter.
         /// </summary>
         public bool ShouldCreateObjectPainter() {
-            return AllowCreateViewInfo && EditorHasPopupForm;
+            return AllowCreateViewInfo && AllowCreatePainter && EditorHasPopupForm;
         }
         public string GetObjectPainterTypeName() { return EditorClassName + "ButtonObjectPainter"; }
         public string GetObjectPainterBaseTypeName() { return "SkinEditorButtonPainter"; }
