@@ -22,8 +22,8 @@ using Xunit;
 
 namespace RMS.Tests
 {
-    // Right behind the licence check: the database login the licence would have set, the schema the
-    // code keeps itself, a little start-of-day data, then the one method the check starts.
+    // Right behind the licence check, on a fresh database: what RMS.Global.lic does once its licence
+    // passes, in its order, then the one method the check starts; the test's own input goes in before it.
     public class ServerFixture
     {
         // A trade file of the day, watched by importer 901 (RMSC_FILE_DETAIL, module TRADEIMP).
@@ -32,21 +32,21 @@ namespace RMS.Tests
         public ServerFixture()
         {
             Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+            // The database login, on a fresh database.
             Variables.Db = "ORCL";
             Variables.User = "rms";
             Variables.passwd = "rms";
-            // The schema the code makes (dbmaint), the upgrade and the segments a licence for all of
-            // them enables, then the start of day; they report what they could not do in message
-            // boxes, answered here. A start of day that reports a failure fails every test at once.
-            Ui.Answering(() =>
-            {
-                new dbmaint();
-                new DatabaseMaintenance().UpdateDatabase();
-            }).ForEach(Console.WriteLine);
-            Db.Exec("update rmsc_segment_info set enabled = 1");
+            foreach (DataRow r in Db.Query("select table_name from user_tables").Rows) Db.Exec("drop table " + r[0]);
+            // The schema (dbmaint, then the upgrade), the licensed segments NSEEQ and NSEFO enabled (the
+            // upgrade seeds no row for them) and the others disabled, the validity.
+            new dbmaint();
+            new DatabaseMaintenance().UpdateDatabase();
+            Db.Exec("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('1', 'NSEEQ')");
+            Db.Exec("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('2', 'NSEFO')");
+            Db.Exec("update rmsc_segment_info set enabled = decode(SEGMENT_NAME, 'NSEEQ', 1, 'NSEFO', 1, 0)");
+            Variables.Validity = DateTime.Today.AddYears(1);
             File.WriteAllText(TradeFile, "");
-            Db.Exec("delete from RMSC_FILE_DETAIL where FILEID = 901");
-            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) select 901, 'TRADEIMP', min(SEGMENT_ID), 'test trades', :p0, :p1, 'Y' from RMSC_SEGMENT_INFO",
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (901, 'TRADEIMP', 1, 'test trades', :p0, :p1, 'Y')",
                 Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
             var shown = Ui.Answering(Program.StartServer);
             if (shown.Count > 0) throw new InvalidOperationException(string.Join("\n", shown));

@@ -203,6 +203,7 @@ namespace RMS.Global
             setregistrykey();
             GetRegistrySetting();
 
+            new RMS.DataAccess.dbmaint();
             RMS.DataAccess.DatabaseMaintenance objDm = new RMS.DataAccess.DatabaseMaintenance();
             objDm.UpdateDatabase();
             updateSegmentinfo();

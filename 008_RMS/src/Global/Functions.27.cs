@@ -49,12 +49,17 @@ namespace RMS.Global
         /// <summary>
         /// Delivery margin of physically settled NSE stock options: the percents of the
         /// DELIVERYMARGINRATE setting (default the exchange's 10,25,45,70) apply on the weekdays
-        /// before the current expiry, the last one on the day before expiry.
+        /// before the current expiry, the last one on the day before expiry. The current expiry is
+        /// the nearest NIFTY future's, as Loadrate1 sets CurrentExpiry after the positions; with
+        /// no such contract loaded no rate applies.
         /// </summary>
         public static void loadDeliverymarginrate()
         {
             Variables.dlmarginrate = new ConcurrentDictionary<string, DeliveryMarginRate>();
-            DateTime exp = DateTime.ParseExact(Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture);
+            NSEFORate near = Variables.cNSEFORateSymbol.Values.Where(x => x.Symbol == "NIFTY" && x.OptionType == "FX").OrderBy(x => x.ExpiryDate).FirstOrDefault();
+            if (near == null)
+                return;
+            DateTime exp = near.ExpiryDate;
             DateTime day = exp;
             foreach (string rate in Enumerable.Reverse((ConfigurationManager.AppSettings["DELIVERYMARGINRATE"] ?? "10,25,45,70").Split(',')))
             {
