@@ -75,6 +75,12 @@ CREATE OR REPLACE VIEW cols AS
 -- The exchange holidays; the RMS user reads them through the view rms.holiday, as through a synonym.
 CREATE TABLE IF NOT EXISTS holiday (hdate DATE PRIMARY KEY);
 CREATE OR REPLACE VIEW rms.holiday AS SELECT hdate FROM holiday;
+-- The clearing corporations' fund allocation upload (one comma-separated export line a row); the RMS
+-- user reads it through the view rms.ccfundupload (Functions.GetAllocationData, IRmsService1.GetFunds).
+CREATE TABLE IF NOT EXISTS ccfundupload (
+  funddate DATE, clgcorp VARCHAR2(10), cmcode VARCHAR2(10), export VARCHAR2(400), batchno VARCHAR2(20),
+  expstatus VARCHAR2(20));
+CREATE OR REPLACE VIEW rms.ccfundupload AS SELECT * FROM ccfundupload;
 CREATE TABLE IF NOT EXISTS partymst (
   par_code VARCHAR2(10) PRIMARY KEY, par_name VARCHAR2(100), shortnm VARCHAR2(30),
   par_add1 VARCHAR2(60), par_add2 VARCHAR2(60), par_add3 VARCHAR2(60), par_add4 VARCHAR2(60),

@@ -17,7 +17,12 @@ class MailSink
     {
         outFile = args[1];
         if (args.Length > 2)
-            new Thread(() => Http(int.Parse(args[2]))) { IsBackground = true }.Start();
+        {
+            HttpListener h = new HttpListener();
+            h.Prefixes.Add("http://127.0.0.1:" + args[2] + "/");
+            h.Start();
+            new Thread(() => Http(h)) { IsBackground = true }.Start();
+        }
         TcpListener l = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
         l.Start();
         Console.WriteLine("listening");
@@ -71,11 +76,8 @@ class MailSink
         }
     }
 
-    static void Http(int port)
+    static void Http(HttpListener h)
     {
-        HttpListener h = new HttpListener();
-        h.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        h.Start();
         while (true)
         {
             HttpListenerContext ctx = h.GetContext();

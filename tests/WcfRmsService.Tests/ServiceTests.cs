@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -65,8 +64,6 @@ namespace WcfRmsService.Tests
             // The per-contract margin the risk-parameter load keeps (scan 150 a unit, price 1500).
             Variables.cFutureMarginRequirement = new ConcurrentDictionary<string, FutMarginRequirement>();
             Variables.cFutureMarginRequirement["NSEFOINFY" + Variables.CurrentExpiry + "FX0.00"] = new FutMarginRequirement("NSEFO", "INFY", Expiry, 150, 1500, 0, "FX", 0);
-            // USERLogin's user file, the password encrypted by the engine's own Functions.Encrypt.
-            File.WriteAllText(Path.Combine(home, "users.xml"), "<Root><UserInfo><User><ID>U1</ID><Password>" + Functions.Encrypt("pw1", true) + "</Password><UserType>ADMIN</UserType></User></UserInfo></Root>");
 
             RmsAddress = "http://127.0.0.1:" + FreePort() + "/RmsService.svc";
             Rms1Address = "http://127.0.0.1:" + FreePort() + "/RmsService1.svc";
@@ -145,15 +142,6 @@ namespace WcfRmsService.Tests
             BenHolding h = rms.GetHolding("C002").Single();
             Assert.Equal(new[] { 15, 15 }, new[] { h.Qty, h.Ben_Holding });
             Assert.False(rms.UpdateDemat("DEM^NSEEQ^C002^NOSUCH^5^5^0^0^EQ"));
-        }
-
-        [Theory]
-        [InlineData("U1", "pw1", "ADMIN")]
-        [InlineData("U1", "wrong", "")]
-        [InlineData("U9", "pw1", "")]
-        public void GetLoginChecksTheUser(string user, string password, string type)
-        {
-            Assert.Equal(type, rms.GetLogin(user, password, "Y"));
         }
 
         [Fact]

@@ -53,6 +53,8 @@ namespace RMS
         public static void StartServer()
         {
             Functions.loadconfig();
+            Variables.cEmailSender = new RMS.Communication.EmailSender();
+            Variables.cSMSSender = new RMS.Communication.SMSSender();
             // The day being run is today; each segment's previous business day is the day before,
             // the Friday for a Monday, as the trade-file names count it.
             Variables.BusinessDate = DateTime.Today;

@@ -143,7 +143,7 @@ namespace RMS.Global
 
         /// <summary>
         /// Recomputes the segment's exchange alert (cExchangeAlert, one per segment and type) and
-        /// raises its rules.
+        /// the team alerts, and raises their rules.
         /// </summary>
         public static void calculateExchangealerts(string seg, string segtype)
         {
@@ -156,6 +156,7 @@ namespace RMS.Global
                     alert.calculatefo(new ExchangeAlertEventArg(seg, segtype, null, false));
                 else
                     alert.calculateEQ(new ExchangeAlertEventArg(seg, segtype, null, false));
+                calculateTeamalerts(seg, segtype);
             }
             catch (Exception ex)
             {

@@ -1799,9 +1799,6 @@ namespace RMS.Masters
                         {
                             alerts.Remove(al.id + ClientCode);
                         }
-                        // This return leaves the whole method, not just the current rule. Rules
-                        // after the first already-fired one are not checked on this pass.
-                        return;
                     }
                     else
                     {
