@@ -15,9 +15,8 @@ namespace RMS.Core.Tests
         public void RatePacketChangesLtpAndMtm()
         {
             Day.Start();
-            Functions.initilizevar();
-            new NSEEQTrade("1001,11,INFY,EQ,INFOSYS,RL,RL,1500.00,12345,1,1,10,1500.00,1,C001,TR1,N,,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O1,,11 Dec 2026 09:59:00,111111111111");
-            var pos = Variables.cEQNETPosition.Values.Single(p => p.Client == "C001");
+            new NSEEQTrade(Day.Line("5001,11,INFY,EQ,INFOSYS,RL,RL,1500.00,12345,1,1,10,1500.00,1,B001,TR1,N,,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O1,,11 Dec 2026 09:59:00,111111111111"));
+            var pos = Variables.cEQNETPosition.Values.Single(p => p.Client == "B001");
             Assert.Equal(-1000, pos.MTM);
 
             Broadcast b = new Broadcast();

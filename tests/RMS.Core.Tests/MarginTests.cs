@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using RMS.Global;
-using RMS.Masters.RPF;
 using RMS.Reports;
 using Xunit;
 
@@ -10,12 +9,12 @@ namespace RMS.Core.Tests
 {
     public class MarginTests
     {
-        // A SPAN risk parameter file with one underlying and its December future: price 1500 and
+        // A SPAN risk parameter file with one underlying and its future: price 1500 and
         // 16 scenario losses per unit for a long position, the worst being 150.
         const string Ra = "<ra><r>1</r><a>0</a><a>0</a><a>50</a><a>-50</a><a>50</a><a>-50</a><a>100</a><a>-100</a><a>100</a><a>-100</a><a>150</a><a>-150</a><a>150</a><a>-150</a><a>60</a><a>-60</a><d>1</d></ra>";
-        const string Span = "<spanFile><pointInTime><clearingOrg><exchange>"
+        static readonly string Span = "<spanFile><pointInTime><clearingOrg><exchange>"
             + "<phyPf><pfCode>INFY</pfCode><phy><p>1500</p>" + Ra + "</phy></phyPf>"
-            + "<futPf><pfCode>INFY</pfCode><fut><p>1500</p><pe>20261231</pe>" + Ra + "</fut></futPf>"
+            + "<futPf><pfCode>INFY</pfCode><fut><p>1500</p><pe>" + Day.Expiry.ToString("yyyyMMdd") + "</pe>" + Ra + "</fut></futPf>"
             + "</exchange></clearingOrg></pointInTime></spanFile>";
 
         [Fact]
@@ -24,10 +23,8 @@ namespace RMS.Core.Tests
             Day.Start();
             string file = Path.Combine(Variables.RMS_HOME, "nsefo.spn");
             File.WriteAllText(file, Span);
-            // The exchange's exposure (ELM) rate for the symbol, as the margin parameter master holds it.
-            Variables.cMarginParam = new Dictionary<string, Dictionary<string, MarginParameters>> { ["NSEFO"] = new Dictionary<string, MarginParameters> { ["INFY"] = new MarginParameters { sSYMBOL = "INFY", nEXP_MGN = 3.5m } } };
             Functions.LoadRiskParamFile("NSEFO", file);
-            var pos = new FONETPosition { Client = "C001", Segment = "NSEFO", Symbol = "INFY", InstrumentType = "FUTSTK", ExpiryDate = new DateTime(2026, 12, 31), OptionType = "FX", NetQty = 300 };
+            var pos = new FONETPosition { Client = "C001", Segment = "NSEFO", Symbol = "INFY", InstrumentType = "FUTSTK", ExpiryDate = Day.Expiry, OptionType = "FX", NetQty = 300 };
 
             MarginCalculater m = new MarginCalculater().Calculate(new List<FONETPosition> { pos })["C001NSEFOINFY"];
 

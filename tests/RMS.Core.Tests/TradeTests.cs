@@ -17,7 +17,7 @@ namespace RMS.Core.Tests
         public void TradeLineBecomesNetPosition(string segment, string line, int netQty)
         {
             Day.Start();
-            Functions.initilizevar();
+            line = Day.Line(line);
             switch (segment)
             {
                 case "NSEEQ": new NSEEQTrade(line); break;

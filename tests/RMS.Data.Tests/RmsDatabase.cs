@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Oracle.ManagedDataAccess.Client;
@@ -9,24 +7,31 @@ using RMS.Global;
 
 namespace RMS.Data.Tests
 {
-    // The RMS user "rms" on the MariaDB that `.ci/mariadb start` runs, emptied and then built by the
-    // code's own schema steps (dbmaint, DatabaseMaintenance.UpdateDatabase), once for all tests.
+    // Right behind the licence check, once for all tests, on a fresh database (the RMS user "rms" on
+    // the MariaDB that `.ci/mariadb start` runs): what RMS.Global.lic does once its licence passes, in
+    // its order, then the program's start of day.
     public class RmsDatabase
     {
         public RmsDatabase()
         {
-            Variables.RMS_HOME = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rms-data-tests")).FullName;
-            File.WriteAllText(Path.Combine(Variables.RMS_HOME, "RMSMAIN.XML"), "<root/>"); // the download list UpdateDatabase edits
+            Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+            // The database login; the schema (dbmaint, then the upgrade); the licensed segments NSEEQ
+            // and NSEFO enabled, the others disabled; the validity; the setting paths.
             Variables.Db = "ORCL";
             Variables.User = "rms";
             Variables.passwd = "rms";
-            Variables.para = new ConcurrentDictionary<string, string>();
-            foreach (var key in new[] { "CM", "ANALYSIS", "SELF", "LOGMSG" }) Variables.para[key] = "N";
-            Variables.para["PARAM"] = Variables.para["PARAMS"] = string.Empty;
             foreach (DataRow r in Query("select table_name from user_tables").Rows)
                 Execute("drop table " + r[0]);
             new dbmaint();
             new DatabaseMaintenance().UpdateDatabase();
+            Execute("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('1', 'NSEEQ')");
+            Execute("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('2', 'NSEFO')");
+            Execute("update rmsc_segment_info set enabled = decode(SEGMENT_NAME, 'NSEEQ', 1, 'NSEFO', 1, 0)");
+            Variables.Validity = DateTime.Today.AddYears(1);
+            string rpf = Variables.RMS_HOME + "\\rpffiles\\";
+            File.WriteAllText(Path.Combine(Variables.RMS_HOME, "RMSMAIN.XML"), "<root><common><destination>" + rpf + "</destination><extractedfolder>" + rpf + "</extractedfolder></common></root>");
+            Execute("update rmsc_file_detail set FILEPATH = :p0 where module in ('IMPORT', 'RPF')", rpf);
+            RMS.Program.StartServer();
         }
 
         public static DataTable Query(string sql, params object[] values)

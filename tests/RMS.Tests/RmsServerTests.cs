@@ -45,6 +45,14 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('2', 'NSEFO')");
             Db.Exec("update rmsc_segment_info set enabled = decode(SEGMENT_NAME, 'NSEEQ', 1, 'NSEFO', 1, 0)");
             Variables.Validity = DateTime.Today.AddYears(1);
+            // The licence's setting paths: the parameter file's folders and the IMPORT and RPF files
+            // in <home>\rpffiles\; the parameter file's segment list is the test's.
+            string rpf = Variables.RMS_HOME + "\\rpffiles\\";
+            File.WriteAllText(Path.Combine(Variables.RMS_HOME, "RMSMAIN.XML"), "<root><common><destination>" + rpf + "</destination><extractedfolder>" + rpf
+                + "</extractedfolder></common>" + StartOfDayTests.Segments + "</root>");
+            Db.Exec("update rmsc_file_detail set FILEPATH = :p0 where module in ('IMPORT', 'RPF')", rpf);
+            Directory.CreateDirectory(rpf);
+            StartOfDayTests.Input(rpf);
             File.WriteAllText(TradeFile, "");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (901, 'TRADEIMP', 1, 'test trades', :p0, :p1, 'Y')",
                 Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));

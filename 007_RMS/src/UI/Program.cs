@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Windows.Forms;
@@ -69,12 +70,19 @@ namespace RMS
                 FileId = t.FileId, FilePath = t.FilePath, Description = t.Description, FileImported = t.FileImported, FileSize = t.FileSize,
                 Dbname = t.Dbname, dbUser = t.dbUser, dbPassword = t.dbPassword
             }).ToList();
+            // Each IMPORT file of RMSC_FILE_DETAIL (Variables.objlist) that is there is imported once
+            // into its table, the kind chosen by its FileId.
+            foreach (clImportMaster f in Variables.objlist.Where(f => File.Exists(f.FileName)))
+                new clGeneralImport { FileId = f.FileId, FileName = f.FileName }.ImportFilearray();
             Variables.cBroadcast = new Broadcast();
             Variables.cBroadcast.StartServer(ConfigurationManager.AppSettings["BroadcastIP"], int.Parse(ConfigurationManager.AppSettings["BroadcastPort"]));
             string ip = ConfigurationManager.AppSettings["ServerIP"];
             Open(typeof(WcfRmsService.RmsService), typeof(WcfRmsService.IRmsService), new BasicHttpBinding(), "http://" + ip + ":" + ConfigurationManager.AppSettings["RmsServicePort"] + "/RmsService.svc");
             Open(typeof(WcfRmsService.RmsService1), typeof(WcfRmsService.IRmsService1), new BasicHttpBinding(), "http://" + ip + ":" + ConfigurationManager.AppSettings["RmsService1Port"] + "/RmsService1.svc");
             Open(typeof(WcfSubPub.AlertService), typeof(WcfSubPub.IAlertService), new NetTcpBinding(SecurityMode.None), "net.tcp://" + ip + ":" + ConfigurationManager.AppSettings["AlertServicePort"] + "/AlertService");
+            // Under Mono, opening the net.tcp host leaves an ambient transaction on this thread; a
+            // connection opened here later would enlist in it and its writes would never commit.
+            System.Transactions.Transaction.Current = null;
             Server = new RMS.http.HttpServer();
             Server.Start(ip, ConfigurationManager.AppSettings["HttpPort"]);
         }

@@ -32,7 +32,7 @@ namespace RMS.Global
         /// Loads one SPAN risk-parameter file for one exchange segment into
         /// Variables.cRiskParamFile, keyed by segment and then by product code. Currency segments
         /// also refresh the reference rates first. When the segment already held data, the old set
-        /// is dropped, client margins are recalculated and the peak margins are recorded. Errors
+        /// is dropped; client margins are then recalculated and the peak margins recorded. Errors
         /// that reach the outer catch are rethrown after RpfReloadComplete is called. An empty file
         /// name does nothing, and no status message is written.
         /// </summary>
@@ -260,8 +260,8 @@ namespace RMS.Global
                 if (sExchange == "NSEFO" || sExchange == "MCX" || sExchange == "NSECD" ||
                                          sExchange == "MCXCD" || sExchange == "MCXFO" || sExchange == "DGCX" || sExchange == "NSECOM")
                 {
-                    // A reload is detected only by an existing entry for this segment. The first
-                    // load of the day therefore never sets flag, and margins are not recalculated.
+                    // A reload is detected by an existing entry for this segment. Every load, the
+                    // first of the day too, sets flag, so positions already held get their margins.
                     Variables.cRiskParamFile.TryGetValue(sExchange, out dictionary);
                     if (dictionary != null)
                     {
@@ -271,8 +271,8 @@ namespace RMS.Global
                         // this segment find nothing.
                         Variables.cRiskParamFile.TryRemove(sExchange, out strs);
                         RpfReload();
-                        flag = true;
                     }
+                    flag = true;
                     // The new dictionary is registered before it is filled. Readers during the
                     // load can see a partly built set of products.
                     dictionary = new Dictionary<string, RPFMaster>();
@@ -917,8 +917,8 @@ namespace RMS.Global
                         Dictionary<string, RPFMaster> strs1 = null;
                         Variables.cRiskParamFile.TryRemove(sExchange, out strs1);
                         RpfReload();
-                        flag = true;
                     }
+                    flag = true;
                     dictionary = new Dictionary<string, RPFMaster>();
                     Variables.cRiskParamFile.TryAdd(sExchange, dictionary);
                     IEnumerator enumerator14 = value.SelectNodes("/spanFile/pointInTime/clearingOrg/exchange/phyPf").GetEnumerator();
@@ -1219,8 +1219,8 @@ namespace RMS.Global
                         }
                     }
                 }
-                // Runs only when a previous set for this segment was replaced. This happens after
-                // all sections are loaded, so the recalculation sees the new parameters.
+                // Runs after a load of either layout above, once all sections are loaded, so the
+                // recalculation sees the new parameters.
                 if (flag)
                 {
                     RecalculateMargin(sExchange);

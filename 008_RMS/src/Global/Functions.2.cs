@@ -345,7 +345,9 @@ namespace RMS.Global
                     TradeData.FileId = int.Parse(row["FileId"].ToString());
                     TradeData.FilePath = row["FilePath"].ToString();
                     TradeData.Refresh = RMS.Import.BoolParser.GetValue(row["IMPORTED"].ToString());
-                    TradeData.FileImported = Convert.ToInt64(row["FILESIZEREAD"].ToString());
+                    // FILESIZEREAD counts the bytes read; the importer keeps the offset of the last
+                    // one (ReadFile goes on from the next), so a fresh file starts at -1.
+                    TradeData.FileImported = Convert.ToInt64(row["FILESIZEREAD"].ToString()) - 1;
                     TradeData.FileSize = Convert.ToInt64(row["FileSize"].ToString());
                     TradeData.Description = row["DESCRIPTION"].ToString();
                     TradeData.ThreadRunning = false;

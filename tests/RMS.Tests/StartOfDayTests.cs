@@ -1,0 +1,80 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using RMS.Global;
+using Xunit;
+
+namespace RMS.Tests
+{
+    // The start of day on a fresh database with the cash and F&O segments, run by ServerFixture:
+    // the day's input below is in place before RMS.Program.StartServer.
+    [Collection("Server")]
+    public class StartOfDayTests
+    {
+        static readonly DateTime Expiry = DateTime.Today.AddMonths(1);
+        static readonly string Today = DateTime.Today.ToString("dd MMM yyyy");
+
+        // The day's files and rows: a cash trade file (FileId 1) and an empty F&O one (3); the SPAN
+        // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
+        // rate; HC01's brought-forward long 50 NIFTY; a deposit (FileId 14) and an F&O position
+        // (FileId 16) IMPORT file in the folder the licence sets.
+        public static void Input(string rpf)
+        {
+            string trades = Path.Combine(Path.GetTempPath(), "rms-sod-");
+            File.WriteAllText(trades + "nseeq.txt", "9101,11,TESTSYM,EQ,TESTSYM,RL,RL,100.00,12345,1,1,10,100.00,1,HE01,TR1,N,,," + Today + " 10:00:00," + Today + " 10:00:00,O9101,," + Today + " 09:59:00,111111111111\n");
+            File.WriteAllText(trades + "nsefo.txt", "");
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (1, 'TRADEIMP', 1, 'NSE cash trades', :p0, 'nseeq.txt', 'Y')", trades);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (3, 'TRADEIMP', 2, 'NSE F&O trades', :p0, 'nsefo.txt', 'Y')", trades);
+            string ra = "<ra><r>1</r>" + string.Concat(new[] { 0, 0, 400, -400, 400, -400, 800, -800, 800, -800, 1200, -1200, 1200, -1200, 500, -500 }.Select(a => "<a>" + a + "</a>")) + "<d>1</d></ra>";
+            File.WriteAllText(rpf + "NSEFO_TEST.SPN", "<spanFile><pointInTime><clearingOrg><exchange><phyPf><pfCode>NIFTY</pfCode><phy><p>24000</p>" + ra + "</phy></phyPf>"
+                + "<futPf><pfCode>NIFTY</pfCode><fut><p>24000</p><pe>" + Expiry.ToString("yyyyMMdd") + "</pe>" + ra + "</fut></futPf></exchange></clearingOrg></pointInTime></spanFile>");
+            Db.Exec("insert into RMSC_SPANFORATE(TOKEN, ASSET_TOKEN, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTION_TYPE, MINIMUM_LOT_SIZE, LTP) values (35001, 26000, 'FUTIDX', 'NIFTY', :p0, 0, 'FX', 50, 24000)", Expiry);
+            Db.Exec("insert into RMSC_SPANFORATEP(INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTION_TYPE, LTP) values ('FUTIDX', 'NIFTY', :p0, 0, 'FX', 24000)", Expiry);
+            Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
+            Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
+            Db.Exec("insert into RMSC_RMSTRNFO(EXCHANGE, TRADESTATUS, TRN_SOURCE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTIONTYPE, TRN_QTY, TRADEPRICE, CLIENTCODE, ORGCLIENTID, PRO_CLIENT) values ('NSEFO', 'BF', 'POS', 'FUTIDX', 'NIFTY', :p0, 0, 'FX', 50, 24000, 'HC01', 'HC01', '1')", Expiry);
+            File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHD01,5000,1000\n");
+            File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HP01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,75,24000\n");
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (16, 'IMPORT', 2, 'F&O positions', :p0, 'FOPOS.CSV')", rpf);
+        }
+
+        // The segments parameter file with the NSEFO segment whose SPAN file comes at 11.
+        public const string Segments = "<segment><name>NSEFO</name><ftp><url/><website/><userid/><password/></ftp><files><ID>1</ID><description>SPAN</description>"
+            + "<Decri>0</Decri><key/><sourcefolder>/common/</sourcefolder><downloadType>WEB</downloadType><sheduledtime>11</sheduledtime><name>NSEFO_TEST.SPN</name></files></segment>";
+
+        [Fact]
+        public void Start_of_day_runs_with_the_cash_and_FO_segments()
+        {
+            Assert.Equal(new[] { "NSEEQ", "NSEFO" }, Variables.cSegmentInfo.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void A_fresh_trade_files_first_trade_is_read_whole()
+        {
+            Trades.NSEEQTrade trade = null;
+            for (int i = 0; i < 150 && trade == null; i++, Thread.Sleep(100))
+                trade = Variables.cNSEEQTrade?.ToArray().FirstOrDefault(t => t.OrgClientCode == "HE01");
+            Assert.Equal("9101", trade?.TradeNo);
+        }
+
+        [Fact]
+        public void A_brought_forward_FO_position_gets_its_margin_once_the_SPAN_file_is_loaded()
+        {
+            Reports.FOMargin margin = null;
+            for (int i = 0; i < 150 && (margin == null || margin.SpanMargin == 0); i++, Thread.Sleep(100))
+                margin = Variables.cMarginTable.Values.FirstOrDefault(m => m.ClientCode == "HC01" && m.Segment == "NSEFO");
+            Assert.Equal(50 * 1200m, margin?.SpanMargin);
+            Assert.Equal(50 * 24000 * 0.02m, margin.ExposureMargin);
+        }
+
+        [Fact]
+        public void The_days_import_files_land_in_their_tables_once()
+        {
+            Assert.Equal(new object[] { 5000m, 1000m }, Db.Query("select DEPOSIT, COLLATERAL from RMSC_DEPOSIT where CLIENTCD = 'HD01'").Rows.Cast<DataRow>().Single().ItemArray.Select(Convert.ToDecimal).Cast<object>());
+            Assert.Equal(75m, Convert.ToDecimal(Db.Query("select TRN_QTY from RMSC_RMSTRNFO where CLIENTCODE = 'HP01' and TRN_SOURCE = 'POS'").Rows.Cast<DataRow>().Single()[0]));
+        }
+    }
+}
