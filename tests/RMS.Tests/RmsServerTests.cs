@@ -24,8 +24,11 @@ namespace RMS.Tests
 {
     // Right behind the licence check, on a fresh database: what RMS.Global.lic does once its licence
     // passes, in its order, then the one method the check starts; the test's own input goes in before it.
-    public class ServerFixture
+    public class ServerFixture : IDisposable
     {
+        // The mail server and SMS gateway stand-in, up before the server as at a site.
+        public readonly Sink Sink = new Sink();
+
         // A trade file of the day, watched by importer 901 (RMSC_FILE_DETAIL, module TRADEIMP).
         public static readonly string TradeFile = Path.Combine(Path.GetTempPath(), "rms-trades-901.txt");
 
@@ -45,25 +48,30 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_SEGMENT_INFO(SEGMENT_ID, SEGMENT_NAME) values ('2', 'NSEFO')");
             Db.Exec("update rmsc_segment_info set enabled = decode(SEGMENT_NAME, 'NSEEQ', 1, 'NSEFO', 1, 0)");
             Variables.Validity = DateTime.Today.AddYears(1);
+            // The licence's setting paths: the parameter file's folders and the IMPORT and RPF files
+            // in <home>\rpffiles\; the parameter file's segment list is the test's.
+            string rpf = Variables.RMS_HOME + "\\rpffiles\\";
+            File.WriteAllText(Path.Combine(Variables.RMS_HOME, "RMSMAIN.XML"), "<root><common><destination>" + rpf + "</destination><extractedfolder>" + rpf
+                + "</extractedfolder></common>" + StartOfDayTests.Segments + "</root>");
+            Db.Exec("update rmsc_file_detail set FILEPATH = :p0 where module in ('IMPORT', 'RPF')", rpf);
+            Directory.CreateDirectory(rpf);
+            StartOfDayTests.Input(rpf);
             File.WriteAllText(TradeFile, "");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (901, 'TRADEIMP', 1, 'test trades', :p0, :p1, 'Y')",
                 Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
             // ServerServiceTests' input: client AL01 (mail, mobile, SMS) and its deposit, client EQ01, two typed
-            // client alert rules, team T1's deposit and the exchange alert rule it mails, NSEEQ's exchange alerts
-            // and its trade file 1.
-            string eqTrades = Path.Combine(Path.GetTempPath(), "rms-trades-1.txt");
+            // client alert rules, team T1's deposit and the exchange alert rule it mails, NSEEQ's exchange alerts.
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME, SHORTNM, BRANCHIND, MOBILENOS, EMAILNO, SMSSEND) select 'AL01', 'AL01', 'AL01', 'HO', '9800000001', 'al01@example.com', 'Y' from dual union all select 'EQ01', 'EQ01', 'EQ01', 'HO', null, null, 'N' from dual");
             Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT) values ('AL01', 1000)");
             Db.Exec("insert into RMSC_RMS_ALERT(ALERTTYPE, ALERTGROUP, ALERTID, ALERTEXPRESSION, RESETEXPRESSION, ENABLED, MESSAGE, MAILFORMAT, MAILTYPE) select 'Client Alert', 'G', 2, 'Deposit >= 2000', 'Deposit < 0', 'Y', 'Deposit topped up', 'HTML', 'HTML' from dual"
                 + " union all select 'Client Alert', 'G', 1, 'Deposit >= 10000', 'Deposit < 0', 'Y', 'Deposit above limit', 'HTML', 'HTML' from dual union all select 'Exchange Alert', 'G', 3, 'Deposit >= 250000', 'Deposit < 0', 'Y', 'Team deposit', null, null from dual");
             Db.Exec("insert into RMSC_TEAMDEPOSIT(SEGMENT, SEGMENT_TYPE, TEAM, DEPOSIT, EMAIL, SENDEMAIL) values ('NSEEQ', 'EQ', 'T1', 250000, 't1@example.com', 'Y')");
             Db.Exec("update RMSC_SEGMENT_INFO set EXCHALERT = 'Y' where SEGMENT_NAME = 'NSEEQ'");
-            File.WriteAllText(eqTrades, "");
-            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (1, 'TRADEIMP', 1, 'NSEEQ trades', :p0, :p1, 'Y')",
-                Path.GetDirectoryName(eqTrades) + "/", Path.GetFileName(eqTrades));
             var shown = Ui.Answering(Program.StartServer);
             if (shown.Count > 0) throw new InvalidOperationException(string.Join("\n", shown));
         }
+
+        public void Dispose() => Sink.Dispose();
     }
 
     // One server a test run: every test class that needs it joins this collection.

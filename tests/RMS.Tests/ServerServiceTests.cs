@@ -39,13 +39,13 @@ namespace RMS.Tests
     }
 
     [Collection("Server")]
-    public class ServerServiceTests : IClassFixture<Sink>
+    public class ServerServiceTests
     {
         readonly Sink sink;
         readonly WcfRmsService.IRmsService rms = new ChannelFactory<WcfRmsService.IRmsService>(new BasicHttpBinding(), "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
         readonly WcfRmsService.IRmsService1 rms1 = new ChannelFactory<WcfRmsService.IRmsService1>(new BasicHttpBinding(), "http://127.0.0.1:8734/RmsService1.svc").CreateChannel();
 
-        public ServerServiceTests(Sink sink) { this.sink = sink; }
+        public ServerServiceTests(ServerFixture server) { sink = server.Sink; }
 
         [Fact]
         public void Shipped_administrator_logs_in_and_reads_the_margins_over_http()
