@@ -84,6 +84,15 @@ namespace RMS.Tests
             Assert.True(sink.Got("RCPT TO:<t1@example.com>", "Subject: T1 NSEEQ Team deposit"));
         }
 
+        // The day's SPAN file (StartOfDayTests.Input) gives NIFTY's future its lot and its worst scenario loss a unit.
+        [Fact]
+        public void Margin_requirement_lists_the_days_span_contracts()
+        {
+            var nifty = Assert.Single(rms1.GetMarginRequirment("ADMIN", "ADMIN", "NSEFO"), m => m.Symbol.StartsWith("NIFTY-"));
+            Assert.Equal(50, nifty.LotSize);
+            Assert.Equal(1200, nifty.SpanMargin);
+        }
+
         [Fact]
         public void GetFunds_answers_from_the_fund_upload()
         {

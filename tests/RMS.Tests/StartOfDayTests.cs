@@ -34,7 +34,7 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_SPANFORATEP(INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTION_TYPE, LTP) values ('FUTIDX', 'NIFTY', :p0, 0, 'FX', 24000)", Expiry);
             Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
-            Db.Exec("insert into RMSC_RMSTRNFO(EXCHANGE, TRADESTATUS, TRN_SOURCE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTIONTYPE, TRN_QTY, TRADEPRICE, CLIENTCODE, ORGCLIENTID, PRO_CLIENT) values ('NSEFO', 'BF', 'POS', 'FUTIDX', 'NIFTY', :p0, 0, 'FX', 50, 24000, 'HC01', 'HC01', '1')", Expiry);
+            Db.Exec("insert into RMSC_RMSTRNFO(EXCHANGE, TRADESTATUS, TRN_SOURCE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTIONTYPE, TRN_QTY, TRADEPRICE, CLIENTCODE, PRO_CLIENT) values ('NSEFO', 'BF', 'POS', 'FUTIDX', 'NIFTY', :p0, 0, 'FX', 50, 24000, 'HC01', '1')", Expiry);
             File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHD01,5000,1000\n");
             File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HP01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,75,24000\n");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
