@@ -222,9 +222,9 @@ namespace RMS
                 // A dump file named with today's date as eight digits (day, month, year) restores
                 // the segment's count and last request from the "count~lastreq" text returned by
                 // CountrecordInFile. Both parts must parse as Int64.
-                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
                 {
-                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
                         File.Delete("TradeFO_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
@@ -344,9 +344,9 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECM", new segmentrecs(0));
                 }
-                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
                 {
-                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
                         File.Delete("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
@@ -398,9 +398,9 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECD", new segmentrecs(0));
                 }
-                if (File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp") && Variables.WriteFile)
+                if (File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
                 {
-                    if (!File.Exists(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp"))
+                    if (!File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
                         File.Delete("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {

@@ -54,7 +54,10 @@ namespace NotisApi.Tests
         static void WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++)
+            {
+                Application.DoEvents();   // Form1 shows the reader's messages through Invoke
                 Thread.Sleep(100);
+            }
             Assert.True(done());
         }
 
@@ -90,6 +93,40 @@ namespace NotisApi.Tests
             Assert.All(lines, l => Assert.Contains("13 DEC 2026 10:15:30", l));
             Assert.All(lines, l => Assert.Contains("01 JAN 2026 00:00:00", l));
             Assert.Contains(field, lines[1]);
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void A_restart_the_same_day_fetches_only_the_new_trades()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "notis-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            HttpListener exchange = StartExchange("NSEFO", Path.Combine(dir, "exchange.txt"), out string baseadd);
+            Variables.MemberId = "12345";
+            foreach (string[] v in new[] { new[] { "MEMID", "12345" }, new[] { "USERID", "U1" }, new[] { "PASSWORD", "PW" }, new[] { "BASEADD", baseadd }, new[] { "INTERVAL", "1" } })
+                Variables.UpdateRegistry(Variables.baseRegistryKey + "\\NSEFO", v[0], v[1]);
+            for (int n = 2; n <= 3; n++)   // two trades, then the program started again with a third
+                using (Form1 form = new Form1())
+                {
+                    File.WriteAllText("exchange.txt", string.Join("\n", Enumerable.Range(1, n).Select(i => string.Format(FoTrade, i))) + "\n");
+                    CheckBox box = (CheckBox)typeof(Form1).GetField("chknsefo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    MethodInfo click = typeof(Form1).GetMethod("chknsefo_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _ = form.Handle;   // the window the reader's messages are shown through
+                    box.Checked = true;
+                    click.Invoke(form, new object[] { box, EventArgs.Empty });
+                    WaitFor(() => Variables.noofrecs["NSEFO"].nofrecs == n);
+                    box.Checked = false;
+                    click.Invoke(form, new object[] { box, EventArgs.Empty });
+                    DateTime stopped = DateTime.Now.AddSeconds(2);   // the unticked reader ends its last round
+                    WaitFor(() => DateTime.Now > stopped);
+                }
+            exchange.Stop();
+
+            string day = DateTime.Now.ToString("ddMMyyyy");
+            Assert.Equal("3~3", Variables.CountrecordInFile(Path.Combine(dir, "dmp", "TradeFo_" + day + ".dmp")));
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "Trades", "TradeFo_" + day + ".txt")).Count(l => l != ""));
             Directory.SetCurrentDirectory(Path.GetTempPath());
             Directory.Delete(dir, true);
         }
