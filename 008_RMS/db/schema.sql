@@ -1,35 +1,36 @@
 -- The databases the Oracle stand-in (stubs/Oracle.ManagedDataAccess) reaches on MariaDB run with
 -- sql_mode=ORACLE: each Oracle user and each database link is a MariaDB database.
---   rms         the RMS user; its RMSC_ tables are made by the code (DatabaseMaintenance, dbmaint).
+--   sysadm      the RMS user SYSADM, the user lic stores; its RMSC_ tables are made by the code
+--               (DatabaseMaintenance, dbmaint).
 --   backoffice  a back-office database reached as table@backoffice; only the tables and columns
 --               the code reads there.
 -- Loaded by `.ci/mariadb start`; loading it again changes nothing.
 
-CREATE DATABASE IF NOT EXISTS rms;
+CREATE DATABASE IF NOT EXISTS sysadm;
 CREATE DATABASE IF NOT EXISTS backoffice;
-USE rms;
+USE sysadm;
 
 -- Oracle's dictionary views, for the current user's tables.
 CREATE OR REPLACE VIEW user_tables AS
-  SELECT UPPER(table_name) table_name FROM information_schema.tables WHERE table_schema = 'rms' AND table_type = 'BASE TABLE';
+  SELECT UPPER(table_name) table_name FROM information_schema.tables WHERE table_schema = 'sysadm' AND table_type = 'BASE TABLE';
 CREATE OR REPLACE VIEW user_tab_columns AS
   SELECT UPPER(table_name) table_name, UPPER(column_name) column_name,
          CASE data_type WHEN 'varchar' THEN 'VARCHAR2' WHEN 'datetime' THEN 'DATE' WHEN 'blob' THEN 'BLOB' ELSE 'NUMBER' END data_type,
          CASE WHEN character_maximum_length IS NOT NULL THEN character_maximum_length WHEN data_type = 'datetime' THEN 7 ELSE 22 END data_length,
          numeric_precision data_precision, numeric_scale data_scale, SUBSTR(is_nullable, 1, 1) nullable
-  FROM information_schema.columns WHERE table_schema = 'rms' AND column_name <> 'rowid';
+  FROM information_schema.columns WHERE table_schema = 'sysadm' AND column_name <> 'rowid';
 CREATE OR REPLACE VIEW tabs AS SELECT * FROM user_tables;
 CREATE OR REPLACE VIEW cols AS SELECT * FROM user_tab_columns;
 CREATE OR REPLACE VIEW user_indexes AS
-  SELECT DISTINCT UPPER(index_name) index_name, UPPER(table_name) table_name FROM information_schema.statistics WHERE table_schema = 'rms';
+  SELECT DISTINCT UPPER(index_name) index_name, UPPER(table_name) table_name FROM information_schema.statistics WHERE table_schema = 'sysadm';
 CREATE OR REPLACE VIEW user_constraints AS
-  SELECT UPPER(constraint_name) constraint_name, UPPER(table_name) table_name FROM information_schema.table_constraints WHERE constraint_schema = 'rms';
+  SELECT UPPER(constraint_name) constraint_name, UPPER(table_name) table_name FROM information_schema.table_constraints WHERE constraint_schema = 'sysadm';
 -- The db links: every other database of the server is a back-office database the links reach
 -- as SYSADM; the host (the name the code keeps in RMSC_SEGMENT_INFO.DBNAME) is its name.
 -- PASSWORD stays null, as Oracle shows it.
 CREATE OR REPLACE VIEW user_db_links AS
   SELECT UPPER(schema_name) db_link, 'SYSADM' username, CAST(NULL AS CHAR(30)) password, UPPER(schema_name) host
-  FROM information_schema.schemata WHERE schema_name NOT IN ('rms', 'mysql', 'information_schema', 'performance_schema', 'sys');
+  FROM information_schema.schemata WHERE schema_name NOT IN ('sysadm', 'mysql', 'information_schema', 'performance_schema', 'sys');
 
 DELIMITER //
 -- Oracle functions MariaDB lacks. TRUNC is called on dates only; TO_DATE with the formats the
@@ -72,15 +73,15 @@ USE backoffice;
 CREATE OR REPLACE VIEW cols AS
   SELECT UPPER(table_name) table_name, UPPER(column_name) column_name FROM information_schema.columns WHERE table_schema = 'backoffice';
 
--- The exchange holidays; the RMS user reads them through the view rms.holiday, as through a synonym.
+-- The exchange holidays; the RMS user reads them through the view sysadm.holiday, as through a synonym.
 CREATE TABLE IF NOT EXISTS holiday (hdate DATE PRIMARY KEY);
-CREATE OR REPLACE VIEW rms.holiday AS SELECT hdate FROM holiday;
+CREATE OR REPLACE VIEW sysadm.holiday AS SELECT hdate FROM holiday;
 -- The clearing corporations' fund allocation upload (one comma-separated export line a row); the RMS
--- user reads it through the view rms.ccfundupload (Functions.GetAllocationData, IRmsService1.GetFunds).
+-- user reads it through the view sysadm.ccfundupload (Functions.GetAllocationData, IRmsService1.GetFunds).
 CREATE TABLE IF NOT EXISTS ccfundupload (
   funddate DATE, clgcorp VARCHAR2(10), cmcode VARCHAR2(10), export VARCHAR2(400), batchno VARCHAR2(20),
   expstatus VARCHAR2(20));
-CREATE OR REPLACE VIEW rms.ccfundupload AS SELECT * FROM ccfundupload;
+CREATE OR REPLACE VIEW sysadm.ccfundupload AS SELECT * FROM ccfundupload;
 CREATE TABLE IF NOT EXISTS partymst (
   par_code VARCHAR2(10) PRIMARY KEY, par_name VARCHAR2(100), shortnm VARCHAR2(30),
   par_add1 VARCHAR2(60), par_add2 VARCHAR2(60), par_add3 VARCHAR2(60), par_add4 VARCHAR2(60),

@@ -1,6 +1,7 @@
 // Stands in for Oracle.ManagedDataAccess.Client.OracleConnection (ODP.NET): a session on the MariaDB
 // server named by the appSetting "MariaDB" (host:port, default 127.0.0.1:3307); the Oracle user
-// (User Id, else Data Source) is the MariaDB database.
+// (User Id, else Data Source) is the MariaDB database. The server runs with NO_BACKSLASH_ESCAPES, as
+// Oracle reads a backslash, and the client is told so: bound values keep their backslashes.
 using System;
 using System.Configuration;
 using System.Data;
@@ -46,6 +47,7 @@ namespace Oracle.ManagedDataAccess.Client
                 UserID = "root",
                 Database = database ?? source.Substring(source.LastIndexOf('/') + 1).Trim(),
                 AllowUserVariables = true,
+                NoBackslashEscapes = true,
                 ConvertZeroDateTime = true
             }.ConnectionString;
         }

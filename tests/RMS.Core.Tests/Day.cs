@@ -37,7 +37,7 @@ namespace RMS.Core.Tests
             // The database login, on a fresh database; the schema (dbmaint, then the upgrade); the
             // segments of the tests' trades enabled, the others disabled; the validity; the setting paths.
             Variables.Db = "ORCL";
-            Variables.User = "rms";
+            Variables.User = "SYSADM";
             Variables.passwd = "rms";
             foreach (DataRow r in Query("select table_name from user_tables").Rows)
                 Exec("drop table " + r[0]);

@@ -21,6 +21,13 @@ namespace RMS.Data.Tests
         }
 
         [Fact]
+        public void StartOfDayLooksForImportFilesInTheBoundRpffilesPath()
+        {
+            // The fixture binds <home>\rpffiles\ as lic's ChangeSetting does; the start of day reads it back.
+            Assert.StartsWith(Variables.RMS_HOME + "\\rpffiles\\", Variables.objlist.First().FileName);
+        }
+
+        [Fact]
         public void ClientMasterLoadsDepositThroughTheOuterJoin()
         {
             RmsDatabase.Execute("insert into rmsc_rmspartymst(par_code, par_name) values(:p0, :p1)", "CM1", "With deposit");
@@ -60,7 +67,7 @@ namespace RMS.Data.Tests
             var file = Path.GetTempFileName();
             File.WriteAllLines(file, new[] { BseFoTrade("101", "SENSEX", "2550", "10"), BseFoTrade("102", "", "2600", "4") });
             Variables.TradeUpdateinDataBase = true;
-            var import = new clTradeImport { iFileId = 4, sFileName = file, Batch = 10, lfromoffset = -1, Dbname = "ORCL", dbUser = "rms", dbPassword = "rms" };
+            var import = new clTradeImport { iFileId = 4, sFileName = file, Batch = 10, lfromoffset = -1, Dbname = "ORCL", dbUser = "SYSADM", dbPassword = "rms" };
 
             import.importtradefile();
 

@@ -7,7 +7,7 @@ using RMS.Global;
 
 namespace RMS.Data.Tests
 {
-    // Right behind the licence check, once for all tests, on a fresh database (the RMS user "rms" on
+    // Right behind the licence check, once for all tests, on a fresh database (the RMS user SYSADM on
     // the MariaDB that `.ci/mariadb start` runs): what RMS.Global.lic does once its licence passes, in
     // its order, then the program's start of day.
     public class RmsDatabase
@@ -18,7 +18,7 @@ namespace RMS.Data.Tests
             // The database login; the schema (dbmaint, then the upgrade); the licensed segments NSEEQ
             // and NSEFO enabled, the others disabled; the validity; the setting paths.
             Variables.Db = "ORCL";
-            Variables.User = "rms";
+            Variables.User = "SYSADM";
             Variables.passwd = "rms";
             foreach (DataRow r in Query("select table_name from user_tables").Rows)
                 Execute("drop table " + r[0]);

@@ -37,7 +37,7 @@ namespace RMS.Tests
             Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
             // The database login, on a fresh database.
             Variables.Db = "ORCL";
-            Variables.User = "rms";
+            Variables.User = "SYSADM";
             Variables.passwd = "rms";
             foreach (DataRow r in Db.Query("select table_name from user_tables").Rows) Db.Exec("drop table " + r[0]);
             // The schema (dbmaint, then the upgrade), the licensed segments NSEEQ and NSEFO enabled (the
