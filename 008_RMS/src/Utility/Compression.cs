@@ -1,3 +1,4 @@
+using ZLibNet;
 
 namespace RMS.Utility
 {
@@ -132,7 +133,7 @@ namespace RMS.Utility
                     instream.Flush();
                     instream.Close();
 
-                    System.IO.Compression.GZipStream gzipStream = new System.IO.Compression.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), System.IO.Compression.CompressionMode.Decompress, true);
+                    ZLibNet.GZipStream gzipStream = new ZLibNet.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), ZLibNet.CompressionMode.Decompress, true);
 
                     try
                     {

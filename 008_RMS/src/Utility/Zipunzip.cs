@@ -1,4 +1,5 @@
 using System.IO;
+using ZLibNet;
 
 namespace RMS.Utility
 {

@@ -6,7 +6,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-namespace RMS.Utility
+namespace ZLibNet
 {
     public class UnZipper
     {
