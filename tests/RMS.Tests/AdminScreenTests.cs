@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.DalratraGrid;
+using RMS.Global;
 using RMS.UI;
 using RMS.UI.Master;
 using Xunit;
@@ -56,6 +57,26 @@ namespace RMS.Tests
             }));
             var copied = Db.Query("select PAR_CODE, PAR_NAME, REGIONID, RECTYPE from RMSC_RMSPARTYMST where PAR_CODE in ('CM1', 'CM2') order by PAR_CODE").Rows.Cast<DataRow>();
             Assert.Equal(new[] { "CM1 party CM1 WEST 1", "CM2 party CM2 WEST 1" }, copied.Select(r => string.Join(" ", r.ItemArray)));
+        }
+
+        // Spot mode with NIFTY chosen and no value typed: Update does nothing and stays enabled.
+        [Fact]
+        public void Rate_screen_ignores_an_empty_spot_value()
+        {
+            decimal before = Variables.csymbolIndexData["NIFTY"].IndexValue;
+            Assert.Empty(Ui.Answering(() =>
+            {
+                using (var main = new frmMain())
+                {
+                    var form = Screens.Open<frmUpdaterate>(main, "Update Rate Mannual");
+                    Ui.Field<RadioButton>(form, "rbnsefo").Checked = true;
+                    Ui.Field<CheckBox>(form, "cmbspot").Checked = true;
+                    Ui.Field<ComboBox>(form, "comboBox1").Text = "NIFTY";
+                    Ui.Field<Button>(form, "button1").PerformClick();
+                    Assert.True(Ui.Field<Button>(form, "button1").Enabled);
+                }
+            }));
+            Assert.Equal(before, Variables.csymbolIndexData["NIFTY"].IndexValue);
         }
     }
 }

@@ -532,7 +532,7 @@ namespace RMS.UI.Master
             
             if (cmbspot.Checked)
             {
-                if (comboBox1.Text != null || comboBox1.Text != string.Empty || textBox1.Text != null || textBox1.Text != string.Empty)
+                if (comboBox1.Text != null && comboBox1.Text != string.Empty && textBox1.Text != null && textBox1.Text != string.Empty)
                 {
                     // Copied into fields so updaterate2 works from these values rather than
                     // reading the controls again.
