@@ -22,7 +22,7 @@ namespace BackOffice.Tests
     public class ListenerTests
     {
         static readonly frmRMSUpdater form;
-        static readonly ServiceHost host;
+        static ServiceHost host;
 
         static ListenerTests()
         {
@@ -33,11 +33,16 @@ namespace BackOffice.Tests
             Variables.cClientMaster = new ConcurrentDictionary<string, ClientDetail>();
             Variables.cClientMaster["C1"] = new ClientDetail { ClientCode = "C1", Deposit = 1000 };
             Variables.cClientMaster["C2"] = new ClientDetail { ClientCode = "C2", Deposit = 500 };
+            OpenHost();
+            form = new frmRMSUpdater();
+            form.StartListener();
+        }
+
+        static void OpenHost()
+        {
             host = new ServiceHost(typeof(WcfRmsService.RmsService));
             host.AddServiceEndpoint(typeof(WcfRmsService.IRmsService), new BasicHttpBinding(), new RMSCOMSERVICE.RmsServiceClient("IRmsService").Endpoint.Address.Uri);
             host.Open();
-            form = new frmRMSUpdater();
-            form.StartListener();
         }
 
         static void Send(string line)
@@ -81,6 +86,24 @@ namespace BackOffice.Tests
             Send("VOU^I^104^C2^0^1^Posted^NSE^CAP");
             Assert.Equal(c2 + 1, Deposit("C2", c2 + 1));
             Assert.Equal(c1, Variables.cClientMaster["C1"].Deposit);
+        }
+
+        [Fact]
+        public void VoucherLineWithRmsServerDownIsLoggedBesideTheAssembly()
+        {
+            string dir = Path.Combine(Path.GetDirectoryName(typeof(frmRMSUpdater).Assembly.Location), "backoffice", DateTime.Now.ToString("dd-MM-yyyy"));
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            double c2 = Variables.cClientMaster["C2"].Deposit;
+            form.UnpostedVoucher = false;
+            host.Close();
+            Send("VOU^I^105^C1^0^7^Posted^NSE^CAP");
+            Func<bool> logged = () => Directory.Exists(dir) && Array.Exists(Directory.GetFiles(dir), f => File.GetLastWriteTime(f) >= start && File.ReadAllText(f).Contains("EndpointNotFoundException"));
+            for (int i = 0; i < 50 && !logged(); i++)
+                Thread.Sleep(200);
+            OpenHost();
+            Assert.True(logged());
+            Send("VOU^I^106^C2^0^3^Posted^NSE^CAP");
+            Assert.Equal(c2 + 3, Deposit("C2", c2 + 3));
         }
     }
 }

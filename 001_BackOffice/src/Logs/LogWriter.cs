@@ -30,7 +30,7 @@ namespace BackOffice.Logs
 
         static public string GetLogPath()
         {
-            string sPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace("file:\\", "");
+            string sPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             sPath += @"\backoffice";
             if (!Directory.Exists(sPath))
                 Directory.CreateDirectory(sPath);
