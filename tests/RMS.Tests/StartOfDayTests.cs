@@ -18,8 +18,9 @@ namespace RMS.Tests
 
         // The day's files and rows: a cash trade file (FileId 1) and an empty F&O one (3); the SPAN
         // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
-        // rate; HC01's brought-forward long 50 NIFTY; a deposit (FileId 14) and an F&O position
-        // (FileId 16) IMPORT file in the folder the licence sets.
+        // rate; in the folder the licence sets the IMPORT files of HC01's deposit (FileId 14) and
+        // brought-forward long 50 NIFTY (FileId 16), between them a stock file (15) that fails (its
+        // row is cut short; the shipped settings have no StockFile layout); HC01's pledge.
         public static void Input(string rpf)
         {
             string trades = Path.Combine(Path.GetTempPath(), "rms-sod-");
@@ -34,11 +35,13 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_SPANFORATEP(INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTION_TYPE, LTP) values ('FUTIDX', 'NIFTY', :p0, 0, 'FX', 24000)", Expiry);
             Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
-            Db.Exec("insert into RMSC_RMSTRNFO(EXCHANGE, TRADESTATUS, TRN_SOURCE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTIONTYPE, TRN_QTY, TRADEPRICE, CLIENTCODE, PRO_CLIENT) values ('NSEFO', 'BF', 'POS', 'FUTIDX', 'NIFTY', :p0, 0, 'FX', 50, 24000, 'HC01', '1')", Expiry);
-            File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHD01,5000,1000\n");
-            File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HP01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,75,24000\n");
+            File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n");
+            File.WriteAllText(rpf + "BADSTOCK.CSV", "HS01\n");
+            File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HC01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,50,24000\n");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'BADSTOCK.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (16, 'IMPORT', 2, 'F&O positions', :p0, 'FOPOS.CSV')", rpf);
+            Db.Exec("insert into SEC_PLEDGE(WDATE, SEGMENT, CLIENTCD, INSTRUMENT_TYPE, FINAL_EFFECTIVE_VALUE) values (:p0, 'FO', 'HC01', 'SEC', 40000)", DateTime.Today.AddDays(DateTime.Today.DayOfWeek == DayOfWeek.Monday ? -3 : -1));
         }
 
         // The segments parameter file with the NSEFO segment whose SPAN file comes at 11.
@@ -71,10 +74,20 @@ namespace RMS.Tests
         }
 
         [Fact]
-        public void The_days_import_files_land_in_their_tables_once()
+        public void The_days_import_files_land_in_their_tables_once_and_the_engine_sees_them()
         {
-            Assert.Equal(new object[] { 5000m, 1000m }, Db.Query("select DEPOSIT, COLLATERAL from RMSC_DEPOSIT where CLIENTCD = 'HD01'").Rows.Cast<DataRow>().Single().ItemArray.Select(Convert.ToDecimal).Cast<object>());
-            Assert.Equal(75m, Convert.ToDecimal(Db.Query("select TRN_QTY from RMSC_RMSTRNFO where CLIENTCODE = 'HP01' and TRN_SOURCE = 'POS'").Rows.Cast<DataRow>().Single()[0]));
+            Assert.Equal(new object[] { 150000m, 25000m }, Db.Query("select DEPOSIT, COLLATERAL from RMSC_DEPOSIT where CLIENTCD = 'HC01'").Rows.Cast<DataRow>().Single().ItemArray.Select(Convert.ToDecimal).Cast<object>());
+            Assert.Equal(50m, Convert.ToDecimal(Db.Query("select TRN_QTY from RMSC_RMSTRNFO where CLIENTCODE = 'HC01' and TRN_SOURCE = 'POS'").Rows.Cast<DataRow>().Single()[0]));
+            Assert.Equal(new[] { 150000d, 25000d }, new[] { Variables.cClientMaster["HC01"].Deposit, Variables.cClientMaster["HC01"].Collateral });
+            var rms = new System.ServiceModel.ChannelFactory<WcfRmsService.IRmsService>(new System.ServiceModel.BasicHttpBinding(), "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
+            Assert.Equal(150000d, rms.GetMarginClient("HC01").Single().Deposit);
+            Assert.Contains("BADSTOCK.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+        }
+
+        [Fact]
+        public void Pledge_values_are_loaded_at_the_start()
+        {
+            Assert.Equal(40000d, Variables.cClientMaster["HC01"].PledgeValueFO);
         }
     }
 }

@@ -62,6 +62,13 @@ namespace RMS
             Variables.PrevBusinessDate = new ConcurrentDictionary<string, DateTime>();
             foreach (string segment in new[] { "NSEEQ", "BSEEQ", "MCXEQ", "NSEFO", "BSEFO", "MCXFO", "NSECD", "BSECD", "MCXCD", "MCX", "NCDEX", "NSECOM", "BSECOM", "DGCX" })
                 Variables.PrevBusinessDate[segment] = Variables.BusinessDate.AddDays(Variables.BusinessDate.DayOfWeek == DayOfWeek.Monday ? -3 : -1);
+            // Each IMPORT file of RMSC_FILE_DETAIL (Variables.objlist, which Loadrate keeps) that is
+            // there is imported once into its table, the kind chosen by its FileId, before the
+            // clients, deposits and positions it feeds are loaded; a file that fails is logged.
+            Functions.loadFileimportandTradeImport();
+            foreach (clImportMaster f in Variables.objlist.Where(f => File.Exists(f.FileName)))
+                try { new clGeneralImport { FileId = f.FileId, FileName = f.FileName }.ImportFilearray(); }
+                catch (Exception ex) { LogWriter.WriteLog(f.FileName, ex); }
             Functions.Loadrate();
             Functions.Loadrate1();
             // One importer per trade file of RMSC_FILE_DETAIL; their shared timer watches the files
@@ -72,10 +79,6 @@ namespace RMS
                 FileId = t.FileId, FilePath = t.FilePath, Description = t.Description, FileImported = t.FileImported, FileSize = t.FileSize,
                 Dbname = t.Dbname, dbUser = t.dbUser, dbPassword = t.dbPassword
             }).ToList();
-            // Each IMPORT file of RMSC_FILE_DETAIL (Variables.objlist) that is there is imported once
-            // into its table, the kind chosen by its FileId.
-            foreach (clImportMaster f in Variables.objlist.Where(f => File.Exists(f.FileName)))
-                new clGeneralImport { FileId = f.FileId, FileName = f.FileName }.ImportFilearray();
             Variables.cBroadcast = new Broadcast();
             Variables.cBroadcast.StartServer(ConfigurationManager.AppSettings["BroadcastIP"], int.Parse(ConfigurationManager.AppSettings["BroadcastPort"]));
             string ip = ConfigurationManager.AppSettings["ServerIP"];
