@@ -19,7 +19,7 @@ namespace Oracle.ManagedDataAccess.Client
         private static readonly Regex CreateTable = new Regex(@"^\s*create\s+table\s+[\w.]+\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex Link = new Regex(@"\b(?:\w+\.)?(\w+)@(\w+)");
         private static readonly Regex Bind = new Regex(@"(?<![\w:]):(\w+)");
-        private static readonly Regex DateText = new Regex(@"^(\d{1,2}-[A-Za-z]{3}-\d{4})( \d{1,2}:\d\d(:\d\d)?( [AP]M)?)?$");
+        private static readonly Regex DateText = new Regex(@"^(\d{1,2})-?([A-Za-z]{3})-?(\d{4})( \d{1,2}:\d\d(:\d\d)?( [AP]M)?)?$");
         private static readonly Regex XmlAgg = new Regex(@"\bxmlagg\s*\(\s*xmlelement\s*\(\s*\w+\s*,([^()]*)\)\s*\)\s*\.\s*extract\s*\(\s*\u0002\d+\u0002\s*\)", RegexOptions.IgnoreCase);
 
         internal static string Rewrite(string sql, OracleParameterCollection parameters, bool byName, Func<string, string, bool> hasColumn)
@@ -157,11 +157,11 @@ namespace Oracle.ManagedDataAccess.Client
         {
             DateTime d;
             var m = DateText.Match(s);
-            if (!m.Success || !DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return s;
-            return d.ToString(m.Groups[2].Success ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            if (!m.Success || !DateTime.TryParse(m.Groups[1] + "-" + m.Groups[2] + "-" + m.Groups[3] + m.Groups[4], CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return s;
+            return d.ToString(m.Groups[4].Success ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
-        // Oracle stores an empty string as NULL and reads 'dd-MON-yyyy' text as a date.
+        // Oracle stores an empty string as NULL and reads 'dd-MON-yyyy' text, its hyphens optional, as a date.
         internal static object Value(object v)
         {
             var s = v as string;

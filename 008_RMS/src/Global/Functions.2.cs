@@ -120,14 +120,14 @@ namespace RMS.Global
             LoadCashMargin(string.Empty);
             // With CCMARGIN set, pledge values are read for the current business date as
             // dd-MMM-yyyy. Otherwise they are read for the previous NSEFO business date as
-            // dd-MMM-yyyy. That path needs an NSEFO entry in PrevBusinessDate.
+            // ddMMMyyyy. That path needs an NSEFO entry in PrevBusinessDate.
             if (ConfigurationManager.AppSettings["CCMARGIN"] == "Y")
             {
                 Loadpledgevalueccmargin(Variables.BusinessDate.Date.ToString("dd-MMM-yyyy"), true);
             }
             else
             {
-                Loadpledgevalue(Variables.PrevBusinessDate["NSEFO"].ToString("dd-MMM-yyyy"), true);
+                Loadpledgevalue(Variables.PrevBusinessDate["NSEFO"].ToString("ddMMMyyyy"), true);
             }
         }
         public static void cdratebf()
