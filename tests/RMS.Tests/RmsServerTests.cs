@@ -60,11 +60,12 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (901, 'TRADEIMP', 1, 'test trades', :p0, :p1, 'Y')",
                 Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
             // ServerServiceTests' input: client AL01 (mail, mobile, SMS) and its deposit, client EQ01, two typed
-            // client alert rules, team T1's deposit and the exchange alert rule it mails, NSEEQ's exchange alerts.
+            // client alert rules, team T1's deposit and the exchange alert rule it mails, the segment VaR rule, NSEEQ's exchange alerts.
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME, SHORTNM, BRANCHIND, MOBILENOS, EMAILNO, SMSSEND) select 'AL01', 'AL01', 'AL01', 'HO', '9800000001', 'al01@example.com', 'Y' from dual union all select 'EQ01', 'EQ01', 'EQ01', 'HO', null, null, 'N' from dual");
             Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT) values ('AL01', 1000)");
             Db.Exec("insert into RMSC_RMS_ALERT(ALERTTYPE, ALERTGROUP, ALERTID, ALERTEXPRESSION, RESETEXPRESSION, ENABLED, MESSAGE, MAILFORMAT, MAILTYPE) select 'Client Alert', 'G', 2, 'Deposit >= 2000', 'Deposit < 0', 'Y', 'Deposit topped up', 'HTML', 'HTML' from dual"
-                + " union all select 'Client Alert', 'G', 1, 'Deposit >= 10000', 'Deposit < 0', 'Y', 'Deposit above limit', 'HTML', 'HTML' from dual union all select 'Exchange Alert', 'G', 3, 'Deposit >= 250000', 'Deposit < 0', 'Y', 'Team deposit', null, null from dual");
+                + " union all select 'Client Alert', 'G', 1, 'Deposit >= 10000', 'Deposit < 0', 'Y', 'Deposit above limit', 'HTML', 'HTML' from dual union all select 'Exchange Alert', 'G', 3, 'Deposit >= 250000', 'Deposit < 0', 'Y', 'Team deposit', null, null from dual"
+                + " union all select 'Exchange Alert', 'G', 4, 'VarMarginUsed > 60000', 'VarMarginUsed < 0', 'Y', 'Segment VaR', null, null from dual");
             Db.Exec("insert into RMSC_TEAMDEPOSIT(SEGMENT, SEGMENT_TYPE, TEAM, DEPOSIT, EMAIL, SENDEMAIL) values ('NSEEQ', 'EQ', 'T1', 250000, 't1@example.com', 'Y')");
             Db.Exec("update RMSC_SEGMENT_INFO set EXCHALERT = 'Y' where SEGMENT_NAME = 'NSEEQ'");
             var shown = Ui.Answering(Program.StartServer);

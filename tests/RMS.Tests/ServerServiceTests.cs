@@ -82,7 +82,6 @@ namespace RMS.Tests
         public void Team_and_exchange_alerts_mail_after_a_trade_import()
         {
             Variables.cNSEEQRateSymbol["VARXEQ"] = new RMS.Rate.NSEEQRate { ISINCode = "INVARX000001", Ltp = 1500, VarRate = 20 };
-            Variables.CAlert.TryAdd("EXCHANGE ALERTG4", new RMS.Communication.AlertColl { Alerttype = "Exchange Alert", AlertGroup = "G", Alertid = 4, AlertExpression = "VarMarginUsed > 60000", ResetExpression = "VarMarginUsed < 0", Enabled = true, Message = "Segment VaR" });
             string day = DateTime.Today.ToString("dd MMM yyyy");
             File.AppendAllText(Variables.objtrade1.Single(t => t.FileId == 1).FilePath, "1,11,VARX,EQ,VARX,RL,RL,1500,12345,1,1,250,1500,1,EQ01,TR1,N,,," + day + " 10:00:00," + day + " 10:00:00,O1,," + day + " 09:59:00,111111111111\n");
             Assert.True(sink.Got("RCPT TO:<t1@example.com>", "Subject: T1 NSEEQ Team deposit", "RCPT TO:<riskdesk@example.com>", "Subject: NSEEQ Segment VaR"));
