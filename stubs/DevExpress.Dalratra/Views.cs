@@ -29,11 +29,12 @@ namespace DevExpress.DalratraGrid.Views.Base
         public void EndInit() { }
     }
 
-    // The argument type of 007's (unwired) cell-change handler.
+    // The view's cell-change event: the row of the cell whose edit was committed.
     public class CellValueChangedEventArgs : EventArgs
     {
         public int RowHandle { get; set; }
     }
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 }
 
 namespace DevExpress.DalratraGrid.Views.Grid
@@ -104,6 +105,7 @@ namespace DevExpress.DalratraGrid.Views.Grid
         public event EventHandler StartSorting;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowClickEventHandler RowClick;
+        public event CellValueChangedEventHandler CellValueChanged;
 
         DataGridView Grid => GridControl?.Grid;
         BindingSource Source => GridControl?.Source;
@@ -117,6 +119,7 @@ namespace DevExpress.DalratraGrid.Views.Grid
                 if (e.Button == MouseButtons.Right) ShowMenu(e.RowIndex < 0 ? GridMenuType.Column : GridMenuType.Row, ColumnAt(e.ColumnIndex));
                 else if (e.RowIndex >= 0) RowClick?.Invoke(this, new RowClickEventArgs(e, e.RowIndex));
             };
+            g.CellValueChanged += (s, e) => { if (e.RowIndex >= 0) CellValueChanged?.Invoke(this, new CellValueChangedEventArgs { RowHandle = e.RowIndex }); };
             g.CellFormatting += (s, e) =>
             {
                 if (e.RowIndex < 0) return;

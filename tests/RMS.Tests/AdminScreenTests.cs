@@ -59,6 +59,26 @@ namespace RMS.Tests
             Assert.Equal(new[] { "CM1 party CM1 WEST 1", "CM2 party CM2 WEST 1" }, copied.Select(r => string.Join(" ", r.ItemArray)));
         }
 
+        // A path typed into a key's "Value In DataBase" cell is stored as the cell is left.
+        [Fact]
+        public void Settings_screen_stores_a_typed_value()
+        {
+            Db.Exec("delete from Rmsc_Rmsconfig where Settkey = 'DownloadFilepath'");
+            Assert.Equal(new[] { "Updateed" }, Ui.Answering(() =>
+            {
+                using (var main = new frmMain())
+                {
+                    var grid = Ui.Field<GridControl>(Screens.Open<frmSetting>(main, "Configuration Setting"), "gridControl1");
+                    var view = Ui.Field<DataGridView>(grid, "Grid");
+                    view.CurrentCell = view["vValue", ((Setting[])grid.DataSource).ToList().FindIndex(s => s.Key == "DownloadFilepath")];
+                    view.BeginEdit(true);
+                    view.EditingControl.Text = @"C:\RMS\rpffiles\";
+                    view.EndEdit();
+                }
+            }));
+            Assert.Equal(@"C:\RMS\rpffiles\", Db.Query("select Setvalue from Rmsc_Rmsconfig where Settkey = 'DownloadFilepath'").Rows[0][0]);
+        }
+
         // Spot mode with NIFTY chosen and no value typed: Update does nothing and stays enabled.
         [Fact]
         public void Rate_screen_ignores_an_empty_spot_value()

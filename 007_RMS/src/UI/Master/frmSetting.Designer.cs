@@ -96,6 +96,7 @@ namespace RMS.UI.Master
             this.gridView1.OptionsLayout.Columns.AddNewColumns = false;
             this.gridView1.OptionsView.ShowAutoFilterRow = true;
             this.gridView1.OptionsView.ShowFooter = true;
+            this.gridView1.CellValueChanged += new DevExpress.DalratraGrid.Views.Base.CellValueChangedEventHandler(this.gridView1_CellValueChanged);
             // 
             // vKey
             // 
