@@ -131,6 +131,30 @@ namespace NotisApi.Tests
             Directory.Delete(dir, true);
         }
 
+        // xunit runs this test first: LogWriter fixes its file at its first use, which in the program comes after Main.
+        [Fact]
+        public void A_malformed_trade_is_logged_in_the_program_folder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "notis-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
+            Dismissing(() => typeof(Form1).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));   // refused: no licence
+            string bad = Guid.NewGuid().ToString("N");
+            File.WriteAllText("exchange.txt", bad + "\n");
+            HttpListener exchange = StartExchange("NSEFO", Path.Combine(dir, "exchange.txt"), out string baseadd);
+            Variables.noofrecs = new Dictionary<string, segmentrecs> { { "NSEFO", new segmentrecs(0) } };
+            NotisApiReader reader = new NotisApiReader("12345", "U1", "PW", baseadd, "NSEFO", "1");
+            reader.GetLogin();
+            WaitFor(() => Variables.noofrecs["NSEFO"].lastreq == 1);   // the line read and logged
+            reader.IsLogin = false;
+            exchange.Stop();
+
+            string logs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", DateTime.Now.ToString("dd-MM-yyyy"));
+            Assert.Contains(Directory.GetFiles(logs), f => File.ReadAllText(f).Contains(bad));
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(dir, true);
+        }
+
         [Fact]
         public void Wrong_password_is_refused()
         {

@@ -18,6 +18,7 @@ namespace RMS.Notis
                 try { Process.GetProcessById(Convert.ToInt32(args[0])).WaitForExit(); }
                 catch (ArgumentException) { }
             }
+            RMS.Global.Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');   // LogWriter's logs go under it
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1());
