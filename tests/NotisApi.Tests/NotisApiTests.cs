@@ -131,7 +131,6 @@ namespace NotisApi.Tests
             Directory.Delete(dir, true);
         }
 
-        // xunit runs this test first: LogWriter fixes its file at its first use, which in the program comes after Main.
         [Fact]
         public void A_malformed_trade_is_logged_in_the_program_folder()
         {
@@ -139,6 +138,8 @@ namespace NotisApi.Tests
             Directory.CreateDirectory(dir);
             Directory.SetCurrentDirectory(dir);
             Dismissing(() => typeof(Form1).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));   // refused: no licence
+            // LogWriter fixes its file at its first use, which in the program comes after Main: as in a fresh process.
+            typeof(RMS.Logs.LogWriter).GetField("vsLogFileName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             string bad = Guid.NewGuid().ToString("N");
             File.WriteAllText("exchange.txt", bad + "\n");
             HttpListener exchange = StartExchange("NSEFO", Path.Combine(dir, "exchange.txt"), out string baseadd);
@@ -149,8 +150,8 @@ namespace NotisApi.Tests
             reader.IsLogin = false;
             exchange.Stop();
 
-            string logs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", DateTime.Now.ToString("dd-MM-yyyy"));
-            Assert.Contains(Directory.GetFiles(logs), f => File.ReadAllText(f).Contains(bad));
+            string logs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
+            Assert.Contains(Directory.GetFiles(logs, "*.log", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains(bad));
             Directory.SetCurrentDirectory(Path.GetTempPath());
             Directory.Delete(dir, true);
         }
