@@ -34,11 +34,8 @@ namespace RMS.Tests
 
         public ServerFixture()
         {
-            Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
             // The database login, on a fresh database.
-            Variables.Db = "ORCL";
-            Variables.User = "SYSADM";
-            Variables.passwd = "rms";
+            Login();
             foreach (DataRow r in Db.Query("select table_name from user_tables").Rows) Db.Exec("drop table " + r[0]);
             // The schema (dbmaint, then the upgrade), the licensed segments NSEEQ and NSEFO enabled (the
             // upgrade seeds no row for them) and the others disabled, the validity.
@@ -59,10 +56,9 @@ namespace RMS.Tests
             File.WriteAllText(TradeFile, "");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME, ENABLE) values (901, 'TRADEIMP', 1, 'test trades', :p0, :p1, 'Y')",
                 Path.GetDirectoryName(TradeFile) + "/", Path.GetFileName(TradeFile));
-            // ServerServiceTests' input: client AL01 (mail, mobile, SMS) and its deposit, client EQ01, two typed
+            // ServerServiceTests' input: client AL01 (mail, mobile, SMS; its deposit is in the deposit file), client EQ01, two typed
             // client alert rules, team T1's deposit and the exchange alert rule it mails, the segment VaR rule, NSEEQ's exchange alerts.
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME, SHORTNM, BRANCHIND, MOBILENOS, EMAILNO, SMSSEND) select 'AL01', 'AL01', 'AL01', 'HO', '9800000001', 'al01@example.com', 'Y' from dual union all select 'EQ01', 'EQ01', 'EQ01', 'HO', null, null, 'N' from dual");
-            Db.Exec("insert into RMSC_DEPOSIT(CLIENTCD, DEPOSIT) values ('AL01', 1000)");
             Db.Exec("insert into RMSC_RMS_ALERT(ALERTTYPE, ALERTGROUP, ALERTID, ALERTEXPRESSION, RESETEXPRESSION, ENABLED, MESSAGE, MAILFORMAT, MAILTYPE) select 'Client Alert', 'G', 2, 'Deposit >= 2000', 'Deposit < 0', 'Y', 'Deposit topped up', 'HTML', 'HTML' from dual"
                 + " union all select 'Client Alert', 'G', 1, 'Deposit >= 10000', 'Deposit < 0', 'Y', 'Deposit above limit', 'HTML', 'HTML' from dual union all select 'Exchange Alert', 'G', 3, 'Deposit >= 250000', 'Deposit < 0', 'Y', 'Team deposit', null, null from dual"
                 + " union all select 'Exchange Alert', 'G', 4, 'VarMarginUsed > 60000', 'VarMarginUsed < 0', 'Y', 'Segment VaR', null, null from dual");
@@ -70,6 +66,33 @@ namespace RMS.Tests
             Db.Exec("update RMSC_SEGMENT_INFO set EXCHALERT = 'Y' where SEGMENT_NAME = 'NSEEQ'");
             var shown = Ui.Answering(Program.StartServer);
             if (shown.Count > 0) throw new InvalidOperationException(string.Join("\n", shown));
+        }
+
+        static void Login()
+        {
+            Variables.RMS_HOME = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+            Variables.Db = "ORCL";
+            Variables.User = "SYSADM";
+            Variables.passwd = "rms";
+        }
+
+        // The program's exit and a new start the same day: the listeners close and the process's memory
+        // (Variables) goes; then what lic does on the database as it is, and the one method again.
+        public static void Restart()
+        {
+            Program.Hosts.ForEach(h => h.Close());
+            Program.Hosts.Clear();
+            System.Transactions.Transaction.Current = null; // as after opening them (Program.StartServer)
+            Program.Server.Stop();
+            Variables.cBroadcast.Close();
+            foreach (FieldInfo f in typeof(Variables).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).Where(f => !f.IsLiteral))
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            typeof(Variables).TypeInitializer?.Invoke(null, null);
+            Login();
+            new dbmaint();
+            new DatabaseMaintenance().UpdateDatabase();
+            Variables.Validity = DateTime.Today.AddYears(1);
+            Assert.Empty(Ui.Answering(Program.StartServer));
         }
 
         public void Dispose() => Sink.Dispose();

@@ -18,7 +18,8 @@ namespace RMS.Tests
 
         // The day's files and rows: a cash trade file (FileId 1) and an empty F&O one (3); the SPAN
         // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
-        // rate; in the folder the licence sets the IMPORT files of HC01's deposit (FileId 14) and
+        // rate; in the folder the licence sets the IMPORT files of the deposits of HC01, AL01 and
+        // HC02 (FileId 14: a blank line, no line feed after the last row) and
         // brought-forward long 50 NIFTY (FileId 16), between them a stock file (15) that fails (its
         // row is cut short; the shipped settings have no StockFile layout); HC01's pledge.
         public static void Input(string rpf)
@@ -35,7 +36,8 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_SPANFORATEP(INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, STRIKEPRICE, OPTION_TYPE, LTP) values ('FUTIDX', 'NIFTY', :p0, 0, 'FX', 24000)", Expiry);
             Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
-            File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n");
+            Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC02', 'Deposit')");
+            File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n\nAL01,1000,0\nHC02,90000,0");
             File.WriteAllText(rpf + "BADSTOCK.CSV", "HS01\n");
             File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HC01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,50,24000\n");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
@@ -76,12 +78,29 @@ namespace RMS.Tests
         [Fact]
         public void The_days_import_files_land_in_their_tables_once_and_the_engine_sees_them()
         {
-            Assert.Equal(new object[] { 150000m, 25000m }, Db.Query("select DEPOSIT, COLLATERAL from RMSC_DEPOSIT where CLIENTCD = 'HC01'").Rows.Cast<DataRow>().Single().ItemArray.Select(Convert.ToDecimal).Cast<object>());
+            Assert.Equal(new[] { "HC01 150000 25000", "HC02 90000 0" }, Db.Query("select CLIENTCD, DEPOSIT, COLLATERAL from RMSC_DEPOSIT where CLIENTCD like 'HC%' order by 1").Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]) + " " + Convert.ToDecimal(r[2])));
             Assert.Equal(50m, Convert.ToDecimal(Db.Query("select TRN_QTY from RMSC_RMSTRNFO where CLIENTCODE = 'HC01' and TRN_SOURCE = 'POS'").Rows.Cast<DataRow>().Single()[0]));
-            Assert.Equal(new[] { 150000d, 25000d }, new[] { Variables.cClientMaster["HC01"].Deposit, Variables.cClientMaster["HC01"].Collateral });
+            Assert.Equal(new[] { 150000d, 25000d, 90000d }, new[] { Variables.cClientMaster["HC01"].Deposit, Variables.cClientMaster["HC01"].Collateral, Variables.cClientMaster["HC02"].Deposit });
             var rms = new System.ServiceModel.ChannelFactory<WcfRmsService.IRmsService>(new System.ServiceModel.BasicHttpBinding(), "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
             Assert.Equal(150000d, rms.GetMarginClient("HC01").Single().Deposit);
             Assert.Contains("BADSTOCK.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+        }
+
+        // A second start the same day, after the program's exit, loads the day's files again in place of the first's.
+        [Fact]
+        public void A_restart_on_the_same_day_gives_the_same_positions_margins_and_deposits()
+        {
+            Func<string> day = () =>
+            {
+                Reports.FOMargin m = null;
+                for (int i = 0; i < 150 && (m == null || m.SpanMargin == 0); i++, Thread.Sleep(100))
+                    m = Variables.cMarginTable.Values.FirstOrDefault(x => x.ClientCode == "HC01" && x.Segment == "NSEFO");
+                return string.Join(" ", Db.Query("select CLIENTCODE, TRN_QTY from RMSC_RMSTRNFO where TRN_SOURCE = 'POS' union all select CLIENTCD, DEPOSIT from RMSC_DEPOSIT where CLIENTCD like 'HC%' order by 1, 2")
+                    .Rows.Cast<DataRow>().Select(r => r[0] + "=" + Convert.ToDecimal(r[1]))) + " " + m?.SpanMargin + " " + m?.ExposureMargin + " " + Variables.cClientMaster["HC02"].Deposit;
+            };
+            string first = day();
+            ServerFixture.Restart();
+            Assert.Equal(first, day());
         }
 
         [Fact]

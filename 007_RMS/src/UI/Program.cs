@@ -64,10 +64,11 @@ namespace RMS
                 Variables.PrevBusinessDate[segment] = Variables.BusinessDate.AddDays(Variables.BusinessDate.DayOfWeek == DayOfWeek.Monday ? -3 : -1);
             // Each IMPORT file of RMSC_FILE_DETAIL (Variables.objlist, which Loadrate keeps) that is
             // there is imported once into its table, the kind chosen by its FileId, before the
-            // clients, deposits and positions it feeds are loaded; a file that fails is logged.
+            // clients, deposits and positions it feeds are loaded; a file that fails is logged. Each
+            // import first clears the rows of its kind, so a restart the same day loads them once.
             Functions.loadFileimportandTradeImport();
             foreach (clImportMaster f in Variables.objlist.Where(f => File.Exists(f.FileName)))
-                try { new clGeneralImport { FileId = f.FileId, FileName = f.FileName }.ImportFilearray(); }
+                try { new clGeneralImport { FileId = f.FileId, FileName = f.FileName, DeleteBeforImport = true }.ImportFilearray(); }
                 catch (Exception ex) { LogWriter.WriteLog(f.FileName, ex); }
             Functions.Loadrate();
             Functions.Loadrate1();

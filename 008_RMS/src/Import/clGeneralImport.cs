@@ -38,7 +38,7 @@ namespace RMS.Import
         int _iFileId;
         bool _bRecordCheck, _bDelete;
         /// <summary>
-        /// _ltooffset is the byte position of the last line feed ReadFile consumed. It starts at -1
+        /// _ltooffset is the byte position of the last byte ReadFile consumed. It starts at -1
         /// so the first read seeks to byte 0.
         /// </summary>
         long _lNofRecInFile, _lRecord, _ltooffset;
@@ -326,9 +326,8 @@ namespace RMS.Import
 
 
                         FileInfo fInfo = new FileInfo(_sFileName);
-                        // The loop ends once the offset of the last consumed line feed is the
-                        // file's final byte. A file whose last byte is not a line feed never
-                        // reaches that point.
+                        // The loop ends once the offset of the last consumed byte is the file's
+                        // final byte.
                         while (_ltooffset + 1 < fInfo.Length)
                         {
                             // Each call returns at most 65000 lines and moves _ltooffset past
@@ -2548,8 +2547,9 @@ namespace RMS.Import
 
         /// <summary>
         /// Reads lines from the byte after nReadByte. Each byte becomes one char, so multi-byte
-        /// encodings are not decoded. CR is dropped and LF ends a line. It returns after every
-        /// 65000 lines and sets _ltooffset to the offset of the last LF consumed.
+        /// encodings are not decoded. CR is dropped and LF ends a line, as does the end of the file.
+        /// It returns after every 65000 lines and sets _ltooffset to the offset of the last byte
+        /// consumed.
         /// </summary>
         public object ReadFile(long nReadByte, string sFileName)
         {
@@ -2559,7 +2559,6 @@ namespace RMS.Import
             bool _bFileRead;
             string sLine = null;
             int _iData;
-            long lOldReadByte = 0;
             try
             {
                 // FileShare.ReadWrite lets the file be opened while the method's own FileStream
@@ -2570,17 +2569,16 @@ namespace RMS.Import
                 objFileStream.Seek(nReadByte + 1, SeekOrigin.Begin);
 
                 _bFileRead = true;
-                lOldReadByte = nReadByte;
                 //Read the contents of the file into a string
                 while (_bFileRead)
                 {
                     _iData = objFileStream.ReadByte();
                     if (_iData == -1)
                     {
-                        // At end of file, the offset falls back to the last LF. Text after the
-                        // final LF is not added to the list.
+                        // At end of file, text after the final LF is the last line, and the
+                        // offset stays at the file's last byte, so the read ends there.
                         _bFileRead = false;
-                        nReadByte = lOldReadByte;
+                        if (sLine != null) list.Add(sLine);
                         break;
                     }
                     else if (_iData == 13)
@@ -2591,10 +2589,10 @@ namespace RMS.Import
                     }
                     else if (_iData == 10)
                     {
-                        list.Add(sLine);
+                        // An empty line is added as an empty string.
+                        list.Add(sLine ?? "");
                         sLine = null;
                         nReadByte = nReadByte + 1;
-                        lOldReadByte = nReadByte;
 
                         // Chunks are capped at 65000 lines, and the next call resumes just after
                         // this LF.
