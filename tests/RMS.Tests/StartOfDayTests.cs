@@ -19,8 +19,8 @@ namespace RMS.Tests
         // The day's files and rows: a cash trade file (FileId 1) and an empty F&O one (3); the SPAN
         // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
         // rate; in the folder the licence sets the IMPORT files of HC01's deposit (FileId 14) and
-        // brought-forward long 50 NIFTY (FileId 16), between them a stock file (15) that fails (its
-        // row is cut short; the shipped settings have no StockFile layout); HC01's pledge.
+        // brought-forward long 50 NIFTY (FileId 16), ST01's stock (15), SD01's F&O deposit (18) and
+        // a custom mapping file (35) that fails (its row is cut short); HC01's pledge.
         public static void Input(string rpf)
         {
             string trades = Path.Combine(Path.GetTempPath(), "rms-sod-");
@@ -36,10 +36,14 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
             File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n");
-            File.WriteAllText(rpf + "BADSTOCK.CSV", "HS01\n");
+            File.WriteAllText(rpf + "STOCK.CSV", "CLIENT,EXCHANGE,SYMBOL,SERIES,QUANTITY,VALUE\nST01,NSE,TESTSYM,EQ,10,1000\n");
+            File.WriteAllText(rpf + "SEGDEP.CSV", "SEGMENT,CODE,DEPOSIT,COLETTRAL\nFO,SD01,5000,700\n");
+            File.WriteAllText(rpf + "BADMAP.CSV", "CODE,SUBBRANCH,BRANCH,REGION\nHS01\n");
             File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HC01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,50,24000\n");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
-            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'BADSTOCK.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'STOCK.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (18, 'IMPORT', 1, 'segment deposits', :p0, 'SEGDEP.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (35, 'IMPORT', 1, 'custom mapping', :p0, 'BADMAP.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (16, 'IMPORT', 2, 'F&O positions', :p0, 'FOPOS.CSV')", rpf);
             Db.Exec("insert into SEC_PLEDGE(WDATE, SEGMENT, CLIENTCD, INSTRUMENT_TYPE, FINAL_EFFECTIVE_VALUE) values (:p0, 'FO', 'HC01', 'SEC', 40000)", DateTime.Today.AddDays(DateTime.Today.DayOfWeek == DayOfWeek.Monday ? -3 : -1));
         }
@@ -81,7 +85,14 @@ namespace RMS.Tests
             Assert.Equal(new[] { 150000d, 25000d }, new[] { Variables.cClientMaster["HC01"].Deposit, Variables.cClientMaster["HC01"].Collateral });
             var rms = new System.ServiceModel.ChannelFactory<WcfRmsService.IRmsService>(new System.ServiceModel.BasicHttpBinding(), "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
             Assert.Equal(150000d, rms.GetMarginClient("HC01").Single().Deposit);
-            Assert.Contains("BADSTOCK.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+            Assert.Contains("BADMAP.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+        }
+
+        [Fact]
+        public void The_stock_and_segment_wise_deposit_files_land_in_their_tables()
+        {
+            Assert.Equal("NSEEQ TESTSYM EQ 10 1000", string.Join(" ", Db.Query("select SEGMENT, SYMBOL, SERIES, QTY, VALUE from RMSC_RMSBENHOLDING where CLIENTCD = 'ST01'").Rows.Cast<DataRow>().Single().ItemArray));
+            Assert.Equal("5000 700", string.Join(" ", Db.Query("select DEPOSIT_NSEFO, COLLATERAL_NSEFO from RMSC_DEPOSIT where CLIENTCD = 'SD01'").Rows.Cast<DataRow>().Single().ItemArray));
         }
 
         [Fact]
