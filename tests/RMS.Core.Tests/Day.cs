@@ -51,6 +51,10 @@ namespace RMS.Core.Tests
             string rpf = Variables.RMS_HOME + "\\rpffiles\\";
             File.WriteAllText(Path.Combine(Variables.RMS_HOME, "RMSMAIN.XML"), "<root><common><destination>" + rpf + "</destination><extractedfolder>" + rpf + "</extractedfolder></common></root>");
             Exec("update rmsc_file_detail set FILEPATH = :p0 where module in ('IMPORT', 'RPF')", rpf);
+            // The site's deposits come segment-wise: the day's IMPORT file (FileId 18) gives SD01's F&O deposit.
+            Directory.CreateDirectory(rpf);
+            File.WriteAllText(rpf + "SEGDEP.CSV", "SEGMENT,CODE,DEPOSIT,COLETTRAL\nFO,SD01,5000,700\n");
+            Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (18, 'IMPORT', 1, 'segment deposits', :p0, 'SEGDEP.CSV')", rpf);
             // The tests' clients and contracts: INFY on NSE cash, GOLD on MCX and MCX F&O,
             // the SENSEX future, and INFY's exposure rate on NSE F&O.
             foreach (string client in new[] { "C001", "B001" })

@@ -20,6 +20,13 @@ namespace RMS.Core.Tests
         };
 
         [Fact]
+        public void SegmentWiseDepositFileLandsAtTheStart()
+        {
+            Day.Start();
+            Assert.Single(oraaccess.GetTable("select CLIENTCD from RMSC_DEPOSIT where CLIENTCD = 'SD01' and DEPOSIT_NSEFO = 5000 and COLLATERAL_NSEFO = 700").Rows);
+        }
+
+        [Fact]
         public void CrossMarginMappingFromExcelWorkbook()
         {
             Day.Start();

@@ -19,9 +19,9 @@ namespace RMS.Tests
         // The day's files and rows: a cash trade file (FileId 1) and an empty F&O one (3); the SPAN
         // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
         // rate; in the folder the licence sets the IMPORT files of the deposits of HC01, AL01 and
-        // HC02 (FileId 14: a blank line, no line feed after the last row) and
-        // brought-forward long 50 NIFTY (FileId 16), between them a stock file (15) that fails (its
-        // row is cut short; the shipped settings have no StockFile layout); HC01's pledge.
+        // HC02 (FileId 14: a blank line, no line feed after the last row), ST01's stock (15),
+        // brought-forward long 50 NIFTY (16) and a custom mapping file (35) that fails (its row is
+        // cut short); HC01's pledge.
         public static void Input(string rpf)
         {
             string trades = Path.Combine(Path.GetTempPath(), "rms-sod-");
@@ -38,10 +38,12 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC02', 'Deposit')");
             File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n\nAL01,1000,0\nHC02,90000,0");
-            File.WriteAllText(rpf + "BADSTOCK.CSV", "HS01\n");
+            File.WriteAllText(rpf + "STOCK.CSV", "CLIENT,EXCHANGE,SYMBOL,SERIES,QUANTITY,VALUE\nST01,NSE,TESTSYM,EQ,10,1000\n");
+            File.WriteAllText(rpf + "BADMAP.CSV", "CODE,SUBBRANCH,BRANCH,REGION\nHS01\n");
             File.WriteAllText(rpf + "FOPOS.CSV", "TM1,HC01,X,FUTIDX,NIFTY," + Expiry.ToString("dd-MMM-yyyy") + ",FX,0,50,24000\n");
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
-            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'BADSTOCK.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'STOCK.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (35, 'IMPORT', 1, 'custom mapping', :p0, 'BADMAP.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (16, 'IMPORT', 2, 'F&O positions', :p0, 'FOPOS.CSV')", rpf);
             Db.Exec("insert into SEC_PLEDGE(WDATE, SEGMENT, CLIENTCD, INSTRUMENT_TYPE, FINAL_EFFECTIVE_VALUE) values (:p0, 'FO', 'HC01', 'SEC', 40000)", DateTime.Today.AddDays(DateTime.Today.DayOfWeek == DayOfWeek.Monday ? -3 : -1));
         }
@@ -83,7 +85,13 @@ namespace RMS.Tests
             Assert.Equal(new[] { 150000d, 25000d, 90000d }, new[] { Variables.cClientMaster["HC01"].Deposit, Variables.cClientMaster["HC01"].Collateral, Variables.cClientMaster["HC02"].Deposit });
             var rms = new System.ServiceModel.ChannelFactory<WcfRmsService.IRmsService>(new System.ServiceModel.BasicHttpBinding(), "http://127.0.0.1:8733/RmsService.svc").CreateChannel();
             Assert.Equal(150000d, rms.GetMarginClient("HC01").Single().Deposit);
-            Assert.Contains("BADSTOCK.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+            Assert.Contains("BADMAP.CSV", File.ReadAllText((string)typeof(Logs.LogWriter).GetField("vsLogFileName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)));
+        }
+
+        [Fact]
+        public void The_stock_file_lands_in_its_table()
+        {
+            Assert.Equal("NSEEQ TESTSYM EQ 10 1000", string.Join(" ", Db.Query("select SEGMENT, SYMBOL, SERIES, QTY, VALUE from RMSC_RMSBENHOLDING where CLIENTCD = 'ST01'").Rows.Cast<DataRow>().Single().ItemArray));
         }
 
         // A second start the same day, after the program's exit, loads the day's files again in place of the first's.
