@@ -80,6 +80,11 @@ namespace RMS.Tests
         // (Variables) goes; then what lic does on the database as it is, and the one method again.
         public static void Restart()
         {
+            // No trade import starts any more, and those under way, with their reloads, end.
+            var importers = Variables.objtrade1;
+            Variables.objtrade1 = null;
+            for (int quiet = 0, i = 0; quiet < 10 && i < 600; i++, System.Threading.Thread.Sleep(100))
+                quiet = importers.Any(t => t.ThreadRunning) || Variables.rpfschedulerstarted ? 0 : quiet + 1;
             Program.Hosts.ForEach(h => h.Close());
             Program.Hosts.Clear();
             System.Transactions.Transaction.Current = null; // as after opening them (Program.StartServer)
