@@ -20,8 +20,8 @@ namespace RMS.Tests
         // file of the parameter file's NSEFO segment; NIFTY's contract, previous close and exposure
         // rate; in the folder the licence sets the IMPORT files of the deposits of HC01, AL01 and
         // HC02 (FileId 14: a blank line, no line feed after the last row), ST01's stock (15),
-        // brought-forward long 50 NIFTY (16) and a custom mapping file (35) that fails (its row is
-        // cut short); HC01's pledge.
+        // brought-forward long 50 NIFTY (16), P201's and P202's ARV amounts (34) and a custom mapping
+        // file (35) that fails (its row is cut short); HC01's pledge.
         public static void Input(string rpf)
         {
             string trades = Path.Combine(Path.GetTempPath(), "rms-sod-");
@@ -37,6 +37,9 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_MARGINDETAIL(MGN_DATE, EXCHANGE, INSTRUMENT_TYPE, SYMBOL, EXPIRYDATE, EXP_MGN) values (:p0, 'NSEFO', 'FUTIDX', 'NIFTY', :p1, 2)", DateTime.Today, Expiry);
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC01', 'Brought forward')");
             Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('HC02', 'Deposit')");
+            Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('P201', 'ARV')");
+            Db.Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values ('P202', 'ARV')");
+            File.WriteAllText(rpf + "ARV.CSV", "CODE,DEP1,DEP2,DEP3,DEP4,DEP5\nP201,1000,2000,3000,4000,5000\nP202,500,0,0,0,250.5\n");
             File.WriteAllText(rpf + "DEPOSIT.CSV", "CODE,DEPOSIT,COLETTRAL\nHC01,150000,25000\n\nAL01,1000,0\nHC02,90000,0");
             File.WriteAllText(rpf + "STOCK.CSV", "CLIENT,EXCHANGE,SYMBOL,SERIES,QUANTITY,VALUE\nST01,NSE,TESTSYM,EQ,10,1000\n");
             File.WriteAllText(rpf + "BADMAP.CSV", "CODE,SUBBRANCH,BRANCH,REGION\nHS01\n");
@@ -44,6 +47,7 @@ namespace RMS.Tests
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (14, 'IMPORT', 1, 'deposits', :p0, 'DEPOSIT.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (15, 'IMPORT', 1, 'stock positions', :p0, 'STOCK.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (35, 'IMPORT', 1, 'custom mapping', :p0, 'BADMAP.CSV')", rpf);
+            Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (34, 'IMPORT', 1, 'ARV amounts', :p0, 'ARV.CSV')", rpf);
             Db.Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (16, 'IMPORT', 2, 'F&O positions', :p0, 'FOPOS.CSV')", rpf);
             Db.Exec("insert into SEC_PLEDGE(WDATE, SEGMENT, CLIENTCD, INSTRUMENT_TYPE, FINAL_EFFECTIVE_VALUE) values (:p0, 'FO', 'HC01', 'SEC', 40000)", DateTime.Today.AddDays(DateTime.Today.DayOfWeek == DayOfWeek.Monday ? -3 : -1));
         }
@@ -92,6 +96,13 @@ namespace RMS.Tests
         public void The_stock_file_lands_in_its_table()
         {
             Assert.Equal("NSEEQ TESTSYM EQ 10 1000", string.Join(" ", Db.Query("select SEGMENT, SYMBOL, SERIES, QTY, VALUE from RMSC_RMSBENHOLDING where CLIENTCD = 'ST01'").Rows.Cast<DataRow>().Single().ItemArray));
+        }
+
+        [Fact]
+        public void A_clients_ARV_amounts_reach_the_engine_each_in_its_own_place()
+        {
+            Assert.Equal(new[] { 1000d, 2000d, 3000d, 4000d, 5000d, 500d, 0d, 0d, 0d, 250.5d }, new[] { "P201", "P202" }.Select(c => Variables.cClientMaster[c])
+                .SelectMany(c => new[] { c.DEP1, c.DEP2, c.DEP3, c.DEP4, c.DEP5 }));
         }
 
         // A second start the same day, after the program's exit, loads the day's files again in place of the first's.

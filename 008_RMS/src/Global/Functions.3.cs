@@ -175,7 +175,7 @@ namespace RMS.Global
                         oClient.DEP2 = Convert.ToDouble(otmpDr["DEP2"]);
                         oClient.DEP3 = Convert.ToDouble(otmpDr["DEP3"]);
                         oClient.DEP4 = Convert.ToDouble(otmpDr["DEP4"]);
-                        oClient.DEP4 = Convert.ToDouble(otmpDr["DEP5"]);
+                        oClient.DEP5 = Convert.ToDouble(otmpDr["DEP5"]);
                         oClient.alert = false;
                         // With the CM parameter set to Y, clients whose trading code differs from
                         // the client code get their name prefixed with the trading code. For
