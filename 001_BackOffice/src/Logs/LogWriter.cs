@@ -101,7 +101,7 @@ namespace BackOffice.Logs
             }
             catch (Exception ex)
             {
-                Log(ex);
+                System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
         }
 
