@@ -7,7 +7,7 @@ namespace DevExpress.Projects.Installers.Helpers {
             get { return Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 0; }
         }
         static bool IsWindows8 {
-            get { return Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 1; }
+            get { return Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor > 1); }
         }
 
 
