@@ -84,6 +84,17 @@ namespace DevExpress.Projects.Tests {
         }
 
         [Fact]
+        public void DecompressCreatesFolderEntriesAsFolders() {
+            string zipPath = TempPath() + ".zip", target = TempPath();
+            using(ZipArchive zip = ZipFile.Open(zipPath, ZipArchiveMode.Create)) {
+                zip.CreateEntry("a/");
+                using(Stream s = zip.CreateEntry("a/b.txt").Open()) s.WriteByte(1);
+            }
+            ZipHelper.Decompress(zipPath, target);
+            Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(Path.Combine(target, "a", "b.txt")));
+        }
+
+        [Fact]
         public void DecompressRejectsDataNotMatchingItsCrc() {
             string path = WriteTemplate(new FileDescriptor { FileName = "a.txt", FileContent = Encoding.ASCII.GetBytes("123456789") });
             byte[] bytes = File.ReadAllBytes(path);

@@ -63,7 +63,13 @@ namespace DevExpress.Projects.Installers.Helpers {
                 InternalZipFileCollection collection = InternalZipArchive.Open(sourceStream);
                 foreach(InternalZipFile zipFile in collection) {
                     byte[] buffer = new byte[zipFile.UncompressedSize];
-                    zipFile.FileDataStream.Read(buffer, 0, buffer.Length);
+                    int offset = 0;
+                    while(offset < buffer.Length) {
+                        int read = zipFile.FileDataStream.Read(buffer, offset, buffer.Length - offset);
+                        if(read <= 0)
+                            break;
+                        offset += read;
+                    }
 
                     string fileName = Path.Combine(targetDir, zipFile.FileName);
                     // Entries whose combined path resolves outside targetDir are skipped.
@@ -74,6 +80,8 @@ namespace DevExpress.Projects.Installers.Helpers {
                         string fileDir = Path.GetDirectoryName(fileName);
                         if(!Directory.Exists(fileDir))
                             Directory.CreateDirectory(fileDir);
+                        if(Directory.Exists(fileName))
+                            continue;
                         using(FileStream targetStream = new FileStream(fileName, FileMode.Create, FileAccess.Write)) {
                             targetStream.Write(buffer, 0, buffer.Length);
                         }
