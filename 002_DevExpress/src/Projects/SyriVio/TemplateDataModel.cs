@@ -514,8 +514,9 @@ namespace DevExpress.Projects.SyriVio {
             } else if(List.IndexOf(categoryInfo) == index + 1) {
                 return;
             }
+            int current = List.IndexOf(categoryInfo);
             List.Remove(categoryInfo);
-            List.Insert(index + 1, categoryInfo);
+            List.Insert(current != -1 && current < index ? index : index + 1, categoryInfo);
         }
         protected List<CategoryInfo> List {
             get { return Items as List<CategoryInfo>; }
