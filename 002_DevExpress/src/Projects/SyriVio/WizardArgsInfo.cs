@@ -22,7 +22,7 @@ namespace DevExpress.Projects.SyriVio {
 		public string TargetFrameworkVersionOption {
 			get {
 				string tmp;
-				// Returns only the value part; the full "name=value" string goes unused.
+				// Returns the full "name=value" string, as RunOptions passes it on to AddFromTemplate.
 				GetCustomParameter(TargetFrameworkVersionKey, out tmp);
 				return tmp;
 			}
