@@ -48,7 +48,7 @@ namespace DevExpress.Utils.Zip {
         }
         /// <summary>
         /// Hashing starts at the stream's current position, which is restored afterwards, so the
-        /// stream must be seekable. The loop ends at the first read shorter than the buffer.
+        /// stream must be seekable. The loop ends when a read returns no bytes.
         /// </summary>
         public static uint Calculate(Stream stream) {
             long position = stream.Position;
@@ -59,7 +59,7 @@ namespace DevExpress.Utils.Zip {
             do {
                 readCount = stream.Read(buffer, 0, bufferSize);
                 checkSum = Update(checkSum, buffer, 0, readCount);
-            } while(readCount == bufferSize);
+            } while(readCount > 0);
             stream.Position = position;
             return ~checkSum;
         }

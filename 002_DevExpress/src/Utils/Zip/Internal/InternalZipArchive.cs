@@ -10,7 +10,7 @@ namespace DevExpress.Utils.Zip.Internal {
 			CopyStream(sourceStream, targetStream, null);
 		}
 		/// <summary>
-		/// The loop ends on the first read shorter than 32768 bytes, which is taken as the end of
+		/// The loop ends when a read returns no bytes, which marks the end of
 		/// the source, or as soon as the handler returns false.
 		/// </summary>
 		public static void CopyStream(Stream sourceStream, Stream targetStream, CopyProgressHandler copyDelegate) {
@@ -23,7 +23,7 @@ namespace DevExpress.Utils.Zip.Internal {
 				if(copyDelegate != null)
 					cancel = copyDelegate(count);
 			}
-			while(count == 32768 && cancel != false);
+			while(count > 0 && cancel != false);
 		}
 		/// <summary>
 		/// This reads the source to its end without writing anywhere, so the handler sees every
@@ -38,7 +38,7 @@ namespace DevExpress.Utils.Zip.Internal {
 				if(copyDelegate != null)
 					cancel = copyDelegate(count);
 			}
-			while(count == 32768 && cancel != false);
+			while(count > 0 && cancel != false);
 		}
 	}
 	public static class ZipEncodingHelper {
