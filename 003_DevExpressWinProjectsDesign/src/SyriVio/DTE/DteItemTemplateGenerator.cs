@@ -35,6 +35,8 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
 		#region properties
 		protected IGalleryExtension ExtensionObj { get { return this.extensionObj; } }
 		protected ProjectChangeTracker ProjectChangeTracker { get { return this.projectChangeTracker; } }
+		// The folder an extension asked for through IGalleryContext.AddItem; null for the selection.
+		internal ProjectItems RootFolder { get; set; }
 		#endregion
 		#region DeferredGenerateTemplate
 		/// <summary>
@@ -45,7 +47,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
 		public override void DeferredGenerateTemplate(string itemName) {
 			try {
 				VsTemplateFileInfo info = PreprocessVsTemplate();
-				ProjectItems item = GetSelectedItem();
+				ProjectItems item = RootFolder ?? GetSelectedItem();
 				ProjectChangeTracker.Create(item);
 				GalleryContextObj context = new GalleryContextObj(this, ParentContext, ExtensionObj, DoAddFromTemplate, item, itemName);
 				if(TemplateInfo.ExtensionSupports) {

@@ -43,6 +43,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio.DTE {
             if (template == null)
                 throw new TemplateNotFoundGalleryExtensionException();
             DteItemTemplateGenerator itemGen = CreateItemGen(this.gen.Environment, this, extensionObj, syncCall);
+            itemGen.RootFolder = (ProjectItems)rootFolder;
             // Language and extended field value always come from this context's generator, not
             // from the caller.
             itemGen.Generate(itemName, this.gen.ExtendedFieldValue, this.gen.Language, template);
