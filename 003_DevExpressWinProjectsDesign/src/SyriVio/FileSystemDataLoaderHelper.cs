@@ -16,7 +16,7 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
             string key = "TemplatesPath";
             // The empty-string default applies when the key exists but has no TemplatesPath value.
             object myValue = Microsoft.Win32.Registry.GetValue(registryKey, key, string.Empty);
-            return myValue.ToString();
+            return myValue == null ? string.Empty : myValue.ToString();
         }
         Item[] IDataLoader.LoadTemplates(string platform, string product) {
             List<Item> items = new List<Item>();
