@@ -74,8 +74,8 @@ namespace DevExpress.Win.Projects.Design.SyriVio {
             // A name whose class part is empty, such as ".cs", changes nothing.
             if (String.IsNullOrEmpty(newClassName))
                 return;
-            // Names and number are updated only while the old class part equals GridViewClassName.
-            if (string.Equals(this.ExtractClassName(oldName), this.ViewModel.GridViewClassName))
+            // Names and number are updated only while the old class part equals GridControlClassName.
+            if (string.Equals(this.ExtractClassName(oldName), this.ViewModel.GridControlClassName))
             {
                 SetDefaultNumber(newName);
                 this.ViewModel.GridControlClassName = newClassName;
