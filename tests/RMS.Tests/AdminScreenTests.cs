@@ -59,6 +59,45 @@ namespace RMS.Tests
             Assert.Equal(new[] { "CM1 party CM1 WEST 1", "CM2 party CM2 WEST 1" }, copied.Select(r => string.Join(" ", r.ItemArray)));
         }
 
+        // FoNetPositions from a link, the Delete box left empty: the positions loaded before stay.
+        [Fact]
+        public void Fo_net_positions_keep_the_positions_loaded_before()
+        {
+            Db.Exec("create table if not exists backoffice.fotrnmast_view(exch varchar2(5), clientcode varchar2(10), symbol varchar2(12), instrument_type varchar2(6), expirydate date,"
+                + " strikeprice number(9,2), optiontype varchar2(2), securityname varchar2(25), trn_qty number(12), segment varchar2(5), trade_date date, tradestatus varchar2(2))");
+            Db.Exec("create or replace function backoffice.getfodailyprice(d varchar2, s varchar2, o varchar2, p number) return number as begin return 100; end");
+            Db.Exec("delete from backoffice.fotrnmast_view where clientcode = 'NP2'");
+            Db.Exec("delete from backoffice.partymst where par_code = 'NP2'");
+            Db.Exec("delete from RMSC_RMSTRNFO where CLIENTCODE in ('NP1', 'NP2')");
+            Db.Exec("insert into backoffice.partymst(par_code, par_name) values ('NP2', 'party NP2')");
+            Db.Exec("insert into backoffice.fotrnmast_view values ('NSE', 'NP2', 'NIFTY', 'INDFUT', :p0, 0, 'XX', 'NIFTY FUT', 75, 'FO', :p1, null)", DateTime.Today.AddDays(20), DateTime.Today.AddDays(-1));
+            Db.Exec("insert into RMSC_RMSTRNFO(EXCHANGE, INSTRUMENT_TYPE, CLIENTCODE, SYMBOL, TRN_QTY, TRN_SOURCE, TRADESTATUS) values ('NSEFO', 'FUTIDX', 'NP1', 'NIFTY', 50, 'POS', 'BF')");
+            try
+            {
+                Assert.Equal(new[] { "Position updated" }, Ui.Answering(() =>
+                {
+                    using (var main = new frmMain())
+                    {
+                        var form = Screens.Open<UpdateFromDataBase>(main, "Update From DataBases");
+                        foreach (object link in (IList)Ui.Field<GridControl>(form, "gridControl1").DataSource)
+                            TypeDescriptor.GetProperties(link)["Action"].SetValue(link, (string)TypeDescriptor.GetProperties(link)["DBname"].GetValue(link) == "BACKOFFICE");
+                        Ui.Field<ComboBox>(form, "ActionType").SelectedItem = "FoNetPositions";
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
+                }));
+                var positions = Db.Query("select CLIENTCODE, TRN_QTY from RMSC_RMSTRNFO where CLIENTCODE in ('NP1', 'NP2') and TRN_SOURCE = 'POS' order by CLIENTCODE").Rows.Cast<DataRow>();
+                Assert.Equal(new[] { "NP1 50", "NP2 75" }, positions.Select(r => r[0] + " " + Convert.ToDecimal(r[1])));
+            }
+            finally
+            {
+                // The link goes back to what the other tests read.
+                Db.Exec("delete from RMSC_RMSTRNFO where CLIENTCODE in ('NP1', 'NP2')");
+                Db.Exec("delete from backoffice.partymst where par_code = 'NP2'");
+                Db.Exec("drop table backoffice.fotrnmast_view");
+                Db.Exec("drop function backoffice.getfodailyprice");
+            }
+        }
+
         // A path typed into a key's "Value In DataBase" cell is stored as the cell is left.
         [Fact]
         public void Settings_screen_stores_a_typed_value()

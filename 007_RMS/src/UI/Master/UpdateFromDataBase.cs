@@ -1354,7 +1354,7 @@ namespace RMS.UI.Master
                            "  select  par_code,'MCXFO',nvl(mcxfoopbal,0)  from partymst@" + Db +
                            "  union all " +
                            "  select a.party_cd,decode(a.exch,'NSE','NSEEQ','BSE','BSEEQ','NFO','NSEFO','BFO','BSEFO','MCX','MCXEQ','MFO','MCXFO') exch, " +
-                           "  a.credit-a.debit from partytrn_cap_view@" + Db + " a where a.narr <> 'Op.Balance' and nvl(a.SCRIPCD,'FF')!='F&OMAR' )  group by par_code,exch having sum(dep)<>0";
+                           "  NVL(a.credit,0)-NVL(a.debit,0) from partytrn_cap_view@" + Db + " a where a.narr <> 'Op.Balance' and nvl(a.SCRIPCD,'FF')!='F&OMAR' )  group by par_code,exch having sum(dep)<>0";
                     }
                    
                 }
@@ -2290,9 +2290,6 @@ namespace RMS.UI.Master
                               " group by Exch,clientcode,instrument_type,symbol,expirydate,strikeprice,optiontype,securityname,segment " +
                               " having sum(trn_qty) !=0)  ";
 
-                    new OracleCommand("DELETE FROM RMSC_RMSTRNFO WHERE " +
-                                      " TRN_SOURCE='POS'",
-                                      oracleConnection).ExecuteNonQuery();
                     try {
                         if (Delete.Checked) {
                             OracleCommand oracleCommand3 = new OracleCommand("DELETE FROM RMSC_RMSTRNFO WHERE " +
