@@ -242,7 +242,7 @@ namespace RMS.UI.Master
         }
         /// <summary>
         /// The export handlers share one dialog, so FileName carries over between calls and the
-        /// default name is used only while it is still empty; the dialog result is not checked.
+        /// default name is used only while it is still empty; cancelling the dialog writes nothing.
         /// </summary>
         private void ExportToExcel(object sender, EventArgs e)
         {
@@ -250,7 +250,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "xls";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.xls"; }
                 gridView.ExportToXls(saveFileDialog1.FileName);
@@ -277,7 +278,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "xlsx";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.xlsx"; }
                 gridView.ExportToXlsx(saveFileDialog1.FileName);
@@ -290,7 +292,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "PDF";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.PDF"; }
                 gridView.ExportToPdf(saveFileDialog1.FileName);
@@ -311,7 +314,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "rtf";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.rtf"; }
                 gridView.ExportToRtf(saveFileDialog1.FileName);
@@ -324,7 +328,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "htm";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.htm"; }
                 gridView.ExportToHtml(saveFileDialog1.FileName);
@@ -337,7 +342,8 @@ namespace RMS.UI.Master
             {
                 System.Windows.Forms.SaveFileDialog s = saveFileDialog1;
                 s.DefaultExt = "txt";
-                s.ShowDialog();
+                if (s.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 if (string.IsNullOrEmpty(s.FileName))
                 { s.FileName = "def.txt"; }
                 gridView.ExportToText(saveFileDialog1.FileName);
@@ -352,7 +358,8 @@ namespace RMS.UI.Master
         {
             try
             {
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                { return; }
                 saveFileDialog1.AddExtension = true;
                 saveFileDialog1.DefaultExt = ".Xml";
                 if (saveFileDialog1.FileName == "")
@@ -483,14 +490,14 @@ namespace RMS.UI.Master
                         col.DisplayFormat.FormatString = Variables.para["Numberformat"];
                         // A Numberformat of "N" in any case gives summaries with thousands
                         // separators and no decimals, e.g. 12345.6 shows as 12,346; any other
-                        // value gives "#0.00".
+                        // value gives two decimals with "{0:#0.00}".
                         if (Variables.para["Numberformat"].ToUpper() == "N")
                         {
                             col.SummaryItem.DisplayFormat = "{0:n0}";
                         }
                         else
                         {
-                            col.SummaryItem.DisplayFormat = "#0.00";
+                            col.SummaryItem.DisplayFormat = "{0:#0.00}";
                         }
                     }
                 }
