@@ -96,9 +96,9 @@ namespace RMS.UI.Master
                         // Runs when the length on disk differs from the last recorded size, or
                         // when less has been imported than recorded. Example: FileImported 500,
                         // FileSize 500, file now 800 bytes, so the event carries old 500 and new
-                        // 800. The order of these branches matters, because this test also catches
-                        // most shrinks.
-                        if ((cTradeImpMaster.FileSize != fileinfo.Length) || (cTradeImpMaster.FileSize > cTradeImpMaster.FileImported))
+                        // 800. A file shorter than the imported offset is left to the reset branch
+                        // below.
+                        if (((cTradeImpMaster.FileSize != fileinfo.Length) || (cTradeImpMaster.FileSize > cTradeImpMaster.FileImported)) && (fileinfo.Length >= cTradeImpMaster.FileImported))
                         {
                             cTradeImpMaster.FileSize = fileinfo.Length;
                             evfile.sFileName = fileinfo.FullName;
