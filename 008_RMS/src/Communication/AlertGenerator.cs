@@ -548,11 +548,18 @@ namespace RMS.Communication
                         var cEXAlert = Variables.cExchangeAlert.Values.Where(x => x.Segment == Segment && x.Segment_Type == Segment_Type).AsQueryable();
 
                         // ResetExpression is parsed by Dynamic LINQ against AlertGenerator fields;
-                        // a bad expression throws here and the outer catch ends the whole loop, so
-                        // later rules are skipped for this pass.
-                        if (cEXAlert.Where(item.ResetExpression).Count() > 0)
+                        // a bad expression throws here and is logged, and the remaining rules
+                        // still run for this pass.
+                        try
                         {
-                            alerts.Remove(item.id.ToString() + Segment);
+                            if (cEXAlert.Where(item.ResetExpression).Count() > 0)
+                            {
+                                alerts.Remove(item.id.ToString() + Segment);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            LogWriter.WriteLog(this, ex);
                         }
                     }
                     var cAlert = Variables.cExchangeAlert.Values.Where(x => x.Segment == Segment && x.Segment_Type == Segment_Type).AsQueryable();
