@@ -13,6 +13,7 @@ namespace RMS.Communication
             try
             {
                 this.BytesReceived = recvbyte;
+                this.Message = message;
                 // A zero total becomes 1, so an empty download reports recvbyte * 100 (0 when
                 // nothing arrived) instead of dividing by zero; the later zero check therefore
                 // never takes its else branch.
