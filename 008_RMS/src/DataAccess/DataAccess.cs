@@ -106,7 +106,7 @@ namespace RMS.DataAccess
                     {
                         exitcmd.CommandType = CommandType.Text;
                         exitcmd.CommandText = Exist;
-                        OracleDataReader reader = exitcmd.ExecuteReader();
+                        using (OracleDataReader reader = exitcmd.ExecuteReader())
                         if (!reader.Read())
                         {
                             using (OracleCommand inscmd = conn.CreateCommand())
@@ -144,11 +144,13 @@ namespace RMS.DataAccess
         public static Boolean Exist(string stmt) {
             stmt = stmt.Replace(";", "");
             OracleDataAccess.GetConnection(ref con);
-            OracleCommand exitcmd = new OracleCommand(stmt, con);
-            OracleDataReader reader = exitcmd.ExecuteReader();
-            if (!reader.Read())
-                return true;
-            return false;
+            using (OracleCommand exitcmd = new OracleCommand(stmt, con))
+            using (OracleDataReader reader = exitcmd.ExecuteReader())
+            {
+                if (!reader.Read())
+                    return true;
+                return false;
+            }
         }
 
         public static void ExcuteCommand(string sqlins, string sqlupd){
@@ -195,6 +197,7 @@ namespace RMS.DataAccess
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -207,6 +210,7 @@ namespace RMS.DataAccess
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -215,7 +219,7 @@ namespace RMS.DataAccess
             sqlstmt = sqlstmt.Replace(";", "");
             OracleDataAccess.GetConnection(ref con);
             OracleDataAdapter aad = new OracleDataAdapter(sqlstmt, con); try { aad.Fill(ds, "table"); }
-            catch (Exception ex) { Console.WriteLine(ex.Message); }
+            catch (Exception ex) { Console.WriteLine(ex.Message); throw; }
             return ds.Tables["table"];
         }
         
@@ -223,8 +227,8 @@ namespace RMS.DataAccess
         {
             string strReturn = string.Empty;
             OracleDataAccess.GetConnection(ref con);
-            try { strReturn = (string)new OracleCommand(sqlstmt, con).ExecuteScalar(); }
-            catch (Exception ex){Console.WriteLine(ex.Message);}
+            try { object val = new OracleCommand(sqlstmt, con).ExecuteScalar(); strReturn = val == null ? null : Convert.ToString(val); }
+            catch (Exception ex){Console.WriteLine(ex.Message); throw;}
             return strReturn;
         }
     }
