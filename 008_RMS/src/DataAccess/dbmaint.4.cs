@@ -539,6 +539,10 @@ end;";
             }
             finally
             {
+                if (_rdr != null)
+                {
+                    _rdr.Close();
+                }
                 // Clearing stops this call's parameters from being attached to the next command
                 // text set on the shared _cmd.
                 if (bound)
