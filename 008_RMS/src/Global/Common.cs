@@ -593,6 +593,7 @@ namespace RMS.Global
             {
                 msg = msg + "Exposure Margin for Segment " + dr["EXCHANGE"].ToString() + " Dated " + dr["D"].ToString() + "\r\n";
             }
+            dr.Close();
             return msg;
         }
     }
