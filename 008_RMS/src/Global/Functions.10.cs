@@ -567,11 +567,11 @@ namespace RMS.Global
                                             };
                                             // Finds the product's future whose cId matches the
                                             // series' undC/cId and stamps the option expiry on it.
-                                            // First throws InvalidOperationException when no
-                                            // future matches, for example if the future section
-                                            // for that product failed. The exception aborts the
-                                            // whole load.
-                                            rPFMaster.cFutureInfo.First((KeyValuePair<DateTime, FutureInfo> x) => x.Value.fpfid == xmlNodes8.SelectSingleNode("undC").SelectSingleNode("cId").InnerText).Value.op_ExpiryDate = optionInfo.ExpiryDate;
+                                            // When no future matches, for example if the future
+                                            // section for that product failed, nothing is stamped
+                                            // and the series is still read.
+                                            futureInfo = rPFMaster.cFutureInfo.Values.FirstOrDefault((FutureInfo x) => x.fpfid == xmlNodes8.SelectSingleNode("undC").SelectSingleNode("cId").InnerText);
+                                            if (futureInfo != null) { futureInfo.op_ExpiryDate = optionInfo.ExpiryDate; }
                                             IEnumerator enumerator9 = xmlNodes8.SelectNodes("opt").GetEnumerator();
                                             try
                                             {
