@@ -59,7 +59,7 @@ namespace RMS.Global
 
                 // Applies when LastRpfFile is still null, so the status shows "Nofiles" rather
                 // than nothing.
-                if (Variables.cSegmentInfo[sExchange].LastRpfFile == null)
+                if (Variables.cSegmentInfo != null && Variables.cSegmentInfo[sExchange].LastRpfFile == null)
                 {
                     Variables.cSegmentInfo[sExchange].LastRpfFile = "Nofiles";
                 }
@@ -68,9 +68,8 @@ namespace RMS.Global
 
                 oXmlDocument = new XmlDocument();
                 oXmlScanDocument = new XmlDocument();
-                // A file that fails to load is only logged. The load then goes on with an empty
-                // document, so the exchange entry is still replaced but ends up with fewer or no
-                // instruments.
+                // A file that fails to load is logged and the load stops, so the tables already
+                // held for the exchange stay in place.
                 try
                 {
                     oXmlDocument.Load(sRPFFileName);
@@ -79,7 +78,7 @@ namespace RMS.Global
                 catch (Exception CCX)
                 {
                     LogWriter.Log(CCX);
-
+                    return;
                 }
                 if (Variables.cRiskParamFile == null)
                 {
