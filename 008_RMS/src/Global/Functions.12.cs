@@ -490,7 +490,7 @@ namespace RMS.Global
                     cmd.Connection = cn;
 
                     cmd.ExecuteNonQuery();
-                    OracleDataAdapter dadr = new OracleDataAdapter(que, cn);
+                    OracleDataAdapter dadr = new OracleDataAdapter(cmd);
                     // If this fill fails, the error is shown and processing continues. The Trade
                     // table does not exist then, and the outer catch reports that failure.
                     dadr.Fill(SpaData, "Trade");
@@ -500,6 +500,11 @@ namespace RMS.Global
                 {
                     MessageBox.Show(ex.Message);
                     LogWriter.WriteLog(ex);
+                }
+                finally
+                {
+                    if (cn != null)
+                        cn.Close();
                 }
                 // An existing list is cleared and refilled instead of being replaced, so code
                 // holding the same reference sees the new contents. While it is being refilled,
