@@ -160,6 +160,15 @@ namespace WcfRmsService.Tests
             Assert.Equal(new[] { 200 }, t.Select(x => x.Quantity));
         }
 
+        [Fact]
+        public void MarketPictureProfileNamedWithAnAmpersandIsSavedAsXml()
+        {
+            Assert.True(rms1.GetMarketPictureUpdate("M&M", new MarketPictures { Segment = "NSEEQ", Token = 1 }, "A").Success);
+            System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
+            saved.Load(System.IO.Path.Combine(Environment.CurrentDirectory, "Profiles", "MarketPicture.xml"));
+            Assert.Equal("M&M", saved.SelectSingleNode("/root/Profiles/Profile/Name").InnerText);
+        }
+
         class Inbox : IAlertContract
         {
             public readonly ManualResetEventSlim Got = new ManualResetEventSlim();

@@ -242,7 +242,7 @@ namespace RMS.Global
                         {
 
                             filedump.WriteLine(@"		<Profile>");
-                            filedump.WriteLine(@"			<Name>" + sProfile + @"</Name>");
+                            filedump.WriteLine(@"			<Name>" + System.Security.SecurityElement.Escape(sProfile) + @"</Name>");
                             foreach (MarketPicture msg in Variables.cMarketPicture[sProfile].Values)
                             {
 
