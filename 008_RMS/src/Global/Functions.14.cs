@@ -238,9 +238,8 @@ namespace RMS.Global
                     {
                         string[] dd = dr["FILENAME"].ToString().Split('#');
                         string p = dr["FILENAME"].ToString();
-                        // Split always returns at least one element, so this check never fails. A
-                        // name with no '#' throws on dd[1] and stops the loop.
-                        if (dd.Length != 0)
+                        // A name with no '#' pair is left unset.
+                        if (dd.Length > 1)
                         {
                             rpf.Filename = p.Replace("#" + dd[1] + "#", Variables.PrevBusinessDate[rpf.Segmnent].ToString(dd[1]));
                         }
@@ -249,7 +248,7 @@ namespace RMS.Global
                     {
                         string[] dd = dr["FILENAME1"].ToString().Split('#');
                         string p = dr["FILENAME1"].ToString();
-                        if (dd.Length != 0)
+                        if (dd.Length > 1)
                         {
                             rpf.Filename1 = p.Replace("#" + dd[1] + "#", Variables.BusinessDate.ToString(dd[1]));
                         }
@@ -276,11 +275,9 @@ namespace RMS.Global
                     if (dr["FilePath1"].ToString().Split('#').Length > 1)
                     {
                         string p = dr["FilePath1"].ToString();
-                        // The placeholder and format come from FilePath (dd1), not from FilePath1.
-                        // FilePath1 is rewritten only where it carries the same #format# text as
-                        // FilePath. When FilePath has no '#', dd1 has one element and dd1[1]
-                        // throws, and the outer catch ends the whole load.
-                        rpf.FilePath1 = p.Replace("#" + dd1[1] + "#", Variables.BusinessDate.ToString(dd1[1]));
+                        // The placeholder and format come from FilePath1 itself.
+                        string[] dd2 = p.Split('#');
+                        rpf.FilePath1 = p.Replace("#" + dd2[1] + "#", Variables.BusinessDate.ToString(dd2[1]));
                     }
                     else
                     {
