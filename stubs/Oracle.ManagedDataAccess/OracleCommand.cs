@@ -25,7 +25,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         internal MySqlCommand Build(int row)
         {
-            var cmd = new MySqlCommand(OracleSql.Rewrite(CommandText, Parameters, BindByName, HasColumn), Connection.Inner);
+            var cmd = new MySqlCommand(OracleSql.Rewrite(CommandText, Parameters, BindByName, HasColumn), Connection.Inner, Connection.Transaction?.Inner);
             foreach (var p in Parameters)
             {
                 var v = ArrayBindCount > 0 && p.Value is Array a ? a.GetValue(row) : p.Value;

@@ -64,5 +64,9 @@ namespace Oracle.ManagedDataAccess.Client
         public void Dispose() => Inner.Dispose();
 
         public OracleCommand CreateCommand() => new OracleCommand { Connection = this };
+
+        internal OracleTransaction Transaction;
+
+        public OracleTransaction BeginTransaction() => Transaction = new OracleTransaction(this);
     }
 }

@@ -117,6 +117,7 @@ namespace RMS.Global
                         Conn = null;
                         return;
                     }
+                    OracleTransaction Txn = Conn.BeginTransaction();
                     OracleCommand Cmd = new OracleCommand();
                     Cmd.CommandType = CommandType.Text;
                     Cmd.Connection = Conn;
@@ -125,9 +126,8 @@ namespace RMS.Global
                     // nothing, but the cost grows with the row count.
                     foreach (string segment in oMargin.Select(x => x.Segment).ToArray())
                     {
-                        // The delete and the insert are separate statements with no transaction
-                        // around them. A failed insert is only logged, which can leave the
-                        // business day with no rows for these segments.
+                        // The deletes and the insert run in one transaction. A failed insert is
+                        // logged and rolled back, so the earlier rows for these segments stay.
                         Cmd.CommandText = "delete from rmsc_peakmargin where pdate=:pPdate and segment=:pSegment";
                         Cmd.Parameters.Clear();
                         // The date is bound as text in dd-MMM-yyyy form, and the insert uses the
@@ -192,9 +192,11 @@ namespace RMS.Global
                     try
                     {
                         Cmd1.ExecuteNonQuery();
+                        Txn.Commit();
                     }
                     catch (OracleException e)
                     {
+                        Txn.Rollback();
                         LogWriter.WriteLog(e);
                     }
                 }
