@@ -274,7 +274,7 @@ namespace RMS.Global
                 {
                     System.Windows.Forms.MessageBox.Show(ex.Message);
                 }
-                foreach (DataRow row in dsFile.Tables["Span"].Rows)
+                foreach (DataRow row in (dsFile.Tables["Span"] ?? new DataTable()).Rows)
                 {
                     RMS.Import.clImportMaster clobj = new RMS.Import.clImportMaster();
                     clobj.FileId = int.Parse(row["FILEID"].ToString());
@@ -339,7 +339,7 @@ namespace RMS.Global
                     System.Windows.Forms.MessageBox.Show(ex.Message);
                     LogWriter.WriteLog(ex);
                 }
-                foreach (DataRow row in ds.Tables["Trade"].Rows)
+                foreach (DataRow row in (ds.Tables["Trade"] ?? new DataTable()).Rows)
                 {
                     RMS.Import.clTradeImportMaster TradeData = new RMS.Import.clTradeImportMaster();
                     TradeData.FileId = int.Parse(row["FileId"].ToString());
