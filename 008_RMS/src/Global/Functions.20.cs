@@ -16,10 +16,12 @@ namespace RMS.Global
         /// <summary>
         /// Builds one summary text per client from trades still flagged "N" in every segment
         /// collection, then flags those trades "Y". It runs only when the SMSBATCHTIME setting is
-        /// "Y". Any exception ends the whole run at that point and is only logged.
+        /// "Y". Any exception ends the collection at that point and is only logged; messages
+        /// already built are still sent.
         /// </summary>
         public static void SendsmsBatchTime()
         {
+            Dictionary<string, batchsms> Batchsm = new Dictionary<string, batchsms>();
             try
             {
                 if (Variables.para["SMSBATCHTIME"] == "Y")
@@ -30,8 +32,6 @@ namespace RMS.Global
                     {
                         Variables.cSmsBase = new ConcurrentDictionary<string, string>();
                     }
-
-                    Dictionary<string, batchsms> Batchsm = new Dictionary<string, batchsms>();
 
 
 
@@ -44,8 +44,8 @@ namespace RMS.Global
                     foreach (NSEEQTrade t in Variables.cNSEEQTrade.Where(x => x.smsemail == "N").GroupBy(sm => new { sm.Segment, sm.Symbol, sm.ClientCode, sm.BSFLAG }).Select(g1 => new NSEEQTrade { Symbol = g1.Key.Symbol, OrderNo = g1.Max(sm => sm.OrderNo), Segment = g1.Key.Segment, ClientCode = g1.Key.ClientCode, TradeNo = g1.Max(sm => sm.TradeNo), Quantity = g1.Sum(sm => sm.Quantity), MarketRate = g1.Sum(sm => sm.Quantity * sm.MarketRate) / g1.Sum(sm => sm.Quantity), clnt = g1.First().clnt, TradeDate = g1.Max(sm => sm.TradeDate) }).ToList())
                     {
                         // Conditions are evaluated left to right. A segment missing from
-                        // cSegmentInfo throws, which aborts the run before anything is sent or
-                        // marked. TryAdd records the key before the mobile and SMSREQ checks, so a
+                        // cSegmentInfo throws, which ends the collection before this segment is
+                        // marked; messages already built are still sent. TryAdd records the key before the mobile and SMSREQ checks, so a
                         // client without a mobile or with SMS off still has the key stored, and
                         // that group is never offered again while cSmsBase lives. A key already
                         // present means the group was handled in an earlier run and is skipped.
@@ -98,7 +98,7 @@ namespace RMS.Global
                             BSEEQRate b = null;
                             string sym = t.Symbol;
                             // The BSE symbol must parse as an integer token. Otherwise Int32.Parse
-                            // throws and the whole run stops. When the token has no rate entry,
+                            // throws and the collection stops. When the token has no rate entry,
                             // the raw symbol text is printed instead of ISINName.
                             if (Variables.cBSEEQRateToken.TryGetValue(Int32.Parse(sym.Trim()), out b))
                             {
@@ -302,18 +302,6 @@ namespace RMS.Global
                     }
 
 
-                    // Batchsm is always created above, so only the count matters here. An empty
-                    // dictionary sends nothing.
-                    if (Batchsm != null && Batchsm.Count > 0)
-                    {
-                        foreach (batchsms bs in Batchsm.Values)
-                        {
-                            // The header date comes from the first group added for the client,
-                            // even when later lines belong to other dates.
-                            var data = Variables.smsprfix + " " + bs.client + " Your Trade " + bs.TradeDate.ToString("dd-MMM") + " " + bs.GetSms + " " + Variables.smssufix;
-                            Variables.cSMSSender.SendSMS(new SMS(bs.mobile, data));
-                        }
-                    }
                 }
 
 
@@ -324,6 +312,26 @@ namespace RMS.Global
                 // Nothing is rethrown. Trades from segments not yet marked keep "N" and are
                 // retried on the next call.
                 RMS.Logs.LogWriter.Log(ex);
+            }
+
+            // Batchsm is always created above, so only the count matters here. An empty
+            // dictionary sends nothing.
+            if (Batchsm != null && Batchsm.Count > 0)
+            {
+                foreach (batchsms bs in Batchsm.Values)
+                {
+                    try
+                    {
+                        // The header date comes from the first group added for the client,
+                        // even when later lines belong to other dates.
+                        var data = Variables.smsprfix + " " + bs.client + " Your Trade " + bs.TradeDate.ToString("dd-MMM") + " " + bs.GetSms + " " + Variables.smssufix;
+                        Variables.cSMSSender.SendSMS(new SMS(bs.mobile, data));
+                    }
+                    catch (Exception ex)
+                    {
+                        RMS.Logs.LogWriter.Log(ex);
+                    }
+                }
             }
         }
 
