@@ -1,7 +1,9 @@
 // Stands in for Oracle.ManagedDataAccess.Client.OracleConnection (ODP.NET): a session on the MariaDB
 // server named by the appSetting "MariaDB" (host:port, default 127.0.0.1:3307); the Oracle user
 // (User Id, else Data Source) is the MariaDB database. The server runs with NO_BACKSLASH_ESCAPES, as
-// Oracle reads a backslash, and the client is told so: bound values keep their backslashes.
+// Oracle reads a backslash, and the client is told so: bound values keep their backslashes. The
+// program opens no System.Transactions scope, so a session never enlists in one (under Mono a WCF
+// host can leave an ambient transaction on a thread).
 using System;
 using System.Configuration;
 using System.Data;
@@ -48,7 +50,8 @@ namespace Oracle.ManagedDataAccess.Client
                 Database = database ?? source.Substring(source.LastIndexOf('/') + 1).Trim(),
                 AllowUserVariables = true,
                 NoBackslashEscapes = true,
-                ConvertZeroDateTime = true
+                ConvertZeroDateTime = true,
+                AutoEnlist = false
             }.ConnectionString;
         }
 

@@ -101,5 +101,14 @@ namespace RMS.Tests
         {
             Assert.Empty(rms1.GetFunds("ADMIN", "ADMIN"));
         }
+
+        // A fund line of the business date that no export has taken up yet (no status).
+        [Fact]
+        public void GetFunds_lists_the_days_fund_line_not_yet_exported()
+        {
+            Db.Exec("insert into ccfundupload(FUNDDATE, CLGCORP, CMCODE, EXPORT) values (:p0, 'NCL', 'M1', :p1)", Variables.BusinessDate.Date, "01-JAN-2025,CM,M1,CP1,X,UCC1,C,1000,,,,,,,A");
+            try { Assert.Equal("1000", Assert.Single(rms1.GetFunds("ADMIN", "ADMIN")).Amount); }
+            finally { Db.Exec("delete from ccfundupload"); }
+        }
     }
 }

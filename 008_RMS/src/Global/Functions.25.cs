@@ -459,7 +459,9 @@ namespace RMS.Global
         public static long startstop()
         {
             long tim = (long)2630000;
-            long.TryParse(ConfigurationManager.AppSettings["STARTSTOP"], out tim);
+            long parsed;
+            if (long.TryParse(ConfigurationManager.AppSettings["STARTSTOP"], out parsed))
+                tim = parsed;
             return tim;
         }
 
@@ -474,7 +476,7 @@ namespace RMS.Global
             OracleDataAccess.GetConnection(ref con);
             // CLG is "GLOBE" for NCL rows with member code M50302, "NCL" for other NCL rows, and
             // "ICCL" for every other clearing corporation.
-            OracleCommand bankcmd = new OracleCommand(" select decode(clgcorp,'NCL',DECODE(cmcode,'M50302','GLOBE','NCL'),'ICCL')CLG,  export " + "from ccfundupload WHERE   batchno is null AND export IS NOT NULL and EXPSTATUS is null AND EXPSTATUS = 'INPROCESS' and  " + " trunc(funddate)=:funddate", con);
+            OracleCommand bankcmd = new OracleCommand(" select decode(clgcorp,'NCL',DECODE(cmcode,'M50302','GLOBE','NCL'),'ICCL')CLG,  export " + "from ccfundupload WHERE   batchno is null AND export IS NOT NULL and (EXPSTATUS is null OR EXPSTATUS = 'INPROCESS') and  " + " trunc(funddate)=:funddate", con);
             // funddate is truncated in the query, so only the date part of the business date
             // matters.
             bankcmd.Parameters.Add("funddate", OracleDbType.Date).Value = Variables.BusinessDate.Date;
