@@ -77,6 +77,21 @@ namespace RMS.Data.Tests
             Assert.Equal(new[] { 102m, 2m, -4m, 26m }, rows[1].ItemArray.Select(Convert.ToDecimal));
         }
 
+        [Fact]
+        public void NseCurrencyContractKeepsThePreviousCloseBesideTodaysLtp()
+        {
+            RmsDatabase.Execute("delete from rmsc_spanrateNSECD");
+            RmsDatabase.Execute("delete from rmsc_spanrateCDp");
+            var expiry = Variables.BusinessDate.Date.AddDays(30);
+            RmsDatabase.Execute("insert into rmsc_spanrateNSECD(token, instrument_type, symbol, expirydate, strikeprice, optiontype, ltp, mktlot) values(5001, 'FUTCUR', 'USDINR', :p0, 0, 'XX', 83.5, 1000)", expiry);
+            RmsDatabase.Execute("insert into rmsc_spanrateCDp(instrument_type, symbol, expirydate, strikeprice, optiontype, ltp, exchange) values('FUTCUR', 'USDINR', :p0, 0, 'XX', 83.25, 'NSECD')", expiry);
+
+            Functions.LoadNSECDRate();
+
+            Assert.Equal(83.5, Variables.cNSECDRate[5001].Ltp);
+            Assert.Equal(83.25, Variables.cNSECDRate[5001].PreclosePrice);
+        }
+
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
         // field marks a sell.
         private static string BseFoTrade(string tradeNo, string symbol, string pricePaise, string qty)

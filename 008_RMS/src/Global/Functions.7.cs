@@ -222,9 +222,9 @@ namespace RMS.Global
                     cCNSECDRate.VolumeTraded = Convert.ToDouble(dr["voltraded"]);
                     cCNSECDRate.Ltp = Convert.ToDouble(dr["ltp"]);
                     cCNSECDRate.LastUpdated = dr["importtime"].ToString();
-                    // PreclosePrice is taken from the ltp column, which already falls back to the
-                    // previous-close LTP and then 0.
-                    cCNSECDRate.PreclosePrice = Convert.ToDouble(dr["ltp"]);
+                    // PreclosePrice is taken from the PreclosePrice column, which is the
+                    // previous-close LTP or 0.
+                    cCNSECDRate.PreclosePrice = Convert.ToDouble(dr["PreclosePrice"]);
                     cCNSECDRate.nMulti = 1;
                     try
                     {
@@ -292,7 +292,7 @@ namespace RMS.Global
                     cBSEFORate.OptionType = dr["option_type"].ToString();
                     cBSEFORate.VolumeTraded = Convert.ToDouble(dr["voltraded"]);
                     cBSEFORate.Ltp = Convert.ToDouble(dr["ltp"]);
-                    cBSEFORate.PreclosePrice = Convert.ToDouble(dr["ltp"]);
+                    cBSEFORate.PreclosePrice = Convert.ToDouble(dr["PreclosePrice"]);
                     cBSEFORate.LastUpdated = dr["importtime"].ToString();
                     cBSEFORate.LotSize = Convert.ToInt32(dr["LOTSIZE"]);
                     cBSEFORate.SettType = dr["SETTYPE"].ToString();
@@ -381,9 +381,9 @@ namespace RMS.Global
                     cBSECDRate.OptionType = dr["option_type"].ToString();
                     cBSECDRate.VolumeTraded = Convert.ToDouble(dr["voltraded"]);
                     cBSECDRate.Ltp = Convert.ToDouble(dr["ltp"]);
-                    // PreclosePrice is taken from ltp, which is the LTP, falling back to
-                    // precloseprice, then 0.
-                    cBSECDRate.PreclosePrice = Convert.ToDouble(dr["ltp"]);
+                    // PreclosePrice is taken from the PreclosePrice column, which is the
+                    // precloseprice or 0.
+                    cBSECDRate.PreclosePrice = Convert.ToDouble(dr["PreclosePrice"]);
                     cBSECDRate.LastUpdated = dr["importtime"].ToString();
                     cBSECDRate.MktLot = Convert.ToInt32(dr["mktlot"]);
                     cBSECDRate.Comultipler = Convert.ToDouble(dr["comultiplier"]);
