@@ -227,10 +227,10 @@ namespace RMS.Global
         // Only zero trade prices are filled, from the previous FO price table. When the subquery
         // finds no row, tradeprice becomes null, and the position query below reads that as 0
         // through nvl.
-        new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=b.expirydate and b.strikeprice=b.strikeprice and b.option_type=a.optiontype and rownum=1) where tradeprice=0", conn).ExecuteNonQuery();
+        new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=a.expirydate and nvl(b.strikeprice,0)=nvl(a.strikeprice,0) and b.option_type=a.optiontype and rownum=1) where tradeprice=0", conn).ExecuteNonQuery();
         // BSE index codes SX50, BKX and BSX are mapped to the names used in positions before
         // matching, and only index futures and options are used.
-        new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select V.ltp from rmsc_spanBSErate r,rmsc_spanbforatep v  where trim(r.TOKEN)=trim(v.SCRIPCD(+)) and  r.groupcd='DO' and r.instrument_type in('OPTIDX','FUTIDX') AND r.instrument_type=a.instrument_type and DECODE(r.SYMBOL, 'SX50', 'SENSEX50', 'BKX', 'BANKEX', 'BSX', 'SENSEX', r.SYMBOL) = a.symbol and r.expirydate = r.expirydate and r.strikeprice = a.strikeprice and r.option_type = a.optiontype and rownum = 1) where a.tradeprice = 0", conn).ExecuteNonQuery();
+        new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select V.ltp from rmsc_spanBSErate r,rmsc_spanbforatep v  where trim(r.TOKEN)=trim(v.SCRIPCD(+)) and  r.groupcd='DO' and r.instrument_type in('OPTIDX','FUTIDX') AND r.instrument_type=a.instrument_type and DECODE(r.SYMBOL, 'SX50', 'SENSEX50', 'BKX', 'BANKEX', 'BSX', 'SENSEX', r.SYMBOL) = a.symbol and r.expirydate = a.expirydate and r.strikeprice = a.strikeprice and r.option_type = a.optiontype and rownum = 1) where a.tradeprice = 0", conn).ExecuteNonQuery();
         try
         {
           // The configured clearing corporation overrides the exchange on every row of the table.
