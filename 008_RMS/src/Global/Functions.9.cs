@@ -54,11 +54,11 @@ namespace RMS.Global
 
                 // A position carried with a zero trade price takes the LTP of the first matching
                 // previous-day rate row.
-                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=b.expirydate and b.strikeprice=b.strikeprice and b.option_type=a.optiontype and rownum=1) where tradeprice=0", con).ExecuteNonQuery();
+                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=a.expirydate and nvl(b.strikeprice,0)=nvl(a.strikeprice,0) and b.option_type=a.optiontype and rownum=1) where tradeprice=0", con).ExecuteNonQuery();
 
                 // DECODE turns BSE index codes into the names used on position rows, so that the
                 // symbols can match.
-                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select V.ltp from rmsc_spanBSErate r,rmsc_spanbforatep v  where trim(r.TOKEN)=trim(v.SCRIPCD(+)) and  r.groupcd='DO' and r.instrument_type in('OPTIDX','FUTIDX') AND r.instrument_type=a.instrument_type and DECODE(r.SYMBOL, 'SX50', 'SENSEX50', 'BKX', 'BANKEX', 'BSX', 'SENSEX', r.SYMBOL) = a.symbol and r.expirydate = r.expirydate and r.strikeprice = a.strikeprice and r.option_type = a.optiontype and rownum = 1) where a.tradeprice = 0", con).ExecuteNonQuery();
+                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select V.ltp from rmsc_spanBSErate r,rmsc_spanbforatep v  where trim(r.TOKEN)=trim(v.SCRIPCD(+)) and  r.groupcd='DO' and r.instrument_type in('OPTIDX','FUTIDX') AND r.instrument_type=a.instrument_type and DECODE(r.SYMBOL, 'SX50', 'SENSEX50', 'BKX', 'BANKEX', 'BSX', 'SENSEX', r.SYMBOL) = a.symbol and r.expirydate = a.expirydate and r.strikeprice = a.strikeprice and r.option_type = a.optiontype and rownum = 1) where a.tradeprice = 0", con).ExecuteNonQuery();
 
                 // A failure in these rewrites is only logged, and the position load still
                 // continues.
@@ -164,7 +164,7 @@ namespace RMS.Global
 
                 LogWriter.UpdateStatusMessage("Exchange Position file  Start Loading");
                 new OracleCommand("delete from RMSC_RMSTRNFO where symbol in(select SYMBOL from  RMSC_ADJ_SYMBOLCHANGE where  efdate='" + Variables.BusinessDate.ToString("dd-MMM-yyyy") + "' and TOSYMBOL is null)", con).ExecuteNonQuery();
-                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=b.expirydate and b.strikeprice=b.strikeprice and b.option_type=a.optiontype and rownum=1) where tradeprice=0", con).ExecuteNonQuery();
+                new OracleCommand("update rmsc_rmstrnfo a set tradeprice=(select ltp from rmsc_spanforatep b  where b.instrument_type=a.instrument_type and b.symbol=a.symbol and b.expirydate=a.expirydate and nvl(b.strikeprice,0)=nvl(a.strikeprice,0) and b.option_type=a.optiontype and rownum=1) where tradeprice=0", con).ExecuteNonQuery();
 
                 // Unlike loadPS03, this reads only TRN_SOURCE 'PS03' rows, row by row with no
                 // netting, and with no contra-code exclusion.
