@@ -356,7 +356,7 @@ namespace RMS.Global
             object sReturnValue = null;
             try
             {
-                Variables.sk1 = Registry.LocalMachine.OpenSubKey(sKey, true);
+                Variables.sk1 = Registry.LocalMachine.OpenSubKey(sKey, false);
                 if (Variables.sk1 != null)
                 {
                     return Variables.sk1.GetValue(sKeyName);
