@@ -33,7 +33,7 @@ namespace Oracle.ManagedDataAccess.Client
         public DateTime GetDateTime(int i) => (DateTime)this[i];
         public bool IsDBNull(int i) => this[i] is DBNull;
 
-        private int GetOrdinal(string name)
+        public int GetOrdinal(string name)
         {
             int i = names.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
             if (i < 0) throw new IndexOutOfRangeException(name);

@@ -47,7 +47,8 @@ namespace RMS.Global
                     oSpanrate.InstrumentType = oDr["instrumenttype"].ToString();
                     oSpanrate.OptionType = oDr["optiontype"].ToString();
                     oSpanrate.UnderlayingToken = oDr["underlyinguniqueid"].ToString();
-                    oSpanrate.Comultipler = double.Parse(oDr["contractmultiplier"].ToString());
+                    oSpanrate.StrikePrice = double.Parse(oDr["strikeprice"].ToString());
+                    oSpanrate.Comultipler = oDr.IsDBNull(oDr.GetOrdinal("contractmultiplier")) ? 1 : double.Parse(oDr["contractmultiplier"].ToString());
                     oSpanrate.PreclosePrice = double.Parse(oDr["closingprice"].ToString());
                     oSpanrate.OrderBookid = oDr["orderbookid"].ToString();
                     oSpanrate.MktLot = int.Parse(oDr["tradablelot"].ToString());
@@ -262,14 +263,14 @@ namespace RMS.Global
                 oXMD = new System.Xml.XmlDocument();
                 try
                 {
-                    // A load failure is only logged. Parsing then runs on an empty document, every
-                    // SelectNodes returns nothing, and the exchange ends up with tables holding
-                    // only the empty CONVERSION and INTRASPREAD entries.
+                    // A load failure is logged and the method returns, leaving any tables already
+                    // loaded for the exchange in place.
                     oXMD.Load(sFileName);
                 }
                 catch (Exception ex)
                 {
                     LogWriter.Log(ex);
+                    return;
                 }
 
                 //load all paramterfile of respective exchange in dictionary object oRPF
@@ -582,13 +583,20 @@ namespace RMS.Global
         {
             LogWriter.UpdateStatusMessage("Start Backup Database");
             // The dump and log names carry only the day, so two backups on the same day use the
-            // same file names. Here the credentials are passed on the command line.
-            string cmd1 = Variables.User + "/" + Variables.passwd +"@"+Variables.Db+" "+" FILE=BACKUP_"+DateTime.Now.ToString("ddMMyyyy")+".dat log=log_"+DateTime.Now.ToString("ddMMyyyy")+".log";
+            // same file names. The credentials go in through standard input.
+            string cmd1 = " FILE=BACKUP_"+DateTime.Now.ToString("ddMMyyyy")+".dat log=log_"+DateTime.Now.ToString("ddMMyyyy")+".log";
             try
             {
                 // The export is started and not waited on, so "End Backup Database" means it was
                 // launched, not that it finished.
-                System.Diagnostics.Process.Start("exp", cmd1);
+                ProcessStartInfo oPsi = new ProcessStartInfo("exp", cmd1);
+                oPsi.UseShellExecute = false;
+                oPsi.RedirectStandardInput = true;
+                using (Process oProc = Process.Start(oPsi))
+                {
+                    oProc.StandardInput.WriteLine(Variables.User + "/" + Variables.passwd + "@" + Variables.Db);
+                    oProc.StandardInput.Close();
+                }
             }
             catch (Exception e)
             {
