@@ -52,6 +52,7 @@ namespace RMS.Tests
         {
             Assert.Equal("ADMIN", rms.GetLogin("ADMIN", "admin", "Y"));
             Assert.Equal("", rms.GetLogin("ADMIN", "wrong", "Y"));
+            Assert.Equal("", rms.GetLogin("ADMIN", "ADMIN", "Y"));
             var web = new WebClient();
             web.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ADMIN:admin"));
             string reply = web.DownloadString("http://127.0.0.1:" + ConfigurationManager.AppSettings["HttpPort"] + "/?RMS=MARGIN~ALL");

@@ -43,7 +43,7 @@ namespace RMS.Global
                     }
                     if (Variables.CUserinfo.TryGetValue(UserId, out sUser))
                     {
-                        if (sUser.UserName.ToUpper() == UserId.ToUpper() && Functions.Decrypt(sUser.Password, true).ToUpper() == Password.ToUpper())
+                        if (sUser.UserName.ToUpper() == UserId.ToUpper() && Functions.Decrypt(sUser.Password, true) == Password)
                         {
                             sUser.LoginSuccess = true;
                             return sUser.UserType;
@@ -61,7 +61,7 @@ namespace RMS.Global
                         {
                             if (xtNd.SelectSingleNode("ID").InnerText.ToUpper() == UserId.ToUpper())
                             {
-                                if (Functions.Decrypt(xtNd.SelectSingleNode("Password").InnerText, true).ToUpper() == Password.ToUpper())
+                                if (Functions.Decrypt(xtNd.SelectSingleNode("Password").InnerText, true) == Password)
                                 {
 
                                     objUser.UserType = xtNd.SelectSingleNode("UserType").InnerText.ToUpper();
@@ -127,7 +127,7 @@ namespace RMS.Global
                     XmlNode xtNode = null;
                     if (Variables.CUserinfo != null)
                     {
-                        if ((Variables.CUserinfo.ContainsKey(UserId)) && (Functions.Decrypt(Variables.CUserinfo[UserId].Password, true).ToUpper() == OldPassword.ToUpper()))
+                        if ((Variables.CUserinfo.ContainsKey(UserId)) && (Functions.Decrypt(Variables.CUserinfo[UserId].Password, true) == OldPassword))
                         {
                             Variables.CUserinfo[UserId].Password=Functions.Encrypt(NewPassword, true);
                         }
@@ -136,7 +136,7 @@ namespace RMS.Global
                             {
                                 if (xtNd.SelectSingleNode("ID").InnerText.ToUpper() == UserId.ToUpper())
                                 {
-                                    if (Functions.Decrypt(xtNd.SelectSingleNode("Password").InnerText, true).ToUpper() == OldPassword.ToUpper())
+                                    if (Functions.Decrypt(xtNd.SelectSingleNode("Password").InnerText, true) == OldPassword)
                                     {
                                         xtNode = xtNd;
                                         xtNode.SelectSingleNode("Password").InnerText = Functions.Encrypt(NewPassword, true);
