@@ -132,6 +132,7 @@ namespace RMS.Global
                 {
 
                     AddMargin = 0;
+                    return result;
                 }
 
                 Variables.cMarginParam.TryGetValue(fon.Segment, out cMarginParam);
