@@ -31,9 +31,8 @@ namespace RMS.Global
         /// </summary>
         public static void SaveLayout(string user, string layoutname, string Layout)
         {
-            // This is a relative file name, so it resolves against the process's current
-            // directory, not the per-user path that UserLayoutFile builds.
-            string fname = @"RMSMAIN.XML";
+            // The per-user path that UserLayoutFile builds, the same file that load and delete use.
+            string fname = UserLayoutFile(user);
             XmlDocument doc = new XmlDocument();
             Boolean insertnode = true;
             try
