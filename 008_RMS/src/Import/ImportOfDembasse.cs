@@ -107,11 +107,10 @@ namespace RMS.Import
                         orcmd1.BindByName = true;
 
                         orcmd1.Parameters.Add("pdepCODE", Oracle.ManagedDataAccess.Client.OracleDbType.NVarchar2, System.Data.ParameterDirection.Input).Value = par_code;
-                        orcmd1.Parameters.Add("pEXCH", Oracle.ManagedDataAccess.Client.OracleDbType.NVarchar2, System.Data.ParameterDirection.Input).Value = EXCH;
                         orcmd1.Parameters.Add("pdepAmt", Oracle.ManagedDataAccess.Client.OracleDbType.NVarchar2, System.Data.ParameterDirection.Input).Value = DEPOSIT;
 
                         orcmd1.ArrayBindCount = i;
-                        orcmd1.CommandText = " begin RMSC_segmentwisedeposit(:pEXCH,:pdepCODE,:pdepAmt,0); end;";
+                        orcmd1.CommandText = " begin RMSC_segmentwisedeposit('CASHMARGIN',:pdepCODE,:pdepAmt,0); end;";
 
                         try
                         {
