@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using RMS.DataAccess;
@@ -24,6 +25,29 @@ namespace RMS.Core.Tests
         {
             Day.Start();
             Assert.Single(oraaccess.GetTable("select CLIENTCD from RMSC_DEPOSIT where CLIENTCD = 'SD01' and DEPOSIT_NSEFO = 5000 and COLLATERAL_NSEFO = 700").Rows);
+        }
+
+        [Fact]
+        public void ATradeFileFromAnotherDayIsReadAgainOnlyOnce()
+        {
+            Day.Start();
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "9101\n");
+            File.SetLastWriteTime(file, Variables.BusinessDate.AddDays(-1));
+            var entry = new clTradeImportMaster { FilePath = file };
+            var files = new List<clTradeImportMaster> { entry };
+            var watch = new clfilesizechznged();
+            int restarts = 0;
+            watch.onfilechanged += (sender, e) => { if (e.old_FileSize == -1) restarts++; };
+
+            for (int pass = 0; pass < 3; pass++)
+            {
+                // Each pass finds the file read whole.
+                entry.FileSize = entry.FileImported = new FileInfo(file).Length;
+                watch.checkstatus(ref files);
+            }
+
+            Assert.Equal(1, restarts);
         }
 
         [Fact]

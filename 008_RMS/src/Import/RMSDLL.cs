@@ -18,6 +18,17 @@ namespace RMS.Import
         public bool bStartImport = true;
         public static long timereq;
         public BackgroundWorker mw;
+        private static readonly Dictionary<string, DateTime> resetDates = new Dictionary<string, DateTime>();
+        private static bool ResetOnce(string path)
+        {
+            lock (resetDates)
+            {
+                DateTime d;
+                if (resetDates.TryGetValue(path, out d) && d == RMS.Global.Variables.BusinessDate.Date) return false;
+                resetDates[path] = RMS.Global.Variables.BusinessDate.Date;
+                return true;
+            }
+        }
 
         public clfilesizechznged1()
         {
@@ -99,8 +110,9 @@ namespace RMS.Import
                                 // The first branch fires whenever the size on disk differs from
                                 // the stored size, or the stored size is still ahead of what has
                                 // been imported, so partial imports keep being resumed on later
-                                // ticks.
-                                if ((obj.FileSize != fileinfo.Length) || ((obj.FileSize > obj.FileImported)))
+                                // ticks. A file shorter than the imported offset is left to the
+                                // reset branch below.
+                                if (((obj.FileSize != fileinfo.Length) || (obj.FileSize > obj.FileImported)) && (fileinfo.Length >= obj.FileImported))
                                 {
                                     obj.FileSize = fileinfo.Length;
                                     evf.sFileName = fileinfo.FullName;
@@ -114,10 +126,8 @@ namespace RMS.Import
                                 }
                                 else
                                 {
-                                    // Only reached when FileSize equals the file length and
-                                    // FileSize is not above FileImported, so the size test here is
-                                    // always false and this fires only when more bytes are
-                                    // recorded as imported than the file holds.
+                                    // Reached when the file is shorter than the imported offset,
+                                    // or when nothing changed; the first resets the import.
                                     if ((obj.FileSize != fileinfo.Length) || (obj.FileSize < obj.FileImported))
                                     {
 
@@ -136,8 +146,8 @@ namespace RMS.Import
 
                                         // With size and import count in step, a last-write date
                                         // other than the business date treats the file as left
-                                        // over from another day.
-                                        if (fileinfo.LastWriteTime.Date != RMS.Global.Variables.BusinessDate.Date)
+                                        // over from another day, once per business date.
+                                        if (fileinfo.LastWriteTime.Date != RMS.Global.Variables.BusinessDate.Date && ResetOnce(obj.FilePath))
                                         {
                                             // FileSize 0 with FileImported -1 makes FileSize
                                             // exceed FileImported, so the first branch fires on
@@ -172,6 +182,17 @@ namespace RMS.Import
         public delegate void filchangehandler(object sender, evfilechangedEventArgs e);
         public event filchangehandler onfilechanged;
         public bool bStartImport = false;
+        private static readonly Dictionary<string, DateTime> resetDates = new Dictionary<string, DateTime>();
+        private static bool ResetOnce(string path)
+        {
+            lock (resetDates)
+            {
+                DateTime d;
+                if (resetDates.TryGetValue(path, out d) && d == RMS.Global.Variables.BusinessDate.Date) return false;
+                resetDates[path] = RMS.Global.Variables.BusinessDate.Date;
+                return true;
+            }
+        }
         public virtual void Ononfilechanged(evfilechangedEventArgs e)
         {
             if (onfilechanged != null)
@@ -199,7 +220,7 @@ namespace RMS.Import
                                 evfilechangedEventArgs evf = new evfilechangedEventArgs();
 
                                 System.IO.FileInfo fileinfo = new System.IO.FileInfo(obj.FilePath);
-                                if ((obj.FileSize != fileinfo.Length) || ((obj.FileSize > obj.FileImported)))
+                                if (((obj.FileSize != fileinfo.Length) || (obj.FileSize > obj.FileImported)) && (fileinfo.Length >= obj.FileImported))
                                 {
                                     obj.FileSize = fileinfo.Length;
                                     evf.sFileName = fileinfo.FullName;
@@ -223,9 +244,9 @@ namespace RMS.Import
                                     {
 
                                         // Equal sizes but a last-write date other than the
-                                        // business date resets the entry, so the next call
-                                        // reimports the whole file.
-                                        if (fileinfo.LastWriteTime.Date != RMS.Global.Variables.BusinessDate.Date)
+                                        // business date resets the entry once per business date,
+                                        // so the next call reimports the whole file.
+                                        if (fileinfo.LastWriteTime.Date != RMS.Global.Variables.BusinessDate.Date && ResetOnce(obj.FilePath))
                                         {
                                             obj.FileSize = 0;
                                             evf.sFileName = fileinfo.FullName;
