@@ -610,7 +610,7 @@ clientcode,instrument_type,symbol,expirydate,strikeprice,optiontype
                                         "clientcode,decode(symbol,'BKX','BANKEX','BSX','SENSEX',symbol) symbol,expirydate,strikeprice,optiontype,securityname,trn_qty,'CUS' TRN_SOURCE,'BF' TRADESTATUS,'" + RMS.Global.Variables.PrevBusinessDate["NSEFO"].ToString("dd-MMM-yyyy") + "' TRADE_DATE,TRADEPRICE,NETPRICE " +
                                         " FROM  " +
                                         " ( " +
-                                        "  select  EXCH ,clientcode,symbol,instrument_type,expirydate,strikeprice,optiontype,securityname,sum(trn_qty) TRN_QTY,segment,0 TRADEPRICE,0 NETPRICE " +
+                                        "  select  EXCH ,clientcode,symbol,instrument_type,expirydate,strikeprice,optiontype,securityname,sum(trn_qty) TRN_QTY,segment," + trdprice + ",0 NETPRICE " +
                                         "    from " +
                                         "    ( " +
                                         "     select exchange EXCH, clientcode, symbol, instrument_type, expirydate, strikeprice, optiontype, securityname, sum(trn_qty)TRN_QTY, trn_instrument segment, " + trdprice + ", 0 NETPRICE " +
@@ -637,7 +637,7 @@ clientcode,instrument_type,symbol,expirydate,strikeprice,optiontype
                                         "clientcode,decode(symbol,'BKX','BANKEX','BSX','SENSEX',symbol) symbol,expirydate,strikeprice,optiontype,securityname,trn_qty,'POS' TRN_SOURCE,'BF' TRADESTATUS,'" + RMS.Global.Variables.PrevBusinessDate["NSEFO"].ToString("dd-MMM-yyyy") + "' TRADE_DATE,TRADEPRICE,NETPRICE " +
                                         " FROM  " +
                                         " ( " +
-                                        "  select  EXCH ,clientcode,symbol,instrument_type,expirydate,strikeprice,optiontype,securityname,sum(trn_qty) TRN_QTY,segment,0 TRADEPRICE,0 NETPRICE " +
+                                        "  select  EXCH ,clientcode,symbol,instrument_type,expirydate,strikeprice,optiontype,securityname,sum(trn_qty) TRN_QTY,segment," + trdprice + ",0 NETPRICE " +
                                         "    from " +
                                         "    ( " +
                                         "    select EXCH, clientcode, symbol, instrument_type, expirydate, strikeprice, optiontype, securityname, sum(trn_qty)TRN_QTY, segment, " + trdprice + ", 0 NETPRICE " +
