@@ -71,7 +71,7 @@ namespace RMS.Import
                             Db + "('" + Variables.PrevBusinessDate["NSEFO"].ToString("dd-MMM-yyyy") + "',scripcd) as CLOSPRICE  from securitydeposit@" +
                             Db + " group by clientcd,scripcd,EXCHANGE) d where d.scripcd=s.sh_code) where clientcd is not null group by clientcd,EXCHANGE) where amt<>0 ";
                 }
-                else if (Db.ToUpper().Length > 4 && Db.ToUpper().Substring(0, 4) == "PRILARO") {
+                else if (Db.ToUpper().Length >= 7 && Db.ToUpper().Substring(0, 7) == "PRILARO") {
                     if (GetUpdate(Db, "COM", updtype.COLLATRAL)) {
                         // Every part in this branch ends in UNION ALL, so a further select must
                         // always follow it. The CAP part or the dual row below closes the chain.

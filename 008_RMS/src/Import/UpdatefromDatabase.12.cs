@@ -63,7 +63,7 @@ namespace RMS.Import
                     // gives -40.
                     Statment = "SELECT  b.PARTY_CD par_code,sum(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))  AS  DEPOSIT   FROM PARTYTRN@" + Db + " a,partymst_fixes@" + Db + " b where a.party_cd=b.cashmarginaccountcode and a.exchange=b.exchange GROUP BY b.PARTY_CD HAVING SUM(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))<>0";
                 }
-                else if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "PRILARO")
+                else if (Db.Length >= 7 && Db.ToUpper().Substring(0, 7) == "PRILARO")
                 {
                     Statment = " select par_code,sum(dep)DEPOSIT from "
                         + " (  SELECT  b.PARTY_CD par_code,a.EXCHANGE exch,sum(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))  AS  DEP   FROM coPARTYTRN@" + Db + " a,copartymst_fixes@" + Db + " b where a.party_cd=b.cashmarginaccountcode and a.exchange=b.exchange GROUP BY b.PARTY_CD,a.exchange HAVING SUM(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))<>0 "
@@ -215,7 +215,7 @@ namespace RMS.Import
                 {
                     Statment = "SELECT  b.PARTY_CD par_code,a.EXCHANGE exch,sum(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))  AS  DEPOSIT   FROM PARTYTRN@" + Db + " a,partymst_fixes@" + Db + " b where a.party_cd=b.cashmarginaccountcode and a.exchange=b.exchange GROUP BY b.PARTY_CD,a.exchange HAVING SUM(NVL(a.CREDIT,0)-NVL(a.DEBIT,0))<>0";
                 }
-                else if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "PRILARO")
+                else if (Db.Length >= 7 && Db.ToUpper().Substring(0, 7) == "PRILARO")
                 {
                     // Grouping is by party and exchange, so a party that appears in several UNION
                     // ALL branches under the same mapped exchange is summed into one row.
@@ -300,11 +300,10 @@ namespace RMS.Import
                             command.CommandType = CommandType.Text;
                             command.BindByName = true;
                             command.Parameters.Add("pdepCODE", OracleDbType.Varchar2, ParameterDirection.Input).Value = pdepCode;
-                            command.Parameters.Add("pEXCH", OracleDbType.Varchar2, ParameterDirection.Input).Value = pExch;
                             command.Parameters.Add("pdepAmt", OracleDbType.Varchar2, ParameterDirection.Input).Value = pdepAmt;
 
                             command.ArrayBindCount = i;
-                            command.CommandText = " begin RMSC_segmentwisedeposit(:pEXCH,:pdepCODE,:pdepAmt,0); end;";
+                            command.CommandText = " begin RMSC_segmentwisedeposit('CASHMARGIN',:pdepCODE,:pdepAmt,0); end;";
                             try
                             {
                                 if (i > 0)
@@ -402,7 +401,7 @@ namespace RMS.Import
             try
             {
                 CheckDbLink(Db);
-                if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "PRILARO")
+                if (Db.Length >= 7 && Db.ToUpper().Substring(0, 7) == "PRILARO")
                 {
                     // NVL(status,'dd') keeps vouchers that have no status; NULL NOT LIKE would
                     // evaluate to unknown and drop them. UNION ALL does not merge the three
@@ -536,7 +535,7 @@ namespace RMS.Import
                     Delete = false;
                 }
                 CheckDbLink(Db);
-                if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "PRILARO")
+                if (Db.ToUpper() == "SHILPI" || Db.ToUpper() == "SHILPRO")
                 {
                     // Missing values are defaulted: the name falls back to the RM code, the email
                     // to 'NOEMAIL' and the mobile to 'NOMOBILE'. This way the procedure never
