@@ -47,11 +47,11 @@ namespace RMS.Import
                         Str = "select exchange,trn_clientcd,decode(exchange,'BSEEQ',TRN_SCRIP,'NSEEQ',SYMBOL,SYMBOL) SYMBOL,sum(netqty) netqty,series,sum(buyqty) buyty,sum(sellqty) sellqty,sum(netqty) netqty,sum(buyvalue) buyvalue,sum(sellvalue)sellvalue,sum(sellvalue)-sum(buyvalue) netvalue from " +
                               "( select DECODE(Exchange,'N','NSEEQ','B','BSEEQ','M','MCXEQ','') exchange,TRN_CLIENTCD,TRN_SCRIP, nvl(sh_symbol,trn_scrip) symbol,SH_SERIES series, DECODE(SIGN(trn_qty),1,trn_qty,0) BUYQTY, " +
                               "DECODE(SIGN(trn_qty),-1,ABS(trn_qty),0) SELLQTY, DECODE(SIGN(trn_qty),1,(trn_qty*TRN_MKTRATE),0) BUYVALUE, DECODE(SIGN(trn_qty),-1,(ABS(trn_qty)*TRN_MKTRATE),0) SellValue, trn_qty netqty " +
-                              "from bftrnmast@" + positionSchema + ",sharemst@" + positionSchema + "  WHERE trn_scrip=sh_code(+) AND EXCHANGE IN('N','B') AND SEGMENTTYPE='CAP'  AND trn_date= '" + fromdt + "'  and status='BF'" +
+                              "from bftrnmast@" + positionSchema + ",sharemst@" + positionSchema + "  WHERE trn_scrip=sh_code(+) AND EXCHANGE IN('N','B') AND SEGMENTTYPE='CAP'  AND trn_date= '" + fromdt.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + "'  and status='BF'" +
                               "   union all  select DECODE(substr(nvl(trn_delvsettno,''),1,1),'N','NSEEQ','B','BSEEQ','M','MCXEQ','') EXCHANGE ,trn_clientcd,trn_scrip, nvl(sh_symbol,trn_scrip) symbol, " +
                               "SH_SERIES series, DECODE(SIGN(trn_qty),1,trn_qty,0) BUYQTY, DECODE(SIGN(trn_qty),-1,ABS(trn_qty),0) SELLQTY, DECODE(SIGN(trn_qty),1,(trn_qty*TRN_MKTRATE),0) BUYVALUE, " +
                               "DECODE(SIGN(trn_qty),-1,(ABS(trn_qty)*TRN_MKTRATE),0) SellValue, trn_qty netqty " +
-                              " from trnmast@" + positionSchema + ", sharemst@" + positionSchema + "  where trn_date between '" + fromdt + "' and '" + todt + "'" +
+                              " from trnmast@" + positionSchema + ", sharemst@" + positionSchema + "  where trn_date between '" + fromdt.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + "' and '" + todt.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + "'" +
                               "  and NOT (trn_trntype='X' and trn_mktrate=0) " +
                               "and trn_scrip=sh_code(+) )  where trn_clientcd in(select par_code from partymst@" + positionSchema +
                               "  where nvl(arbitragereq,'N')='Y') group by " +
