@@ -130,6 +130,7 @@ namespace RMS.Import
                 string[] REMARKS = new string[count];
                 string[] SMSSEND = new string[count];
                 string[] RECTYPE = new string[count];
+                cmd = null;
 
 
                 // Rows are fetched only when GetUpdate allows the COM party-master update for this
@@ -228,9 +229,10 @@ namespace RMS.Import
                 }
 
                 ds = new DataSet();
-                new Oracle.ManagedDataAccess.Client.OracleDataAdapter(cmd).Fill(ds);
+                if (cmd != null)
+                    new Oracle.ManagedDataAccess.Client.OracleDataAdapter(cmd).Fill(ds);
 
-                foreach (DataRow drow in ds.Tables[0].Rows)
+                foreach (DataRow drow in (ds.Tables.Count > 0 ? ds.Tables[0].Select() : new DataRow[0]))
                 {
                     PARCODE[I] = drow["PAR_CODE"].ToString();
                     PARNAME[I] = drow["PAR_NAME"].ToString();
