@@ -236,9 +236,9 @@ namespace RMS.Import
                     }
                     else if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "SHIL")
                     {
-                        // The CObranchfile part has no BSE mapping here, unlike FXbranchfile. So a
-                        // BSE row from CO is stored as BSE, not BSECD.
-                        oOracleCommand = new OracleCommand("SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD',EXCHANGE) STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM CObranchfile@" + Db + " UNION ALL SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD','BSE','BSECD',EXCHANGE) STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM FXbranchfile@" + Db + " UNION ALL select USERID,bRANCHCODE CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(STATION,'N','NSEEQ','B', 'BSEEQ','M','MCXEQ') STATION, PROCLIENT,FIXEDPREFIX,CTCLID from branchfile@" + Db + "  UNION ALL SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(STATION,'N','NSEFO','B', 'BSEFO','M','MCXFO') STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM FObranchfile@" + Db + "", oOracleConnection);
+                        // The CObranchfile part maps BSE like FXbranchfile does. So a BSE row from
+                        // CO is stored as BSECD.
+                        oOracleCommand = new OracleCommand("SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD','BSE','BSECD',EXCHANGE) STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM CObranchfile@" + Db + " UNION ALL SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD','BSE','BSECD',EXCHANGE) STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM FXbranchfile@" + Db + " UNION ALL select USERID,bRANCHCODE CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(STATION,'N','NSEEQ','B', 'BSEEQ','M','MCXEQ') STATION, PROCLIENT,FIXEDPREFIX,CTCLID from branchfile@" + Db + "  UNION ALL SELECT bRANCHCODE USERID, CLIENTID,NVL(RECORDTYPE,'B')RECORDTYPE,DECODE(STATION,'N','NSEFO','B', 'BSEFO','M','MCXFO') STATION,PROCLIENT,FIXEDPREFIX,CTCLID FROM FObranchfile@" + Db + "", oOracleConnection);
                     }
                     else
                     {
