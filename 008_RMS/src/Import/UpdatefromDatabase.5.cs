@@ -73,6 +73,7 @@ namespace RMS.Import
                     new OracleCommand("truncate table rmsc_Deposit", dbcon).ExecuteNonQuery();
                     Delete = false;
                 }
+                Statment = string.Empty;
                 switch (Variables.AccountId)
                 {
                     case "11250":
@@ -218,6 +219,8 @@ namespace RMS.Import
                         break;
                 }
 
+                if (string.IsNullOrEmpty(Statment))
+                    return;
                 // The rows are counted first so the two bind arrays can be sized before the real
                 // fetch.
                 OracleCommand myCommad = new OracleCommand("select count(*)as noofrecord from(" + Statment + ")", dbcon);
