@@ -53,6 +53,7 @@ namespace RMS.Import
                 DataSet ds;
                 //PAR_CODE,EXCHANGE,DEPOSIT
 
+                Statment = string.Empty;
                 switch (Global.Variables.AccountId)
                 {
                     case "11250":
@@ -108,11 +109,11 @@ namespace RMS.Import
                         }
                         else
                         {
-                            // When GetUpdate returns false, Statment is not set here, and the
-                            // value it already holds is counted and loaded.
+                            // When GetUpdate returns false, Statment stays empty here and
+                            // nothing is loaded.
                             if (GetUpdate(Db, "CAP", updtype.DEPOSIT))
                             {
-                                Statment = "  select par_code,exch,sum(dep) dep from (   select a.party_cd par_code,decode(a.exch,'NSE','NSEEQ','BSE','BSEEQ','NFO','NSEFO','BFO','BSEFO','MCX','MCXEQ','MFO','MCXFO','NSEEQ') exch,  a.credit-a.debit dep from partytrn_cap_view@" + Db + " a where nvl(a.SCRIPCD,'FF')!='F&OMAR' " + fauptoand + ")  group by par_code,exch having sum(dep)<>0";
+                                Statment = "  select par_code,exch,sum(dep) dep from (   select a.party_cd par_code,decode(a.exch,'NSE','NSEEQ','BSE','BSEEQ','NFO','NSEFO','BFO','BSEFO','MCX','MCXEQ','MFO','MCXFO','NSEEQ') exch,  NVL(a.credit,0)-NVL(a.debit,0) dep from partytrn_cap_view@" + Db + " a where nvl(a.SCRIPCD,'FF')!='F&OMAR' " + fauptoand + ")  group by par_code,exch having sum(dep)<>0";
                             }
                         }
                         break;
@@ -191,7 +192,7 @@ namespace RMS.Import
                             Statment = "SELECT  decode(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD','BSE','BSECD',EXCHANGE) exch,PARTY_CD PAR_CODE,SUM(NVL(CREDIT,0)-NVL(DEBIT,0))  AS  DEP   FROM PARTYTRN@" + Db + " " + faupto + " GROUP BY PARTY_CD,exchange HAVING SUM(NVL(CREDIT,0)-NVL(DEBIT,0))<>0";
                             if (Db.ToUpper() == "COMDATA") Global.Functions.loadCttMaster(Db);
                         }
-                        else if ((Db == "FXDATA" || Db == "FXPRO") && GetUpdate(Db, "COM", updtype.DEPOSIT))
+                        else if ((Db == "FXDATA" || Db == "FXPRO") && GetUpdate(Db, "CUR", updtype.DEPOSIT))
                         {
                             Statment = "SELECT  decode(EXCHANGE,'NSE','NSECD','MCXSE','MCXCD','BSE','BSECD',EXCHANGE) exch,PARTY_CD PAR_CODE,SUM(NVL(CREDIT,0)-NVL(DEBIT,0))  AS  DEP   FROM PARTYTRN@" + Db + " " + faupto + " GROUP BY PARTY_CD,exchange HAVING SUM(NVL(CREDIT,0)-NVL(DEBIT,0))<>0";
                         }
@@ -234,6 +235,11 @@ namespace RMS.Import
                 // The row count sizes the arrays filled below, so the second run of the same
                 // statement must not return more rows than this count. Zero rows gives zero-length
                 // arrays and a bind count of 0.
+                if (string.IsNullOrEmpty(Statment))
+                {
+                    LogWriter.UpdateStatusMessage("DEPOSIT Master Start Loading END");
+                    return;
+                }
                 _OraComm.CommandText = "select count(*) as noofrecord from (" + Statment + ")";
                 ds = new DataSet();
 
