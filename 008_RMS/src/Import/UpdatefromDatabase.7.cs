@@ -34,6 +34,8 @@ namespace RMS.Import
                     whr = " and nvl(mkttype,'F&O')!='MRGNTRD' ";
                     whr1 = " WHERE  nvl(mkttype,'F&O')!='MRGNTRD' ";
                 }
+                else
+                    whr1 = " WHERE 1=1 ";
                 // Zeroes every client's collateral before recomputing. Clients with no remaining
                 // holdings are not returned by the query, so without this they would keep a stale
                 // amount. The flag is reset so only the first call after it is set does the clear.
@@ -74,7 +76,7 @@ namespace RMS.Import
                 }
                 // Length > 4 keeps Substring from throwing on short names. Each COM and CUR piece
                 // below ends in UNION ALL, so the CAP piece appended after them is what completes
-                // the statement.
+                // the statement, or the trailing UNION ALL is trimmed when CAP is not updated.
                 if (Db.Length > 4 && Db.ToUpper().Substring(0, 4) == "SHIL")
                 {
                     if (GetUpdate(Db, "COM",updtype.COLLATRAL))
@@ -144,6 +146,8 @@ namespace RMS.Import
                             }
                         }
                     }
+                    else if (query.EndsWith("UNION ALL "))
+                        query = query.Substring(0, query.Length - "UNION ALL ".Length);
                 }
                 else 
                 {
