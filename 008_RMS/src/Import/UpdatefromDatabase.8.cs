@@ -114,6 +114,8 @@ namespace RMS.Import
                             }
                         }
                     }
+                    if (SQLStatement.TrimEnd().EndsWith("UNION ALL"))
+                        SQLStatement = SQLStatement.TrimEnd().Substring(0, SQLStatement.TrimEnd().Length - 9);
                 }
                 else if (GetUpdate(Db, "CAP", updtype.COLLATRAL))
                 {
