@@ -38,14 +38,6 @@ namespace RMS.Import
             }
             try
             {
-                // The reset of every COLLATERAL to 0 runs only while Delete is set. It is cleared
-                // right after, so later calls in the same run do not wipe amounts already written.
-                if (Delete)
-                {
-                    oCommand = new Oracle.ManagedDataAccess.Client.OracleCommand("update rmsc_Deposit set COLLATERAL=0", oConnection);
-                    oCommand.ExecuteNonQuery();
-                    Delete = false;
-                }
                 str = string.Empty;
 
 
@@ -175,6 +167,16 @@ namespace RMS.Import
                 oDs = new DataSet();
                 oAdapter = new Oracle.ManagedDataAccess.Client.OracleDataAdapter(oCommand);
                 oAdapter.Fill(oDs);
+                // The reset of every COLLATERAL to 0 runs only while Delete is set, and only once
+                // the valuation rows are read, so a failed query leaves the amounts as they were.
+                // It is cleared right after, so later calls in the same run do not wipe amounts
+                // already written.
+                if (Delete)
+                {
+                    oCommand = new Oracle.ManagedDataAccess.Client.OracleCommand("update rmsc_Deposit set COLLATERAL=0", oConnection);
+                    oCommand.ExecuteNonQuery();
+                    Delete = false;
+                }
 
                 foreach (DataRow oDr in oDs.Tables[0].Rows)
                 {
