@@ -47,7 +47,7 @@ namespace RMS.Import
                 string pupdetail;
                 try
                 {
-                    pupdetail = System.Configuration.ConfigurationManager.AppSettings["UpdatefromBackoffice"];
+                    pupdetail = System.Configuration.ConfigurationManager.AppSettings["UpdatefromBackoffice"] ?? "YYYYYY";
                 }
                 catch (Exception er)
                 {
@@ -61,7 +61,14 @@ namespace RMS.Import
                 if (pupdetail.Length == 5)   // for old config file compatibility
                 {
                     pupdetail = pupdetail + "Y";
-                    System.Configuration.ConfigurationManager.AppSettings["UpdatefromBackoffice"] = pupdetail;
+                    try
+                    {
+                        System.Configuration.ConfigurationManager.AppSettings["UpdatefromBackoffice"] = pupdetail;
+                    }
+                    catch (Exception er)
+                    {
+                        RMS.Logs.LogWriter.WriteLog(this, er);
+                    }
                 }
                 // The order entries are added to ActionType is the order update() runs them in.
                 pupchar = pupdetail.ToCharArray();
