@@ -92,6 +92,23 @@ namespace RMS.Data.Tests
             Assert.Equal(83.25, Variables.cNSECDRate[5001].PreclosePrice);
         }
 
+        [Fact]
+        public void AnEquityOnlyBseTradeFileReportsHowFarItWasRead()
+        {
+            RmsDatabase.Execute("delete from rmsc_rmstrnse where exchange = 'BSE'");
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "612,U1,500325,RELIANCE,250050,10,X,X,10:15:30,2026-12-11,C1,O1,X,B,201,CLIENT,INE002A01018,X,X,2026-12-11 10:15:00,11,T1,1\n");
+            Variables.TradeUpdateinDataBase = true;
+            var import = new clTradeImport { iFileId = 2, sFileName = file, Batch = 10, lfromoffset = -1, Dbname = "ORCL", dbUser = "SYSADM", dbPassword = "rms" };
+            long read = -1;
+            import.bytereades += (sender, e) => read = e.lbyteread;
+
+            import.importtradefile();
+
+            Assert.Single(RmsDatabase.Query("select tr_trdno from rmsc_rmstrnse where exchange = 'BSE'").Rows);
+            Assert.Equal(new FileInfo(file).Length - 1, read);
+        }
+
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
         // field marks a sell.
         private static string BseFoTrade(string tradeNo, string symbol, string pricePaise, string qty)

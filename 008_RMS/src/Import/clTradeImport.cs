@@ -368,16 +368,15 @@ namespace RMS.Import
                 cmds.BindByName = true;
                 try
                 {
-                    // When DataConn is set, conn is still null at the State check below. The
-                    // resulting exception is caught and written to the console, and the command is
-                    // left without a connection.
+                    // When DataConn is set, conn is still null at the State check below, so a
+                    // connection is requested there.
                     if (Variables.DataConn == null)
                     {
                         OracleDataAccess.GetConnOther(Dbname, dbPassword, dbUser, ref conn);
                     }
                     // A connection that came back closed is discarded and requested again once. No
                     // further retry is made.
-                    if (conn.State != System.Data.ConnectionState.Open)
+                    if (conn == null || conn.State != System.Data.ConnectionState.Open)
                     {
                         conn = null;
                         OracleDataAccess.GetConnOther(Dbname, dbPassword, dbUser, ref conn);
@@ -764,7 +763,7 @@ namespace RMS.Import
                                                 FO_BUYSELL[detailsCounter] = "1";
                                                 FO_TRN_QTY[detailsCounter] = row[5].ToString();
                                             }
-                                            FO_TRADEPRICE[detailsCounter] = ((Convert.ToDouble(row[5].ToString())) / 100).ToString();
+                                            FO_TRADEPRICE[detailsCounter] = ((Convert.ToDouble(row[4].ToString())) / 100).ToString();
                                             // A participant value of "CLIENT" maps to "2", and
                                             // every other value maps to "1".
                                             if (row[15] == "CLIENT")
@@ -821,6 +820,13 @@ namespace RMS.Import
                                         // An equity insert failure is only logged. The derivatives
                                         // insert below still runs on the same command.
                                         cmds.ExecuteNonQuery();
+                                        if (detailsCounter == 0)
+                                        {
+                                            evTradeimpEventArgs pa = new evTradeimpEventArgs();
+                                            pa.iFileid = _iFileId;
+                                            pa.lbyteread = _ltooffset;
+                                            Onbytereades(pa);
+                                        }
 
                                     }
                                     catch (OracleException oe)
@@ -828,11 +834,12 @@ namespace RMS.Import
                                         LogWriter.WriteLog(this, oe);
                                     }
                                 }
-                                // Only a successful derivatives insert raises the progress event
-                                // in this case. A batch that contains only equity rows reports no
-                                // offset.
+                                // A batch with derivative rows raises the progress event only on a
+                                // successful derivatives insert. A batch that contains only equity
+                                // rows reports its offset after the equity insert.
                                 if (detailsCounter != 0)
                                 {
+                                    cmds.Parameters.Clear();
                                     cmds.Parameters.Add("p4TMID", OracleDbType.Varchar2, ParameterDirection.Input).Value = FO_TMID;
                                     cmds.Parameters.Add("p4TRADENO", OracleDbType.Varchar2, ParameterDirection.Input).Value = FO_TRADENO;
                                     cmds.Parameters.Add("p4TRADESTATUS", OracleDbType.Varchar2, ParameterDirection.Input).Value = FO_TRADESTATUS;
