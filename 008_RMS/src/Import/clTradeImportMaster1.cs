@@ -89,15 +89,24 @@ namespace RMS.Import
                         ct.ThreadRunning = true;
                         Task.Factory.StartNew(() =>
                         {
-                            ct.cltrade.importtradefile();
+                            try
+                            {
+                                ct.cltrade.importtradefile();
 
-                            // This runs after importtradefile returns, so the day's risk-parameter
-                            // files are reloaded only once the appended trades are in.
-                            updaterpft(ct.FileId);
-                            // This is cleared only after both the import and the file reload
-                            // finish. If either throws inside the task, the flag is not cleared
-                            // here.
-                            ct.ThreadRunning = false;
+                                // This runs after importtradefile returns, so the day's risk-parameter
+                                // files are reloaded only once the appended trades are in.
+                                updaterpft(ct.FileId);
+                            }
+                            catch (Exception ex)
+                            {
+                                LogWriter.Log(ex);
+                            }
+                            finally
+                            {
+                                // This is cleared only after both the import and the file reload
+                                // finish, or after either of them throws.
+                                ct.ThreadRunning = false;
+                            }
                         });
                     }
                 }
@@ -679,6 +688,8 @@ namespace RMS.Import
                             i = bData.Length;
                         }
                     }
+                    if ((bData[3] & 0x08) == 0)
+                        sFileName = string.Empty;
                     zipStream.Flush();
                     zipStream.Close();
                 }
@@ -691,8 +702,9 @@ namespace RMS.Import
                 zipStream.Close();
                 throw ex;
             }
-            // If no name was found, the file name part is replaced with an empty string and the
-            // folder path is returned.
+            // If no name was found, an empty string is returned.
+            if (string.IsNullOrEmpty(sFileName))
+                return string.Empty;
             return (sSourceFile.Replace(Path.GetFileName(sSourceFile), sFileName));
         }
 
