@@ -284,9 +284,9 @@ namespace RMS.Logs
                     fs.Write(bt, 0, bt.Length);
                     fs.Close();
                 }
-                catch (Exception err)
+                catch (Exception)
                 {
-                    LogWriter.Log(err);
+                    // Log writes through this method, so a failure here is not logged again.
                 }
             }
         }
