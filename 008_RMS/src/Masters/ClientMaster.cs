@@ -193,15 +193,15 @@ namespace RMS.Masters
                 // 1500.5 becomes "1500.5" or "1500,5" depending on the locale.
                 dbCommand.Parameters.Add("p4", _Limit.ToString());
                 dbCommand.ExecuteNonQuery();
+                // This status message is written only after the command succeeded. The text says
+                // USERID but shows the symbol.
+                LogWriter.UpdateStatusMessage("USERID " + _Symbol + " Limit Updated Sucessfully");
             }
             catch (Exception ex)
             {
                 LogWriter.WriteLog(ex);
             }
             #endregion
-            // This status message is written even when the command failed and the exception was
-            // only logged. The text says USERID but shows the symbol.
-            LogWriter.UpdateStatusMessage("USERID " + _Symbol + " Limit Updated Sucessfully");
         }
 
 
@@ -377,6 +377,7 @@ namespace RMS.Masters
                 _BuyLimito = Buylmto;
                 _Description = Descr;
                 _Type = Typ;
+                _User = Oprateid;
                
                 // The values are held in memory for every type. Only the exact, case-sensitive
                 // type "Permanent" is persisted, so any other type is lost when the object goes
@@ -420,8 +421,8 @@ namespace RMS.Masters
                 dbCommand.Parameters.Add("p9", _SellLimito.ToString());
                 dbCommand.Parameters.Add("p10", _BuyPremiumo.ToString());
                 dbCommand.Parameters.Add("p11", _SellPremiumo.ToString());
-                // _User is not set by updateLimit, so it holds whatever was last assigned through
-                // the User property. If it was never set, a database NULL is sent.
+                // _User is set from the operator id by updateLimit or through the User property.
+                // If it is null, a database NULL is sent.
                 dbCommand.Parameters.Add("p12", (object)_User ?? DBNull.Value);
                 dbCommand.ExecuteNonQuery();
             }
