@@ -61,15 +61,14 @@ namespace RMS.Masters
             catch (System.Exception ex)
             {
                 RMS.Logs.LogWriter.WriteLog(ex);
-
+                return;
             }
             finally
             {
                 cn.Dispose();
                 cmd.Dispose();
             }
-             // This status message is written even when the update above failed and was only
-             // logged.
+             // This status message is written only when the update above did not raise an error.
              Logs.LogWriter.UpdateStatusMessage("Segment  Limit Updated Sucessfully");
         }
 
