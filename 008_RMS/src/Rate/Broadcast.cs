@@ -77,15 +77,18 @@ namespace RMS.Rate
 						newNode = new MyLinkList(data);
 						if (newNode.nError == 0)
 						{
-							if (Front == null)
+							lock (sync)
 							{
-								Front = newNode;
-								Rear = Front;
-							}
-							else
-							{
-								Rear.link = newNode;
-								Rear = newNode;
+								if (Front == null)
+								{
+									Front = newNode;
+									Rear = Front;
+								}
+								else
+								{
+									Rear.link = newNode;
+									Rear = newNode;
+								}
 							}
 							if ((_Thread1 == null || _Thread1.ThreadState != ThreadState.Running))
 							{
@@ -109,8 +112,15 @@ namespace RMS.Rate
 			{
 				try
 				{
-					curr = Front;
-					Front = Front.link;
+					lock (sync)
+					{
+						curr = Front;
+						if (curr == null)
+						{
+							break;
+						}
+						Front = curr.link;
+					}
 					nPacketProcessed++;
 					if (curr.ltp.nLtp == 0.00M)
 					{
