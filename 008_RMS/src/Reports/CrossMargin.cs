@@ -309,7 +309,7 @@ namespace RMS.Reports
                             {
                                 if (fsymbol == t.Symbol)
                                 {
-                                    t.MinRatio1 = Math.Abs(t.BalanceQty / t.Ratio);
+                                    t.MinRatio1 = ((t.BalanceQty / t.Ratio) * -1);
                                 }
                                 else
                                 {
