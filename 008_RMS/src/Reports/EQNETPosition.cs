@@ -615,7 +615,10 @@ namespace RMS.Reports
                         _nMTM = NetQty * Ltp + NetValue;
                     }
 
-                    _Gsm = nseeqrate.GsmCat;
+                    if (nseeqrate != null)
+                    {
+                        _Gsm = nseeqrate.GsmCat;
+                    }
 
                 }
                 if (RMS.Global.Variables.cBSEEQRateToken != null && Segment == "BSEEQ")
@@ -637,7 +640,7 @@ namespace RMS.Reports
                 if (RMS.Global.Variables.cMCXEQRateSymbol != null && Segment == "MCXEQ")
                 {
                     RMS.Rate.MCXEQRate mcxeqrate = null;
-                    if (Global.Variables.cMCXEQRateSymbol.TryGetValue(ISINName + dr["SYMBOL"].ToString().Trim(), out mcxeqrate))
+                    if (Global.Variables.cMCXEQRateSymbol.TryGetValue(ISINName + dr["SERIES"].ToString().Trim(), out mcxeqrate))
                     {
                         TagMCXEQRate(ref mcxeqrate);
                         ISINCode = mcxeqrate.ISINCode;
@@ -1819,8 +1822,8 @@ namespace RMS.Reports
                             else
                             {
                                 // For group "BE" all traded quantity is taxed at the delivery
-                                // rate. This adds to the existing tax rather than replacing it.
-                                _nStt += Wap * RMS.Global.Variables.cSegmentInfo["NSEEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
+                                // rate. This replaces the existing tax.
+                                _nStt = Wap * RMS.Global.Variables.cSegmentInfo["NSEEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
                             }
                             if (PreLtp != 0)
                             {
@@ -1923,7 +1926,7 @@ namespace RMS.Reports
                             }
                             else
                             {
-                                _nStt += Wap * RMS.Global.Variables.cSegmentInfo["BSEEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
+                                _nStt = Wap * RMS.Global.Variables.cSegmentInfo["BSEEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
                             }
                             if (PreLtp != 0)
                             {
@@ -2001,7 +2004,7 @@ namespace RMS.Reports
                             }
                             else
                             {
-                                _nStt += Wap * RMS.Global.Variables.cSegmentInfo["MCXEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
+                                _nStt = Wap * RMS.Global.Variables.cSegmentInfo["MCXEQ"].sttdel * (Math.Abs(SellQty) + Math.Abs(BuyQty));
                             }
                             if (PreLtp != 0)
                             {
