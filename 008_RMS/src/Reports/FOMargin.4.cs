@@ -145,8 +145,9 @@ namespace RMS.Reports
                     // Commodity segments replace _cMarginParam with the row for this symbol and
                     // expiry. Every later use of _cMarginParam, including the spread and option
                     // steps, therefore sees the row from the last expiry processed.
-                    if (cPosition.Segment == "NCDEX" || cPosition.Segment == "MCX" || Segment == "BSECOM" || Segment == "NSECOM")
-                        _cMarginTable.TryGetValue(cPosition.Symbol + cPosition.ExpiryDate.ToString("ddMMyyyy"), out _cMarginParam);
+                    if ((cPosition.Segment == "NCDEX" || cPosition.Segment == "MCX" || Segment == "BSECOM" || Segment == "NSECOM") &&
+                        _cMarginTable.ContainsKey(cPosition.Symbol + cPosition.ExpiryDate.ToString("ddMMyyyy")))
+                        _cMarginParam = _cMarginTable[cPosition.Symbol + cPosition.ExpiryDate.ToString("ddMMyyyy")];
 
                     // Despite its name, longQty holds the signed net quantity: negative means
                     // short. Its indexes line up with futPrices (and with lots for NCDEX), and the
@@ -634,8 +635,22 @@ namespace RMS.Reports
             }
             catch (Exception exception)
             {
-                // Any failure here is logged, and the fields keep whatever values they had been
-                // given up to that point.
+                // Any failure here is logged, and the exposure and component fields are zeroed.
+                _nSpreadMargin = 0;
+                _nNonSpreadMargin = 0;
+                _nOptionMargin = 0;
+                _nExposureMargin = 0;
+                _nspancalcexp = 0;
+                _nAdd_pre_ExpiryMargin = 0;
+                _nAddLongMargin = 0;
+                _nAddShortMargin = 0;
+                _nSpanMargin = 0;
+                _nDeliveryMargin = 0;
+                _nSplShortMargin = 0;
+                _nSplLongMargin = 0;
+                _nTenderMargin = 0;
+                _Elm_short = 0;
+                _Elm_long = 0;
                 Logs.LogWriter.WriteLog(this,exception);
             }
             finally
