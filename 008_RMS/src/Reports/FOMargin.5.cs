@@ -47,12 +47,12 @@ namespace RMS.Reports
 
 
                 // A missing segment or symbol in the risk parameter file stops the calculation.
-                // The margin fields keep whatever values they held before, apart from the one
-                // field reset here.
+                // The margin fields keep whatever values they held before, apart from the
+                // fields reset here.
                 if (!Variables.cRiskParamFile.TryGetValue(Segment, out cRiskParamFile))
                 { _nSpanMargin = 0; return; }
                 if (!cRiskParamFile.TryGetValue(_netpos.Symbol, out objRiskParam))
-                { _nExposureMargin = 0; return; }
+                { _nExposureMargin = 0; _nSpanMargin = 0; _nScan = 0; return; }
 
                 if (!cRiskParamFile.TryGetValue(_netpos.Symbol, out objRiskParam))
                 { _nExposureMargin = 0; return; }
@@ -205,7 +205,7 @@ namespace RMS.Reports
 
                                     if (Variables.cFONETPosition != null)
                                     {
-                                        if (Segment == "NSECD")
+                                        if (Segment == "NSECD" || Segment == "BSECD")
                                         {
 
                                             if (Variables.cFONETPosition.ContainsKey(rec.Client + rec.InstrumentType + rec.Symbol + rec.ExpiryDate.ToString("ddMMyyyy") + rec.OptionType + rec.StrikePrice.ToString("0.0000") + Segment))
