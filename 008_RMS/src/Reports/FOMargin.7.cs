@@ -23,13 +23,11 @@ namespace RMS.Reports
             List<IntraComm> lIntraComm = null;
             try
             {
-                // A segment with no risk parameter file resets _nExposureMargin, not
-                // _nIntraMargin, and returns early, so _nIntraMargin keeps whatever value it
-                // already had.
+                // A segment with no risk parameter file resets _nIntraMargin and returns early.
                 Variables.cRiskParamFile.TryGetValue(Segment, out lGroupMarginFile);
                 if (lGroupMarginFile == null)
                 {
-                    _nExposureMargin = 0;
+                    _nIntraMargin = 0;
                     return;
                 }
 
@@ -198,10 +196,10 @@ namespace RMS.Reports
                             else if (Math.Abs(ls.RemQtyA * ls.FactorB) > Math.Abs(ls.RemQtyB))
                             {
                                 // Leg A is larger, so its benefit is scaled by the share that B
-                                // covers. Because RemQtyB carries its sign, this amount takes the
-                                // sign of B. Example: ScanA 1000, RemQtyA 10, FactorB 1, RemQtyB
-                                // -4, RRATE 0.5 gives 1000/10*-4*0.5 = -200.
-                                ls.BenifitA = (ls.ScanA / Math.Abs(ls.RemQtyA * ls.FactorB) * ls.RemQtyB * ls.RRATE);
+                                // covers, using absolute values so that it stays positive.
+                                // Example: ScanA 1000, RemQtyA 10, FactorB 1, RemQtyB
+                                // -4, RRATE 0.5 gives 1000/10*4*0.5 = 200.
+                                ls.BenifitA = (ls.ScanA / Math.Abs(ls.RemQtyA * ls.FactorB) * Math.Abs(ls.RemQtyB) * ls.RRATE);
                                 ls.BenifitB = (ls.ScanB * ls.RRATE);
                                 // The remainder of A is expressed back in A units. With the
                                 // numbers above, (10*1 + -4)/1 = 6, which is then carried to later
