@@ -430,7 +430,7 @@ namespace RMS.Reports
                                             // equal factors leaves 5.
                                             IntraCom[R.SymbolB].Remqty = (Math.Abs(IntraCom[R.SymbolB].Remqty) -
                                             Math.Abs(IntraCom[R.SymbolA].Remqty * R.UnitFactorB / R.UnitFactorA)) *
-                                            Math.Sign(IntraCom[R.SymbolA].Remqty);
+                                            Math.Sign(IntraCom[R.SymbolB].Remqty);
                                             // A must be cleared after B's remainder is worked out,
                                             // because that remainder is computed from A's Remqty.
                                             IntraCom[R.SymbolA].Remqty = 0.00M;
@@ -475,7 +475,7 @@ namespace RMS.Reports
                                             // B is larger. A is fully matched. Clearing A comes
                                             // after this line so that A's quantity is still there
                                             // for the subtraction.
-                                            IntraCom[R.SymbolB].Remqty = Math.Abs(IntraCom[R.SymbolB].Remqty) - Math.Abs(IntraCom[R.SymbolA].Remqty * (R.UnitFactorB / R.UnitFactorA)) * Math.Sign(IntraCom[R.SymbolA].Remqty);
+                                            IntraCom[R.SymbolB].Remqty = (Math.Abs(IntraCom[R.SymbolB].Remqty) - Math.Abs(IntraCom[R.SymbolA].Remqty * (R.UnitFactorB / R.UnitFactorA))) * Math.Sign(IntraCom[R.SymbolB].Remqty);
                                             IntraCom[R.SymbolA].Remqty = 0.00M;
                                         }
                                     }
