@@ -31,5 +31,16 @@ namespace RMS.Core.Tests
             Assert.Equal(300 * 150m, m.SpanMargin);
             Assert.Equal(300 * 1500 * 0.035m, m.ExposureMargin);
         }
+
+        [Fact]
+        public void BullionIndexOffsetLeavesOutBaseMetals()
+        {
+            // Short 3 bullion index units against 5 gold and 2 silver, and 1 copper beside them.
+            var index = new mcxCrossMarginNetpos { Symbol = "MCXBULLDEX", Qty = -3, mktlot = 1, multiplier = 1, Ratio = 1, cpn = new System.Collections.Concurrent.ConcurrentDictionary<string, mcxCrossMarginNetpos>() };
+            foreach (var leg in new[] { ("GOLD", 5), ("SILVER", 2), ("COPPER", 1) })
+                index.cpn[leg.Item1] = new mcxCrossMarginNetpos { Symbol = leg.Item1, Qty = leg.Item2, mktlot = 1, multiplier = 1, Ratio = 1 };
+
+            Assert.Equal(2, index.offsetunit);
+        }
     }
 }

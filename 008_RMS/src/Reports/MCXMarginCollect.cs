@@ -92,7 +92,7 @@ namespace RMS.Reports
 
         /// <summary>
         /// The offset is the smallest non-zero absolute units among the index and all component
-        /// sums; unrelated metals at zero are excluded by the filter. For example, index −3 against
+        /// sums; metals outside the index are not considered. For example, index −3 against
         /// gold 5 and silver 2 gives 2.
         /// </summary>
         public double offsetunit
@@ -101,13 +101,13 @@ namespace RMS.Reports
             {
                 List<double> l = new List<double>();
                 l.Add(Math.Abs(IUNIT));
-                l.Add(Math.Abs(this.unitGOLD));
-                l.Add(Math.Abs(this.unitSILVER));
-                l.Add(Math.Abs(this.unitALUMINIUM));
-                l.Add(Math.Abs(this.unitCOPPER));
-                l.Add(Math.Abs(this.unitNICKEL));
-                l.Add(Math.Abs(this.unitZINC));
-                l.Add(Math.Abs(this.unitLEAD));
+                if (Symbol == "MCXBULLDEX") l.Add(Math.Abs(this.unitGOLD));
+                if (Symbol == "MCXBULLDEX") l.Add(Math.Abs(this.unitSILVER));
+                if (Symbol == "MCXMETLDEX") l.Add(Math.Abs(this.unitALUMINIUM));
+                if (Symbol == "MCXMETLDEX") l.Add(Math.Abs(this.unitCOPPER));
+                if (Symbol == "MCXMETLDEX") l.Add(Math.Abs(this.unitNICKEL));
+                if (Symbol == "MCXMETLDEX") l.Add(Math.Abs(this.unitZINC));
+                if (Symbol == "MCXMETLDEX") l.Add(Math.Abs(this.unitLEAD));
                 if (this.isoffset) return l.Where(x => x != 0).Min();
                 else return 0;
             }
