@@ -378,13 +378,16 @@ namespace RMS.Reports
                     // "A" adds only when the key is absent, so a repeated add keeps the first
                     // object. "D" removes regardless of the lookup result, and removing a missing
                     // key is a no-op.
-                    if (!dicMP.TryGetValue(Segment + Token.ToString(), out mp) && sOperationType == "A")
+                    lock (dicMP)
                     {
-                        dicMP.Add(Segment + Token.ToString(), this);
-                    }
-                    else if (sOperationType == "D")
-                    {
-                        dicMP.Remove(Segment + Token.ToString());
+                        if (!dicMP.TryGetValue(Segment + Token.ToString(), out mp) && sOperationType == "A")
+                        {
+                            dicMP.Add(Segment + Token.ToString(), this);
+                        }
+                        else if (sOperationType == "D")
+                        {
+                            dicMP.Remove(Segment + Token.ToString());
+                        }
                     }
                 }
                 else if (sOperationType == "A")
