@@ -42,5 +42,17 @@ namespace RMS.Core.Tests
 
             Assert.Equal(2, index.offsetunit);
         }
+
+        [Fact]
+        public void IntradaySpanRecordKeepsTheLatestSpanAtANewHigh()
+        {
+            new MaxMinMarginIntraday("NSEFO", "MM01", 100, 10);
+            new MaxMinMarginIntraday("NSEFO", "MM01", 150, 20);
+
+            MaxMinMarginIntraday m = Variables.cMarginAnalisys["NSEFOMM01"];
+            Assert.Equal(150, m.MaxSpanMargin);
+            Assert.Equal(150, m.SpanMargin);
+            Assert.Equal(20, m.ExposureMargin);
+        }
     }
 }

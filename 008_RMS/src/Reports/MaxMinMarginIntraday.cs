@@ -32,9 +32,9 @@ namespace RMS.Reports
                 // For example, Span 100 then 150 then 80 gives max 150, min 80.
                 if (Variables.cMarginAnalisys.TryGetValue(Segment + client, out mgn))
                 {
-                    // Current SpanMargin is updated only when the value falls within the existing
-                    // range; a new high or low updates just the max or min, leaving SpanMargin at
-                    // its older value.
+                    // Current SpanMargin always takes the latest value; a new high or low also
+                    // updates the max or min.
+                    mgn.SpanMargin = Span;
                     if (Span > mgn.MaxSpanMargin)
                     {
                         mgn.MaxSpanMargin = Span;
@@ -49,6 +49,7 @@ namespace RMS.Reports
                     }
 
                     // Exposure follows the same rule as span, independently.
+                    mgn.ExposureMargin = Exp;
                     if (Exp > mgn.MaxExposureMargin)
                     {
                         mgn.MaxExposureMargin = Exp;
