@@ -300,16 +300,15 @@ namespace RMS.Reports
                         int XUN = nn.GOLD; int Sun = nn.SILVER;
                         // The sign of the gold leg's remaining units picks the direction. With a
                         // short leg, both sides are compared as negatives.
-                        if (gold.RemainUnit.IsNegative())
+                        if (gold != null && gold.RemainUnit.IsNegative())
                         {
                             XUN *= -1;
                             if (XUN != 0 && gold != null)
                             {
-                                // If the leg holds more than needed, the whole need goes into
-                                // SpreadUnit and nothing carries over. If it holds less, its
-                                // remaining units are used up and the rest carries over. Equal
-                                // values match neither branch, so nothing is booked.
-                                if (gold.RemainUnit < XUN)
+                                // If the leg holds as much as needed or more, the whole need goes
+                                // into SpreadUnit and nothing carries over. If it holds less, its
+                                // remaining units are used up and the rest carries over.
+                                if (gold.RemainUnit <= XUN)
                                 {
                                     gold.SpreadUnit += XUN;
                                     // The child is a copy, so its SpreadUnit is also written onto
@@ -327,7 +326,7 @@ namespace RMS.Reports
                             }
                             if (XUN != 0 && goldm != null)
                             {
-                                if (goldm.RemainUnit < XUN)
+                                if (goldm.RemainUnit <= XUN)
                                 {
                                     goldm.SpreadUnit += XUN;
                                     pos[goldm.ClientCode + goldm.InstrumentType + goldm.Symbol + goldm.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = goldm.SpreadUnit;
@@ -346,7 +345,7 @@ namespace RMS.Reports
                             XUN *= -1;
                             if (XUN != 0 && gold != null)
                             {
-                                if (gold.RemainUnit > XUN)
+                                if (gold.RemainUnit >= XUN)
                                 {
                                     gold.SpreadUnit += XUN;
                                     pos[gold.ClientCode + gold.InstrumentType + gold.Symbol + gold.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = gold.SpreadUnit;
@@ -361,7 +360,7 @@ namespace RMS.Reports
                             }
                             if (XUN != 0 && goldm != null)
                             {
-                                if (goldm.RemainUnit > XUN)
+                                if (goldm.RemainUnit >= XUN)
                                 {
                                     goldm.SpreadUnit += XUN;
                                     pos[goldm.ClientCode + goldm.InstrumentType + goldm.Symbol + goldm.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = goldm.SpreadUnit;
@@ -378,12 +377,12 @@ namespace RMS.Reports
                         // The silver legs are handled the same way as gold. Unlike the gold
                         // branch, the long-side branch here does not negate the units first.
                         Sun = nn.SILVER;
-                        if (silver.RemainUnit.IsNegative())
+                        if (silver != null && silver.RemainUnit.IsNegative())
                         {
                             Sun *= -1;
                             if (Sun != 0 && silver != null)
                             {
-                                if (silver.RemainUnit < Sun)
+                                if (silver.RemainUnit <= Sun)
                                 {
                                     silver.SpreadUnit += Sun;
                                     pos[silver.ClientCode + silver.InstrumentType + silver.Symbol + silver.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = silver.SpreadUnit;
@@ -398,7 +397,7 @@ namespace RMS.Reports
                             }
                             if (Sun != 0 && silverm != null)
                             {
-                                if (silverm.RemainUnit < Sun)
+                                if (silverm.RemainUnit <= Sun)
                                 {
                                     silverm.SpreadUnit += Sun;
                                     pos[silverm.ClientCode + silverm.InstrumentType + silverm.Symbol + silverm.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = silverm.SpreadUnit;
@@ -416,7 +415,7 @@ namespace RMS.Reports
                         {
                             if (Sun != 0 && silver != null)
                             {
-                                if (silver.RemainUnit > Sun)
+                                if (silver.RemainUnit >= Sun)
                                 {
                                     silver.SpreadUnit += Sun;
                                     pos[silver.ClientCode + silver.InstrumentType + silver.Symbol + silver.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = silver.SpreadUnit;
@@ -431,7 +430,7 @@ namespace RMS.Reports
                             }
                             if (Sun != 0 && silverm != null)
                             {
-                                if (silverm.RemainUnit > Sun)
+                                if (silverm.RemainUnit >= Sun)
                                 {
                                     silverm.SpreadUnit += Sun;
                                     pos[silverm.ClientCode + silverm.InstrumentType + silverm.Symbol + silverm.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = silverm.SpreadUnit;
