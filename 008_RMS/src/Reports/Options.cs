@@ -15,7 +15,7 @@ namespace RMS.Reports
 
         /// <summary>
         /// Black-Scholes price with a continuous income yield. Expiry is in the same time units as
-        /// the rates. Zero Expiry or Volatility divides by zero. Income discounts neither leg.
+        /// the rates. Zero Expiry or Volatility divides by zero. Income discounts the asset leg.
         /// </summary>
         public void Price(double AssetPrice, double Strike, double InterestRate, double Income, double Expiry, double Volatility)
         {
@@ -25,8 +25,8 @@ namespace RMS.Reports
             double SigmaSqrt = Volatility * Math.Sqrt(Expiry);
             double D1 = (LnSK + ExpTerm1) / SigmaSqrt;
             double D2 = (LnSK + ExpTerm2) / SigmaSqrt;
-            CallPrice = AssetPrice * NormsDist(D1) - Strike * Math.Exp(-InterestRate * Expiry) * NormsDist(D2);
-            PutPrice = Strike * Math.Exp(-InterestRate * Expiry) * NormsDist(-D2) - AssetPrice * NormsDist(-D1);
+            CallPrice = AssetPrice * Math.Exp(-Income * Expiry) * NormsDist(D1) - Strike * Math.Exp(-InterestRate * Expiry) * NormsDist(D2);
+            PutPrice = Strike * Math.Exp(-InterestRate * Expiry) * NormsDist(-D2) - AssetPrice * Math.Exp(-Income * Expiry) * NormsDist(-D1);
         }
 
         public double Norm(double z)
