@@ -44,7 +44,7 @@ namespace RMS.Reports
             }
             // Only the first instance of a type registers itself and recomputes. A later instance
             // with the same type is left out of the dictionary.
-            if (!Variables.CMarginAnalysis.ContainsKey(_Type))
+            if (_Type != null && !Variables.CMarginAnalysis.ContainsKey(_Type))
             {
                 Variables.CMarginAnalysis.TryAdd(_Type, this);
                 updaterecord();
@@ -228,16 +228,16 @@ namespace RMS.Reports
                 try
                 {
                     // With no current-day entry yet, the available margin is carried over from the
-                    // previous day before today's entry is created.
+                    // previous day onto today's newly created entry.
                     if (!Variables.CMarginAnalysis.ContainsKey("CURRENT"))
                     {
-                        if (Variables.CMarginAnalysis.ContainsKey("PREVIOUS"))
-                        {
-                            TtlMrgnAvl = Variables.CMarginAnalysis["PREVIOUS"].TtlMrgnAvl;
-                        }
                         // This constructor registers the new object under "CURRENT" itself, so the
                         // check below normally finds the key already present.
                         MarginAnalysis currentAnalysis = new MarginAnalysis(Variables.BusinessDate);
+                        if (Variables.CMarginAnalysis.ContainsKey("PREVIOUS"))
+                        {
+                            currentAnalysis.TtlMrgnAvl = Variables.CMarginAnalysis["PREVIOUS"].TtlMrgnAvl;
+                        }
                         currentAnalysis.Type = "CURRENT";
                         if(Variables.CMarginAnalysis == null)
                         {
