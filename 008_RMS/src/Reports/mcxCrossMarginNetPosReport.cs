@@ -89,16 +89,16 @@ namespace RMS.Reports
             get
             {
                 var units = new System.Collections.Generic.List<double>();
-                // All seven member sums are taken for either index; those of the other index are 0
-                // in the usual case and are removed by the nonzero filter.
+                // Only the member sums of this index are taken alongside IUNIT; those of the other
+                // index are left out.
                 units.Add(Math.Abs(this.IUNIT));
-                units.Add(Math.Abs(this.unitGOLD));
-                units.Add(Math.Abs(this.unitSILVER));
-                units.Add(Math.Abs(this.unitALUMINIUM));
-                units.Add(Math.Abs(this.unitCOPPER));
-                units.Add(Math.Abs(this.unitNICKEL));
-                units.Add(Math.Abs(this.unitZINC));
-                units.Add(Math.Abs(this.unitLEAD));
+                if (this.Symbol == "MCXBULLDEX") units.Add(Math.Abs(this.unitGOLD));
+                if (this.Symbol == "MCXBULLDEX") units.Add(Math.Abs(this.unitSILVER));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitALUMINIUM));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitCOPPER));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitNICKEL));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitZINC));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitLEAD));
                 // Only runs when isoffset holds, so at least IUNIT and its member sums are
                 // nonzero, which keeps Min from meeting an empty list. Zeros are dropped so a
                 // metal absent from cpn does not force the offset to 0; e.g. IUNIT -3, GOLD 4,
@@ -148,13 +148,13 @@ namespace RMS.Reports
             {
                 var units = new System.Collections.Generic.List<double>();
                 units.Add(Math.Abs(this.IUNIT_S));
-                units.Add(Math.Abs(this.unitGOLD_S));
-                units.Add(Math.Abs(this.unitSILVER_S));
-                units.Add(Math.Abs(this.unitALUMINIUM_S));
-                units.Add(Math.Abs(this.unitCOPPER_S));
-                units.Add(Math.Abs(this.unitNICKEL_S));
-                units.Add(Math.Abs(this.unitZINC_S));
-                units.Add(Math.Abs(this.unitLEAD_S));
+                if (this.Symbol == "MCXBULLDEX") units.Add(Math.Abs(this.unitGOLD_S));
+                if (this.Symbol == "MCXBULLDEX") units.Add(Math.Abs(this.unitSILVER_S));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitALUMINIUM_S));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitCOPPER_S));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitNICKEL_S));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitZINC_S));
+                if (this.Symbol == "MCXMETLDEX") units.Add(Math.Abs(this.unitLEAD_S));
                 // Same rule as offsetunit, applied only to units already booked as spread.
                 if (isoffset_S) return units.Where(x => x != 0).Min();
                 return 0;
