@@ -23,9 +23,9 @@ namespace RMS.Trades
         }
 
         /// <summary>
-        /// Parses a line from the exchange trade file. Any parse or lookup failure is caught by the
-        /// outer handler, so a bad line leaves a half-filled object that is never added to
-        /// cBSECDTrade or to any position.
+        /// Parses a line from the exchange trade file. Any parse or lookup failure is caught and
+        /// logged by the outer handler, so a bad line leaves a half-filled object that is never
+        /// added to cBSECDTrade or to any position.
         /// </summary>
         public BSECDTrade(string sTrade)
         {
@@ -90,7 +90,7 @@ namespace RMS.Trades
                 // An empty field 30 makes the quantity negative. The sign marks sell versus buy,
                 // and the net-position and SMS code read it that way. Example: field 14 "500" with
                 // an empty field 30 gives -500.
-                if (sTradeArray[30] == "")
+                if (sTradeArray[30].Trim() == "")
                 {
                     this.Quantity = Int32.Parse(sTradeArray[14].Trim()) * -1;
                 }
@@ -188,12 +188,14 @@ namespace RMS.Trades
                         this.AddToNetPosition();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    LogWriter.WriteLog(this, ex);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogWriter.WriteLog(this, ex);
                 return;
             }
         }
@@ -277,8 +279,8 @@ namespace RMS.Trades
                 this.Branch = "9";
                
                 // In this layout, buy or sell comes from field 13: "2" means sell and gives a
-                // negative quantity. This compare is untrimmed.
-                if (sTradeArray[13] == "2")
+                // negative quantity.
+                if (sTradeArray[13].Trim() == "2")
                     this.Quantity = Int32.Parse(sTradeArray[14].Trim()) * -1;
                 else
                     this.Quantity = Int32.Parse(sTradeArray[14].Trim());
@@ -516,9 +518,12 @@ namespace RMS.Trades
 
                     if (FONETPos1 == null)
                     {
-                        // BSECDrat is whatever the client-level step above found. If that position
-                        // already existed, this may be null even when a BSECD rate exists, and the
-                        // NSECD path is tried instead.
+                        // BSECDrat is looked up here when the client-level step above did not find
+                        // it, and the NSECD path is tried only when no BSECD rate exists.
+                        if (BSECDrat == null && Variables.cBSECDRateSymbol != null)
+                        {
+                            Variables.cBSECDRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out BSECDrat);
+                        }
                         if (BSECDrat != null)
                         {
                             CreateNewNetPosition(ref FONETPos1);
