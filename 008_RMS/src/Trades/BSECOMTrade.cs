@@ -54,7 +54,7 @@ namespace RMS.Trades
               this.InstrumentType = sArr[3].Trim();
               // A blank option type is stored as "FX", which the message text and the average-rate
               // rules treat as a future.
-              if (sArr[8] != "" || sArr[8].Trim().Length > 0)
+              if (sArr[8].Trim().Length > 0)
               {
                   this.OptionType = sArr[8].Trim();
               }
@@ -69,11 +69,11 @@ namespace RMS.Trades
 
               // Side "1" gives a positive quantity and "2" a negative one; any other side code
               // leaves quantity at its default.
-              if (sArr[15] == "1")
+              if (sArr[15].Trim() == "1")
               {
                   this.Quantity = Convert.ToInt32(sArr[16].Trim());
               }
-              else if (sArr[15] == "2")
+              else if (sArr[15].Trim() == "2")
               {
                   this.Quantity = Convert.ToInt32(sArr[16].Trim()) * -1;
               }
@@ -281,6 +281,10 @@ namespace RMS.Trades
                     Global.Variables.cFONETBFPosition.TryGetValue(this.ClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, out objFONETPositionBf);
                     if (objFONETPositionBf == null)
                     {
+                        if (objBSECOMRate == null && Global.Variables.cBSECOMRateSymbol != null)
+                        {
+                            Global.Variables.cBSECOMRateSymbol.TryGetValue(this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000"), out objBSECOMRate);
+                        }
                         if (objBSECOMRate != null)
                         {
                             // A brought-forward position is created only when a rate is known;
