@@ -57,7 +57,7 @@ namespace RMS.Core.Tests
             Exec("insert into RMSC_FILE_DETAIL(FILEID, MODULE, SEGMENTID, DESCRIPTION, FILEPATH, FILENAME) values (18, 'IMPORT', 1, 'segment deposits', :p0, 'SEGDEP.CSV')", rpf);
             // The tests' clients and contracts: INFY on NSE cash, GOLD on MCX and MCX F&O,
             // the SENSEX future, and INFY's exposure rate on NSE F&O.
-            foreach (string client in new[] { "C001", "B001" })
+            foreach (string client in new[] { "C001", "B001", "D001" })
                 Exec("insert into RMSC_RMSPARTYMST(PAR_CODE, PAR_NAME) values (:p0, :p1)", client, client);
             Exec("insert into RMSC_SPANNSERATE(TOKEN, SYMBOL, SERIES, ISINCODE, LTP, ACTIVE) values (1594, 'INFY', 'EQ', 'INE009A01021', 1400, '1')");
             Exec("insert into RMSC_SPANNSERATEP(SYMBOL, SERIES, LTP) values ('INFY', 'EQ', 1400)");

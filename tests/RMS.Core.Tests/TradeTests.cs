@@ -32,5 +32,13 @@ namespace RMS.Core.Tests
                 : Variables.cFONETPosition.Values.Where(p => p.Client == "C001" && p.Segment == segment).Sum(p => p.NetQty);
             Assert.Equal(netQty, qty);
         }
+
+        [Fact]
+        public void BseEqSellWithPaddedSideIsBookedAsSell()
+        {
+            Day.Start();
+            new BSEEQTrade(Day.Line("1,U1,500209,,150000,10,,,10:00:00,2026-12-11,D001,O7,,S ,T7,CLIENT,,A,,2026-12-11 09:59:00,11,111111111111"));
+            Assert.Equal(-10, Variables.cEQNETPosition.Values.Where(p => p.Client == "D001" && p.Segment == "BSEEQ").Sum(p => p.NetQty));
+        }
     }
 }

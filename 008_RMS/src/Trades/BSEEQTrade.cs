@@ -62,8 +62,8 @@ namespace RMS.Trades
                 MarketRate = (double.Parse(aTradeElements[4].Trim())) / 100;
                 UserID = aTradeElements[1].Trim();
 
-                // Column 13 is compared untrimmed, so "S " with padding counts as a buy.
-                if (aTradeElements[13] == "S")
+                // Column 13 is trimmed before comparing, so "S " with padding counts as a sell.
+                if (aTradeElements[13].Trim() == "S")
                 {
                     // A sell is stored as a negative quantity, so 100 sold becomes -100 and every
                     // later sum nets buys against sells by sign alone.
@@ -170,7 +170,7 @@ namespace RMS.Trades
             }
             catch (Exception ex)
             {
-
+                Logs.LogWriter.WriteLog(this, ex);
             }
         }
 
@@ -200,9 +200,8 @@ namespace RMS.Trades
 
                 if (TrnSource == "NORMAL")
                 {
-                    // When the token table exists, an unknown scrip code gets a rate built from
-                    // the trade's own price. When the table is null, OBSEEQRate stays null and the
-                    // next dereference throws into the catch.
+                    // When the token table is null or does not hold the scrip code, a rate built
+                    // from the trade's own price stands in.
                     if (Global.Variables.cBSEEQRateToken != null)
                     {
                         // Symbol has to parse as an integer scrip code, otherwise this throws and
@@ -215,6 +214,10 @@ namespace RMS.Trades
                         {
                             OBSEEQRate = new BSEEQRate(Symbol.Trim(), MarketRate);
                         }
+                    }
+                    else
+                    {
+                        OBSEEQRate = new BSEEQRate(Symbol.Trim(), MarketRate);
                     }
                     // Positions are keyed by client, ISIN and segment, so trades in one ISIN for
                     // one client accumulate in one entry.
