@@ -32,9 +32,9 @@ namespace RMS.Trades
                 _MCXCDDateFormat1 = "ddMMMyyyy";
 
                 // Fields are read by fixed position after a plain comma split, so a record with
-                // fewer than 35 fields throws here or further down. The outer catch then ends
-                // construction silently, and the object is never added to cMCXCDTrade or to any
-                // position.
+                // fewer than 35 fields throws here or further down. The outer catch then logs the
+                // error and ends construction, and the object is never added to cMCXCDTrade or to
+                // any position.
                 string[] TradeExpModified = sTrade.Split(new char[] { ',' });
                 TradeNo = TradeExpModified[0].Trim();
                 TradeStatus = TradeExpModified[1].Trim();
@@ -69,8 +69,8 @@ namespace RMS.Trades
                 Branch = TradeExpModified[14].Trim();
 
                 // Side "2" makes the quantity negative, and any other value counts as a buy. The
-                // side field is compared without trimming, so it must be exactly "2".
-                if (TradeExpModified[15] == "2")
+                // side field is trimmed before the compare, so " 2" is a sell too.
+                if (TradeExpModified[15].Trim() == "2")
                 {
                     Quantity = (int.Parse(TradeExpModified[16].Trim()) * -1);
                 }
@@ -123,11 +123,12 @@ namespace RMS.Trades
                 }
                 catch (Exception ex)
                 {
-
+                    LogWriter.WriteLog(this, ex);
                 }
             }
             catch (Exception ex)
             {
+                LogWriter.Log(ex);
             }
         }
 
@@ -234,6 +235,7 @@ namespace RMS.Trades
                 {
                     LotSize = _FONetPosition.LotSize;
                     CoMultiplier = _FONetPosition.Comultiplier;
+                    _mcxcdrate = _FONetPosition._mcxcdrate;
                     _FONetPosition.PositionType = "NORMAL";
                     // A position created before its rate was loaded picks the rate up on the first
                     // later trade that finds it.
