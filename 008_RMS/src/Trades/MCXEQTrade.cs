@@ -37,7 +37,7 @@ namespace RMS.Trades
                 // Field 15 is the side: "2" makes the quantity negative, so every other value
                 // counts as a buy. Field 16 must parse as an int or the whole record falls to the
                 // catch.
-                if (Words[15] == "2")
+                if (Words[15].Trim() == "2")
                     Quantity = (int.Parse(Words[16].Trim()) * -1);
                 else
                     Quantity = int.Parse(Words[16].Trim());
@@ -69,7 +69,7 @@ namespace RMS.Trades
                 Variables.cMCXEQTrade = new List<MCXEQTrade>();
             try {
                 // Only trades dated on the business date are kept, texted and netted; others are
-                // dropped silently, and any exception in this block is swallowed without logging.
+                // dropped silently, and any exception in this block is logged.
                 if (TradeDate.Date == Variables.BusinessDate.Date)
                 {
                     UpdateTrade();
@@ -81,7 +81,7 @@ namespace RMS.Trades
                     GetSegment();
                     AddToNetPosition();
                 }
-            } catch (Exception) { }
+            } catch (Exception ex) { LogWriter.WriteLog(this, ex); }
 
         }
 
@@ -102,11 +102,9 @@ namespace RMS.Trades
                     Variables.cEQNETPosition = new ConcurrentDictionary<string, EQNETPosition>();
                 if (TrnSource == "NORMAL")
                 {
-                    // If the rate table exists but has no entry for Symbol + Series, a rate built
-                    // from the trade's own price stands in. If the table itself is null,
-                    // _MCXEQRate stays null and the ISINCode read below throws, which the catch
-                    // only logs.
-                    if (Variables.cMCXEQRateSymbol != null && (!(Variables.cMCXEQRateSymbol.TryGetValue(Symbol + Series, out _MCXEQRate))))
+                    // If the rate table is null or has no entry for Symbol + Series, a rate built
+                    // from the trade's own price stands in.
+                    if (Variables.cMCXEQRateSymbol == null || (!(Variables.cMCXEQRateSymbol.TryGetValue(Symbol + Series, out _MCXEQRate))))
                         { _MCXEQRate = new MCXEQRate(Symbol, Series, MarketRate);
                         }
                     Variables.cEQNETPosition.TryGetValue(ClientCode + _MCXEQRate.ISINCode + Segment, out _EQNETPosition);
