@@ -72,7 +72,7 @@ namespace RMS.Trades
                 Branch = SellArray[14].Trim();
                 // Field 15 equal to "2" marks a sell, so quantity is stored negative; any other
                 // value is a buy.
-                if (SellArray[15] == "2")
+                if (SellArray[15].Trim() == "2")
                 {
                     Quantity = int.Parse(SellArray[16].Trim()) * -1;
                 }
@@ -119,8 +119,8 @@ namespace RMS.Trades
                 {
                     Variables.cMCXTrade = new List<MCXTrade>();
                 }
-                // Errors after parsing are swallowed without logging, so a failure here can leave
-                // a trade stored in cMCXTrade but not posted to positions.
+                // Errors after parsing are logged, and a failure here can leave a trade stored
+                // in cMCXTrade but not posted to positions.
                 try
                 {
                     if (TradeDate.Date == Variables.BusinessDate.Date)
@@ -143,7 +143,7 @@ namespace RMS.Trades
                 }
                 catch (Exception ex)
                 {
-
+                    LogWriter.Log(ex);
                 }
             }
             catch (Exception ex)
@@ -338,9 +338,12 @@ namespace RMS.Trades
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, out NetPosEx);
                     if (NetPosEx == null)
                     {
-                        // RateOb still holds whatever the intraday branch found; it stays null if
-                        // the intraday position already existed and had a rate, so a new exchange
-                        // position is then not created and this trade is dropped from that view.
+                        // RateOb holds whatever the intraday branch found; when it is null the
+                        // rate is looked up again, and without a rate no exchange position is made.
+                        if (RateOb == null && Variables.cMCXRateSymbol != null)
+                        {
+                            Variables.cMCXRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out RateOb);
+                        }
                         if (RateOb != null)
                         {
                             CreateNewNetPositionEx(ref NetPosEx);
