@@ -36,8 +36,8 @@ namespace RMS.Trades
                 _NCDEXDateFormat = "dd MMM yyyy HH:mm:ss";
                 _NCDEXDateFormat1 = "ddMMMyyyy";
                 // Fields are comma separated and the parser reads up to index 25, so a line needs
-                // at least 26 fields; a shorter line throws, the outer catch swallows it, and the
-                // trade is dropped without a log entry.
+                // at least 26 fields; a shorter line throws, the outer catch logs it, and the
+                // trade is dropped.
                 string[] s = sTrade.Split(',');
                 TradeNo = s[0].Trim();
                 TradeStatus = s[1].Trim();
@@ -60,7 +60,7 @@ namespace RMS.Trades
                 Branch = s[12].Trim();
                 // Side code "2" makes the quantity negative, so net positions can simply add up
                 // the signed quantities.
-                if (s[13] == "2")
+                if (s[13].Trim() == "2")
                 {
                     Quantity = int.Parse(s[14].Trim()) * -1;
                 }
@@ -95,17 +95,28 @@ namespace RMS.Trades
                     {
                         UpdateTrade();
                         Variables.cNCDEXTrade.Add(this);
-                        if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.para["SMSBATCHTIME"] == "N")
-                            SendSms(Symbol + " " + ExpiryDate.ToString("MMM-yyyy") + " " + (OptionType != "FX" ? OptionType + StrikePrice.ToString() : "") + (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
+                        try
+                        {
+                            if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.para["SMSBATCHTIME"] == "N")
+                                SendSms(Symbol + " " + ExpiryDate.ToString("MMM-yyyy") + " " + (OptionType != "FX" ? OptionType + StrikePrice.ToString() : "") + (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
+                        }
+                        catch (Exception smsEx)
+                        {
+                            LogWriter.WriteLog(this, smsEx);
+                        }
                         GetSegment();
                         AddToNetPosition();
                     }
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    LogWriter.WriteLog(this, ex);
+                }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                LogWriter.WriteLog(this, ex);
+            }
         }
 
         /// <summary>
@@ -270,8 +281,11 @@ namespace RMS.Trades
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, out ClientPositionExchange);
                     if (ClientPositionExchange == null)
                     {
-                        // This reuses _rate from the lookup made for the normal view above; a new
-                        // exchange position is created only when that lookup returned a rate.
+                        // This reuses _rate from the lookup made for the normal view above, looking
+                        // it up again when none was found; a new exchange position is created only
+                        // when a rate is available.
+                        if (_rate == null && Variables.cNCDEXRateSymbol != null)
+                            Variables.cNCDEXRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out _rate);
                         if (_rate != null)
                         {
                             CreateNewNetPositionEx(ref ClientPositionExchange);
