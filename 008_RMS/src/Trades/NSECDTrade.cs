@@ -50,7 +50,7 @@ namespace RMS.Trades
 
         /// <summary>
         /// Builds a trade from one feed line, using the column layout listed above. Any parse
-        /// failure is swallowed, and the trade is lost without a log.
+        /// failure is logged, and the trade is dropped.
         /// </summary>
         public NSECDTrade(string sTrade)
         {
@@ -104,8 +104,8 @@ namespace RMS.Trades
                 UserID = trade[11].Trim();
                 Branch = trade[12].Trim();
                 // Flag "2" means sell and is stored as a negative quantity. Any other value counts
-                // as a buy. The flag is compared untrimmed, so " 2" is a buy.
-                if (trade[13] == "2")
+                // as a buy. The flag is trimmed before the compare, so " 2" is a sell.
+                if (trade[13].Trim() == "2")
                 {
                     Quantity = int.Parse(trade[14].Trim()) * -1;
                 }
@@ -170,12 +170,14 @@ namespace RMS.Trades
                         AddToNetPosition();
                     }
                 }
-                catch (Exception)
+                catch (Exception cc)
                 {
+                    LogWriter.WriteLog(this, cc);
                 }
             }
-            catch (Exception )
+            catch (Exception ex)
             {
+                LogWriter.WriteLog(this, ex);
             }
         }
         //Overload of NSECDTrade class constructor
@@ -245,7 +247,7 @@ namespace RMS.Trades
                 MarketType = "1";
                 UserID = "2523";
                 Branch = "9";
-                if (trade[13] == "2")
+                if (trade[13].Trim() == "2")
                 {
                     Quantity = int.Parse(trade[14].Trim()) * -1;
                 }
@@ -482,13 +484,16 @@ namespace RMS.Trades
                 if (TrnSource == "NORMAL")
                 {
                     // Exchange-wise positions are keyed by OrgClientCode, the code as sent by the
-                    // exchange. A new one is made only when pRate was set earlier in this call.
+                    // exchange. A new one is made only when a rate is found for the contract.
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out fPos2);
                     if (fPos2 == null)
                     {
-                        // pRate is set only when a lookup ran in this call. When fPos1 already
-                        // existed and held a rate, no lookup ran, so no new exchange-wise position
-                        // is created here.
+                        // When no earlier lookup in this call set pRate, the rate is looked up
+                        // here before the exchange-wise position is created.
+                        if (pRate == null && Variables.cNSECDRateSymbol != null)
+                        {
+                            Variables.cNSECDRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out pRate);
+                        }
                         if (pRate != null)
                         {
                             CreateNewNetPositionEx(ref fPos2);
