@@ -98,10 +98,10 @@ namespace RMS.Trades
                 UserID = aTrade[11].Trim();
                 Branch = aTrade[12].Trim();
 
-                // Only the exact untrimmed value "2" makes a sell. Every other value, including "
-                // 2", is treated as a buy. Sells are stored as negative quantities, so a sell of 5
+                // The trimmed value "2" makes a sell, so " 2" is a sell too. Every other value is
+                // treated as a buy. Sells are stored as negative quantities, so a sell of 5
                 // becomes -5.
-                if (aTrade[13] == "2") // 2 - SELL
+                if (aTrade[13].Trim() == "2") // 2 - SELL
                     Quantity = Int32.Parse(aTrade[14].Trim()) * -1;
                 else// 1 - BUY
                     Quantity = Int32.Parse(aTrade[14].Trim());
@@ -134,7 +134,7 @@ namespace RMS.Trades
                 // length uses the trade time and an empty CTCL id.
                 if (aTrade.Length == 27)
                 {
-                    if (aTrade[25] != null)
+                    if (aTrade[25] != null && aTrade[25].Trim().Length > 0)
                     {
                         // Dashes become spaces so that the field matches the "dd MMM yyyy
                         // HH:mm:ss" pattern used for the other timestamps.
@@ -319,9 +319,11 @@ namespace RMS.Trades
 
                     if (pstbf == null)
                     {
-                        // A brought-forward position is created only if a rate was found by the
-                        // client-position step above. Rate is reused from there and not looked up
-                        // again.
+                        // A brought-forward position is created only if a rate exists for the
+                        // contract. Rate is reused from the client-position step above, or looked
+                        // up here when that step left it empty.
+                        if (Rate == null && Variables.cNSECOMRateSymbol != null)
+                            Variables.cNSECOMRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out Rate);
                         if(Rate!=null)
                         {
                             CreateNewNetPosition(ref pstbf);
