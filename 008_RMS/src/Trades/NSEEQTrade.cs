@@ -49,8 +49,8 @@ namespace RMS.Trades
 
                 Branch = sTradeArr[9].Trim();
                 // Side code "2" is a sell and is stored as a negative quantity. For example, side
-                // 2 with quantity 100 gives -100. This column is compared without trimming.
-                if (sTradeArr[10] == "2")
+                // 2 with quantity 100 gives -100. This column is trimmed before the compare.
+                if (sTradeArr[10].Trim() == "2")
                 {
                     Quantity = (int.Parse(sTradeArr[11].Trim()) * -1);
                 }
@@ -79,12 +79,25 @@ namespace RMS.Trades
 
                 }
                 TradeTime = TradeDate.ToString("HH:mm:ss");
-                // These parses have no local catch. A failure jumps to the outer catch, so the
-                // fields after it stay unset, yet construction still goes on to the code after the
-                // catch.
-                ModifyTime = DateTime.ParseExact(sTradeArr[20].Trim(), _NSEEQDateFormat, Provider).ToString("HH:mm:ss");
+                // A bad modify or order time is only logged, like the trade date, so the fields
+                // after it are still filled in.
+                try
+                {
+                    ModifyTime = DateTime.ParseExact(sTradeArr[20].Trim(), _NSEEQDateFormat, Provider).ToString("HH:mm:ss");
+                }
+                catch (Exception ex)
+                {
+                    LogWriter.Log(ex);
+                }
                 OrderNo = sTradeArr[21].Trim();
-                OrderTime = DateTime.ParseExact(sTradeArr[23].Trim(), _NSEEQDateFormat, Provider).ToString("HH:mm:ss");
+                try
+                {
+                    OrderTime = DateTime.ParseExact(sTradeArr[23].Trim(), _NSEEQDateFormat, Provider).ToString("HH:mm:ss");
+                }
+                catch (Exception ex)
+                {
+                    LogWriter.Log(ex);
+                }
 
 
 
@@ -137,12 +150,19 @@ namespace RMS.Trades
 
                     ///SMS Sending
 
-                    if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.SmsBatchmode == "N" && Variables.para["SMSBATCHTIME"] == "N")
+                    try
                     {
+                        if (Variables.cSegmentInfo[Segment].SMSOFTRADEREQ == "Y" && Variables.SmsBatchmode == "N" && Variables.para["SMSBATCHTIME"] == "N")
+                        {
 
 
-                        SendSms(Symbol + " " + (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
+                            SendSms(Symbol + " " + (Quantity > 0 ? "(+)" : "(-)") + " " + Math.Abs(Quantity).ToString() + "@" + MarketRate.ToString());
 
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        LogWriter.WriteLog(this, ex);
                     }
 
 
@@ -162,8 +182,9 @@ namespace RMS.Trades
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogWriter.WriteLog(this, ex);
             }
         }
 
@@ -199,9 +220,9 @@ namespace RMS.Trades
                 if (TrnSource == "NORMAL")
                 {
 
-                    // If the symbol+series is not in the rate map, a rate is built from the trade
-                    // price. If the map itself is null, EQRate stays null.
-                    if (Variables.cNSEEQRateSymbol != null && !Variables.cNSEEQRateSymbol.TryGetValue(Symbol + Series, out EQRate))
+                    // If the rate map is null or the symbol+series is not in it, a rate is built
+                    // from the trade price.
+                    if (Variables.cNSEEQRateSymbol == null || !Variables.cNSEEQRateSymbol.TryGetValue(Symbol + Series, out EQRate))
                     {
                         EQRate = new NSEEQRate(Symbol, Series, MarketRate);
                     }
