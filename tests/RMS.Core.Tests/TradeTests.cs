@@ -40,5 +40,13 @@ namespace RMS.Core.Tests
             new BSEEQTrade(Day.Line("1,U1,500209,,150000,10,,,10:00:00,2026-12-11,D001,O7,,S ,T7,CLIENT,,A,,2026-12-11 09:59:00,11,111111111111"));
             Assert.Equal(-10, Variables.cEQNETPosition.Values.Where(p => p.Client == "D001" && p.Segment == "BSEEQ").Sum(p => p.NetQty));
         }
+
+        [Fact]
+        public void NseFoLineWithBlankOrderTimeBecomesNetPosition()
+        {
+            Day.Start();
+            new NSEFOTrade(Day.Line("2002,11,FUTSTK,INFY,31Dec2026,,XX,,,RL,,12345,1,2,300,1500.00,1,B001,S1,,,11 Dec 2026 10:00:00,11 Dec 2026 10:00:00,O6,NIL,,111111111111"));
+            Assert.Equal(-300, Variables.cFONETPosition.Values.Where(p => p.Client == "B001" && p.Segment == "NSEFO").Sum(p => p.NetQty));
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace RMS.Trades
         /// <summary>
         /// This constructor parses one comma-separated feed line. If the trade belongs to the
         /// business date, it also stores the trade, may send an SMS and posts it to the net
-        /// positions. Any parse error is swallowed, and the trade is then left partly filled and
+        /// positions. Any parse error is logged, and the trade is then left partly filled and
         /// unposted.
         /// </summary>
         public NSEFOTrade(string sTrade)
@@ -111,7 +111,7 @@ namespace RMS.Trades
                 // Side "2" is a sell and is stored as a negative quantity. Every position and
                 // cross-margin total adds Quantity directly, so sells reduce the net. For example,
                 // selling 50 gives -50.
-                if (fields[13] == "2")
+                if (fields[13].Trim() == "2")
                 {
                     this.Quantity = Int32.Parse(fields[14].Trim()) * -1;
                 }
@@ -163,7 +163,7 @@ namespace RMS.Trades
                 }
                 else
                 {
-                    if (fields[25] != null)
+                    if (!string.IsNullOrWhiteSpace(fields[25]))
                     {
                         // Dashes are turned into spaces so the value fits the "dd MMM yyyy
                         // HH:mm:ss" format.
@@ -189,6 +189,7 @@ namespace RMS.Trades
             }
             catch (Exception exc)
             {
+                LogWriter.WriteLog(this, exc);
             }
         }
 
@@ -244,7 +245,7 @@ namespace RMS.Trades
                                     // applied twice, once under the exchange client code and
                                     // once under the mapped client code. Substring throws if
                                     // InstrumentType has fewer than three characters, and the
-                                    // surrounding catch drops that exception.
+                                    // surrounding catch logs that exception.
                                     if (Variables.crossmargin == "Y" && InstrumentType.Substring(0, 3) == "FUT")
                                     {
                                         Parallel.Invoke(
@@ -257,7 +258,9 @@ namespace RMS.Trades
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                LogWriter.WriteLog(this, ex);
+            }
         }
 
         //11-07-2013
@@ -491,13 +494,16 @@ namespace RMS.Trades
                         fonpEx.AddTrade(this, Exchange);
                         try
                         {
-                            // This reuses the rates found for the client position. When the client
-                            // position already existed, nserate may be found only by the re-tag
-                            // lookup, and nsecmrate and futrate stay null.
+                            // This reuses the rates found for the client position and looks up the
+                            // rate and spot rate when they were not found there.
+                            if (nserate == null && Variables.cNSEFORateSymbol != null)
+                            {
+                                Variables.cNSEFORateSymbol.TryGetValue(InstrumentType + OtherSymbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out nserate);
+                            }
                             if (nserate != null)
                             {
                                 fonpEx.TagNSEFORate(ref nserate);
-                                if (nsecmrate != null)
+                                if (nsecmrate != null || (Variables.cNSEEQRateSymbol != null && Variables.cNSEEQRateSymbol.TryGetValue(Symbol + "EQ", out nsecmrate)))
                                 {
                                     fonpEx.TagNSEEQRate(ref nsecmrate);
                                     fonpEx.SpotLtp = nsecmrate.Ltp;
@@ -742,6 +748,8 @@ namespace RMS.Trades
             CrossMarginNetpos cmnetpos = null;
             CrossMarginNetpos cmnetpostmp = null;
             CrossMarginNetpos cmnetpos1 = null;
+            lock (tlock)
+            {
             if (Variables.cCrossNet == null)
             {
                 Variables.cCrossNet = new ConcurrentDictionary<string, CrossMarginNetpos>();
@@ -755,6 +763,10 @@ namespace RMS.Trades
 
                 if (val != null && val.Count() > 0)
                 {
+                    if (cmnetpos.cpn == null)
+                    {
+                        cmnetpos.cpn = new List<CrossMarginNetpos>();
+                    }
                     foreach (var t in val)
                     {
                         if (t.Fsymbol == t.Dsymbol)
@@ -794,6 +806,7 @@ namespace RMS.Trades
 
                         }
                     }
+                    Variables.cCrossNet.TryAdd(clnt + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, cmnetpos);
                 }
                 else
                 {
@@ -808,6 +821,7 @@ namespace RMS.Trades
                 // Once the entry exists, later trades only add their signed quantity. Ratio,
                 // priority and links stay as first set.
                 cmnetpos.Qty = cmnetpos.Qty + Quantity;
+            }
             }
         }
     }
