@@ -12,8 +12,9 @@ namespace RMS.Utility
             string CalculatedValue = string.Empty;
             try
             {
-                // Only a single expression is allowed, no statements, blocks or literals
-                if (MathExpression != null && MathExpression.IndexOfAny(new char[] { ';', '{', '}', '"', '\'', '@', '#', '\\' }) >= 0)
+                // Only a single arithmetic expression of numbers (as double.ToString writes them,
+                // 1E-05 too), operators and parentheses is allowed
+                if (MathExpression != null && MathExpression.Trim("0123456789.Ee+-*/%() \t\r\n".ToCharArray()).Length > 0)
                 {
                     throw new ArgumentException("Expression cannot be evaluated [" + MathExpression + "]");
                 }
