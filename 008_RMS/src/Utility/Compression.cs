@@ -133,7 +133,7 @@ namespace RMS.Utility
                     instream.Flush();
                     instream.Close();
 
-                    ZLibNet.GZipStream gzipStream = new ZLibNet.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), ZLibNet.CompressionMode.Decompress, true);
+                    ZLibNet.GZipStream gzipStream = new ZLibNet.GZipStream(System.IO.File.Open(sSourceFile, System.IO.FileMode.Open), ZLibNet.CompressionMode.Decompress, false);
 
                     try
                     {
@@ -157,6 +157,7 @@ namespace RMS.Utility
                         while (nSizeCount > 0);
 
                         OutputStream.Close();
+                        gzipStream.Close();
                     }
                     catch (System.Exception exp)
                     {
@@ -187,7 +188,7 @@ namespace RMS.Utility
                 throw exp;
             }
 
-            return sTargateDirectory + sFilename;
+            return System.IO.Path.Combine(sTargateDirectory, sFilename);
         }
     }
 }
