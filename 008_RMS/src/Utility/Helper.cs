@@ -36,6 +36,8 @@ namespace RMS.Utility
                     LogWriter.WriteLog(ex);
                     return false;
                 }
+                LogWriter.WriteLog(ex);
+                return false;
             }
             return true;
         }
