@@ -378,7 +378,7 @@ namespace WcfRmsService
 
                     case "CLIENT":
                         FO = (from ml in Variables.cFONETPosition
-                              join c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
+                              join c in Variables.cClientMaster.Where(ml => ml.Value.ClientCode.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
                               select new FoNetPosition
                               {
                                   Client = ml.Value.Client,
@@ -416,7 +416,7 @@ namespace WcfRmsService
                                   Ltp = ml.Value.Ltp
                               }).ToList();
 
-                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper())
+                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.ClientCode.ToUpper() == UserName.ToUpper())
                               join ml in Variables.cEQNETPosition on c.Value.ClientCode equals ml.Value.Client
                               select new FoNetPosition
                               {

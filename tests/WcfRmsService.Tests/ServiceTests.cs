@@ -125,6 +125,12 @@ namespace WcfRmsService.Tests
         }
 
         [Fact]
+        public void ClientSeesItsOwnCombinedPosition()
+        {
+            Assert.Equal(new[] { "C001:-300" }, rms.GetCombineNetPosition("CLIENT", "C001").Select(p => p.Client + ":" + p.NetQty));
+        }
+
+        [Fact]
         public void UpdateDepositChangesTheDepositGetMarginReports()
         {
             double before = rms.GetMargin("CLIENT", "C001").Single().Deposit;
