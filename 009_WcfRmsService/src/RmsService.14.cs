@@ -43,8 +43,8 @@ namespace WcfRmsService
                     // arrive unset for that segment.
                     if (sExchange == "NSEFO")
                     {
-                        // Only this branch uses the part before the caret, and it trims both
-                        // sides. For example, a client " A001 ^X" matches a held ClientCode "A001
+                        // This branch trims both sides of the part before the caret. For
+                        // example, a client " A001 ^X" matches a held ClientCode "A001
                         // " because both sides become "A001". Trim is applied to each held record,
                         // so one record with a null ClientCode makes the whole call return null.
                         cTradeall = Variables.cNSEFOTrade.Where(ml => ml.ClientCode.Trim() == qry[0].Trim()).Select(ml => new TradeFO
@@ -81,11 +81,11 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "BSEFO")
                     {
-                        // Here the whole sClient is compared with ClientCode exactly, with no
-                        // trimming and no split. The match is case-sensitive, so "a001" does not
+                        // Here the part before the caret is compared with ClientCode exactly, with
+                        // no trimming. The match is case-sensitive, so "a001" does not
                         // match "A001". A null ClientCode in this list simply fails to match and
                         // does not throw.
-                        cTradeall = Variables.cBSEFOTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        cTradeall = Variables.cBSEFOTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -119,10 +119,10 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "MCXFO")
                     {
-                        // Same exact, untrimmed comparison against the whole sClient as in the
-                        // BSEFO branch. The result is the matching records of cMCXFOTrade, in list
+                        // Same exact, untrimmed comparison against the part before the caret as in
+                        // the BSEFO branch. The result is the matching records of cMCXFOTrade, in list
                         // order.
-                        cTradeall = Variables.cMCXFOTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        cTradeall = Variables.cMCXFOTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -156,9 +156,10 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "MCX")
                     {
-                        // Reads cMCXTrade with the exact whole-string match. Records are returned
-                        // in the order the held list has them, and nothing is sorted or grouped.
-                        cTradeall = Variables.cMCXTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // Reads cMCXTrade with the exact match on the part before the caret. Records
+                        // are returned in the order the held list has them, and nothing is sorted or
+                        // grouped.
+                        cTradeall = Variables.cMCXTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -192,9 +193,9 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "NCDEX")
                     {
-                        // Reads cNCDEXTrade. The rule is an exact match on the full sClient, so
-                        // padding on either side makes the record miss.
-                        cTradeall = Variables.cNCDEXTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // Reads cNCDEXTrade. The rule is an exact match on the part before the
+                        // caret, so padding on either side makes the record miss.
+                        cTradeall = Variables.cNCDEXTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -228,9 +229,9 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "MCXCD")
                     {
-                        // Reads cMCXCDTrade with the exact, case-sensitive whole-string
-                        // comparison. A client with no trades here gets an empty list, not null.
-                        cTradeall = Variables.cMCXCDTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // Reads cMCXCDTrade with the exact, case-sensitive comparison on the part
+                        // before the caret. A client with no trades here gets an empty list, not null.
+                        cTradeall = Variables.cMCXCDTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -265,8 +266,8 @@ namespace WcfRmsService
                     else if (sExchange == "BSECD")
                     {
                         // Reads cBSECDTrade and copies each match field by field into a new
-                        // TradeFO. The match is on the untrimmed sClient.
-                        cTradeall = Variables.cBSECDTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // TradeFO. The match is on the untrimmed part before the caret.
+                        cTradeall = Variables.cBSECDTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -300,10 +301,10 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "DGCX")
                     {
-                        // Reads cDGCXTrade with the exact comparison on the full sClient. No other
-                        // list is consulted, so a client's trades in other segments are not
+                        // Reads cDGCXTrade with the exact comparison on the part before the caret.
+                        // No other list is consulted, so a client's trades in other segments are not
                         // included.
-                        cTradeall = Variables.cDGCXTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        cTradeall = Variables.cDGCXTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -337,9 +338,9 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "NSECD")
                     {
-                        // Reads cNSECDTrade. ClientCode must equal sClient character for character
-                        // for a record to be returned.
-                        cTradeall = Variables.cNSECDTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // Reads cNSECDTrade. ClientCode must equal the part before the caret
+                        // character for character for a record to be returned.
+                        cTradeall = Variables.cNSECDTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -373,9 +374,9 @@ namespace WcfRmsService
                     }
                     else if (sExchange == "BSECOM")
                     {
-                        // Reads cBSECOMTrade with the same exact whole-string match as the other
-                        // non-NSEFO branches.
-                        cTradeall = Variables.cBSECOMTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        // Reads cBSECOMTrade with the same exact match on the part before the caret as
+                        // the other non-NSEFO branches.
+                        cTradeall = Variables.cBSECOMTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
@@ -412,7 +413,7 @@ namespace WcfRmsService
                         // Last segment name checked on the caret path. If sExchange is none of the
                         // names above, no branch runs and the call returns null without logging
                         // anything.
-                        cTradeall = Variables.cNSECOMTrade.Where(ml => ml.ClientCode == sClient).Select(ml => new TradeFO
+                        cTradeall = Variables.cNSECOMTrade.Where(ml => ml.ClientCode == qry[0]).Select(ml => new TradeFO
                         {
                             Segment = ml.Segment,
                             Symbol = ml.Symbol,
