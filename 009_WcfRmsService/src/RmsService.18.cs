@@ -197,7 +197,7 @@ namespace WcfRmsService
                             {
                                 tV = (from c in Global.Variables.cClientMaster 
                                       where (c.Value.BranchCode.ToUpper() == UserName.ToUpper())
-                                      join ml in Global.Variables.cMCXEQTrade on c.Value.ClientCode
+                                      join ml in (from ml in Global.Variables.cMCXEQTrade where (ml.TradeStatus != "11") select ml) on c.Value.ClientCode
                                           equals ml.ClientCode into g
                                       select new TradeView
                                       {
@@ -259,7 +259,7 @@ namespace WcfRmsService
                             if (sExchange == "MCXEQ")
                             {
                                 tV = (from c in Global.Variables.cClientMaster where (c.Value.ClientCode.ToUpper() == UserName.ToUpper())
-                                      join ml in Global.Variables.cMCXEQTrade
+                                      join ml in (from ml in Global.Variables.cMCXEQTrade where (ml.TradeStatus != "11") select ml)
                                           on c.Value.ClientCode equals ml.ClientCode into g
                                       select new TradeView
                                       {
@@ -299,7 +299,7 @@ namespace WcfRmsService
                         else if (sExchange == "BSEEQ")
                         {
                             tV = (from c in Global.Variables.cClientMaster where (c.Value.Region.ToUpper() == UserName.ToUpper())
-                                  join ml in Global.Variables.cBSEEQTrade on c.Value.ClientCode equals ml.ClientCode into g
+                                  join ml in (from ml in Global.Variables.cBSEEQTrade where (ml.TradeStatus != "11") select ml) on c.Value.ClientCode equals ml.ClientCode into g
                                   select new TradeView
                                   {
                                       Region = c.Value.Region,
