@@ -216,8 +216,7 @@ namespace WcfRmsService
         }
         /// <summary>
         /// This merges derivative, equity and holding rows per symbol into totals with an average
-        /// rate. It returns null on any failure, including when a symbol's net quantity sums to
-        /// zero.
+        /// rate. It returns null on any failure.
         /// </summary>
         List<FoNetPosition> IRmsService.GetCombineNetPositionDeltaSymbol(string Client)
         {
@@ -372,7 +371,7 @@ namespace WcfRmsService
                                     DeltaQty = g1.Sum(ml => ml.DeltaQty),
                                     NetValue = g1.Sum(ml => ml.NetValue),
                                     MTM = g1.Sum(ml => ml.MTM),
-                                    Ltp = Math.Round(g1.Sum(ml => ml.NetValue)/g1.Sum(ml => ml.NetQty),2),
+                                    Ltp = g1.Sum(ml => ml.NetQty) == 0 ? 0 : Math.Round(g1.Sum(ml => ml.NetValue)/g1.Sum(ml => ml.NetQty),2),
                                     Charges =  g1.Sum(ml => ml.Charges),
                                     STT =  g1.Sum(ml => ml.STT)
 
