@@ -481,9 +481,9 @@ namespace WcfRmsService
                                         BuyValueo = ul.ul.Value.BuyLimito,
                                         SellValueo = ul.ul.Value.SellLimito,
                                         BuyValueUtilise = ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0),
-                                        SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) : 0),
+                                        SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) * -1 : 0),
                                         BuyValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.BuyLimit)*100,
-                                        SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.SellLimit)*100,
+                                        SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate * -1 : 0))/ ul.ul.Value.SellLimit)*100,
                                         User = ul.ul.Value.User
                                     }).ToList());
                     }
@@ -510,9 +510,9 @@ namespace WcfRmsService
                                     BuyValueo = ul.ul.Value.BuyLimito,
                                     SellValueo = ul.ul.Value.SellLimito,
                                     BuyValueUtilise = ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0),
-                                    SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) : 0),
+                                    SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) * -1 : 0),
                                     BuyValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.BuyLimit)*100,
-                                    SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.SellLimit)*100,
+                                    SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate * -1 : 0))/ ul.ul.Value.SellLimit)*100,
                                     User = ul.ul.Value.User
                                     }).ToList());
                     }
@@ -539,9 +539,9 @@ namespace WcfRmsService
                                         BuyValueo = ul.ul.Value.BuyLimito,
                                         SellValueo = ul.ul.Value.SellLimito,
                                         BuyValueUtilise = ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0),
-                                        SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) : 0),
+                                        SellValueUtilise = ul.g.Sum(ml => ml.Quantity < 0 ? (ml.Quantity * ml.MarketRate) * -1 : 0),
                                         BuyValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity > 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.BuyLimit)*100,
-                                        SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate : 0))/ ul.ul.Value.SellLimit)*100,
+                                        SellValueUtilisePer = ((ul.g.Sum(ml => ml.Quantity < 0 ? ml.Quantity * ml.MarketRate * -1 : 0))/ ul.ul.Value.SellLimit)*100,
                                         User = ul.ul.Value.User
                                     }).ToList());
                     }
