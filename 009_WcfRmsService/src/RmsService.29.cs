@@ -97,7 +97,7 @@ namespace WcfRmsService
                                   OptionType = "EQ",
                                   StrikePrice = 0,
                                   BfQty = ml.Value.NetQty,
-                                  BfRate = ml.Value.NetValue / ml.Value.NetQty,
+                                  BfRate = ml.Value.NetQty != 0 ? ml.Value.NetValue / ml.Value.NetQty : 0,
                                   BuyQty = 0,
                                   BuyUnit = 0,
                                   BuyValue = 0,
@@ -237,7 +237,7 @@ namespace WcfRmsService
             // When both lists are empty, DefaultIfEmpty makes the result a one-element list
             // holding null rather than an empty list, so callers must allow for a null row. Union
             // drops rows only where FoNetPosition equality finds them equal.
-            return lNetPosition.Union(lcashNetPositions).DefaultIfEmpty().ToList();
+            return (lNetPosition ?? new List<FoNetPosition>()).Union(lcashNetPositions ?? new List<FoNetPosition>()).DefaultIfEmpty().ToList();
         }
 
 
@@ -267,7 +267,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -281,7 +281,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -295,7 +295,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -309,7 +309,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -323,7 +323,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -338,7 +338,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
@@ -352,7 +352,7 @@ namespace WcfRmsService
                                    TradeTime = ml.TradeTime,
                                    AddLongMargin = ml.AddLongMargin,
                                    SpanMargin = ml.SpanMargin,
-                                   AddShortMargin = ml.AddLongMargin,
+                                   AddShortMargin = ml.AddShortMargin,
                                    ExposureMargin = ml.ExposureMargin,
                                    SplLongMargin = ml.SplLongMargin,
                                    SplShortMargin = ml.SplShortMargin
