@@ -130,7 +130,7 @@ namespace WcfRmsService
                     NetQty = g1.Sum(ml => ml.NetQty),
                     DeltaQty = g1.Sum(ml => ml.DeltaQty),
                     NetValue = g1.Sum(ml => ml.NetValue),
-                    Ltp =Math.Round( g1.Sum(ml => ml.NetValue)/g1.Sum(ml => ml.NetQty),2),
+                    Ltp = g1.Sum(ml => ml.NetQty) == 0 ? 0 : Math.Round( g1.Sum(ml => ml.NetValue)/g1.Sum(ml => ml.NetQty),2),
                     Charges = g1.Sum(ml => ml.Charges),
                     STT= g1.Sum(ml => ml.STT),
                    }).ToList();
