@@ -124,7 +124,7 @@ namespace WcfRmsService
                                        SetType = ml.Value.Settype,
                                        AsmDn = ml.Value.Asmdn,
                                        AsmUp = ml.Value.AsmUp,
-                                       TokenSymbol = (ml.Value.InstrumentType == "FUT") ? ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM") + ml.Value.InstrumentType : ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM") + ml.Value.StrikePrice.ToString() + ml.Value.OptionType.ToUpper(),
+                                       TokenSymbol = (ml.Value.InstrumentType.Substring(0, 3) == "FUT") ? ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.InstrumentType.Substring(0, 3).ToUpper() : ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.StrikePrice.ToString() + ml.Value.OptionType.ToUpper(),
                                        DeliveryMargin = ml.Value.DeliveryMargin
                                    }).ToList();
                             break;
@@ -396,6 +396,7 @@ namespace WcfRmsService
                                    join c in Variables.cFONETPosition.Where(ml => ml.Value.Segment == sExchange) on ml.Value.ClientCode equals c.Value.Client
                                    select new FoNetPosition
                                    {
+                                       DayMTM = c.Value.DayMTM,
                                        Client = c.Value.Client,
                                        Branch = ml.Value.BranchCode,
                                        Name = ml.Value.ClientName,

@@ -131,6 +131,14 @@ namespace WcfRmsService.Tests
         }
 
         [Fact]
+        public void RelationshipManagerSeesTheDayMtmOfItsClients()
+        {
+            Func<FoNetPosition, string> row = p => p.Client + ":" + p.DayMTM;
+            Assert.Equal(rms.GetFoNetPositionEx("NSEFO", "ADMIN", "U1").Select(row).OrderBy(s => s),
+                rms.GetFoNetPositionEx("NSEFO", "RM", "RM1").Select(row).OrderBy(s => s));
+        }
+
+        [Fact]
         public void UpdateDepositChangesTheDepositGetMarginReports()
         {
             double before = rms.GetMargin("CLIENT", "C001").Single().Deposit;
