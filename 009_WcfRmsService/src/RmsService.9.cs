@@ -359,6 +359,8 @@ namespace WcfRmsService
 							ExpiryDate = ml.Value.ExpiryDate,
 							OptionType = ml.Value.OptionType,
 							StrikePrice = ml.Value.StrikePrice,
+							BfQty = ml.Value.BfQty,
+							BfRate = ml.Value.BfRate,
 							BuyQty = ml.Value.BuyQty,
 							BuyUnit = ml.Value.BuyUnit,
 							BuyValue = ml.Value.BuyValue,
@@ -446,7 +448,8 @@ namespace WcfRmsService
 							SetType = ml.Value.Settype,
 							AsmDn = ml.Value.Asmdn,
 							AsmUp = ml.Value.AsmUp,
-							TokenSymbol = ((!(ml.Value.InstrumentType.Substring(0, 3) == "FUT")) ? (ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.StrikePrice.ToString() + ml.Value.OptionType.ToUpper()) : (ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.InstrumentType.Substring(0, 3).ToUpper()))
+							TokenSymbol = ((!(ml.Value.InstrumentType.Substring(0, 3) == "FUT")) ? (ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.StrikePrice.ToString() + ml.Value.OptionType.ToUpper()) : (ml.Value.Symbol + ml.Value.ExpiryDate.ToString("yyMMM").ToUpper() + ml.Value.InstrumentType.Substring(0, 3).ToUpper())),
+							DeliveryMargin = ml.Value.DeliveryMargin
 						}).ToList();
 						break;
 					}
