@@ -11,6 +11,7 @@ namespace WcfRmsService
     [ServiceContract(CallbackContract = typeof(IRmsService1Callback), SessionMode = SessionMode.Required)]
     public interface IRmsService1
     {
+        [OperationContract]
         List<mmenu> Getmenuforweb(string user);
         [OperationContract]
         List<MaxMarginfile> GetMaxMarginfile(string userinfo, string UserName, string sExchange);
