@@ -39,7 +39,7 @@ namespace WcfRmsService
                     /*customFoSearch[5] == Option Type */
 
 
-                    if(sExchange.Substring(3, 2) == "FO")
+                    if(sExchange.Length >= 5 && sExchange.Substring(3, 2) == "FO")
                     {
 
                         if (Variables.cNSEFOTrade != null)
