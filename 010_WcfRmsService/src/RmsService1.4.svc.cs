@@ -81,8 +81,14 @@ public partial class RmsService1 : IRmsService1
                 // The flag is raised before the calculation and cleared after it. Other callers
                 // see the "In Process" row for the whole run.
                 Variables.peekmargin = true;
-                Functions.GetCalculatepeakmargin();
-                Variables.peekmargin = false;
+                try
+                {
+                    Functions.GetCalculatepeakmargin();
+                }
+                finally
+                {
+                    Variables.peekmargin = false;
+                }
                 var PeakMargin = new cPeakMargin()
                 {
                     Client = "Calculated",                    
@@ -100,8 +106,14 @@ public partial class RmsService1 : IRmsService1
                 // The save is guarded by the same flag as the calculation, so a show request
                 // cannot run while a save is in progress.
                 Variables.peekmargin = true;
-                Functions.GetSavePeekMargin();                
-                Variables.peekmargin = false;
+                try
+                {
+                    Functions.GetSavePeekMargin();
+                }
+                finally
+                {
+                    Variables.peekmargin = false;
+                }
                 var PeakMargin = new cPeakMargin()
                 {
                     Client = "Calculated",                    
@@ -181,6 +193,8 @@ public partial class RmsService1 : IRmsService1
             if (cS != null)
             {
                 Functions.GetSavePeekMargin();
+                if (cR == null)
+                    return cS;
                 return cR.Union(cS).ToList();                
             }
             Functions.GetSavePeekMargin();
