@@ -152,9 +152,9 @@ namespace WcfRmsService
                       NetValue = grp.Sum(ml => ml.NetValue),
                       MTM = grp.Sum(ml => ml.MTM),
                       Ltp = grp.Max(ml => ml.Ltp),
-                      DeltaQty = grp.Max(ml => (decimal)ml.NetQty),
-                      Charges = grp.Max(ml => ml.ChagesApplicable),
-                      STT = grp.Max(ml => ml.Stt)
+                      DeltaQty = grp.Sum(ml => (decimal)ml.NetQty),
+                      Charges = grp.Sum(ml => ml.ChagesApplicable),
+                      STT = grp.Sum(ml => ml.Stt)
                   }).ToList();
                 }
             }
