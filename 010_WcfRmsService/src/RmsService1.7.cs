@@ -148,7 +148,7 @@ namespace WcfRmsService
                                                FoExposure = fo1.Sum(f => (f.Value.OptionType == "FX") ? f.Value.Exposure : 0),
                                                PreOpValue = fo1.Sum(f => (f.Value.OptionType != "FX") ? f.Value.BfQty * f.Value.PreLtp : 0),
                                                NetOptionValue = fo1.Sum(f => (f.Value.OptionType != "FX") ? f.Value.NetValue : 0),
-                                               NetValue = fo1.Sum(fo =>  fo.Value.NetValue),
+                                               NetValue = fo1.Sum(fo =>  fo.Value.DayNetValue),
                                            }).ToList();
                         break;
                 }
