@@ -29,7 +29,7 @@ namespace WcfRmsService
             {
                 // Rows with OptionType "FX" are left out. The join with the client master keeps
                 // only positions whose client code is present there, and it emits one row per
-                // matching master entry.
+                // position.
                 case "CPRSUMS":
                     // Moneyness is (strike - spot) / spot * 100; with strike 105 and spot 100 that
                     // is 5, so a call lands in CEDOTM and a put in PEDITM. Calls are deep in the
@@ -37,9 +37,9 @@ namespace WcfRmsService
                     // money from 5 to 7 inclusive, and very out of the money above 7. Puts use the
                     // mirror bands.
                     PositionMatrices = (Variables.cFONETPositiondtrng.Values.Where(x => x.OptionType != "FX")
-                        .Join(Variables.cClientMaster,
+                        .Join(Variables.cClientMaster.Select(c => c.Value.ClientCode).Distinct(),
                         ml => ml.Client,
-                        c => c.Value.ClientCode,
+                        c => c,
                         (ml, c) => new { ml, c })
                     .GroupBy(c => new { c.ml.Client, c.ml.Symbol, c.ml.MonthExpiry }, c => c.ml)
                     .Select(g => new PositionMatrix
@@ -66,9 +66,9 @@ namespace WcfRmsService
                     // MarginPerLot / LotSize gives margin per unit, times NetQty. Each column is
                     // then divided by 10,000,000, so a summed margin of 25,000,000 shows as 2.5.
                     PositionMatrices = (Variables.cFONETPositiondtrng.Values.Where(x => x.OptionType != "FX")
-                        .Join(Variables.cClientMaster,
+                        .Join(Variables.cClientMaster.Select(c => c.Value.ClientCode).Distinct(),
                         ml => ml.Client,
-                        c => c.Value.ClientCode,
+                        c => c,
                         (ml, c) => new { ml, c })
                     .GroupBy(c => new { c.ml.Client, c.ml.Symbol, c.ml.MonthExpiry }, c => c.ml)
                     .Select(g => new PositionMatrix
