@@ -62,6 +62,7 @@ namespace WcfRmsService
             catch (Exception ex)
             {
                 LogWriter.WriteLog(this, ex);
+                return false;
             }
             return true;
         }
