@@ -22,6 +22,9 @@ namespace WcfSubPub
             AlertCallback = OperationContext.Current.GetCallbackChannel<IAlertContract>();
             AlertHandler = new AlertChangeEventHandler(PublishAlertChangeHandler);
             AlertChangeEvent += AlertHandler;
+            AlertChangeEventHandler sessionHandler = AlertHandler;
+            OperationContext.Current.Channel.Closed += (s, e) => AlertChangeEvent -= sessionHandler;
+            OperationContext.Current.Channel.Faulted += (s, e) => AlertChangeEvent -= sessionHandler;
 
             try
             {
@@ -82,7 +85,11 @@ namespace WcfSubPub
             {
                 AlertEventArgs rb = new AlertEventArgs();
                 rb.rmsm = rmsm;
-                AlertChangeEvent(this, rb);
+                AlertChangeEventHandler alertEvent = AlertChangeEvent;
+                if (alertEvent != null)
+                {
+                    alertEvent(this, rb);
+                }
                 // write message log
                 if (Variables.rmsmsg == null)
                 {
