@@ -52,6 +52,7 @@ namespace RMS.Tests
         {
             Assert.Equal("ADMIN", rms.GetLogin("ADMIN", "admin", "Y"));
             Assert.Equal("", rms.GetLogin("ADMIN", "wrong", "Y"));
+            Assert.Equal("", rms.GetLogin("ADMIN", "ADMIN", "Y"));
             var web = new WebClient();
             web.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ADMIN:admin"));
             string reply = web.DownloadString("http://127.0.0.1:" + ConfigurationManager.AppSettings["HttpPort"] + "/?RMS=MARGIN~ALL");
@@ -100,6 +101,15 @@ namespace RMS.Tests
         public void GetFunds_answers_from_the_fund_upload()
         {
             Assert.Empty(rms1.GetFunds("ADMIN", "ADMIN"));
+        }
+
+        // A fund line of the business date that no export has taken up yet (no status).
+        [Fact]
+        public void GetFunds_lists_the_days_fund_line_not_yet_exported()
+        {
+            Db.Exec("insert into ccfundupload(FUNDDATE, CLGCORP, CMCODE, EXPORT) values (:p0, 'NCL', 'M1', :p1)", Variables.BusinessDate.Date, "01-JAN-2025,CM,M1,CP1,X,UCC1,C,1000,,,,,,,A");
+            try { Assert.Equal("1000", Assert.Single(rms1.GetFunds("ADMIN", "ADMIN")).Amount); }
+            finally { Db.Exec("delete from ccfundupload"); }
         }
     }
 }

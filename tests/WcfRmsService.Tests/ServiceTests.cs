@@ -125,6 +125,20 @@ namespace WcfRmsService.Tests
         }
 
         [Fact]
+        public void ClientSeesItsOwnCombinedPosition()
+        {
+            Assert.Equal(new[] { "C001:-300" }, rms.GetCombineNetPosition("CLIENT", "C001").Select(p => p.Client + ":" + p.NetQty));
+        }
+
+        [Fact]
+        public void RelationshipManagerSeesTheDayMtmOfItsClients()
+        {
+            Func<FoNetPosition, string> row = p => p.Client + ":" + p.DayMTM;
+            Assert.Equal(rms.GetFoNetPositionEx("NSEFO", "ADMIN", "U1").Select(row).OrderBy(s => s),
+                rms.GetFoNetPositionEx("NSEFO", "RM", "RM1").Select(row).OrderBy(s => s));
+        }
+
+        [Fact]
         public void UpdateDepositChangesTheDepositGetMarginReports()
         {
             double before = rms.GetMargin("CLIENT", "C001").Single().Deposit;
@@ -158,6 +172,15 @@ namespace WcfRmsService.Tests
         {
             List<TradeFO1> t = rms1.GetTradeCustomFOSearch("ADMIN", "U1", "NSEFO", "ClientCode == \"C002\" && Quantity > 150");
             Assert.Equal(new[] { 200 }, t.Select(x => x.Quantity));
+        }
+
+        [Fact]
+        public void MarketPictureProfileNamedWithAnAmpersandIsSavedAsXml()
+        {
+            Assert.True(rms1.GetMarketPictureUpdate("M&M", new MarketPictures { Segment = "NSEEQ", Token = 1 }, "A").Success);
+            System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
+            saved.Load(System.IO.Path.Combine(Environment.CurrentDirectory, "Profiles", "MarketPicture.xml"));
+            Assert.Equal("M&M", saved.SelectSingleNode("/root/Profiles/Profile/Name").InnerText);
         }
 
         class Inbox : IAlertContract
