@@ -141,7 +141,7 @@ namespace RMS.DataAccess
             return command.ExecuteReader();
         }
 
-        public static Boolean Exist(string stmt) {
+        public static Boolean NotExist(string stmt) {
             stmt = stmt.Replace(";", "");
             OracleDataAccess.GetConnection(ref con);
             using (OracleCommand exitcmd = new OracleCommand(stmt, con))

@@ -36,11 +36,11 @@ namespace RMS.Global
             
             try
             {
-                // The create-and-seed block runs only when Exist returns true for this query.
+                // The create-and-seed block runs only when NotExist returns true for this query.
                 // Otherwise the table is read as it stands. The month pairings and ratios below
                 // are stored only by this block, so changing them in code has no effect on a table
                 // that has already been seeded.
-                if (oraaccess.Exist("select * from tabs where table_name='RMSC_MCXMAP'"))
+                if (oraaccess.NotExist("select * from tabs where table_name='RMSC_MCXMAP'"))
                 {
                     // RMSC_MCXMAP holds two kinds of rows, told apart by RECTYPE. RECTYPE 2 rows
                     // hold A = index symbol, B = index contract month, C = constituent symbol and

@@ -37,7 +37,7 @@ namespace RMS.Global
                 LogWriter.UpdateStatusMessage("User security Info Start Loading");
                 // Both branches apply the same name-to-id mapping and end with a commit. The first
                 // branch also issues the ALTER TABLE for MAINMENUID.
-                if (oraaccess.Exist("select * from cols where table_name='RMSC_USERSECURITY1' and column_name='MAINMENUID'"))
+                if (oraaccess.NotExist("select * from cols where table_name='RMSC_USERSECURITY1' and column_name='MAINMENUID'"))
                 {
                     oraaccess.ExcuteCommand("alter table RMSC_USERSECURITY1 add MAINMENUID number(5)");
                     // Each main menu name maps to a fixed MAINMENUID. The match is an exact string
