@@ -458,7 +458,7 @@ namespace RMS.Global
 
         public static long startstop()
         {
-            long tim = (long)2630000;
+            long tim = 2630000;
             long parsed;
             if (long.TryParse(ConfigurationManager.AppSettings["STARTSTOP"], out parsed))
                 tim = parsed;

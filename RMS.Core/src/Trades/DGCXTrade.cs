@@ -118,7 +118,7 @@ namespace RMS.Trades
                 // Split never yields null, so a blank strike column lands in the first branch and
                 // becomes 0. A column holding only spaces still reaches double.Parse and throws.
                 if (s[6] == null || s[6] == string.Empty)
-                    StrikePrice = (double)0;
+                    StrikePrice = 0;
                 else
                     StrikePrice = double.Parse(s[6].Trim());
                 // Only the exact text OPTION maps to OPTCOM. Anything else, including lowercase,
