@@ -64,30 +64,33 @@ namespace BackOffice
                     if (!string.IsNullOrEmpty(data))
                     {
                         _obj.AddEntry(remoteEndpoint, data);
-                        MsgList.Add(data);
-                        msg = new MessageNode();
-                        msg.sMsg = data;
-                        msg.Link = null;
-                        if (Front == null)
+                        lock (MsgList)
                         {
-                            Front = msg;
-                            Rear = Front;
-                        }
-                        else
-                        {
-                            Rear.Link = msg;
-                            Rear = msg;
-                        }
+                            MsgList.Add(data);
+                            msg = new MessageNode();
+                            msg.sMsg = data;
+                            msg.Link = null;
+                            if (Front == null)
+                            {
+                                Front = msg;
+                                Rear = Front;
+                            }
+                            else
+                            {
+                                Rear.Link = msg;
+                                Rear = msg;
+                            }
 
-                        if (_thread == null)
-                        {
-                            _thread = new Thread(SendMessageToRMSServer);
-                            _thread.Start();
-                        }
-                        else if (_thread.ThreadState == ThreadState.Stopped)
-                        {
-                            _thread = new Thread(SendMessageToRMSServer);
-                            _thread.Start();
+                            if (_thread == null)
+                            {
+                                _thread = new Thread(SendMessageToRMSServer);
+                                _thread.Start();
+                            }
+                            else if (_thread.ThreadState == ThreadState.Stopped)
+                            {
+                                _thread = new Thread(SendMessageToRMSServer);
+                                _thread.Start();
+                            }
                         }
                     }
                 }
@@ -139,10 +142,16 @@ namespace BackOffice
             RMSCOMSERVICE.RmsServiceClient an = new RMSCOMSERVICE.RmsServiceClient("IRmsService");
             try
             {
-                while (Front != null)
+                while (true)
                 {
-                    msg = Front;
-                    Front = Front.Link;
+                    // The queue is read under the listener's lock; the thread ends (and is marked
+                    // for a restart) in the same step that finds the queue empty.
+                    lock (MsgList)
+                    {
+                        if (Front == null) { _thread = null; break; }
+                        msg = Front;
+                        Front = Front.Link;
+                    }
                     string[] stMsg = msg.sMsg.ToString().Split('^');
                     if (stMsg[0] == "VOU")
                     {
