@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using RMS.DataAccess;
 using RMS.Global;
+using RMS.Masters;
 using RMS.Reports;
 using Xunit;
 
@@ -53,6 +55,42 @@ namespace RMS.Core.Tests
             Assert.Equal(150, m.MaxSpanMargin);
             Assert.Equal(150, m.SpanMargin);
             Assert.Equal(20, m.ExposureMargin);
+        }
+
+        [Fact]
+        public void ClientPeakTimeIsTheTimeOfTheTradeThatRaisedIt()
+        {
+            Day.Start();
+            new PeakMarginClient("PT01", "NSEFO", "10:00:00", 100);
+            new PeakMarginClient("PT01", "NSEFO", "11:00:00", 200);
+
+            Assert.Equal("11:00:00", Variables.cPeakMarginClient["NSEFOPT01"].TradeTimePeak);
+        }
+
+        [Fact]
+        public void McxPeakRunKeepsMcxFoClientPeak()
+        {
+            Day.Start();
+            new PeakMarginClient("PK01", "MCXFO", "10:00:00", 500);
+
+            Functions.GetCalculatepeakmargin("MCX");
+
+            Assert.Equal(500, Variables.cPeakMarginClient["MCXFOPK01"].PeakMargin);
+        }
+
+        [Fact]
+        public void BseScripWithZeroMemberMarginKeepsItsAppliedVarRate()
+        {
+            Day.Start();
+            // A BSE cash scrip whose NSE margin row (by ISIN) has VAR 12 + ELM 3.5 and no member margin.
+            oraaccess.ExcuteCommand("insert into RMSC_SPANBSERATE(TOKEN, SCRIPCD, SYMBOL, ISINCODE, LTP, ACTIVE, GROUPCD) values (500999, '500999', 'ZMV', 'INE999Z01011', 100, 'A', 'A')");
+            oraaccess.ExcuteCommand("insert into RMSC_VARMARG_NSE(SYMBOL, SERIES, ISIN, VARMARGIN, ADHOCMARGIN, FILLER1) values ('ZMV', 'EQ', 'INE999Z01011', 12, 3.5, 0)");
+            string applied = Variables.para["APPLIEDMARGINEQ"];
+            Variables.para["APPLIEDMARGINEQ"] = "Y";
+            try { Functions.LoadBSEEQRate(); }
+            finally { Variables.para["APPLIEDMARGINEQ"] = applied; }
+
+            Assert.Equal(15.5, Variables.cBSEEQRateToken[500999].VarRate);
         }
     }
 }

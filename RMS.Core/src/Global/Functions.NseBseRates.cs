@@ -563,7 +563,6 @@ namespace RMS.Global
                     {
                         cBseEquityMaster.MemVar = cBseEquityMaster.VarRate;
                     }
-                    cBseEquityMaster.MemVar = Convert.ToDouble(r["MEMVAR"]);
 
                     if (Variables.para["APPLIEDMARGINEQ"] == "Y")
                     {

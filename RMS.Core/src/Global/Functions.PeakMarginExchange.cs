@@ -27,11 +27,10 @@ namespace RMS.Global {
             }
             if(Variables.cPeakMarginClient != null) {
                 PeakMarginClient RemoveErrorClient = null;
-                foreach(string key in Variables.cPeakMarginClient.Keys) {
-                    // Matching is by substring, not by exact key. For "MCX", any key that contains
-                    // "MCXFO", "MCXCD" or "MCXEQ" is removed too. For "NSEFO", only keys that
-                    // contain that exact text are removed.
-                    if(key.Contains(Exchange) && Variables.cPeakMarginClient.TryRemove(key, out RemoveErrorClient)) {
+                foreach(string key in Variables.cPeakMarginClient.Where(x => x.Value.Segment == Exchange).Select(x => x.Key)) {
+                    // Only this exchange's entries are removed: for "MCX", the "MCXFO", "MCXCD" and
+                    // "MCXEQ" entries stay.
+                    if(Variables.cPeakMarginClient.TryRemove(key, out RemoveErrorClient)) {
                         RemoveErrorClient = null;
                     }
                 }

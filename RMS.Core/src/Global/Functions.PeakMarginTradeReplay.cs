@@ -22,10 +22,9 @@ namespace RMS.Global
                 if (Variables.cPeakMarginClient != null)
                 {
                     PeakMarginClient pmclient = null;
-                    // Only keys that contain the exchange name are removed, so peak results held
-                    // for other exchanges stay in place. The match is a substring test, so any key
-                    // that merely contains the name is removed too.
-                    foreach (var f in Variables.cPeakMarginClient.Keys.Where(f => f.Contains(Exchange)))
+                    // Only entries whose Segment equals the exchange are removed, so peak results
+                    // held for other exchanges stay in place.
+                    foreach (var f in Variables.cPeakMarginClient.Where(f => f.Value.Segment == Exchange).Select(f => f.Key))
                     {
                         // TryRemove on the concurrent dictionary does not fail when another thread
                         // has already taken the key. The removed value is dropped.
@@ -108,7 +107,7 @@ namespace RMS.Global
             else if (vtype == "EXPEAK")
             {
                 // In exchange-level mode only the entry keyed by this exchange is removed. The key
-                // must equal the exchange exactly, unlike the substring match used in PEAK mode.
+                // must equal the exchange exactly.
                 if (Variables.cPeakMarginSegment != null)
                 {
                     PeakMarginSegment pms = null;

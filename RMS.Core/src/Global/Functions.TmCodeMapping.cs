@@ -492,10 +492,6 @@ namespace RMS.Global
                     s = t;
                 }
 
-                // This sets s to the BSE lookup's result whatever it was, so only the BSE code
-                // match decides whether the update branch runs.
-                s = t;
-
                 if (s != string.Empty)
                 {
                     if (nsesymbol != string.Empty)

@@ -35,16 +35,15 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginClient.TryGetValue(Seg + client, out p))
                 {
-                    // CurrentMargin is set before TradeTime, so any peak or least time recorded
-                    // here is the previous trade's time, not this one's. Changing the order
-                    // changes which time gets recorded.
-                    p.CurrentMargin = margin;
+                    // TradeTime is set before CurrentMargin, so any peak or least time recorded
+                    // here is this trade's time.
                     p.TradeTime = trTime;
+                    p.CurrentMargin = margin;
                 }
                 else
                 {
-                    this.CurrentMargin = margin;
                     this.TradeTime = trTime;
+                    this.CurrentMargin = margin;
                     this.Client = client;
                     this.Segment = Seg;
 
@@ -89,17 +88,17 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginClient.TryGetValue(Seg + client, out p))
                 {
+                    p.TradeTime = trTime;
                     p.CurrentMargin = margin;
                     p.CurExpMargin = Exp;
                     p.CurrSpanMargin = span;
-                    p.TradeTime = trTime;
                 }
                 else
                 {
+                    TradeTime = trTime;
                     CurrentMargin = margin;
                     CurExpMargin = Exp;
                     CurrSpanMargin = span;
-                    TradeTime = trTime;
                     Client = client;
                     Segment = Seg;
                     if (Global.Variables.cClientMaster.ContainsKey(Client))
@@ -142,19 +141,19 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginClient.TryGetValue(Seg + client, out p))
                 {
+                    p.TradeTime = trTime;
                     p.CurrentMargin = margin;
                     p.CurExpMargin = Exp;
                     p.CurrSpanMargin = span;
-                    p.TradeTime = trTime;
                     p.CurrOtherMargin = other;
 
                 }
                 else
                 {
+                    TradeTime = trTime;
                     CurrentMargin = margin;
                     CurExpMargin = Exp;
                     CurrSpanMargin = span;
-                    TradeTime = trTime;
                     Client = client;
                     Segment = Seg;
                     CurrOtherMargin = other;
