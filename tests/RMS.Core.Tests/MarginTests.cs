@@ -58,13 +58,16 @@ namespace RMS.Core.Tests
         }
 
         [Fact]
-        public void ClientPeakTimeIsTheTimeOfTheTradeThatRaisedIt()
+        public void ClientAndSegmentPeakTimeIsTheTimeOfTheTradeThatRaisedIt()
         {
             Day.Start();
             new PeakMarginClient("PT01", "NSEFO", "10:00:00", 100);
             new PeakMarginClient("PT01", "NSEFO", "11:00:00", 200);
+            new PeakMarginSegment("PTSEG", "10:00:00", 100);
+            new PeakMarginSegment("PTSEG", "11:00:00", 200);
 
             Assert.Equal("11:00:00", Variables.cPeakMarginClient["NSEFOPT01"].TradeTimePeak);
+            Assert.Equal("11:00:00", Variables.cPeakMarginSegment["PTSEG"].TradeTimePeak);
         }
 
         [Fact]

@@ -59,15 +59,15 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginSegment.TryGetValue(Seg, out p))
                 {
-                    // Margin is set before TradeTime here too, so the peak and least times
-                    // recorded come from the previous trade.
-                    p.CurrentMargin = margin;
+                    // TradeTime is set before the margin, so the peak and least times recorded
+                    // come from this trade.
                     p.TradeTime = trTime;
+                    p.CurrentMargin = margin;
                 }
                 else
                 {
-                    this.CurrentMargin = margin;
                     this.TradeTime = trTime;
+                    this.CurrentMargin = margin;
                     this.Segment = Seg;
                     // The deposit comes from the segment's Effective_Deposit, read once when the
                     // entry is created. Collateral is always 0 for a segment.
@@ -111,22 +111,18 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginSegment.TryGetValue(Seg, out p))
                 {
-                    // In this overload TradeTime is set before the exposure and span margins, so
-                    // those two record the current trade's time. CurrentMargin, set first, still
-                    // gets the previous trade's time.
-                    p.CurrentMargin = margin;
+                    // TradeTime is set first, so every margin records the current trade's time.
                     p.TradeTime = trTime;
+                    p.CurrentMargin = margin;
                     p.CurExpMargin = Exp;
                     p.CurrSpanMargin = span;
                 }
                 else
                 {
-                    // For a new entry all margins are set before TradeTime, so their first peak
-                    // and least times stay null.
+                    TradeTime = trTime;
                     CurrentMargin = margin;
                     CurExpMargin = Exp;
                     CurrSpanMargin = span;
-                    TradeTime = trTime;
                     Segment = Seg;
                     if (Global.Variables.cSegmentInfo.ContainsKey(Seg))
                     {
@@ -166,18 +162,18 @@ namespace RMS.Masters
             {
                 if (Global.Variables.cPeakMarginSegment.TryGetValue(Seg, out p))
                 {
-                    p.CurrentMargin = margin;
                     p.TradeTime = trTime;
+                    p.CurrentMargin = margin;
                     p.CurExpMargin = Exp;
                     p.CurrSpanMargin = span;
                     p.CurrOtherMargin = OtherMargin;
                 }
                 else
                 {
+                    TradeTime = trTime;
                     CurrentMargin = margin;
                     CurExpMargin = Exp;
                     CurrSpanMargin = span;
-                    TradeTime = trTime;
                     Segment = Seg;
                     CurrOtherMargin = OtherMargin;
                     if (Global.Variables.cSegmentInfo.ContainsKey(Seg))
