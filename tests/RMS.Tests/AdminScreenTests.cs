@@ -2,11 +2,14 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.DalratraGrid;
 using RMS.Global;
+using RMS.Rate;
+using RMS.Reports;
 using RMS.UI;
 using RMS.UI.Master;
 using Xunit;
@@ -98,6 +101,53 @@ namespace RMS.Tests
             }
         }
 
+        // Dp and Ben Stocks from two ticked links, each holding one client's scrip: both holdings stay.
+        [Fact]
+        public void Dp_and_ben_stocks_keep_the_holdings_of_every_ticked_link()
+        {
+            Db.Exec("create database backoffice2");
+            Db.Exec("create table backoffice2.sharemst like backoffice.sharemst");
+            // The action rebuilds the table: the start of day's holdings are kept aside and put back.
+            Db.Exec("create table backoffice2.kept as select * from RMSC_RMSBENHOLDING");
+            try
+            {
+                foreach (string link in new[] { "backoffice", "backoffice2" })
+                {
+                    Db.Exec("create table " + link + ".settfile(settno varchar2(10), periodfrom date)");
+                    Db.Exec("create table " + link + ".dematlgr(clientcd varchar2(10), scripcd varchar2(12), credit number(15), debit number(15), trxtype varchar2(1))");
+                    Db.Exec("create table " + link + ".holdingmst_ctcl(party_code varchar2(10), scrip_code varchar2(12), holding number(15), poa varchar2(1))");
+                    Db.Exec("create table " + link + ".nodfile(scripcd varchar2(12), symbol varchar2(20), series varchar2(5), stncode varchar2(1))");
+                    Db.Exec("create function " + link + ".fun_getclosrateNew(s varchar2, n varchar2, b varchar2, m varchar2, x varchar2, y varchar2) return number as begin return 250; end");
+                    Db.Exec("insert into " + link + ".sharemst(sh_code, sh_symbol, sh_series) values ('DBS1', 'DBSYM', 'EQ')");
+                    Db.Exec("insert into " + link + ".dematlgr values (:p0, 'DBS1', 40, 0, 'C')", link == "backoffice" ? "DB1" : "DB2");
+                }
+                Assert.Equal(new[] { "Benholding holding  Updated SuccessFully", "Benholding holding  Updated SuccessFully" }, Ui.Answering(() =>
+                {
+                    using (var main = new frmMain())
+                    {
+                        var form = Screens.Open<UpdateFromDataBase>(main, "Update From DataBases");
+                        foreach (object link in (IList)Ui.Field<GridControl>(form, "gridControl1").DataSource)
+                            TypeDescriptor.GetProperties(link)["Action"].SetValue(link, ((string)TypeDescriptor.GetProperties(link)["DBname"].GetValue(link)).StartsWith("BACKOFFICE"));
+                        Ui.Field<ComboBox>(form, "ActionType").SelectedItem = "Dp and Ben Stocks";
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
+                }));
+                var holdings = Db.Query("select CLIENTCD, SYMBOL, QTY, VALUE from RMSC_RMSBENHOLDING where CLIENTCD in ('DB1', 'DB2') order by CLIENTCD").Rows.Cast<DataRow>();
+                Assert.Equal(new[] { "DB1 DBSYM 40 10000", "DB2 DBSYM 40 10000" }, holdings.Select(r => r[0] + " " + r[1] + " " + Convert.ToDecimal(r[2]) + " " + Convert.ToDecimal(r[3])));
+            }
+            finally
+            {
+                // The holdings and the links go back to what the other tests read.
+                Db.Exec("delete from RMSC_RMSBENHOLDING");
+                Db.Exec("insert into RMSC_RMSBENHOLDING select * from backoffice2.kept");
+                Db.Exec("drop database backoffice2");
+                Db.Exec("delete from backoffice.sharemst where sh_code = 'DBS1'");
+                foreach (string table in new[] { "settfile", "dematlgr", "holdingmst_ctcl", "nodfile" })
+                    Db.Exec("drop table if exists backoffice." + table);
+                Db.Exec("drop function if exists backoffice.fun_getclosrateNew");
+            }
+        }
+
         // A path typed into a key's "Value In DataBase" cell is stored as the cell is left.
         [Fact]
         public void Settings_screen_stores_a_typed_value()
@@ -136,6 +186,38 @@ namespace RMS.Tests
                 }
             }));
             Assert.Equal(before, Variables.csymbolIndexData["NIFTY"].IndexValue);
+        }
+
+        // A CM MTM file line of series EQ (symbol in column 0, series in 1, price in 3) sets the spot of the symbol's FO positions.
+        [Fact]
+        public void Rate_screen_sets_the_spot_of_fo_positions_from_a_cm_mtm_file()
+        {
+            Variables.cNSEEQRateSymbol["SPOTSYMEQ"] = new NSEEQRate { ISINCode = "INTEST000003", Ltp = 10 };
+            var position = new FONETPosition { Client = "SP1", Segment = "NSEFO", InstrumentType = "FUTSTK", Symbol = "SPOTSYM", ExpiryDate = DateTime.Today, OptionType = "FX", StrikePrice = 0 };
+            string key = "SP1FUTSTKSPOTSYM" + DateTime.Today.ToString("ddMMyyyy") + "FX0.00NSEFO";
+            Variables.cFONETPosition[key] = position;
+            string csv = Path.GetTempFileName();
+            File.WriteAllText(csv, "SPOTSYM,EQ,450,456.5\n");
+            try
+            {
+                Assert.Equal(new[] { "Updated" }, Ui.Answering(() =>
+                {
+                    using (var main = new frmMain())
+                    {
+                        var form = Screens.Open<frmUpdaterate>(main, "Update Rate Mannual");
+                        Ui.Field<RadioButton>(form, "rbnseeq").Checked = true;
+                        Ui.Field<CheckBox>(form, "cbcmmtm").Checked = true;
+                        Ui.Field<TextBox>(form, "txtpath").Text = csv;
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
+                }));
+                Assert.Equal(456.5, position.SpotLtp);
+            }
+            finally
+            {
+                Variables.cFONETPosition.TryRemove(key, out position);
+                File.Delete(csv);
+            }
         }
     }
 }

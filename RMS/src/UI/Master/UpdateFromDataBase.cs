@@ -1013,10 +1013,6 @@ namespace RMS.UI.Master
                 // For COMDATA, FXDATA, COMPRO and FXPRO only the Delete truncation above runs; no
                 // holding rows are loaded from them.
                 if (Db != "COMDATA" && Db != "FXDATA" && Db != "COMPRO" && Db != "FXPRO") {
-                    OracleCommand oracleCommand0 = new OracleCommand("truncate table RMSC_RMSBENHOLDING",
-                    oracleConnection);
-                    oracleCommand0.ExecuteNonQuery();
-
                     // The holding is built from two sources. The first is DEMATLGR: net credit
                     // minus debit per client and scrip for TRXTYPE 'C', and it also fills
                     // BEN_HOLDING. The second is HOLDINGMST_CTCL: HOLDING split into POA_DPHOLDING
@@ -2340,6 +2336,9 @@ namespace RMS.UI.Master
            
 
             if (ActionType.Text == "Dp and Ben Stocks") {
+                    // Holdings are always rebuilt from scratch, as Userid mapping is: the first
+                    // selected link truncates RMSC_RMSBENHOLDING, and later links add to it.
+                    Delete.Checked = true;
                     UpdateItrateDpandBen();
 
                     return;

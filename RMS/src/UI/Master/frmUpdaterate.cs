@@ -97,7 +97,7 @@ namespace RMS.UI.Master
 
                                             // Only rows of series EQ also set the underlying spot
                                             // on derivative positions of the same symbol.
-                                            if (str[2].Trim() == "EQ")
+                                            if (str[1].Trim() == "EQ")
                                             {
 
                                                 // The key is rebuilt as Client + InstrumentType +
