@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Masters;
+using RMS.Masters.RPF;
 using RMS.Reports;
+using RMS.Trades;
 using Xunit;
 
 namespace RMS.Core.Tests
@@ -14,9 +18,12 @@ namespace RMS.Core.Tests
         // A SPAN risk parameter file with one underlying and its future: price 1500 and
         // 16 scenario losses per unit for a long position, the worst being 150.
         const string Ra = "<ra><r>1</r><a>0</a><a>0</a><a>50</a><a>-50</a><a>50</a><a>-50</a><a>100</a><a>-100</a><a>100</a><a>-100</a><a>150</a><a>-150</a><a>150</a><a>-150</a><a>60</a><a>-60</a><d>1</d></ra>";
+        // Its 1500 call, priced 20, loses up to 30 per unit held long.
+        const string OptRa = "<ra><r>1</r><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><a>30</a><a>-20</a><d>0.5</d></ra>";
         static readonly string Span = "<spanFile><pointInTime><clearingOrg><exchange>"
             + "<phyPf><pfCode>INFY</pfCode><phy><p>1500</p>" + Ra + "</phy></phyPf>"
             + "<futPf><pfCode>INFY</pfCode><fut><p>1500</p><pe>" + Day.Expiry.ToString("yyyyMMdd") + "</pe>" + Ra + "</fut></futPf>"
+            + "<oopPf><pfCode>INFY</pfCode><series><pe>" + Day.Expiry.ToString("yyyyMMdd") + "</pe><opt><k>1500</k><p>20</p><o>C</o>" + OptRa + "</opt></series></oopPf>"
             + "</exchange></clearingOrg></pointInTime></spanFile>";
 
         [Fact]
@@ -32,6 +39,78 @@ namespace RMS.Core.Tests
 
             Assert.Equal(300 * 150m, m.SpanMargin);
             Assert.Equal(300 * 1500 * 0.035m, m.ExposureMargin);
+        }
+
+        [Fact]
+        public void LongOptionsOnlySpanIsCappedAtNetOptionValue()
+        {
+            Day.Start();
+            string file = Path.Combine(Variables.RMS_HOME, "nsefo.spn");
+            File.WriteAllText(file, Span);
+            Functions.LoadRiskParamFile("NSEFO", file);
+            var call = new FONETPosition { Client = "L001", Segment = "NSEFO", Symbol = "INFY", InstrumentType = "OPTSTK", ExpiryDate = Day.Expiry, OptionType = "CE", StrikePrice = 1500, NetQty = 100 };
+
+            MarginCalculater m = new MarginCalculater().Calculate(new List<FONETPosition> { call })["L001NSEFOINFY"];
+
+            // The scan loss is 100 * 30, but a long call can lose no more than its value, 100 * 20.
+            Assert.Equal(100 * 20m, m.SpanMargin);
+        }
+
+        [Fact]
+        public void McxFutureWithoutItsExpiryMarginRowTakesTheSymbolsRow()
+        {
+            Day.Start();
+            // SILVERX has a margin row (ELM long 5%) for next month only; the position expires this month.
+            var rpf = new RPFMaster("SILVERX");
+            rpf.cFutureInfo[Day.Expiry.Date] = new FutureInfo { Price = 1000, ExpiryDate = Day.Expiry.Date };
+            if (Variables.cRiskParamFile == null) Variables.cRiskParamFile = new ConcurrentDictionary<string, Dictionary<string, RPFMaster>>();
+            Variables.cRiskParamFile.GetOrAdd("MCX", _ => new Dictionary<string, RPFMaster>())["SILVERX"] = rpf;
+            if (!Variables.cMarginParam.ContainsKey("MCX")) Variables.cMarginParam["MCX"] = new Dictionary<string, MarginParameters>();
+            Variables.cMarginParam["MCX"]["SILVERX" + Day.Expiry.AddMonths(1).ToString("ddMMyyyy")] = new MarginParameters { sSYMBOL = "SILVERX", nElm_long = 5 };
+            var fut = new FONETPosition { Client = "E001", Segment = "MCX", Symbol = "SILVERX", InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", NetQty = 2, LotSize = 1, Comultiplier = 1 };
+
+            MarginCalculater m = new MarginCalculater().Calculate(new List<FONETPosition> { fut })["E001MCXSILVERX"];
+
+            Assert.Equal(2 * 1000 * 0.05m, m.ExposureMargin);
+        }
+
+        [Fact]
+        public void ExchangePositionWithOnlyASymbolCloseAdjustmentIsRescaledAndRegistered()
+        {
+            Day.Start();
+            // SPLT splits 1:2 (Multiply by 2); it has no contract adjustment.
+            var adj = new DataTable();
+            adj.Columns.Add("EFDATE", typeof(DateTime));
+            foreach (string c in new[] { "SEGMENT", "SYMBOL", "TOSYMBOL", "ADJFACTOR", "ADJ_TYPE" })
+                adj.Columns.Add(c);
+            new Adj_Symbolclose(adj.Rows.Add(DateTime.Today, "NSEFO", "SPLT", "SPLT", "2", "Multiply"));
+            var row = new DataTable();
+            row.Columns.Add("Expirydate", typeof(DateTime));
+            foreach (string c in new[] { "ORGCLIENTID", "INSTRUMENT_TYPE", "SYMBOL", "OPTIONTYPE", "strikeprice", "EXCHANGE", "trn_qty", "tradeprice" })
+                row.Columns.Add(c);
+
+            new FONETPosition(row.Rows.Add(Day.Expiry, "A001", "OPTSTK", "SPLT", "CE", "1000", "NSEFO", "100", "50"));
+
+            // 100 calls at strike 1000 become 200 at strike 500.
+            FONETPosition pos = Variables.cFONETPositionExchange["A001OPTSTKSPLT" + Day.Expiry.ToString("ddMMyyyy") + "CE500.00NSEFO"];
+            Assert.Equal(200, pos.NetQty);
+        }
+
+        [Fact]
+        public void McxFoSellTradeAddsToSellUnitsAndItsModificationTakesItBack()
+        {
+            Day.Start();
+            var pos = new FONETPosition { Client = "U001", Segment = "MCXFO", Symbol = "GOLD", InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 100 };
+            var sell = new MCXFOTrade { Quantity = -2, MarketRate = 75000 };
+
+            pos.AddTrade(sell, "MCXFO");
+            Assert.Equal(-2, pos.NetUnit);
+            Assert.Equal(-2, pos.DayNetUnit);
+
+            sell.Modify = "MODI";
+            pos.AddTrade(sell, "MCXFO");
+            Assert.Equal(0, pos.SellValue);
+            Assert.Equal(0, pos.DaySellUnit);
         }
 
         [Fact]

@@ -420,15 +420,14 @@ namespace RMS.Reports
                     }
                 }
                 // The symbol-close adjustment rescales the quantity in the opposite direction to
-                // the price, so quantity * price stays the same. For futures, the strike is also
-                // rescaled and rounded through round5. Example: a factor of 2 with Multiply turns
-                // 100 @ 50 into 200 @ 25. This branch tests adj.Adj_type, the contract adjustment
-                // found above, not sadj.
+                // the price, so quantity * price stays the same. For options, the strike is also
+                // rescaled and rounded through round5, as for a trade. Example: a factor of 2 with
+                // Multiply turns 100 @ 50 into 200 @ 25.
                 if (Variables.cAdjsymbolClose != null && Variables.cAdjsymbolClose.TryGetValue(this.Segment + this.Symbol, out sadj))
                 {
-                    if (adj.Adj_type == "Multiply")
+                    if (sadj.Adj_type == "Multiply")
                     {
-                        if (this.OptionType == "FX")
+                        if (this.OptionType != "FX")
                         {
                             // The cast to int truncates the scaled quantity. Example: 75 * 1.5 =
                             // 112.5 becomes 112.
@@ -446,7 +445,7 @@ namespace RMS.Reports
                     }
                     else
                     {
-                        if (this.OptionType == "FX")
+                        if (this.OptionType != "FX")
                         {
                             this.NetQty = (int)(this.NetQty / sadj.AdjFactor);
                             if (this.Ltp != 0)
@@ -829,9 +828,9 @@ namespace RMS.Reports
                 }
                 if (Variables.cAdjsymbolClose != null && Variables.cAdjsymbolClose.TryGetValue(this.Segment + this.Symbol, out sadj))
                 {
-                    if (adj.Adj_type == "Multiply")
+                    if (sadj.Adj_type == "Multiply")
                     {
-                        if (this.OptionType == "FX")
+                        if (this.OptionType != "FX")
                         {
                             this.NetQty = (int)(this.NetQty * sadj.AdjFactor);
                             if (this.Ltp != 0)
@@ -847,7 +846,7 @@ namespace RMS.Reports
                     }
                     else
                     {
-                        if (this.OptionType == "FX")
+                        if (this.OptionType != "FX")
                         {
                             this.NetQty = (int)(this.NetQty / sadj.AdjFactor);
                             if (this.Ltp != 0)
@@ -3676,13 +3675,13 @@ namespace RMS.Reports
                             {
                                 BuyUnit -= mcxfoTrd.Quantity;
                                 BuyQty -= (mcxfoTrd.Quantity * LotSize);
-                                BuyValue -= mcxfoTrd.Quantity * mcxfoTrd.MarketRate;
+                                BuyValue -= (mcxfoTrd.Quantity * LotSize * mcxfoTrd.MarketRate);
                             }
                             else if (mcxfoTrd.Quantity < 0)
                             {
                                 SellUnit -= Math.Abs(mcxfoTrd.Quantity);
                                 SellQty -= Math.Abs(mcxfoTrd.Quantity) * LotSize;
-                                SellValue -= mcxfoTrd.MarketRate * Math.Abs(mcxfoTrd.Quantity);
+                                SellValue -= (Math.Abs(mcxfoTrd.Quantity) * LotSize * mcxfoTrd.MarketRate);
                             }
                         }
                         else
@@ -3695,7 +3694,7 @@ namespace RMS.Reports
                             }
                             else if (mcxfoTrd.Quantity < 0)
                             {
-                                SellUnit += mcxfoTrd.Quantity;
+                                SellUnit += Math.Abs(mcxfoTrd.Quantity);
                                 SellQty += (Math.Abs(mcxfoTrd.Quantity) * LotSize);
                                 SellValue += (Math.Abs(mcxfoTrd.Quantity) * LotSize * mcxfoTrd.MarketRate);
                             }
@@ -3744,7 +3743,7 @@ namespace RMS.Reports
                                 }
                                 else if (mcxfoTrd.Quantity < 0)
                                 {
-                                    DaySellUnit -= mcxfoTrd.Quantity;
+                                    DaySellUnit -= Math.Abs(mcxfoTrd.Quantity);
                                     DaySellQty -= (Math.Abs(mcxfoTrd.Quantity) * LotSize);
                                     DaySellValue -= (Math.Abs(mcxfoTrd.Quantity) * LotSize * mcxfoTrd.MarketRate);
                                 }
@@ -3759,7 +3758,7 @@ namespace RMS.Reports
                                 }
                                 else if (mcxfoTrd.Quantity < 0)
                                 {
-                                    DaySellUnit += mcxfoTrd.Quantity;
+                                    DaySellUnit += Math.Abs(mcxfoTrd.Quantity);
                                     DaySellQty += (Math.Abs(mcxfoTrd.Quantity) * LotSize);
                                     DaySellValue += (Math.Abs(mcxfoTrd.Quantity) * LotSize * mcxfoTrd.MarketRate);
                                 }

@@ -390,9 +390,9 @@ namespace RMS.Reports
                         outValue._sSymbol = rec.Symbol;
                         outValue.client = rec.Client;
                         outValue.cMarginTable = cMarginTable;
-                        // This sets the flag on this instance, not on outValue. The child's own
-                        // flag starts false unless set elsewhere.
-                        bIsOptionBuyOnly = true;
+                        // The new calculator starts as long-options-only; CalcSpanMargin clears the
+                        // flag on any future or short option.
+                        outValue.bIsOptionBuyOnly = true;
                         outValue.CalcExposureMargin(rec.Symbol);
                         outValue.CalcSpanMargin(rec.Symbol);
                         if (outValue.Segment == "MCX" || outValue.Segment == "NCDEX")
@@ -500,8 +500,12 @@ namespace RMS.Reports
                     if ((rec.Segment == "NCDEX") || (rec.Segment == "MCX") || (Segment == "BSECOM") || (Segment == "NSECOM"))
                     {
                         // Commodity segments switch to expiry-specific parameters per contract, so
-                        // each future's percentages come from its own month when present.
-                        _cMarginTable.TryGetValue(rec.Symbol + rec.ExpiryDate.ToString("ddMMyyyy"), out _cMarginParam);
+                        // each future's percentages come from its own month when present, else from
+                        // any entry for the symbol, as in GetMarginParam.
+                        if (!_cMarginTable.TryGetValue(rec.Symbol + rec.ExpiryDate.ToString("ddMMyyyy"), out _cMarginParam))
+                        {
+                            _cMarginParam = _cMarginTable.First(x => x.Value.sSYMBOL == _sSymbol).Value;
+                        }
                     }
                     cList.Add(rec.NetQty);
                     if (cFutureInfo == null)
