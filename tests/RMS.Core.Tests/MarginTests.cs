@@ -111,6 +111,10 @@ namespace RMS.Core.Tests
             pos.AddTrade(sell, "MCXFO");
             Assert.Equal(0, pos.SellValue);
             Assert.Equal(0, pos.DaySellUnit);
+
+            // A brought-forward buy of 2 lots is 200 brought forward, as NetQty already counts LotSize.
+            pos.AddTrade(new MCXFOTrade { Quantity = 2, MarketRate = 75000, TrnSource = "PS03" }, "MCXFO");
+            Assert.Equal(200, pos.BfQty);
         }
 
         [Fact]

@@ -3712,9 +3712,6 @@ namespace RMS.Reports
                             this.BfBuyValue = this.BuyValue;
                             this.BfSellValue = this.SellValue;
                             this.BfQty = this.NetQty;
-                            // BfQty is multiplied by LotSize again after being copied from NetQty,
-                            // which is already in lot-size units.
-                            this.BfQty = this.BfQty * LotSize;
                             if (!RMS.Global.Variables.NetPositionAvgRate)
                             {
                                 this.BfRate = PreLtp;
