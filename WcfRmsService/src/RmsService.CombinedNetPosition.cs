@@ -238,7 +238,7 @@ namespace WcfRmsService
 
                     case "GROUP":
                         FO = (from ml in Variables.cFONETPosition
-                              join c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
+                              join c in Variables.cClientMaster.Where(ml => ml.Value.GroupClient.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
                               select new FoNetPosition
                               {
                                   Client = ml.Value.Client,
@@ -276,7 +276,7 @@ namespace WcfRmsService
                                   Ltp = ml.Value.Ltp
                               }).ToList();
 
-                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper())
+                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.GroupClient.ToUpper() == UserName.ToUpper())
                               join ml in Variables.cEQNETPosition on c.Value.ClientCode equals ml.Value.Client
                               select new FoNetPosition
                               {
@@ -308,7 +308,7 @@ namespace WcfRmsService
 
                     case "RM":
                         FO = (from ml in Variables.cFONETPosition
-                              join c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
+                              join c in Variables.cClientMaster.Where(ml => ml.Value.RMCode.ToUpper() == UserName.ToUpper()) on ml.Value.Client equals c.Value.ClientCode
                               select new FoNetPosition
                               {
                                   Client = ml.Value.Client,
@@ -346,7 +346,7 @@ namespace WcfRmsService
                                   Ltp = ml.Value.Ltp
                               }).ToList();
 
-                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.BranchCode.ToUpper() == UserName.ToUpper())
+                        EQ = (from c in Variables.cClientMaster.Where(ml => ml.Value.RMCode.ToUpper() == UserName.ToUpper())
                               join ml in Variables.cEQNETPosition on c.Value.ClientCode equals ml.Value.Client
                               select new FoNetPosition
                               {

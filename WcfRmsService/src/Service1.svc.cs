@@ -17,7 +17,7 @@ namespace WcfRmsService
             {
                 if (Variables.cMarketPicture != null)
                 {
-                    cApps = Variables.cMarketPicture.Where(ml => ml.Key.StartsWith(sUserName)).Select(ml =>
+                    cApps = Variables.cMarketPicture.Where(ml => ml.Key.Length > sUserName.Length && ml.Key.StartsWith(sUserName) && !char.IsLetterOrDigit(ml.Key, sUserName.Length)).Select(ml =>
                     new profile
                     {
                         UserName = sUserName,

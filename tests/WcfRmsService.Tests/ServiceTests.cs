@@ -131,6 +131,34 @@ namespace WcfRmsService.Tests
         }
 
         [Fact]
+        public void GroupAndRelationshipManagerSeeTheCombinedPositionsOfTheirClients()
+        {
+            // Both clients are in branch HO, group G1 and RM RM1: a group or RM user sees them all.
+            Func<FoNetPosition, string> row = p => p.Client + ":" + p.NetQty;
+            string[] all = rms.GetCombineNetPosition("ADMIN", "U1").Select(row).OrderBy(s => s).ToArray();
+            Assert.NotEmpty(all);
+            Assert.Equal(all, rms.GetCombineNetPosition("GROUP", "G1").Select(row).OrderBy(s => s));
+            Assert.Equal(all, rms.GetCombineNetPosition("RM", "RM1").Select(row).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void TerminalNetPositionKeepsAContractWhoseRateIsNotLoaded()
+        {
+            // The NSEFO rate table holds no row for INFY: the positions still come back, valued at no Ltp.
+            ConcurrentDictionary<string, RMS.Rate.NSEFORate> rates = Variables.cNSEFORateSymbol;
+            Variables.cNSEFORateSymbol = new ConcurrentDictionary<string, RMS.Rate.NSEFORate>();
+            try
+            {
+                Assert.Equal(new[] { "C001:-300:0", "C002:300:0" },
+                    rms.GetTerminalWiseFoNet("NSEFO", "12345").Select(p => p.Client + ":" + p.NetQty + ":" + p.Ltp).OrderBy(s => s));
+            }
+            finally
+            {
+                Variables.cNSEFORateSymbol = rates;
+            }
+        }
+
+        [Fact]
         public void RelationshipManagerSeesTheDayMtmOfItsClients()
         {
             Func<FoNetPosition, string> row = p => p.Client + ":" + p.DayMTM;
@@ -181,6 +209,48 @@ namespace WcfRmsService.Tests
             System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
             saved.Load(System.IO.Path.Combine(Environment.CurrentDirectory, "Profiles", "MarketPicture.xml"));
             Assert.Equal("M&M", saved.SelectSingleNode("/root/Profiles/Profile/Name").InnerText);
+        }
+
+        [Fact]
+        public void ProfilesAreThoseOfTheUserNotOfALongerUserName()
+        {
+            // Profile keys are the user name, one separator, then the profile: U12's key starts with "U1" too.
+            if (Variables.cMarketPicture == null)
+                Variables.cMarketPicture = new ConcurrentDictionary<string, Dictionary<string, MarketPicture>>();
+            try
+            {
+                Variables.cMarketPicture["U1_Watch"] = new Dictionary<string, MarketPicture>();
+                Variables.cMarketPicture["U12_Other"] = new Dictionary<string, MarketPicture>();
+                Assert.Equal(new[] { "U1:Watch" }, rms1.GetProfiles("U1").Select(p => p.UserName + ":" + p.Profile));
+            }
+            finally
+            {
+                Dictionary<string, MarketPicture> gone;
+                Variables.cMarketPicture.TryRemove("U1_Watch", out gone);
+                Variables.cMarketPicture.TryRemove("U12_Other", out gone);
+            }
+        }
+
+        [Fact]
+        public void ArbitrageTotalsAddTheBackAndCurrentEquityRows()
+        {
+            // C002 holds 10 INFY in the back data and 5 more in today's: every total is over 15.
+            Func<int, RMS.Reports.EQNETPosition> eq = q => new RMS.Reports.EQNETPosition { Client = "C002", Segment = "NSEEQ", ISINCode = "INE009A01021", ISINName = "INFY", NetQty = q, NetValue = -1500 * q, ChagesApplicable = q, Stt = q };
+            Variables.cFONETPositiondtrng = Variables.cFONETPositiondtrng ?? new ConcurrentDictionary<string, FONETPosition>();
+            Variables.cEQNETPositiondtrngback = Variables.cEQNETPositiondtrngback ?? new ConcurrentDictionary<string, RMS.Reports.EQNETPosition>();
+            try
+            {
+                Variables.cEQNETPositiondtrngback["H4ARB"] = eq(10);
+                Variables.cEQNETPosition["H4ARB"] = eq(5);
+                dtarbitrage a = rms1.GetCombineNetPositionDeltaMaindt(new dtrngparam(), "ADMIN", "U1").Single(x => x.Client == "C002");
+                Assert.Equal(new[] { 15m, 15m, 15m, 15m }, new[] { (decimal)a.NetQty, a.NetQtyAfterDelta, (decimal)a.Expenses, (decimal)a.STT });
+            }
+            finally
+            {
+                RMS.Reports.EQNETPosition gone;
+                Variables.cEQNETPositiondtrngback.TryRemove("H4ARB", out gone);
+                Variables.cEQNETPosition.TryRemove("H4ARB", out gone);
+            }
         }
 
         class Inbox : IAlertContract
