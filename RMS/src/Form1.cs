@@ -344,13 +344,13 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECM", new segmentrecs(0));
                 }
-                if (File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
+                if (File.Exists(Path.Combine("dmp", "TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
                 {
-                    if (!File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
+                    if (!File.Exists(Path.Combine("dmp", "TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
                         File.Delete("TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
-                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
+                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
                         Variables.noofrecs["NSECM"].nofrecs = Convert.ToInt64(fre[0]);
                         Variables.noofrecs["NSECM"].lastreq = Convert.ToInt64(fre[1]);
                     }
@@ -398,13 +398,13 @@ namespace RMS
                 {
                     Variables.noofrecs.Add("NSECD", new segmentrecs(0));
                 }
-                if (File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
+                if (File.Exists(Path.Combine("dmp", "TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")) && Variables.WriteFile)
                 {
-                    if (!File.Exists(Path.Combine("dmp", "TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
+                    if (!File.Exists(Path.Combine("dmp", "TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp")))
                         File.Delete("TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
                     else
                     {
-                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
+                        string[] fre = Variables.CountrecordInFile(@"dmp\TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp").Split(new char[] { '~' });
                         Variables.noofrecs["NSECD"].nofrecs = Convert.ToInt64(fre[0]);
                         Variables.noofrecs["NSECD"].lastreq = Convert.ToInt64(fre[1]);
                     }

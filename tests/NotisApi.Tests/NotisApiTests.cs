@@ -62,9 +62,9 @@ namespace NotisApi.Tests
         }
 
         [Theory]
-        [InlineData("NSEFO", FoTrade, "30JAN2026")]
-        [InlineData("NSECM", CmTrade, "INFY")]
-        public void Reader_logs_in_fetches_writes_and_counts_trades(string seg, string trade, string field)
+        [InlineData("NSEFO", FoTrade, "30JAN2026", "TradeFo_")]
+        [InlineData("NSECM", CmTrade, "INFY", "TradeCM_")]   // each segment in its own files
+        public void Reader_logs_in_fetches_writes_and_counts_trades(string seg, string trade, string field, string file)
         {
             string dir = Path.Combine(Path.GetTempPath(), "notis-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -87,8 +87,8 @@ namespace NotisApi.Tests
             exchange.Stop();
 
             string day = DateTime.Now.ToString("ddMMyyyy");
-            Assert.Equal("2~2", Variables.CountrecordInFile(Path.Combine(dir, "dmp", "TradeFo_" + day + ".dmp")));
-            string[] lines = File.ReadAllLines(Path.Combine(dir, "Trades", "TradeFo_" + day + ".txt")).Where(l => l != "").ToArray();
+            Assert.Equal("2~2", Variables.CountrecordInFile(Path.Combine(dir, "dmp", file + day + ".dmp")));
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "Trades", file + day + ".txt")).Where(l => l != "").ToArray();
             Assert.Equal(2, lines.Length);
             Assert.All(lines, l => Assert.Contains("13 DEC 2026 10:15:30", l));
             Assert.All(lines, l => Assert.Contains("01 JAN 2026 00:00:00", l));

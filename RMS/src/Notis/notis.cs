@@ -98,8 +98,8 @@ namespace RMS.Notis
                 {
                     if (Variables.WriteFile == true)
                     {
-                        File.AppendAllLines(@"Trades\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".txt", tradeList.ToArray());
-                        File.AppendAllLines(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp", tradingList.ToArray());
+                        File.AppendAllLines(@"Trades\TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".txt", tradeList.ToArray());
+                        File.AppendAllLines(@"dmp\TradeCM_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp", tradingList.ToArray());
                     }
                    
                 }
@@ -107,8 +107,8 @@ namespace RMS.Notis
                 {
                     if (Variables.WriteFile == true)
                     {
-                        File.AppendAllLines(@"Trades\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".txt", tradeList.ToArray());
-                        File.AppendAllLines(@"dmp\TradeFo_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp", tradingList.ToArray());
+                        File.AppendAllLines(@"Trades\TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".txt", tradeList.ToArray());
+                        File.AppendAllLines(@"dmp\TradeCD_" + DateTime.Now.ToString("ddMMyyyy") + ".dmp", tradingList.ToArray());
                     }
                       
                 }
