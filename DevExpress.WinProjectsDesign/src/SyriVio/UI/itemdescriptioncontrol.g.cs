@@ -64,7 +64,9 @@ namespace DevExpress.Win.Projects.Design.SyriVio.UI {
         private void SetOptionsPanel() {
             this.ViewModel.DoInitOptionsPanel(this.OptionsPanel);
             System.Windows.Controls.Panel panel = this.GetOptionsPanelOwner();
-            panel.Children.Add(this.OptionsPanel);
+            if ((this.OptionsPanel.Parent != panel)) {
+                panel.Children.Add(this.OptionsPanel);
+            }
             this.OptionsPanel.SelectElementName();
         }
         
