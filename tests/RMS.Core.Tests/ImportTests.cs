@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Import;
+using Oracle.ManagedDataAccess.Client;
 using Xunit;
 
 namespace RMS.Core.Tests
@@ -63,6 +67,59 @@ namespace RMS.Core.Tests
             new clGeneralImport { FileId = 36, FileName = file }.ImportFilearray();
 
             Assert.Single(oraaccess.GetTable("select Fsymbol from rmsc_crossmarginmapping where Fsymbol = 'NIFTY' and Dsymbol = 'RELIANCE' and ratio = 0.5 and fratio = 1 and Priority = 0").Rows);
+        }
+
+        [Fact]
+        public void DateRangeCurrencyPositionKeepsItsBroughtForwardRows()
+        {
+            Day.Start();
+            // A combined link whose currency table holds FX01's opening 10 USDINR (BF) and a buy of 5
+            // on the first day of the range; its commodity table has no trade in the range.
+            DateTime from = DateTime.Today.AddDays(-3);
+            Exec("create database dtrnglink");
+            try
+            {
+                Exec("create table dtrnglink.cotrnmast(clientcode varchar2(10), exchange varchar2(10), instrument_type varchar2(10), symbol varchar2(20), expirydate date,"
+                    + " strikeprice number(15,4), optiontype varchar2(2), trn_qty number(15), unit number(15), tradeprice number(15,4), multiplier number(15), trade_date date, tradestatus varchar2(2))");
+                Exec("create table dtrnglink.fxtrnmast like dtrnglink.cotrnmast");
+                Exec("insert into dtrnglink.fxtrnmast values ('FX01', 'NSE', 'FUTCUR', 'USDINR', :p0, 0, 'FF', 10, 10, 83, 1000, :p1, 'BF')", Day.Expiry, from);
+                Exec("insert into dtrnglink.fxtrnmast values ('FX01', 'NSE', 'FUTCUR', 'USDINR', :p0, 0, 'FF', 5, 5, 84, 1000, :p1, null)", Day.Expiry, from);
+                Setting("ARBITPOSITIONDTRNG", "Y");
+                Setting("ARBITDATASHILPI", "dtrnglink");
+
+                UpdatefromDatabase.UpdateNetposDtrng(from, DateTime.Today, DateTime.Now, DateTime.Now, "DTRNG", true, null);
+
+                Assert.Equal(15, Variables.cFONETPositiondtrngback["FX01FUTCURUSDINR" + Day.Expiry.ToString("ddMMyyyy") + "FX0.0000NSECD"].BuyQty);
+            }
+            finally
+            {
+                Setting("ARBITPOSITIONDTRNG", "N");
+                Setting("ARBITDATASHILPI", null);
+                Exec("drop database dtrnglink");
+            }
+        }
+
+        // Sets (or, for null, removes) one of the program's settings for this run. Mono's
+        // ConfigurationManager reads its settings once (RefreshSection reloads nothing), so the
+        // setting is changed in the configuration it holds, not in the file.
+        static void Setting(string key, string value)
+        {
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            config.AppSettings.Settings.Remove(key);
+            if (value != null)
+                config.AppSettings.Settings.Add(key, value);
+        }
+
+        static void Exec(string sql, params object[] values)
+        {
+            OracleConnection con = null;
+            OracleDataAccess.GetConnection(ref con);
+            using (var cmd = new OracleCommand(sql, con))
+            {
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.Add("p" + i, values[i]);
+                cmd.ExecuteNonQuery();
+            }
         }
     }
 }

@@ -261,7 +261,7 @@ namespace RMS.Import
                             }
                             if (reptype == "DTRNG")
                             {
-                                mfquery = "UNION ALL select * from fxtrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
+                                mfquery = "UNION ALL select * from fxtrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  fxtrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
                             }
                             else
                             {
