@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Import;
+using RMS.Logs;
+using RMS.Masters;
 using Oracle.ManagedDataAccess.Client;
 using Xunit;
 
@@ -96,6 +99,29 @@ namespace RMS.Core.Tests
                 Setting("ARBITPOSITIONDTRNG", "N");
                 Setting("ARBITDATASHILPI", null);
                 Exec("drop database dtrnglink");
+            }
+        }
+
+        [Fact]
+        public void ALimitTheDatabaseRefusesIsNotReportedSaved()
+        {
+            Day.Start();
+            // The database refuses a negative exchange deposit and a negative buy limit.
+            Exec("alter table RMSC_SEGMENT_INFO add constraint SEGINFO_DEPOSIT check (EXCHDEPOSIT >= 0)");
+            Exec("alter table RMSC_USERIDWISE_LIMIT add constraint USERIDLIMIT_BUY check (BUYLIMIT >= 0)");
+            try
+            {
+                int seen = LogWriter.Messages.Count;
+
+                new SegmentInfo { Segment = "NSEFO" }.updateSegmentInfo("-1000", "0");
+                new UseridWiseLimit().updateLimit("NSEFO", "UL01", 0, 0, 0, -1000, 0, 0, 0, 0, "dealer", "Permanent", "ADMIN");
+
+                Assert.DoesNotContain(LogWriter.Messages.Skip(seen), m => m.Message.Contains("Limit Updated Sucessfully"));
+            }
+            finally
+            {
+                Exec("alter table RMSC_SEGMENT_INFO drop constraint SEGINFO_DEPOSIT");
+                Exec("alter table RMSC_USERIDWISE_LIMIT drop constraint USERIDLIMIT_BUY");
             }
         }
 

@@ -396,8 +396,8 @@ namespace RMS.Masters
             
         }
         /// <summary>
-        /// Saves the twelve values with a commit in the same block. Failures are only logged, so
-        /// the caller cannot tell whether the save happened.
+        /// Saves the twelve values with a commit in the same block. Failures are only logged and
+        /// post no success message; the caller is not told whether the save happened.
         /// </summary>
         private void AddUpdateToDatabase()
         {
@@ -425,14 +425,14 @@ namespace RMS.Masters
                 // If it is null, a database NULL is sent.
                 dbCommand.Parameters.Add("p12", (object)_User ?? DBNull.Value);
                 dbCommand.ExecuteNonQuery();
+                // This status message is written only after the command succeeded.
+                LogWriter.UpdateStatusMessage("USERID " + _UserId + " Limit Updated Sucessfully");
             }
             catch (Exception ex)
             {
                 LogWriter.WriteLog(ex);
             }
             #endregion
-            // This message is reported even when the save failed.
-            LogWriter.UpdateStatusMessage("USERID " + _UserId + " Limit Updated Sucessfully");
         }
      
         public string Type

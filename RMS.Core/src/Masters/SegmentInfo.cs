@@ -286,14 +286,14 @@ namespace RMS.Masters
                 cmd.Parameters.Add("noncash", Deposit_NonCash);
                 cmd.Parameters.Add("segment", (object)Segment ?? DBNull.Value);
                 cmd.ExecuteNonQuery();
-
+                // This status message is posted only when the update did not throw, even if it
+                // matched no rows.
+                LogWriter.UpdateStatusMessage("Segment  Limit Updated Sucessfully");
             }
             catch (Exception ex)
             {
                 LogWriter.WriteLog(ex);
             }
-            // This status message is posted even when the update threw or matched no rows.
-            LogWriter.UpdateStatusMessage("Segment  Limit Updated Sucessfully");
 
         }
 
