@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Data;
 using System.IO;
 using System.Linq;
 using RMS.Global;
 using RMS.Import;
+using RMS.Reports;
 using Xunit;
 
 namespace RMS.Data.Tests
@@ -107,6 +109,26 @@ namespace RMS.Data.Tests
 
             Assert.Single(RmsDatabase.Query("select tr_trdno from rmsc_rmstrnse where exchange = 'BSE'").Rows);
             Assert.Equal(new FileInfo(file).Length - 1, read);
+        }
+
+        [Fact]
+        public void SavingMarginAnalysisAgainForADateLeavesTheOtherDatesRows()
+        {
+            RmsDatabase.Execute("delete from rmsc_marginanalysis");
+            Variables.CMarginAnalysis = new ConcurrentDictionary<string, MarginAnalysis>();
+            Variables.CMarginAnalysis.TryAdd("CURRENT", null); // so the new day's entry does not register and recompute
+            var day1 = new MarginAnalysis(new DateTime(2026, 1, 5)) { NiftyFut = 100 };
+            var day2 = new MarginAnalysis(new DateTime(2026, 1, 6)) { NiftyFut = 200 };
+
+            day1.SaveUpdate();
+            day2.SaveUpdate();
+            day2.NiftyFut = 250;
+            day2.SaveUpdate();
+
+            var rows = RmsDatabase.Query("select reportdate, niftyfut from rmsc_marginanalysis order by reportdate").Rows;
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(100m, Convert.ToDecimal(rows[0]["niftyfut"]));
+            Assert.Equal(250m, Convert.ToDecimal(rows[1]["niftyfut"]));
         }
 
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
