@@ -36,7 +36,7 @@ namespace RMS.DataAccess
 			try
 			{
 				_cmd.CommandText = select;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 
 				if (!_rdr.Read())
 				{
@@ -124,7 +124,7 @@ namespace RMS.DataAccess
 					_cmd = _con.CreateCommand();
 					_cmd.CommandText = sUpdateStmt;
 					_cmd.CommandType = CommandType.Text;
-					_rdr = _cmd.ExecuteReader();
+					using (_rdr = _cmd.ExecuteReader())
 					// Nothing is done when the table is absent, but the stored level is still
 					// written and nExistingLevel is still raised below.
 					if (_rdr.Read())
@@ -136,7 +136,7 @@ namespace RMS.DataAccess
 							_cmd = _con.CreateCommand();
 							_cmd.CommandText = sUpdateStmt1;
 							_cmd.CommandType = CommandType.Text;
-							_rdr = _cmd.ExecuteReader();
+							using (_rdr = _cmd.ExecuteReader())
 							// Adding is skipped when the column already exists, so rerunning an
 							// "A" step has no effect.
 							if (!_rdr.Read())
@@ -186,7 +186,7 @@ namespace RMS.DataAccess
 							{
 								sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "' AND data_length <= " + nLength.ToString();
 								_cmd.CommandText = sUpdateStmt;
-								_rdr = _cmd.ExecuteReader();
+								using (_rdr = _cmd.ExecuteReader())
 								if (!_rdr.Read())
 									return;
 							}
@@ -198,7 +198,7 @@ namespace RMS.DataAccess
 								// number(9,4) because 7 <= 9.
 								sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "' AND data_precision<= " + nLength.ToString();
 								_cmd.CommandText = sUpdateStmt;
-								_rdr = _cmd.ExecuteReader();
+								using (_rdr = _cmd.ExecuteReader())
 								if (!_rdr.Read())
 									return;
 							}
@@ -207,7 +207,7 @@ namespace RMS.DataAccess
 							sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "'";
 
 							_cmd.CommandText = sUpdateStmt;
-							_rdr = _cmd.ExecuteReader();
+							using (_rdr = _cmd.ExecuteReader())
 							if (_rdr.Read())
 							{
 
@@ -267,7 +267,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// Only the CREATE is inside the try. A failure in the existence query above
 				// propagates to the caller.
 				try
@@ -298,7 +298,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (!_rdr.Read())
@@ -325,7 +325,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (_rdr.Read())
@@ -352,7 +352,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (_rdr.Read())
@@ -528,7 +528,7 @@ namespace RMS.DataAccess
 			_cmd.CommandText = sUpdateStmt;
 			try
 			{
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// The first run on an empty schema creates the single-column level table.
 				if (!_rdr.Read()) //if no record exists
 				{
@@ -540,7 +540,7 @@ namespace RMS.DataAccess
 				//Check for existing maintenance record
 				sUpdateStmt = "select Mlevel from RMSC_MAINTENANCE";
 				_cmd.CommandText = sUpdateStmt;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// When the table has no row, it is seeded with level 0, so every step below is
 				// attempted.
 				if (!_rdr.Read()) //if no record exists
