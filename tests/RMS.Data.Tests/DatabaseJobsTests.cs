@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using RMS.Global;
 using RMS.Import;
+using RMS.Logs;
 using RMS.Reports;
 using Xunit;
 
@@ -129,6 +130,19 @@ namespace RMS.Data.Tests
             Assert.Equal(2, rows.Count);
             Assert.Equal(100m, Convert.ToDecimal(rows[0]["niftyfut"]));
             Assert.Equal(250m, Convert.ToDecimal(rows[1]["niftyfut"]));
+        }
+
+        [Fact]
+        public void AnMcxContractMasterThatFailsToLoadIsNotReportedAsLoaded()
+        {
+            RmsDatabase.Execute("delete from rmsc_spanratemcx");
+            // A contract with no market lot: converting its row fails.
+            RmsDatabase.Execute("insert into rmsc_spanratemcx(token, instrument_type, symbol, expirydate, strikeprice, optiontype, ltp) values(7001, 'FUTCOM', 'GOLD', :p0, 0, 'XX', 71000)", Variables.BusinessDate.Date.AddDays(30));
+            int before = LogWriter.Messages.Count;
+
+            Functions.LoadMCXRate();
+
+            Assert.DoesNotContain("Mcx Contract Master  Sucessfully Loaded", LogWriter.Messages.Skip(before).Select(m => m.Message));
         }
 
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol

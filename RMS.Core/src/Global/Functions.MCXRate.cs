@@ -27,8 +27,8 @@ namespace RMS.Global
         /// <summary>
         /// Rebuilds both contract lookups and the margin table from scratch, so anything holding
         /// the old dictionaries keeps stale data. The start-loading status is written only after
-        /// the margin file is read, and the loaded status plus mcxcrossLoad run even when loading
-        /// failed.
+        /// the margin file is read, the loaded status only when loading succeeded, and mcxcrossLoad
+        /// runs even when loading failed.
         /// </summary>
         public static void LoadMCXRate()
         {
@@ -111,6 +111,7 @@ namespace RMS.Global
 
                 // Reached only on success, so an exception skips closing the connection.
                 con.Close();
+                LogWriter.UpdateStatusMessage("Mcx Contract Master  Sucessfully Loaded");
 
             }
             catch (Exception ex)
@@ -118,7 +119,6 @@ namespace RMS.Global
                 LogWriter.WriteLog(ex);
 
             }
-            LogWriter.UpdateStatusMessage("Mcx Contract Master  Sucessfully Loaded");
             mcxcrossLoad();
         }
     }
