@@ -145,6 +145,29 @@ namespace RMS.Data.Tests
             Assert.DoesNotContain("Mcx Contract Master  Sucessfully Loaded", LogWriter.Messages.Skip(before).Select(m => m.Message));
         }
 
+        [Fact]
+        public void ReloadingTmCodesRefillsTheSegmentTotalsListAlreadyHeld()
+        {
+            RmsDatabase.Execute("delete from rmsc_tmcodemapping");
+            RmsDatabase.Execute("insert into rmsc_tmcodemapping(tmcode, clientcode) values(:p0, :p1)", "TM1", "TC1");
+            var nsefo = Variables.cSegmentInfo["NSEFO"];
+            var type = nsefo.Segment_Type;
+            nsefo.Segment_Type = "FO";
+            try
+            {
+                Functions.LoadTmCode();
+                var held = Variables.cTmCodeSeg;
+
+                Functions.LoadTmCode();
+
+                Assert.Contains(held, t => t.TmCode == "TM1" && t.Segment == "NSEFO");
+            }
+            finally
+            {
+                nsefo.Segment_Type = type;
+            }
+        }
+
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
         // field marks a sell.
         private static string BseFoTrade(string tradeNo, string symbol, string pricePaise, string qty)

@@ -181,7 +181,7 @@ namespace RMS.Global
                 // dealer's clients, and the text fields take the maximum value. Example: two
                 // clients under one TmCode in one segment with deposits 100 and 250 give a single
                 // row with Deposit 350.
-                Variables.cTmCodeSeg =(from m in Variables.cTmCodeSegs.Values
+                Variables.cTmCodeSeg.AddRange(from m in Variables.cTmCodeSegs.Values
                                      group m by new { m.TmCode, m.Segment } into g1 
                                      select new TmCodeMappingSegment()
                                      {
@@ -193,7 +193,7 @@ namespace RMS.Global
                                          Collateral = g1.Sum(m => m.Collateral),
                                          Deposit = g1.Sum(m => m.Deposit),
                                          Remarks = g1.Max(m => m.Remarks)
-                                     }).ToList();
+                                     });
             }
             catch (Exception ex)
             {
