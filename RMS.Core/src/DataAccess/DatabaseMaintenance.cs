@@ -36,7 +36,7 @@ namespace RMS.DataAccess
 			try
 			{
 				_cmd.CommandText = select;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 
 				if (!_rdr.Read())
 				{
@@ -124,7 +124,7 @@ namespace RMS.DataAccess
 					_cmd = _con.CreateCommand();
 					_cmd.CommandText = sUpdateStmt;
 					_cmd.CommandType = CommandType.Text;
-					_rdr = _cmd.ExecuteReader();
+					using (_rdr = _cmd.ExecuteReader())
 					// Nothing is done when the table is absent, but the stored level is still
 					// written and nExistingLevel is still raised below.
 					if (_rdr.Read())
@@ -136,7 +136,7 @@ namespace RMS.DataAccess
 							_cmd = _con.CreateCommand();
 							_cmd.CommandText = sUpdateStmt1;
 							_cmd.CommandType = CommandType.Text;
-							_rdr = _cmd.ExecuteReader();
+							using (_rdr = _cmd.ExecuteReader())
 							// Adding is skipped when the column already exists, so rerunning an
 							// "A" step has no effect.
 							if (!_rdr.Read())
@@ -186,7 +186,7 @@ namespace RMS.DataAccess
 							{
 								sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "' AND data_length <= " + nLength.ToString();
 								_cmd.CommandText = sUpdateStmt;
-								_rdr = _cmd.ExecuteReader();
+								using (_rdr = _cmd.ExecuteReader())
 								if (!_rdr.Read())
 									return;
 							}
@@ -198,7 +198,7 @@ namespace RMS.DataAccess
 								// number(9,4) because 7 <= 9.
 								sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "' AND data_precision<= " + nLength.ToString();
 								_cmd.CommandText = sUpdateStmt;
-								_rdr = _cmd.ExecuteReader();
+								using (_rdr = _cmd.ExecuteReader())
 								if (!_rdr.Read())
 									return;
 							}
@@ -207,7 +207,7 @@ namespace RMS.DataAccess
 							sUpdateStmt = "SELECT column_name FROM User_tab_Columns WHERE table_name= '" + vTable + "' AND  column_name = '" + vColumn + "'";
 
 							_cmd.CommandText = sUpdateStmt;
-							_rdr = _cmd.ExecuteReader();
+							using (_rdr = _cmd.ExecuteReader())
 							if (_rdr.Read())
 							{
 
@@ -267,7 +267,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// Only the CREATE is inside the try. A failure in the existence query above
 				// propagates to the caller.
 				try
@@ -298,7 +298,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (!_rdr.Read())
@@ -325,7 +325,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (_rdr.Read())
@@ -352,7 +352,7 @@ namespace RMS.DataAccess
 				_cmd = _con.CreateCommand();
 				_cmd.CommandType = CommandType.Text;
 				_cmd.CommandText = SQL;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				try
 				{
 					if (_rdr.Read())
@@ -470,8 +470,8 @@ namespace RMS.DataAccess
 			proc[11] = "Create or replace PROCEDURE RMSC_RMSSUBUPDATE\n(\nvSUB_CODE IN varchar2,\nvSUB_NAME IN varchar2,\nvEMAILNO IN varchar2\n)\nis\nnCount PLS_INTEGER:=0;\nBEGIN\nselect count(*) into  nCount from RMSC_SUBMASTER  where SUB_CODE = vSUB_CODE;\n If nCount=0 or nCount is Null Then\ninsert into RMSC_SUBMASTER(SUB_CODE,SUB_NAME,EMAILNO) values (vSUB_CODE,vSUB_NAME,vEMAILNO);\nEnd If;\ncommit;\n   exception\n  when others then\n   rollback;\nEND RMSC_RMSSUBUPDATE;";
 
 			// The existence test matches ReportDate against vReportDate parsed as dd-MON-yyyy. The
-			// update branch has no WHERE clause, so it sets every row of the table.
-			proc[12] = "CREATE OR REPLACE PROCEDURE RMSC_GetMarginAnalysis(vReportDate in Varchar2,vNiftyFut in Number,vTtlMrgnAvl in Number,vSPILRate in Number,vMrgnNiftyFut in Number,vMrgStFut in Number,vMrgStOpt in Number,vNiftyCallMargin in Number,vNiftyPutMargin in Number,vRemarks in Varchar2) is\n  nCount PLS_INTEGER:=0;\nBEGIN\n  select count(*) into  nCount from rmsc_MarginAnalysis where ReportDate = to_date(vReportDate,'dd-MON-yyyy');\n  If nCount=0 or nCount is Null Then\n    \tinsert into\trmsc_MarginAnalysis(ReportDate,NiftyFut,TtlMrgnAvl,SPILRate,MrgnNiftyFut,MrgStFut,MrgStOpt,NiftyCallMargin,NiftyPutMargin,Remarks)\n\tvalues\n\t(vReportDate,vNiftyFut,vTtlMrgnAvl,vSPILRate,vMrgnNiftyFut,vMrgStFut,vMrgStOpt,vNiftyCallMargin,vNiftyPutMargin,vRemarks);\n  Else\n    update rmsc_MarginAnalysis set NiftyFut=vNiftyFut,TtlMrgnAvl=vTtlMrgnAvl,SPILRate=vSPILRate,MrgnNiftyFut=vMrgnNiftyFut,MrgStFut=vMrgStFut,MrgStOpt=vMrgStOpt,NiftyCallMargin=vNiftyCallMargin,NiftyPutMargin=vNiftyPutMargin,Remarks=vRemarks;\n  End If;\n  Commit;\nEND RMSC_GetMarginAnalysis;";
+			// update branch sets only the row of that same date.
+			proc[12] = "CREATE OR REPLACE PROCEDURE RMSC_GetMarginAnalysis(vReportDate in Varchar2,vNiftyFut in Number,vTtlMrgnAvl in Number,vSPILRate in Number,vMrgnNiftyFut in Number,vMrgStFut in Number,vMrgStOpt in Number,vNiftyCallMargin in Number,vNiftyPutMargin in Number,vRemarks in Varchar2) is\n  nCount PLS_INTEGER:=0;\nBEGIN\n  select count(*) into  nCount from rmsc_MarginAnalysis where ReportDate = to_date(vReportDate,'dd-MON-yyyy');\n  If nCount=0 or nCount is Null Then\n    \tinsert into\trmsc_MarginAnalysis(ReportDate,NiftyFut,TtlMrgnAvl,SPILRate,MrgnNiftyFut,MrgStFut,MrgStOpt,NiftyCallMargin,NiftyPutMargin,Remarks)\n\tvalues\n\t(vReportDate,vNiftyFut,vTtlMrgnAvl,vSPILRate,vMrgnNiftyFut,vMrgStFut,vMrgStOpt,vNiftyCallMargin,vNiftyPutMargin,vRemarks);\n  Else\n    update rmsc_MarginAnalysis set NiftyFut=vNiftyFut,TtlMrgnAvl=vTtlMrgnAvl,SPILRate=vSPILRate,MrgnNiftyFut=vMrgnNiftyFut,MrgStFut=vMrgStFut,MrgStOpt=vMrgStOpt,NiftyCallMargin=vNiftyCallMargin,NiftyPutMargin=vNiftyPutMargin,Remarks=vRemarks where ReportDate = to_date(vReportDate,'dd-MON-yyyy');\n  End If;\n  Commit;\nEND RMSC_GetMarginAnalysis;";
 
 			// The CASE has no ELSE branch. Under PL/SQL rules, a segment that is not listed raises
 			// CASE_NOT_FOUND instead of doing nothing.
@@ -528,7 +528,7 @@ namespace RMS.DataAccess
 			_cmd.CommandText = sUpdateStmt;
 			try
 			{
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// The first run on an empty schema creates the single-column level table.
 				if (!_rdr.Read()) //if no record exists
 				{
@@ -540,7 +540,7 @@ namespace RMS.DataAccess
 				//Check for existing maintenance record
 				sUpdateStmt = "select Mlevel from RMSC_MAINTENANCE";
 				_cmd.CommandText = sUpdateStmt;
-				_rdr = _cmd.ExecuteReader();
+				using (_rdr = _cmd.ExecuteReader())
 				// When the table has no row, it is seeded with level 0, so every step below is
 				// attempted.
 				if (!_rdr.Read()) //if no record exists
