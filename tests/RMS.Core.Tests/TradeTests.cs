@@ -1,5 +1,8 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using RMS.Global;
+using RMS.Masters;
 using RMS.Trades;
 using Xunit;
 
@@ -39,6 +42,33 @@ namespace RMS.Core.Tests
             Day.Start();
             new BSEEQTrade(Day.Line("1,U1,500209,,150000,10,,,10:00:00,2026-12-11,D001,O7,,S ,T7,CLIENT,,A,,2026-12-11 09:59:00,11,111111111111"));
             Assert.Equal(-10, Variables.cEQNETPosition.Values.Where(p => p.Client == "D001" && p.Segment == "BSEEQ").Sum(p => p.NetQty));
+        }
+
+        [Fact]
+        public void BseComFirstTradeBeforeItsRateIsLoadedBecomesNetPosition()
+        {
+            Day.Start();
+            // The day has no BSECOM segment and no BSECOM contract rate; the trade needs the
+            // segment, and its contract's rate is not loaded.
+            Variables.cSegmentInfo.TryAdd("BSECOM", new SegmentInfo());
+            try
+            {
+                string day = DateTime.Today.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+                new BSECOMTrade("5001,11,,FUTCOM,SILVER," + Day.Expiry.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) + ",,,,,,,,U1,,1,3,90000.00,C,C001,,S1,TM1,," + day + "," + day + ",O9,,," + day + ",,,,,111111111111,");
+            }
+            finally
+            {
+                Variables.cSegmentInfo.TryRemove("BSECOM", out _);
+            }
+            Assert.Equal(3, Variables.cFONETPosition.Values.Where(p => p.Client == "C001" && p.Segment == "BSECOM").Sum(p => p.NetQty));
+        }
+
+        [Fact]
+        public void BseEqLineWithShortOrderTimeIsNotKeptHalfBuilt()
+        {
+            Day.Start();
+            new BSEEQTrade(Day.Line("1,U1,500209,,150000,10,,,10:00:00,2026-12-11,D001,O8,,B,T8,CLIENT,,A,,09:59:00,11,111111111111"));
+            Assert.DoesNotContain(Variables.cBSEEQTrade, t => t.TradeNo == "500209T8");
         }
 
         [Fact]

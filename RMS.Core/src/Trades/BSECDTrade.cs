@@ -401,8 +401,8 @@ namespace RMS.Trades
 
                 if (FONETPos == null)
                 {
-                    // A position is stored only when a rate is found. With no rate in either list,
-                    // the new object is dropped and the trade is not counted in this set.
+                    // A position is stored even when no rate is found. With no rate in either list,
+                    // it lacks prices until a later trade tags a BSECD rate.
                     CreateNewNetPosition(ref FONETPos);
 
                     if (Variables.cBSECDRateSymbol != null)
@@ -475,14 +475,13 @@ namespace RMS.Trades
                             FONETPos.PositionType = "NORMAL";
                             this.LotSize = NSECDrat.MktLot;
                             this.CoMultiplier = NSECDrat.Comultipler;
-                            Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, FONETPos);
+                        }
+                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, FONETPos);
 
-                            FONETPos.AddTrade(this, this.Exchange);
-                            if (NSECDrat != null)
-                            {
-                                FONETPos.TagNSECDRate(ref NSECDrat);
-                            }
-
+                        FONETPos.AddTrade(this, this.Exchange);
+                        if (NSECDrat != null)
+                        {
+                            FONETPos.TagNSECDRate(ref NSECDrat);
                         }
 
                     }
@@ -611,8 +610,7 @@ namespace RMS.Trades
                 {
 
                     // The exchange-level position is keyed on the code from the trade line,
-                    // OrgClientCode. Without a BSECD rate the trade is left out of this set
-                    // entirely.
+                    // OrgClientCode. Without a BSECD rate the position is stored without prices.
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out FONETPos2);
 
                     if (FONETPos2 == null)
@@ -622,21 +620,21 @@ namespace RMS.Trades
                             Variables.cBSECDRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out BSECDrat);
                         }
 
+                        CreateNewNetPositionEx(ref FONETPos2);
+                        FONETPos2.PositionType = "EXPOS";
                         if (BSECDrat != null)
                         {
-                            CreateNewNetPositionEx(ref FONETPos2);
-                            FONETPos2.PositionType = "EXPOS";
                             FONETPos2.Comultiplier = BSECDrat.Comultipler;
                             FONETPos2.LotSize = BSECDrat.MktLot;
                             FONETPos2.Ltp = BSECDrat.Ltp;
                             FONETPos2.PreLtp = BSECDrat.PreclosePrice;
                             FONETPos2.TagBSECDRate(ref BSECDrat);
-
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, FONETPos2);
-
-                            //Updating netposition information
-                            FONETPos2.AddTrade(this, this.Exchange);
                         }
+
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, FONETPos2);
+
+                        //Updating netposition information
+                        FONETPos2.AddTrade(this, this.Exchange);
                     }
                     else
                     {
@@ -657,7 +655,7 @@ namespace RMS.Trades
 
 
 
-                    // The day-trading set is filled only when the DTRNG parameter is "Y". Unlike
+                    // The day-trading set is filled only when the DTRNG parameter is "Y". Like
                     // the other sets, a position with no rate is still stored, with zero prices,
                     // multiplier and lot size.
                     if (Variables.para["DTRNG"] == "Y")
@@ -748,7 +746,7 @@ namespace RMS.Trades
 
         /// <summary>
         /// Posts to the peak-margin sets. "PEAK" uses cPFONETPosition by ClientCode, "EXPEAK" uses
-        /// cPFONETPositionExchange by OrgClientCode, and any other value does nothing. Unlike
+        /// cPFONETPositionExchange by OrgClientCode, and any other value does nothing. Like
         /// AddToNetPosition, the position is stored even without a rate, with its rate fields left
         /// unset.
         /// </summary>

@@ -218,9 +218,8 @@ namespace RMS.Trades
                          Global.Variables.cBSECOMRateSymbol.TryGetValue(this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000"), out objBSECOMRate);
                     }
 
-                    // When no contract rate is found for a new position, the position is created
-                    // but never added to the dictionary and the trade is not added to it, so the
-                    // trade is absent from the client net position.
+                    // A new position is stored and takes the trade even when no contract rate is
+                    // found yet; it then only lacks prices until a later trade tags the rate.
                     if (objBSECOMRate != null)
                     {
                         // Brought-forward rows take the previous close as their rate unless
@@ -245,12 +244,12 @@ namespace RMS.Trades
 
                         this.LotSize = objBSECOMRate.MktLot;
                         this.CoMultiplier = objBSECOMRate.Comultipler;
-                        Global.Variables.cFONETPosition.TryAdd(this.ClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, objFONETPosition);
-                        objFONETPosition.AddTrade(this, Exchange);
-                        if (objBSECOMRate != null)
-                        {
-                            objFONETPosition.TagBSECOMRate(ref objBSECOMRate);
-                        }
+                    }
+                    Global.Variables.cFONETPosition.TryAdd(this.ClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, objFONETPosition);
+                    objFONETPosition.AddTrade(this, Exchange);
+                    if (objBSECOMRate != null)
+                    {
+                        objFONETPosition.TagBSECOMRate(ref objBSECOMRate);
                     }
                 }
                 else
@@ -340,20 +339,20 @@ namespace RMS.Trades
                             {
                                 Global.Variables.cBSECOMRateSymbol.TryGetValue(this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000"), out objBSECOMRate);
                             }
-                            // The exchange position is created and posted only when a rate is
-                            // found.
+                            // The exchange position is created and posted even when no rate is
+                            // found; the rate's prices are copied and tagged only when it is.
+                            CreateNewNetPositionEx(ref objFONETPositionEx);
+                            objFONETPositionEx.PositionType = "EXPOS";
                             if (objBSECOMRate != null)
                             {
-                                CreateNewNetPositionEx(ref objFONETPositionEx);
-                                objFONETPositionEx.PositionType = "EXPOS";
                                 objFONETPositionEx.Comultiplier = objBSECOMRate.Comultipler;
                                 objFONETPositionEx.LotSize = objBSECOMRate.MktLot;
                                 objFONETPositionEx.Ltp = objBSECOMRate.Ltp;
                                 objFONETPositionEx.PreLtp = objBSECOMRate.PreclosePrice;
                                 objFONETPositionEx.TagBSECOMRate(ref objBSECOMRate);
-                                Global.Variables.cFONETPositionExchange.TryAdd(this.OrgClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, objFONETPositionEx);
-                                objFONETPositionEx.AddTrade(this, Exchange);
                             }
+                            Global.Variables.cFONETPositionExchange.TryAdd(this.OrgClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, objFONETPositionEx);
+                            objFONETPositionEx.AddTrade(this, Exchange);
                         }
                         else
                         {
@@ -371,8 +370,9 @@ namespace RMS.Trades
                             objFONETPositionEx.AddTrade(this, Exchange);
                         }
                         Global.Variables.cFONETPositiondtrng.TryGetValue(this.ClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.0000") + this.Segment, out objFONETPositiondtrng);
-                        // Unlike the other dictionaries, a day-trading position is added even when
-                        // no rate is found, with prices, multiplier and lot size left at zero.
+                        // Like the client and exchange positions, a day-trading position is added
+                        // even when no rate is found, with prices, multiplier and lot size left at
+                        // zero.
                         if (objFONETPositiondtrng == null)
                         {
                             CreateNewNetPositiondtrng(ref objFONETPositiondtrng);
@@ -501,7 +501,7 @@ namespace RMS.Trades
                             this.LotSize = objBSECOMRate.MktLot;
                             this.CoMultiplier = objBSECOMRate.Comultipler;
                         }
-                        // Peak-margin positions are added even when no rate is found, unlike the
+                        // Peak-margin positions are added even when no rate is found, like the
                         // regular client position.
                         Global.Variables.cPFONETPosition.TryAdd(this.ClientCode + this.InstrumentType + this.Symbol + this.ExpiryDate.ToString("ddMMyyyy") + this.OptionType + this.StrikePrice.ToString("0.00") + this.Segment, objFONETPosition);
                     }

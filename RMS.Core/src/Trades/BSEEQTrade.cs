@@ -28,7 +28,7 @@ namespace RMS.Trades
 
         /// <summary>
         /// Parses sTrade by fixed column positions, so a line with fewer than 22 fields fails
-        /// inside the first try, gets logged, and leaves the remaining fields unset.
+        /// inside the first try, gets logged, and the trade is neither kept nor posted.
         /// </summary>
         public BSEEQTrade(string sTrade)
         {
@@ -91,7 +91,7 @@ namespace RMS.Trades
                 OrgClientCode = aTradeElements[10].Trim();
 
                 // Pipe files write the date with slashes and comma files with dashes; a mismatch
-                // throws and the date keeps its default.
+                // throws and the trade is dropped.
                 if (Global.Variables.BseOnlineEqFileDeli == "PIPE")
                 {
                     TradeDate = DateTime.ParseExact(aTradeElements[9].Trim(), "yyyy/MM/dd", Provider);
@@ -128,9 +128,10 @@ namespace RMS.Trades
             catch (Exception ex)
             {
                 Logs.LogWriter.WriteLog(this, ex);
+                return;
             }
 
-            // Runs outside the parse try, so it still runs when parsing failed partway.
+            // Runs outside the parse try, but only once parsing has succeeded.
             UpdateClientCodeinTrade();
             if (Global.Variables.cBSEEQTrade == null)
                 Global.Variables.cBSEEQTrade = new List<BSEEQTrade>();
@@ -139,8 +140,7 @@ namespace RMS.Trades
             try
             {   
                
-                // Only trades on the business day with a positive rate are kept; a failed date
-                // parse leaves the default date, so the trade drops out here.
+                // Only trades on the business day with a positive rate are kept.
                 if ((this.TradeDate.Date == Global.Variables.BusinessDate.Date) && (MarketRate > 0))
                 {
                     // Comes before the list add and the position updates, which read the updated

@@ -186,9 +186,8 @@ namespace RMS.Trades
                 }
                 
                 Variables.cFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out _FONetPosition);
-                // A new client position is stored and the trade applied to it only when a contract
-                // rate is found. Without a rate, the position is built but dropped, and this trade
-                // is not counted in cFONETPosition.
+                // A new client position is stored and the trade applied to it even when no
+                // contract rate is found; it lacks prices until a later trade tags the rate.
                 if (_FONetPosition == null)
                 {
                     this.CreateNewNetPosition(ref _FONetPosition);
@@ -223,12 +222,12 @@ namespace RMS.Trades
                         _FONetPosition.PositionType = "NORMAL";
                         LotSize = _mcxcdrate.MktLot;
                         CoMultiplier = _mcxcdrate.Comultipler;
-                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + this.ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, _FONetPosition);
-                        _FONetPosition.AddTrade(this, Exchange);
-                        if (_mcxcdrate != null)
-                        {
-                            _FONetPosition.TagMCXCDRate(ref _mcxcdrate);
-                        }
+                    }
+                    Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + this.ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, _FONetPosition);
+                    _FONetPosition.AddTrade(this, Exchange);
+                    if (_mcxcdrate != null)
+                    {
+                        _FONetPosition.TagMCXCDRate(ref _mcxcdrate);
                     }
                 }
                 else
@@ -303,10 +302,10 @@ namespace RMS.Trades
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out _FONetPositionEx);
                     if (_FONetPositionEx == null)
                     {
+                        this.CreateNewNetPositionEx(ref _FONetPositionEx);
+                        _FONetPositionEx.PositionType = "EXPOS";
                         if (_mcxcdrate != null)
                         {
-                            this.CreateNewNetPositionEx(ref _FONetPositionEx);
-                            _FONetPositionEx.PositionType = "EXPOS";
                             _FONetPositionEx.Comultiplier = _mcxcdrate.Comultipler;
                             _FONetPositionEx.LotSize = _mcxcdrate.MktLot;
                             LotSize = _mcxcdrate.MktLot;
@@ -314,10 +313,9 @@ namespace RMS.Trades
                             _FONetPositionEx.Ltp = _mcxcdrate.Ltp;
                             _FONetPositionEx.PreLtp = _mcxcdrate.PreclosePrice;
                             _FONetPositionEx.TagMCXCDRate(ref _mcxcdrate);
-
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + this.ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, _FONetPositionEx);
-                            _FONetPositionEx.AddTrade(this, Exchange);
                         }
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + this.ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, _FONetPositionEx);
+                        _FONetPositionEx.AddTrade(this, Exchange);
                     }
                     else
                     {
@@ -335,7 +333,7 @@ namespace RMS.Trades
                     if (Variables.para["DTRNG"] == "Y")
                     {
                         Variables.cFONETPositiondtrng.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out _FONETPositionDIEX);
-                        // Unlike the other positions, an intraday entry is stored even without a
+                        // Like the other positions, an intraday entry is stored even without a
                         // rate. Its prices, lot size and multiplier are set to zero when the rate
                         // table exists but has no entry. They keep their defaults when the table
                         // itself is null.
@@ -422,7 +420,7 @@ namespace RMS.Trades
         #region PeakMarginTrade
         /// <summary>
         /// Peak-margin posting for one side only. "PEAK" uses the client key and "EXPEAK" uses the
-        /// OrgClientCode key; any other value does nothing. Unlike AddToNetPosition, a new position
+        /// OrgClientCode key; any other value does nothing. Like AddToNetPosition, a new position
         /// is stored even when no rate is found. The carried-forward rate override here has no
         /// exception for futures under both averaging flags.
         /// </summary>

@@ -45,8 +45,8 @@ namespace RMS.Trades
                 OrgClientCode = Words[19].Trim();
                 TraderID = Words[22].Trim();
                 // Trade and modify times both come from field 25 and order time from field 29, all
-                // in the form "dd MMM yyyy HH:mm:ss"; a record whose date fails to parse leaves
-                // TradeDate at its default and so fails the business-day check below.
+                // in the form "dd MMM yyyy HH:mm:ss"; a record whose date fails to parse is
+                // logged and dropped.
                 TradeDate = DateTime.ParseExact(Words[25].Trim(), _MCXEQDateFormat, Provider);
                 TradeTime = TradeDate.ToString("HH:mm:ss");
                 ModifyTime =  DateTime.ParseExact(Words[25].Trim(), _MCXEQDateFormat, Provider).ToString("HH:mm:ss");
@@ -59,10 +59,10 @@ namespace RMS.Trades
             catch (Exception ex)
             {
                 LogWriter.WriteLog(this, ex);
+                return;
             }
 
-            // This runs even if parsing failed partway, so the client code is resolved from
-            // whatever fields were set.
+            // A record that failed to parse has returned above, so it is neither kept nor netted.
             UpdateClientCodeinTrade();
 
             if (Variables.cMCXEQTrade == null)

@@ -214,9 +214,8 @@ namespace RMS.Trades
                         // segment, so one rate entry serves every client holding the contract.
                         Variables.cMCXRateSymbol.TryGetValue(InstrumentType + Symbol +  ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out RateOb);
                     }
-                    // When no rate is found, the new position is neither added to the map nor
-                    // given this trade, so the trade is left out of the intraday view until a rate
-                    // exists.
+                    // When no rate is found, the new position is still added to the map and given
+                    // this trade; it lacks prices until a later trade tags the rate.
                     if (RateOb != null)
                     {
                         NetPos.Comultiplier = RateOb.Comultipler;
@@ -242,17 +241,16 @@ namespace RMS.Trades
                         NetPos.PositionType = "NORMAL";
                         LotSize = RateOb.MktLot;
                         CoMultiplier = RateOb.Comultipler;
-                        // TryAdd runs before AddTrade, so a second thread that adds the same key
-                        // first keeps its own object, and this trade goes into a position object
-                        // that is not in the map.
-                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, NetPos);
-                        NetPos.AddTrade(this, this.Exchange);
-                        // RateOb is always non-null here, so the rate is tagged after the trade
-                        // has been added.
-                        if (RateOb != null)
-                        {
-                            NetPos.TagMCXRate(ref RateOb);
-                        }
+                    }
+                    // TryAdd runs before AddTrade, so a second thread that adds the same key
+                    // first keeps its own object, and this trade goes into a position object
+                    // that is not in the map.
+                    Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, NetPos);
+                    NetPos.AddTrade(this, this.Exchange);
+                    // The rate, when found, is tagged after the trade has been added.
+                    if (RateOb != null)
+                    {
+                        NetPos.TagMCXRate(ref RateOb);
                     }
 
                 }
@@ -339,17 +337,18 @@ namespace RMS.Trades
                     if (NetPosEx == null)
                     {
                         // RateOb holds whatever the intraday branch found; when it is null the
-                        // rate is looked up again, and without a rate no exchange position is made.
+                        // rate is looked up again, and without a rate the exchange position is
+                        // made without prices.
                         if (RateOb == null && Variables.cMCXRateSymbol != null)
                         {
                             Variables.cMCXRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out RateOb);
                         }
+                        CreateNewNetPositionEx(ref NetPosEx);
+                        NetPosEx.PositionType = "EXPOS";
                         if (RateOb != null)
                         {
-                            CreateNewNetPositionEx(ref NetPosEx);
                             NetPosEx.Comultiplier = RateOb.Comultipler;
                             NetPosEx.LotSize = RateOb.MktLot;
-                            NetPosEx.PositionType = "EXPOS";
                             NetPosEx.Ltp = RateOb.Ltp;
                             NetPosEx.PreLtp = RateOb.PreclosePrice;
                             NetPosEx.TagMCXRate(ref RateOb);
@@ -360,9 +359,9 @@ namespace RMS.Trades
                             {
                                 this.MarketRate = RateOb.PreclosePrice;
                             }
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, NetPosEx);
-                            NetPosEx.AddTrade(this, this.Exchange);
                         }
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, NetPosEx);
+                        NetPosEx.AddTrade(this, this.Exchange);
                     }
                     else
                     {
@@ -378,7 +377,7 @@ namespace RMS.Trades
 						}
 						NetPosEx.AddTrade(this, this.Exchange);
                     }
-                    // The date-range view is kept only when the DTRNG parameter is "Y"; unlike the
+                    // The date-range view is kept only when the DTRNG parameter is "Y"; like the
                     // other views it is created and given the trade even when no rate is found,
                     // with both prices set to zero.
                     if (Variables.para["DTRNG"] == "Y")
@@ -482,7 +481,7 @@ namespace RMS.Trades
                     }
                     Variables.cPFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00")+Segment, out NetPos);
 
-                    // Unlike AddToNetPosition, a new peak position is added and given the trade
+                    // Like AddToNetPosition, a new peak position is added and given the trade
                     // even without a rate; lot size and multiplier then stay at their defaults.
                     if (NetPos == null)
                     {

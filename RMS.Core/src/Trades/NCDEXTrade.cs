@@ -162,8 +162,8 @@ namespace RMS.Trades
                 Variables.cFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, out ClientPosition);
                 if (ClientPosition == null)
                 {
-                    // A new normal position is stored and fed this trade only when a rate is
-                    // found. Without a rate the trade is not counted in the normal view.
+                    // A new normal position is stored and fed this trade even when no rate is
+                    // found; it lacks prices until a later trade tags the rate.
                     CreateNewNetPosition(ref ClientPosition);
 
                     //Get Scrip Information
@@ -194,15 +194,15 @@ namespace RMS.Trades
                         ClientPosition.PositionType = "NORMAL";
                         LotSize = _rate.MktLot;
                         CoMultiplier = _rate.Comultipler;
-                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, ClientPosition);
-
-                        // The position is added to the dictionary before the trade is applied, and
-                        // the rate is tagged afterwards.
-                        ClientPosition.AddTrade(this, this.Exchange);
-
-                        if (_rate != null)
-                            ClientPosition.TagNCDEXRate(ref _rate);
                     }
+                    Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, ClientPosition);
+
+                    // The position is added to the dictionary before the trade is applied, and
+                    // the rate is tagged afterwards.
+                    ClientPosition.AddTrade(this, this.Exchange);
+
+                    if (_rate != null)
+                        ClientPosition.TagNCDEXRate(ref _rate);
                 }
                 else
                 {
@@ -282,25 +282,24 @@ namespace RMS.Trades
                     if (ClientPositionExchange == null)
                     {
                         // This reuses _rate from the lookup made for the normal view above, looking
-                        // it up again when none was found; a new exchange position is created only
-                        // when a rate is available.
+                        // it up again when none was found; a new exchange position is created even
+                        // when no rate is available.
                         if (_rate == null && Variables.cNCDEXRateSymbol != null)
                             Variables.cNCDEXRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00"), out _rate);
+                        CreateNewNetPositionEx(ref ClientPositionExchange);
+                        ClientPositionExchange.PositionType = "EXPOS";
                         if (_rate != null)
                         {
-                            CreateNewNetPositionEx(ref ClientPositionExchange);
-
                             ClientPositionExchange.Comultiplier = _rate.Comultipler;
                             ClientPositionExchange.LotSize = _rate.MktLot;
-                            ClientPositionExchange.PositionType = "EXPOS";
 
                             ClientPositionExchange.Ltp = _rate.Ltp;
                             ClientPositionExchange.PreLtp = _rate.PreclosePrice;
                             ClientPositionExchange.TagNCDEXRate(ref _rate);
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, ClientPositionExchange);
-
-                            ClientPositionExchange.AddTrade(this, this.Exchange);
                         }
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, ClientPositionExchange);
+
+                        ClientPositionExchange.AddTrade(this, this.Exchange);
                     }
                     else
                     {
@@ -322,7 +321,7 @@ namespace RMS.Trades
                         Variables.cFONETPositiondtrng.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, out ClientPositionDTRNG);
                         if (ClientPositionDTRNG == null)
                         {
-                            // Unlike the other views, a day-range position is stored even without
+                            // Like the other views, a day-range position is stored even without
                             // a rate, with zero prices, and the missing scrip is logged.
                             CreateNewNetPositiondtrng(ref ClientPositionDTRNG);
 
@@ -396,7 +395,7 @@ namespace RMS.Trades
 
         /// <summary>
         /// Builds the peak-margin views: "PEAK" is keyed by ClientCode and "EXPEAK" by
-        /// OrgClientCode. Any other ptype does nothing. Unlike the normal view, a position is
+        /// OrgClientCode. Any other ptype does nothing. Like the normal view, a position is
         /// stored and fed even when no rate is found.
         /// </summary>
         public void AddToNetPositionForPeakMargin(string ptype)

@@ -362,8 +362,8 @@ namespace RMS.Trades
                 Variables.cFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out fPos1);
                 if (fPos1 == null)
                 {
-                    // A new net position is stored only when a rate exists for the contract.
-                    // Without one, the trade adds nothing to this map.
+                    // A new net position is stored even when no rate exists for the contract yet;
+                    // it lacks prices until a later trade tags the rate.
                     CreateNewNetPosition(ref fPos1);
                     if (Variables.cNSECDRateSymbol != null)
                     {
@@ -402,14 +402,14 @@ namespace RMS.Trades
                         fPos1.PositionType = "NORMAL";
                         LotSize = pRate.MktLot;
                         CoMultiplier = pRate.Comultipler;
-                        // The position is stored before AddTrade, so the trade's quantity lands on
-                        // the stored instance.
-                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, fPos1);
-                        fPos1.AddTrade(this, Exchange);
-                        if (pRate != null)
-                        {
-                            fPos1.TagNSECDRate(ref pRate);
-                        }
+                    }
+                    // The position is stored before AddTrade, so the trade's quantity lands on
+                    // the stored instance.
+                    Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, fPos1);
+                    fPos1.AddTrade(this, Exchange);
+                    if (pRate != null)
+                    {
+                        fPos1.TagNSECDRate(ref pRate);
                     }
                 }
                 else
@@ -484,7 +484,7 @@ namespace RMS.Trades
                 if (TrnSource == "NORMAL")
                 {
                     // Exchange-wise positions are keyed by OrgClientCode, the code as sent by the
-                    // exchange. A new one is made only when a rate is found for the contract.
+                    // exchange. A new one is made even when no rate is found for the contract.
                     Variables.cFONETPositionExchange.TryGetValue(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out fPos2);
                     if (fPos2 == null)
                     {
@@ -494,18 +494,18 @@ namespace RMS.Trades
                         {
                             Variables.cNSECDRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out pRate);
                         }
+                        CreateNewNetPositionEx(ref fPos2);
+                        fPos2.PositionType = "EXPOS";
                         if (pRate != null)
                         {
-                            CreateNewNetPositionEx(ref fPos2);
-                            fPos2.PositionType = "EXPOS";
                             fPos2.Comultiplier = pRate.Comultipler;
                             fPos2.LotSize = pRate.MktLot;
                             fPos2.Ltp = pRate.Ltp;
                             fPos2.PreLtp = pRate.PreclosePrice;
                             fPos2.TagNSECDRate(ref pRate);
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, fPos2);
-                            fPos2.AddTrade(this, Exchange);
                         }
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, fPos2);
+                        fPos2.AddTrade(this, Exchange);
                     }
                     else
                     {
@@ -524,7 +524,7 @@ namespace RMS.Trades
                         Variables.cFONETPositiondtrng.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out fPos4);
                         if (fPos4 == null)
                         {
-                            // Unlike the other maps, a daily position is created and stored even
+                            // Like the other maps, a daily position is created and stored even
                             // without a rate. Its prices stay 0, and the missing contract is
                             // logged.
                             CreateNewNetPositiondtrng(ref fPos4);

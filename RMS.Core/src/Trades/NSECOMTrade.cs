@@ -257,9 +257,8 @@ namespace RMS.Trades
                 Variables.cFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out pst);
                 if (pst == null)
                 {
-                    // A new position is stored, and the trade posted to it, only when a rate
-                    // exists for the contract. Without a rate, the trade is not counted in this
-                    // dictionary, and a later trade tries again.
+                    // A new position is stored, and the trade posted to it, even when no rate
+                    // exists for the contract yet; a later trade tags the rate once it is loaded.
                     CreateNewNetPosition(ref pst);                    
                     if(Variables.cNSECOMRateSymbol!=null)
                     Variables.cNSECOMRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out Rate);
@@ -284,12 +283,12 @@ namespace RMS.Trades
                         pst.PositionType = "NORMAL"; 
                         LotSize = Rate.MktLot;
                         CoMultiplier = Rate.Comultipler;
-                        Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, pst);
-                        pst.AddTrade(this, Exchange);
-                        if (Rate != null)
-                        {
-                            pst.TagNSECOMRate(ref Rate);
-                        }
+                    }
+                    Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, pst);
+                    pst.AddTrade(this, Exchange);
+                    if (Rate != null)
+                    {
+                        pst.TagNSECOMRate(ref Rate);
                     }
                 }
                 else
@@ -373,19 +372,19 @@ namespace RMS.Trades
                         {
                             Variables.cNSECOMRateSymbol.TryGetValue(InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000"), out Rate);
                         }
+                        CreateNewNetPositionEx(ref pstex);
+                        pstex.PositionType = "EXPOS";
                         if (Rate != null)
                         {
-                            CreateNewNetPositionEx(ref pstex);
-                            pstex.PositionType = "EXPOS";
                             pstex.Comultiplier = Rate.Comultipler;
                             pstex.LotSize = Rate.MktLot;
                             pstex.Ltp = Rate.Ltp;
                             pstex.PreLtp = Rate.PreclosePrice;
 
                             pstex.TagNSECOMRate(ref Rate);
-                            Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, pstex);
-                            pstex.AddTrade(this, Exchange);
                         }
+                        Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, pstex);
+                        pstex.AddTrade(this, Exchange);
                     }
                     else
                     {
@@ -402,8 +401,8 @@ namespace RMS.Trades
                     //exchange position date wise
                     Variables.cFONETPositiondtrng.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.0000") + Segment, out pstdtrng);
 
-                    // Unlike the other dictionaries, a date-range position is stored even without
-                    // a rate. When the rate table exists but lacks the contract, prices,
+                    // Like the client and exchange positions, a date-range position is stored
+                    // even without a rate. When the rate table exists but lacks the contract, prices,
                     // multiplier and lot size are set to zero.
                     if (pstdtrng == null)
                     {

@@ -123,6 +123,7 @@ namespace RMS.Trades
 
 
                 LogWriter.WriteLog(this.Symbol + this.Series + "trade Error");
+                return;
             }
 
             // Client-code mapping must run before the positions below, because they are all keyed
