@@ -372,8 +372,8 @@ namespace RMS.Trades
                 if (Global.Variables.cFONETPositiondtrng == null)
                     Global.Variables.cFONETPositiondtrng = new ConcurrentDictionary<string, Reports.FONETPosition>();
                 Global.Variables.cFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, out temp);
-                // A new normal position is stored even when the rate master does not know the
-                // contract; it then has no prices, multiplier or lot size.
+                // A new normal position is stored only when the rate master knows the contract.
+                // Otherwise the created object is dropped and this trade is not counted in it.
                 if (temp == null)
                 {
                     CreateNewNetPosition(ref temp);
@@ -404,11 +404,11 @@ namespace RMS.Trades
                         }
                         LotSize = f.MktLot;
                         CoMultiplier = f.Comultipler;
+                        Global.Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, temp);
+                        temp.AddTrade(this, Exchange);
+                        if (f != null)
+                            temp.TagDGCXRate(ref f);
                     }
-                    Global.Variables.cFONETPosition.TryAdd(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, temp);
-                    temp.AddTrade(this, Exchange);
-                    if (f != null)
-                        temp.TagDGCXRate(ref f);
                 }
                 else
                 {
@@ -464,10 +464,10 @@ namespace RMS.Trades
                         // may still hold the value from the earlier lookup.
                         if (Global.Variables.cBSECDRateSymbol != null)
                             Global.Variables.cDGCXRatetoken.TryGetValue(ContractId, out f);
-                        CreateNewNetPositionEx(ref nseposexch);
-                        nseposexch.PositionType = "EXPOS";
                         if (f != null)
                         {
+                            CreateNewNetPositionEx(ref nseposexch);
+                            nseposexch.PositionType = "EXPOS";
                             nseposexch.Comultiplier = f.Comultipler;
                             nseposexch.LotSize = f.MktLot;
                             nseposexch.Symbol = f.Symbol;
@@ -476,9 +476,9 @@ namespace RMS.Trades
                             {
                                 nseposexch.ConverRate = Global.Variables.cConverRate[nseposexch.SettlementCurrency + "USD"].Factor;
                             }
+                            Global.Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, nseposexch);
+                            nseposexch.AddTrade(this, Exchange);
                         }
-                        Global.Variables.cFONETPositionExchange.TryAdd(OrgClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, nseposexch);
-                        nseposexch.AddTrade(this, Exchange);
                     }
                     else
                     {
@@ -571,7 +571,7 @@ namespace RMS.Trades
                         Global.Variables.cPFONETPosition = new ConcurrentDictionary<string, Reports.FONETPosition>();
 
                     Global.Variables.cPFONETPosition.TryGetValue(ClientCode + InstrumentType + Symbol + ExpiryDate.ToString("ddMMyyyy") + OptionType + StrikePrice.ToString("0.00") + Segment, out tempPeak);
-                    // Like the normal path, a peak position is stored even when no rate data is
+                    // Unlike the normal path, a peak position is stored even when no rate data is
                     // found.
                     if (tempPeak == null)
                     {
