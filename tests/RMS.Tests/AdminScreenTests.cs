@@ -219,5 +219,77 @@ namespace RMS.Tests
                 File.Delete(csv);
             }
         }
+
+        // An F_ file whose first line is its header: the header is skipped and the contract's line below still sets its rate.
+        [Fact]
+        public void Rate_screen_skips_the_header_row_of_an_fo_file()
+        {
+            DateTime expiry = DateTime.Today.AddDays(20);
+            string rateKey = "FUTIDXHDRIDX" + expiry.ToString("ddMMyyyy") + "FX0.00";
+            Variables.cNSEFORateSymbol[rateKey] = new NSEFORate { Ltp = 10 };
+            var position = new FONETPosition { Client = "HD1", Segment = "NSEFO", InstrumentType = "FUTIDX", Symbol = "HDRIDX", ExpiryDate = expiry, OptionType = "FX", StrikePrice = 0 };
+            string key = "HD1" + rateKey + "NSEFO";
+            Variables.cFONETPosition[key] = position;
+            string csv = Path.Combine(Path.GetTempPath(), "F_" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "SEG,INSTRUMENT,SYMBOL,EXPIRY_DT,STRIKE_PR,OPTION_TYP" + string.Concat(Enumerable.Repeat(",X", 13)) + "\n"
+                + "FO,FUTIDX,HDRIDX," + expiry.ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ",0,XX" + string.Concat(Enumerable.Repeat(",0", 12)) + ",321.5\n");
+            try
+            {
+                Assert.Equal(new[] { "Updated" }, Ui.Answering(() =>
+                {
+                    using (var main = new frmMain())
+                    {
+                        var form = Screens.Open<frmUpdaterate>(main, "Update Rate Mannual");
+                        Ui.Field<RadioButton>(form, "rbnsefo").Checked = true;
+                        Ui.Field<TextBox>(form, "txtpath").Text = csv;
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
+                }));
+                Assert.Equal(321.5, Variables.cNSEFORateSymbol[rateKey].Ltp);
+            }
+            finally
+            {
+                Variables.cFONETPosition.TryRemove(key, out position);
+                NSEFORate rate;
+                Variables.cNSEFORateSymbol.TryRemove(rateKey, out rate);
+                File.Delete(csv);
+            }
+        }
+
+        // A spot value for MCX's GOLD: GOLD's positions take it, GOLDM's and NSECOM's GOLD keep theirs.
+        [Fact]
+        public void Rate_screen_sets_a_spot_value_only_on_the_chosen_symbol_and_segment()
+        {
+            string expiry = DateTime.Today.ToString("ddMMyyyy");
+            var gold = new FONETPosition { Client = "SV1", Segment = "MCX", InstrumentType = "FUTCOM", Symbol = "GOLD", ExpiryDate = DateTime.Today, OptionType = "FX", SpotLtp = 1 };
+            var goldm = new FONETPosition { Client = "SV1", Segment = "MCX", InstrumentType = "FUTCOM", Symbol = "GOLDM", ExpiryDate = DateTime.Today, OptionType = "FX", SpotLtp = 2 };
+            var other = new FONETPosition { Client = "SV1", Segment = "NSECOM", InstrumentType = "FUTCOM", Symbol = "GOLD", ExpiryDate = DateTime.Today, OptionType = "FX", SpotLtp = 3 };
+            string[] keys = { "SV1FUTCOMGOLD" + expiry + "FX0.00MCX", "SV1FUTCOMGOLDM" + expiry + "FX0.00MCX", "SV1FUTCOMGOLD" + expiry + "FX0.0000NSECOM" };
+            Variables.cFONETPosition[keys[0]] = gold;
+            Variables.cFONETPosition[keys[1]] = goldm;
+            Variables.cFONETPosition[keys[2]] = other;
+            try
+            {
+                Assert.Equal(new[] { "Updated" }, Ui.Answering(() =>
+                {
+                    using (var main = new frmMain())
+                    {
+                        var form = Screens.Open<frmUpdaterate>(main, "Update Rate Mannual");
+                        Ui.Field<RadioButton>(form, "rbmcx").Checked = true;
+                        Ui.Field<CheckBox>(form, "cmbspot").Checked = true;
+                        Ui.Field<ComboBox>(form, "comboBox1").Text = "GOLD";
+                        Ui.Field<TextBox>(form, "textBox1").Text = "62000";
+                        Ui.Field<Button>(form, "button1").PerformClick();
+                    }
+                }));
+                Assert.Equal(new[] { 62000.0, 2, 3 }, new[] { gold.SpotLtp, goldm.SpotLtp, other.SpotLtp });
+            }
+            finally
+            {
+                FONETPosition removed;
+                foreach (string key in keys)
+                    Variables.cFONETPosition.TryRemove(key, out removed);
+            }
+        }
     }
 }

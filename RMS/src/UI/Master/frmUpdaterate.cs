@@ -67,13 +67,13 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[0] != null && str[0] != string.Empty)
+                                try
                                 {
-                                    // The rate key is symbol and series joined with no separator,
-                                    // so "ABC" and "EQ" give "ABCEQ".
-                                    if (Variables.cNSEEQRateSymbol.ContainsKey(str[0].Trim() + str[1].Trim()))
+                                    if (str[0] != null && str[0] != string.Empty)
                                     {
-                                        try
+                                        // The rate key is symbol and series joined with no separator,
+                                        // so "ABC" and "EQ" give "ABCEQ".
+                                        if (Variables.cNSEEQRateSymbol.ContainsKey(str[0].Trim() + str[1].Trim()))
                                         {
                                             // CM MTM layout: symbol in column 0, series in column
                                             // 1, price in column 3. Any row that fails to convert
@@ -112,13 +112,13 @@ namespace RMS.UI.Master
                                                 }
 
                                             }
-                                        }
-                                        catch (Exception ex)
-                                        {
 
                                         }
 
                                     }
+                                }
+                                catch (Exception ex)
+                                {
 
                                 }
                             });
@@ -131,11 +131,11 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null && str[1] != string.Empty)
+                                try
                                 {
-                                    if (Variables.cNSEEQRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim()))
+                                    if (str[1] != null && str[1] != string.Empty)
                                     {
-                                        try
+                                        if (Variables.cNSEEQRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim()))
                                         {
                                             // Standard layout: symbol in column 1, series in
                                             // column 2, price in column 7.
@@ -159,13 +159,13 @@ namespace RMS.UI.Master
                                                 }
 
                                             }
-                                        }
-                                        catch (Exception ex)
-                                        {
 
                                         }
 
                                     }
+                                }
+                                catch (Exception ex)
+                                {
 
                                 }
                             });
@@ -194,45 +194,45 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null && str[1] != string.Empty)
+                                try
                                 {
-                                    // Futures carry no strike or option type in the file, so they
-                                    // are keyed with OptionType "FX" and strike "0.00". Position
-                                    // keys for futures must use the same pair to match.
-                                    string StrikePrice = "0.00", OptionType = "FX";
-
-                                    // Files with "F_" in their name give the expiry as dd-MMM-yyyy
-                                    // and the price in column 18. Other files use "dd MMM yyyy"
-                                    // and column 10. A date in any other shape throws outside the
-                                    // try and ends the whole loop with an AggregateException.
-                                    DateTime dt = DateTime.ParseExact(str[3], "dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
-
-                                    // The first three letters decide the row type: "FUT…" is a
-                                    // future, anything else an option whose strike is in column 4
-                                    // and type in column 5. A value shorter than three characters
-                                    // throws here, outside the try.
-                                    if (str[1].Trim().Substring(0, 3) != "FUT")
+                                    if (str[1] != null && str[1] != string.Empty)
                                     {
-                                        StrikePrice = Convert.ToDouble(str[4]).ToString("0.00");
-                                        OptionType = str[5].Trim();
-                                    }
+                                        // Futures carry no strike or option type in the file, so they
+                                        // are keyed with OptionType "FX" and strike "0.00". Position
+                                        // keys for futures must use the same pair to match.
+                                        string StrikePrice = "0.00", OptionType = "FX";
 
-                                    if (Variables.cNSEFORateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                    {
-                                        if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                        { 
-                                            try
-                                            {
+                                        // Files with "F_" in their name give the expiry as dd-MMM-yyyy
+                                        // and the price in column 18. Other files use "dd MMM yyyy"
+                                        // and column 10. A row with a date in any other shape, such as
+                                        // the header row, is skipped by the catch below.
+                                        DateTime dt = DateTime.ParseExact(str[3], "dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+                                        // The first three letters decide the row type: "FUT…" is a
+                                        // future, anything else an option whose strike is in column 4
+                                        // and type in column 5. A row whose value is shorter than three
+                                        // characters is skipped by the catch below as well.
+                                        if (str[1].Trim().Substring(0, 3) != "FUT")
+                                        {
+                                            StrikePrice = Convert.ToDouble(str[4]).ToString("0.00");
+                                            OptionType = str[5].Trim();
+                                        }
+
+                                        if (Variables.cNSEFORateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                        {
+                                            if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                            { 
                                                 // Only the contract's rate entry is written in this
                                                 // branch. Position entries are not touched here.
                                                 Variables.cNSEFORateSymbol[str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice].Ltp = Convert.ToDouble(str[18]);
                                             }
-                                            catch (Exception ex)
-                                            {
-
-                                            }
                                         }
+
                                     }
+                                }
+                                catch (Exception ex)
+                                {
 
                                 }
                             });
@@ -249,32 +249,32 @@ namespace RMS.UI.Master
                             Parallel.ForEach(readText, line =>
                             {
                                 var str = line.Split(',');
-                                if (str[1] != null && str[1] != string.Empty)
+                                try
                                 {
-                                    string StrikePrice = "0.00", OptionType = "FX";
-
-                                    DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
-
-                                    if (str[1].Trim().Substring(0, 3) != "FUT")
+                                    if (str[1] != null && str[1] != string.Empty)
                                     {
-                                        StrikePrice = Convert.ToDouble(str[4]).ToString("0.00");
-                                        OptionType = str[5].Trim();
-                                    }
+                                        string StrikePrice = "0.00", OptionType = "FX";
 
-                                    if (Variables.cNSEFORateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                    {
-                                        if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                        DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+                                        if (str[1].Trim().Substring(0, 3) != "FUT")
                                         {
-                                            try
+                                            StrikePrice = Convert.ToDouble(str[4]).ToString("0.00");
+                                            OptionType = str[5].Trim();
+                                        }
+
+                                        if (Variables.cNSEFORateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                        {
+                                            if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
                                             {
                                                 Variables.cNSEFORateSymbol[str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice].Ltp = Convert.ToDouble(str[10]);
                                             }
-                                            catch (Exception ex)
-                                            {
-
-                                            }
                                         }
+
                                     }
+                                }
+                                catch (Exception ex)
+                                {
 
                                 }
                             });
@@ -303,32 +303,32 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null && str[1] != string.Empty)
+                            try
                             {
-                                string StrikePrice = "0.0000", OptionType = "FX";
-
-                                DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
-
-                                if (str[1].Trim().Substring(0, 3) != "FUT")
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
-                                    StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
-                                    OptionType = str[5].Trim();
-                                }
+                                    string StrikePrice = "0.0000", OptionType = "FX";
 
-                                if (Variables.cNSECDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                {
-                                    if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+                                    if (str[1].Trim().Substring(0, 3) != "FUT")
                                     {
-                                        try
+                                        StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
+                                        OptionType = str[5].Trim();
+                                    }
+
+                                    if (Variables.cNSECDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    {
+                                        if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
                                         {
                                             Variables.cNSECDRateSymbol[str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice].Ltp = Convert.ToDouble(str[10]);
                                         }
-                                        catch (Exception ex)
-                                        {
-
-                                        }
                                     }
+
                                 }
+                            }
+                            catch (Exception ex)
+                            {
 
                             }
                         });
@@ -350,32 +350,32 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null && str[1] != string.Empty)
+                            try
                             {
-                                string StrikePrice = "0.0000", OptionType = "FX";
-
-                                DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
-
-                                if (str[1].Trim().Substring(0, 3) != "FUT")
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
-                                    StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
-                                    OptionType = str[5].Trim();
-                                }
+                                    string StrikePrice = "0.0000", OptionType = "FX";
 
-                                if (Variables.cBSECDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                {
-                                    if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+                                    if (str[1].Trim().Substring(0, 3) != "FUT")
                                     {
-                                        try
+                                        StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
+                                        OptionType = str[5].Trim();
+                                    }
+
+                                    if (Variables.cBSECDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    {
+                                        if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
                                         {
                                             Variables.cBSECDRateSymbol[str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice].Ltp = Convert.ToDouble(str[10]);
                                         }
-                                        catch (Exception ex)
-                                        {
-
-                                        }
                                     }
+
                                 }
+                            }
+                            catch (Exception ex)
+                            {
 
                             }
                         });
@@ -399,32 +399,32 @@ namespace RMS.UI.Master
                         Parallel.ForEach(readText, line =>
                         {
                             var str = line.Split(',');
-                            if (str[1] != null && str[1] != string.Empty)
+                            try
                             {
-                                string StrikePrice = "0.0000", OptionType = "FX";
-
-                                DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
-
-                                if (str[1].Trim().Substring(0, 3) != "FUT")
+                                if (str[1] != null && str[1] != string.Empty)
                                 {
-                                    StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
-                                    OptionType = str[5].Trim();
-                                }
+                                    string StrikePrice = "0.0000", OptionType = "FX";
 
-                                if (Variables.cMCXCDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
-                                {
-                                    if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    DateTime dt = DateTime.ParseExact(str[3], "dd MMM yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+                                    if (str[1].Trim().Substring(0, 3) != "FUT")
                                     {
-                                        try
+                                        StrikePrice = Convert.ToDouble(str[4]).ToString("0.0000");
+                                        OptionType = str[5].Trim();
+                                    }
+
+                                    if (Variables.cMCXCDRateSymbol.ContainsKey(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
+                                    {
+                                        if (rates.Contains(str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice))
                                         {
                                             Variables.cMCXCDRateSymbol[str[1].Trim() + str[2].Trim() + dt.Date.ToString("ddMMyyyy") + OptionType + StrikePrice].Ltp = Convert.ToDouble(str[10]);
                                         }
-                                        catch (Exception ex)
-                                        {
-
-                                        }
                                     }
+
                                 }
+                            }
+                            catch (Exception ex)
+                            {
 
                             }
                         });
@@ -441,10 +441,10 @@ namespace RMS.UI.Master
                 {
                     if (Variables.csymbolIndexData != null && Variables.csymbolIndexData.ContainsKey(INDX))
                     {
-                        // Keys are matched by substring, so "NIFTY" also selects keys containing
-                        // "BANKNIFTY", "FINNIFTY" or "MIDCPNIFTY". The key list is collected
-                        // before any value changes.
-                        List<string> values = Variables.cFONETPosition.Keys.Where(x => x.Contains(INDX)).Select(x => x).ToList();
+                        // Only positions of the chosen symbol in this segment are selected, so "NIFTY"
+                        // does not take in "BANKNIFTY". The key list is collected before any value
+                        // changes.
+                        List<string> values = Variables.cFONETPosition.Where(x => x.Value.Symbol == INDX && x.Value.Segment == "NSEFO").Select(x => x.Key).ToList();
                         // A value that is not numeric throws here, before any position is changed.
                         Variables.csymbolIndexData[INDX].IndexValue = Convert.ToDecimal(INVALUE);
                         updateStatusDisplay(INDX);
@@ -460,28 +460,28 @@ namespace RMS.UI.Master
                 {
                     // Each key is written by exactly one task, so the parallel writes never touch
                     // the same entry.
-                    Parallel.ForEach(Variables.cFONETPosition.Keys.Where(x => x.Contains(INDX)).Select(x => x).ToList(), str =>
+                    Parallel.ForEach(Variables.cFONETPosition.Where(x => x.Value.Symbol == INDX && x.Value.Segment == "NSECD").Select(x => x.Key).ToList(), str =>
                     {
                         Variables.cFONETPosition[str].SpotLtp = Convert.ToDouble(INVALUE);
                     });
                 }
                 else if (rbbsecd.Checked && cmbspot.Checked)
                 {
-                    Parallel.ForEach(Variables.cFONETPosition.Keys.Where(x => x.Contains(INDX)).Select(x => x).ToList(), str =>
+                    Parallel.ForEach(Variables.cFONETPosition.Where(x => x.Value.Symbol == INDX && x.Value.Segment == "BSECD").Select(x => x.Key).ToList(), str =>
                     {
                         Variables.cFONETPosition[str].SpotLtp = Convert.ToDouble(INVALUE);
                     });
                 }
                 else if (rbmcxcd.Checked && cmbspot.Checked)
                 {
-                    Parallel.ForEach(Variables.cFONETPosition.Keys.Where(x => x.Contains(INDX)).Select(x => x).ToList(), str =>
+                    Parallel.ForEach(Variables.cFONETPosition.Where(x => x.Value.Symbol == INDX && x.Value.Segment == "MCXCD").Select(x => x.Key).ToList(), str =>
                     {
                         Variables.cFONETPosition[str].SpotLtp = Convert.ToDouble(INVALUE);
                     });
                 }
                 else if (rbmcx.Checked && cmbspot.Checked)
                 {
-                    Parallel.ForEach(Variables.cFONETPosition.Keys.Where(x => x.Contains(INDX)).Select(x => x).ToList(), str =>
+                    Parallel.ForEach(Variables.cFONETPosition.Where(x => x.Value.Symbol == INDX && x.Value.Segment == "MCX").Select(x => x.Key).ToList(), str =>
                     {
                         Variables.cFONETPosition[str].SpotLtp = Convert.ToDouble(INVALUE);
                     });
