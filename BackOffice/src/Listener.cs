@@ -53,7 +53,18 @@ namespace BackOffice
             string remoteEndpoint = null;
             try
             {
-                TcpClient client = ((TcpListener)ar.AsyncState).EndAcceptTcpClient(ar);
+                TcpClient client;
+                // The next accept is posted before this client's line is read, so a client that
+                // sends its line slowly or not at all does not hold up the others.
+                try
+                {
+                    client = ((TcpListener)ar.AsyncState).EndAcceptTcpClient(ar);
+                }
+                finally
+                {
+                    if (lsnr != null)
+                        lsnr.BeginAcceptTcpClient(new AsyncCallback(DoAcceptClients), lsnr);
+                }
                 remoteEndpoint = client.Client.RemoteEndPoint.ToString();
                 NetworkStream clientStream = client.GetStream();
                 if (clientStream.CanRead)
@@ -98,11 +109,6 @@ namespace BackOffice
             catch (Exception e)
             {
                 LogWriter.Log(e);
-            }
-            finally
-            {
-                if (lsnr != null)
-                    lsnr.BeginAcceptTcpClient(new AsyncCallback(DoAcceptClients), lsnr);                
             }
         }
 

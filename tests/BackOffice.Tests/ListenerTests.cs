@@ -89,6 +89,19 @@ namespace BackOffice.Tests
         }
 
         [Fact]
+        public void ClientThatSendsNothingDoesNotStallTheNextClient()
+        {
+            double c2 = Variables.cClientMaster["C2"].Deposit;
+            form.UnpostedVoucher = false;
+            using (TcpClient silent = new TcpClient("127.0.0.1", int.Parse(ConfigurationManager.AppSettings["PORT"])))
+            {
+                Thread.Sleep(300);
+                Send("VOU^I^107^C2^0^4^Posted^NSE^CAP");
+                Assert.Equal(c2 + 4, Deposit("C2", c2 + 4));
+            }
+        }
+
+        [Fact]
         public void VoucherLineWithRmsServerDownIsLoggedBesideTheAssembly()
         {
             string dir = Path.Combine(Path.GetDirectoryName(typeof(frmRMSUpdater).Assembly.Location), "backoffice", DateTime.Now.ToString("dd-MM-yyyy"));

@@ -44,6 +44,20 @@ namespace RMS.Core.Tests
             Assert.Equal(-10, Variables.cEQNETPosition.Values.Where(p => p.Client == "D001" && p.Segment == "BSEEQ").Sum(p => p.NetQty));
         }
 
+        [Theory]
+        [InlineData("NSECOM", "6001,11,FUTCOM,GOLD,31Dec2026,,XX,,,RL,,12345,1,2 ,5,75000.00,1,C001,S1,,,10 Jan 2020 10:00:00,10 Jan 2020 10:00:00,O10,NIL,10 Jan 2020 09:59:00,111111111111")]
+        [InlineData("MCXFO", "3003,11,,FUTCOM,GOLD,31Dec2026,,,,,,RL,N,U1,1,2 ,5,75000.00,1,C001,,,TM1,,10 Jan 2020 10:00:00,10 Jan 2020 10:00:00,O11,,,10 Jan 2020 09:59:00,,,,,111111111111")]
+        [InlineData("DGCX", "7001,OB1,5,2000.00,0,10-Jan-2020 10:00:00,2 ,C001-CL,T1,,U1,,O12")]
+        public void SellWithPaddedSideIsParsedAsSell(string segment, string line)
+        {
+            Day.Start();
+            // DGCX is not among the day's segments, so its order-book master is not loaded.
+            if (Variables.cDGCXRateorderbookid == null)
+                Variables.cDGCXRateorderbookid = new System.Collections.Generic.Dictionary<string, RMS.Rate.DgcxRate>();
+            TradeBase trade = segment == "NSECOM" ? new NSECOMTrade(line) : segment == "MCXFO" ? new MCXFOTrade(line) : (TradeBase)new DGCXTrade(line, "DROPCOPY");
+            Assert.Equal(-5, trade.Quantity);
+        }
+
         [Fact]
         public void BseComFirstTradeBeforeItsRateIsLoadedBecomesNetPosition()
         {

@@ -261,7 +261,7 @@ namespace RMS.Trades
                 }
                 BookType = "RL";
                 // Column 6 is the buy/sell flag, and "2" makes the quantity negative.
-                if (s[6] == "2")
+                if (s[6].Trim() == "2")
                     Quantity = int.Parse(s[2].Trim()) * -1;
                 else
                     Quantity = int.Parse(s[2].Trim());

@@ -38,7 +38,7 @@ namespace RMS.Trades
                 MarketType = fields[12].Trim();
                 UserID = fields[13].Trim();
                 Branch = fields[14].Trim();
-                Quantity = int.Parse(fields[16].Trim()) * (fields[15] == "2" ? -1 : 1);
+                Quantity = int.Parse(fields[16].Trim()) * (fields[15].Trim() == "2" ? -1 : 1);
                 MarketRate = double.Parse(fields[17].Trim());
                 Pro = fields[18].Trim();
                 OrgClientCode = fields[19].Trim();
