@@ -103,6 +103,118 @@ namespace RMS.Core.Tests
         }
 
         [Fact]
+        public void DateRangePositionOfOneClientTakesOnlyItsBroughtForwardRows()
+        {
+            Day.Start();
+            // A commodity link holding C001's and B001's opening GOLD (BF) and C001's buy of 2 on
+            // the first day of the range; the report is for C001 alone.
+            DateTime from = DateTime.Today.AddDays(-3);
+            Exec("create database dtrngcom");
+            try
+            {
+                Exec("create table dtrngcom.cotrnmast(clientcode varchar2(10), exchange varchar2(10), instrument_type varchar2(10), symbol varchar2(20), expirydate date,"
+                    + " strikeprice number(15,4), optiontype varchar2(2), trn_qty number(15), unit number(15), tradeprice number(15,4), multiplier number(15), trade_date date, tradestatus varchar2(2))");
+                Exec("insert into dtrngcom.cotrnmast values ('C001', 'MCX', 'FUTCOM', 'GOLD', :p0, 0, 'FF', 10, 10, 75000, 1, :p1, 'BF')", Day.Expiry, from);
+                Exec("insert into dtrngcom.cotrnmast values ('B001', 'MCX', 'FUTCOM', 'GOLD', :p0, 0, 'FF', 7, 7, 75000, 1, :p1, 'BF')", Day.Expiry, from);
+                Exec("insert into dtrngcom.cotrnmast values ('C001', 'MCX', 'FUTCOM', 'GOLD', :p0, 0, 'FF', 2, 2, 75100, 1, :p1, null)", Day.Expiry, from);
+                Setting("ARBITPOSITIONDTRNG", "Y");
+                Setting("ARBITDATACOM", "dtrngcom");
+
+                UpdatefromDatabase.UpdateNetposDtrng(from, DateTime.Today, DateTime.Now, DateTime.Now, "DTRNG", true, "CLIENT", "C001");
+
+                Assert.Equal(12, Variables.cFONETPositiondtrngback.Values.Single(p => p.Client == "C001").BuyQty);
+                Assert.DoesNotContain(Variables.cFONETPositiondtrngback.Values, p => p.Client == "B001");
+            }
+            finally
+            {
+                Setting("ARBITPOSITIONDTRNG", "N");
+                Setting("ARBITDATACOM", null);
+                Exec("drop database dtrngcom");
+            }
+        }
+
+        [Fact]
+        public void FOBroughtForwardRowsKeepToTheReportsClientsAndExpiry()
+        {
+            Day.Start();
+            // An F&O link: C001 bought 3 INFY of the month's expiry in the range; its brought-forward
+            // table holds C001's opening 4 of the next expiry and B001's opening 6 of the month's.
+            DateTime from = DateTime.Today.AddDays(-3), next = Day.Expiry.AddMonths(1);
+            Exec("create database dtrngfo");
+            try
+            {
+                Exec("create table dtrngfo.fotrnmast_view(clientcode varchar2(10), exch varchar2(10), instrument_type varchar2(10), symbol varchar2(20), expirydate date,"
+                    + " strikeprice number(15,4), optiontype varchar2(2), trn_qty number(15), tradeprice number(15,4), trade_date date, tradestatus varchar2(2))");
+                Exec("create table dtrngfo.bftrnmast(trn_clientcd varchar2(10), symbol varchar2(20), expirydate date, strikeprice number(15,4), optiontype varchar2(2),"
+                    + " securityname varchar2(40), trn_qty number(15), trn_mktrate number(15,4), segmenttype varchar2(5), status varchar2(2), trn_date date)");
+                Exec("insert into dtrngfo.fotrnmast_view values ('C001', 'NSE', 'FUTSTK', 'INFY', :p0, 0, 'XX', 3, 1400, :p1, null)", Day.Expiry, from);
+                Exec("insert into dtrngfo.bftrnmast values ('C001', 'INFY', :p0, 0, 'XX', 'FUTSTK INFY', 4, 1400, 'F&O', 'BF', :p1)", next, from);
+                Exec("insert into dtrngfo.bftrnmast values ('B001', 'INFY', :p0, 0, 'XX', 'FUTSTK INFY', 6, 1400, 'F&O', 'BF', :p1)", Day.Expiry, from);
+                Setting("ARBITPOSITIONDTRNG", "Y");
+                Setting("ARBITDATASHILPI", "dtrngfo");
+
+                // The month's expiry for C001: its trade alone.
+                UpdatefromDatabase.UpdateNetposDtrng(from, DateTime.Today, Day.Expiry, DateTime.Now, "EXP", true, "CLIENT", "C001");
+                Assert.Equal(3, Variables.cFONETPositiondtrngback.Values.Single().BuyQty);
+
+                // The date range for C001: its trade and its own opening position, not B001's.
+                UpdatefromDatabase.UpdateNetposDtrng(from, DateTime.Today, DateTime.Now, DateTime.Now, "DTRNG", true, "CLIENT", "C001");
+                Assert.Equal(4, Variables.cFONETPositiondtrngback.Values.Single(p => p.ExpiryDate == next).BuyQty);
+                Assert.DoesNotContain(Variables.cFONETPositiondtrngback.Values, p => p.Client == "B001");
+            }
+            finally
+            {
+                Setting("ARBITPOSITIONDTRNG", "N");
+                Setting("ARBITDATASHILPI", null);
+                Exec("drop database dtrngfo");
+            }
+        }
+
+        [Fact]
+        public void ADepositFileLongerThanOneChunkLandsWhole()
+        {
+            Day.Start();
+            // A header, CH01's deposit, then rows of no amount up to the first chunk's 65000 lines,
+            // and CH02's deposit alone in the second chunk.
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "CODE,DEPOSIT,COLETTRAL", "CH01,100,0" }.Concat(Enumerable.Repeat("ZZ01,0,0", 64998)).Concat(new[] { "CH02,200,0" }));
+
+            new clGeneralImport { FileId = 14, FileName = file }.ImportFilearray();
+
+            Assert.Single(oraaccess.GetTable("select CLIENTCD from RMSC_DEPOSIT where CLIENTCD = 'CH01' and DEPOSIT = 100").Rows);
+            Assert.Single(oraaccess.GetTable("select CLIENTCD from RMSC_DEPOSIT where CLIENTCD = 'CH02' and DEPOSIT = 200").Rows);
+        }
+
+        [Fact]
+        public void AnImportedFileIsLeftFreeForItsWriter()
+        {
+            Day.Start();
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "CODE,DEPOSIT,COLETTRAL", "CW01,100,0" });
+
+            new clGeneralImport { FileId = 14, FileName = file }.ImportFilearray();
+
+            // The back office rewrites the file for the next import.
+            File.WriteAllLines(file, new[] { "CODE,DEPOSIT,COLETTRAL", "CW01,150,0" });
+        }
+
+        [Fact]
+        public void DepositsAddUpOnRowsWhoseAmountsAreEmpty()
+        {
+            Day.Start();
+            // A client's template mapping made without amounts, and a deposit row made by the
+            // segment-wise deposit with the other columns empty.
+            Exec("insert into rmsc_tempatemapping(clientcd, templetid) values ('TM01', 'T1')");
+            Exec("begin RMSC_segmentwisedeposit('NSEFO', 'TM01', 50, 0); end;");
+
+            Exec("begin RMSC_GETUPDATETEMPMAPING('TM01', 100, 0, 0, 0, 0); end;");
+            Exec("begin rmsc_getupdateDeposit('TM01', 300, 20); end;");
+
+            Assert.Single(oraaccess.GetTable("select clientcd from rmsc_tempatemapping where clientcd = 'TM01' and dep1 = 100 and dep5 = 0").Rows);
+            Assert.Single(oraaccess.GetTable("select clientcd from rmsc_deposit where clientcd = 'TM01' and deposit = 300 and collateral = 20 and deposit_nsefo = 50").Rows);
+        }
+
+        [Fact]
         public void ALimitTheDatabaseRefusesIsNotReportedSaved()
         {
             Day.Start();

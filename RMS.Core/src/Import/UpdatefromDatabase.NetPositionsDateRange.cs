@@ -28,6 +28,8 @@ namespace RMS.Import
             string cons = string.Empty;
             string constrng = string.Empty;
             string arbitdata = string.Empty;
+            string bfclient = string.Empty;
+            string bfclientcd = string.Empty;
             OracleConnection conn = null;
             OracleDataAccess.GetConnection(ref conn);
             string strqry = "";
@@ -100,6 +102,9 @@ namespace RMS.Import
                     // abbreviation comes from the current culture, so both must agree with the
                     // database.
                     constrng = "trade_date between '" + fromdt.ToString("dd-MMM-yyyy") + "' and '" + todt.ToString("dd-MMM-yyyy") + "' and clientcode in(" + clientdtrng + ")";
+                    // The brought-forward rows are held to the same clients as the trades.
+                    bfclient = " and clientcode in(" + clientdtrng + ")";
+                    bfclientcd = " AND TRN_CLIENTCD in(" + clientdtrng + ")";
                 }
                 else
                 {
@@ -136,11 +141,11 @@ namespace RMS.Import
                             string mfquery;
                             if (reptype == "DTRNG")
                             {
-                                // In date-range mode, brought-forward rows (tradestatus 'BF') are
-                                // added from the earliest trade date in the range, so the opening
-                                // position is counted once. The main select excludes 'BF' and 'CF'
-                                // rows, so those rows are not counted twice.
-                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCX','NCDEX'))";
+                                // In date-range mode, brought-forward rows (tradestatus 'BF') of the
+                                // selected clients are added from the earliest trade date in the
+                                // range, so the opening position is counted once. The main select
+                                // excludes 'BF' and 'CF' rows, so those rows are not counted twice.
+                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCX','NCDEX'))";
                             }
                             else
                             {
@@ -178,7 +183,7 @@ namespace RMS.Import
                             string mfquery;
                             if (reptype == "DTRNG")
                             {
-                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
+                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in  (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
                             }
                             else
                             {
@@ -211,7 +216,7 @@ namespace RMS.Import
                             string mfquery;
                             if (reptype == "DTRNG")
                             {
-                                mfquery = " UNION ALL select * from fotrnmast_view@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + " ) ";
+                                mfquery = " UNION ALL select * from fotrnmast_view@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in  (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + " ) ";
                             }
                             else
                             {
@@ -219,12 +224,13 @@ namespace RMS.Import
                             }
 
                             // Futures and options positions. Exchange instrument codes are mapped
-                            // to one common set, and NSE/BSE/MCX become NSEFO/BSEFO/MCXFO. The
-                            // second UNION ALL branch adds brought-forward F&O rows from
-                            // bftrnmast, dated to the first trade date in the filter. In that
-                            // branch the type and segment come from the first six characters of
-                            // SECURITYNAME. Values here are qty * price with no multiplier.
-                            cons = " SELECT CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(INSTRUMENT_TYPE,'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','OPMIDX','OPTIDX',INSTRUMENT_TYPE) INSTRUMENT_TYPE,  DECODE(EXCH,'NSE','NSEFO','BSE','BSEFO','MCX','MCXFO') SEGMENT,    SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY,0)) BUYQTY,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0)) SELLQTY,  SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRADEPRICE,0)) BUYVALUE,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRADEPRICE),0)) SELLVALUE FROM   (select * from   fotrnmast_view@" + arbitdata + " where  " + strqry + "  and nvl(tradestatus,'X') not in('BF','CF') and clientcode NOT IN('CNSE','CBSE','CMCX') " + mfquery + " )GROUP BY EXCH,CLIENTCODE,INSTRUMENT_TYPE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE  UNION ALL  select TRN_CLIENTCD CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','FUMSTK','FUTSTK','OPMSTK','OPTSTK','OPMIDX','OPTIDX',SUBSTR(SECURITYNAME,1,6)) INSTRUMENT_TYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','BSEFO','EQUFUT','BSEFO','INDFUT','BSEFO','FUMIDX','MCXFO','FUTIVX','NSEFO','INDFUT','BSEFO','INDOPT','BSEFO','FUMSTK','MCXFO','OPMSTK','MCXFO','OPMIDX','MCXFO','NSEFO') SEGMENT,  DECODE(SIGN(TRN_QTY),1,TRN_QTY,0) BUYQTY,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0) SELLQTY,  DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRN_MKTRATE,0) BUYVALUE,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRN_MKTRATE),0) SELLVALUE  from bftrnmast@" + arbitdata + " WHERE  segmenttype='F&O' AND TRN_CLIENTCD NOT IN('CNSE','CBSE','CMCX') AND STATUS='BF' AND TRN_DATE IN (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + ")";
+                            // to one common set, and NSE/BSE/MCX become NSEFO/BSEFO/MCXFO. In
+                            // date-range mode the second UNION ALL branch adds the selected
+                            // clients' brought-forward F&O rows from bftrnmast, dated to the first
+                            // trade date in the filter. In that branch the type and segment come
+                            // from the first six characters of SECURITYNAME. Values here are
+                            // qty * price with no multiplier.
+                            cons = " SELECT CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(INSTRUMENT_TYPE,'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','OPMIDX','OPTIDX',INSTRUMENT_TYPE) INSTRUMENT_TYPE,  DECODE(EXCH,'NSE','NSEFO','BSE','BSEFO','MCX','MCXFO') SEGMENT,    SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY,0)) BUYQTY,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0)) SELLQTY,  SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRADEPRICE,0)) BUYVALUE,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRADEPRICE),0)) SELLVALUE FROM   (select * from   fotrnmast_view@" + arbitdata + " where  " + strqry + "  and nvl(tradestatus,'X') not in('BF','CF') and clientcode NOT IN('CNSE','CBSE','CMCX') " + mfquery + " )GROUP BY EXCH,CLIENTCODE,INSTRUMENT_TYPE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE" + (reptype != "DTRNG" ? "" : "  UNION ALL  select TRN_CLIENTCD CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','FUMSTK','FUTSTK','OPMSTK','OPTSTK','OPMIDX','OPTIDX',SUBSTR(SECURITYNAME,1,6)) INSTRUMENT_TYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','BSEFO','EQUFUT','BSEFO','INDFUT','BSEFO','FUMIDX','MCXFO','FUTIVX','NSEFO','INDFUT','BSEFO','INDOPT','BSEFO','FUMSTK','MCXFO','OPMSTK','MCXFO','OPMIDX','MCXFO','NSEFO') SEGMENT,  DECODE(SIGN(TRN_QTY),1,TRN_QTY,0) BUYQTY,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0) SELLQTY,  DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRN_MKTRATE,0) BUYVALUE,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRN_MKTRATE),0) SELLVALUE  from bftrnmast@" + arbitdata + " WHERE  segmenttype='F&O' AND TRN_CLIENTCD NOT IN('CNSE','CBSE','CMCX')" + bfclientcd + " AND STATUS='BF' AND TRN_DATE IN (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + ")");
                             try
                             {
 
@@ -241,7 +247,7 @@ namespace RMS.Import
                             }
                             if (reptype == "DTRNG")
                             {
-                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCX','NCDEX'))";
+                                mfquery = "UNION ALL select * from cotrnmast@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in (select min(trade_date) from  cotrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCX','NCDEX'))";
                             }
                             else
                             {
@@ -261,7 +267,7 @@ namespace RMS.Import
                             }
                             if (reptype == "DTRNG")
                             {
-                                mfquery = "UNION ALL select * from fxtrnmast@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  fxtrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
+                                mfquery = "UNION ALL select * from fxtrnmast@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in  (select min(trade_date) from  fxtrnmast@" + arbitdata + " where  " + strqry + " and clientcode NOT IN('MCXSE','NSE','BSE'))";
                             }
                             else
                             {
@@ -312,14 +318,14 @@ namespace RMS.Import
                             string mfquery;
                             if (reptype == "DTRNG")
                             {
-                                mfquery = " UNION ALL select * from fotrnmast_view@" + arbitdata + " where tradestatus='BF' AND trade_date in  (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + " ) ";
+                                mfquery = " UNION ALL select * from fotrnmast_view@" + arbitdata + " where tradestatus='BF'" + bfclient + " AND trade_date in  (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + " ) ";
                             }
                             else
                             {
                                 mfquery = "";
                             }
 
-                            cons = "SELECT CLIENTCODE ,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(INSTRUMENT_TYPE,'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','OPMIDX','OPTIDX',INSTRUMENT_TYPE) INSTRUMENT_TYPE,  DECODE(EXCH,'NSE','NSEFO','BSE','BSEFO','MCX','MCXFO') SEGMENT,    SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY,0)) BUYQTY,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0)) SELLQTY,  SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRADEPRICE,0)) BUYVALUE,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRADEPRICE),0)) SELLVALUE FROM   (select * from   fotrnmast_view@" + arbitdata + " where  " + strqry + " and nvl(tradestatus,'X') not in('BF','CF') and clientcode NOT IN('CNSE','CBSE','CMCX') " + mfquery + " )GROUP BY EXCH,CLIENTCODE,INSTRUMENT_TYPE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE  UNION ALL  select TRN_CLIENTCD CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','FUMSTK','FUTSTK','OPMSTK','OPTSTK','OPMIDX','OPTIDX',SUBSTR(SECURITYNAME,1,6)) INSTRUMENT_TYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','BSEFO','EQUFUT','BSEFO','INDFUT','BSEFO','FUMIDX','MCXFO','FUTIVX','NSEFO','INDFUT','BSEFO','INDOPT','BSEFO','FUMSTK','MCXFO','OPMSTK','MCXFO','OPMIDX','MCXFO','NSEFO') SEGMENT,  DECODE(SIGN(TRN_QTY),1,TRN_QTY,0) BUYQTY,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0) SELLQTY,  DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRN_MKTRATE,0) BUYVALUE,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRN_MKTRATE),0) SELLVALUE  from bftrnmast@" + arbitdata + " WHERE  segmenttype='F&O' AND TRN_CLIENTCD NOT IN('CNSE','CBSE','CMCX') AND  STATUS='BF' AND TRN_DATE IN (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + ")";
+                            cons = "SELECT CLIENTCODE ,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(INSTRUMENT_TYPE,'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','OPMIDX','OPTIDX',INSTRUMENT_TYPE) INSTRUMENT_TYPE,  DECODE(EXCH,'NSE','NSEFO','BSE','BSEFO','MCX','MCXFO') SEGMENT,    SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY,0)) BUYQTY,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0)) SELLQTY,  SUM(DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRADEPRICE,0)) BUYVALUE,  SUM(DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRADEPRICE),0)) SELLVALUE FROM   (select * from   fotrnmast_view@" + arbitdata + " where  " + strqry + " and nvl(tradestatus,'X') not in('BF','CF') and clientcode NOT IN('CNSE','CBSE','CMCX') " + mfquery + " )GROUP BY EXCH,CLIENTCODE,INSTRUMENT_TYPE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE" + (reptype != "DTRNG" ? "" : "  UNION ALL  select TRN_CLIENTCD CLIENTCODE,SYMBOL,EXPIRYDATE,STRIKEPRICE,OPTIONTYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','OPTSTK','EQUFUT','FUTSTK','INDFUT','FUTIDX','FUMIDX','FUTIDX','FUTIVX','FUTIDX','INDFUT','FUTIDX','INDOPT','OPTIDX','FUMSTK','FUTSTK','OPMSTK','OPTSTK','OPMIDX','OPTIDX',SUBSTR(SECURITYNAME,1,6)) INSTRUMENT_TYPE,  DECODE(SUBSTR(SECURITYNAME,1,6),'EQUOPT','BSEFO','EQUFUT','BSEFO','INDFUT','BSEFO','FUMIDX','MCXFO','FUTIVX','NSEFO','INDFUT','BSEFO','INDOPT','BSEFO','FUMSTK','MCXFO','OPMSTK','MCXFO','OPMIDX','MCXFO','NSEFO') SEGMENT,  DECODE(SIGN(TRN_QTY),1,TRN_QTY,0) BUYQTY,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY),0) SELLQTY,  DECODE(SIGN(TRN_QTY),1,TRN_QTY*TRN_MKTRATE,0) BUYVALUE,  DECODE(SIGN(TRN_QTY),-1,ABS(TRN_QTY*TRN_MKTRATE),0) SELLVALUE  from bftrnmast@" + arbitdata + " WHERE  segmenttype='F&O' AND TRN_CLIENTCD NOT IN('CNSE','CBSE','CMCX')" + bfclientcd + " AND  STATUS='BF' AND TRN_DATE IN (select min(trade_date) from  fotrnmast_view@" + arbitdata + " where  " + strqry + ")");
                             try
                             {
 

@@ -240,9 +240,9 @@ namespace RMS.Import
                 Excel.IExcelDataReader excelReader = null;
                 DataSet result = null;
                 // This stream serves both the Excel readers and the line-by-line StreamReader used
-                // by the fixed-layout cases. Neither is closed in this method.
-                FileStream tmsscripmast = new FileStream(_sFileName, FileMode.Open, FileAccess.Read);
-                StreamReader sr = new StreamReader(tmsscripmast);
+                // by the fixed-layout cases. Both are closed when this block ends.
+                using FileStream tmsscripmast = new FileStream(_sFileName, FileMode.Open, FileAccess.Read);
+                using StreamReader sr = new StreamReader(tmsscripmast);
 
                 //Set the file pointer to the beginning of the file
                 sr.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -429,6 +429,8 @@ namespace RMS.Import
 
                             if (nFi != 0)
                             {
+                                // The previous chunk's arrays are unbound before this chunk's are bound.
+                                cmd.Parameters.Clear();
                                 // Values stay strings but are bound as Decimal, so Oracle does the
                                 // numeric conversion. The SQL rounds them to 2 decimals.
                                 cmd.Parameters.Add("pdepclientcd", OracleDbType.Varchar2, ParameterDirection.Input).Value = sClientCode;
@@ -593,6 +595,7 @@ namespace RMS.Import
 
                             if (nFi != 0)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add("pabhSEGMENT", OracleDbType.Varchar2, ParameterDirection.Input).Value = sScripCode;
                                 cmd.Parameters.Add("pabhCLIENTCD", OracleDbType.Varchar2, ParameterDirection.Input).Value = sClientCode;
 
@@ -1006,6 +1009,7 @@ namespace RMS.Import
                             if (nFi != 0)
                             {
 
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add("psegment", OracleDbType.Varchar2, ParameterDirection.Input).Value = sSegment;
                                 cmd.Parameters.Add("pdepclientcd", OracleDbType.Varchar2, ParameterDirection.Input).Value = sClientCode;
                                 cmd.Parameters.Add("pdeposit", OracleDbType.Decimal, ParameterDirection.Input).Value = sDepositQty;
@@ -1865,6 +1869,7 @@ namespace RMS.Import
                             }
                             if (nFi != 0)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add("pPAR_CODE", OracleDbType.Varchar2, ParameterDirection.Input).Value = sCODE;
                                 cmd.Parameters.Add("pPAR_NAME", OracleDbType.Varchar2, ParameterDirection.Input).Value = sPAR_NAME;
                                 cmd.Parameters.Add("pSHORTNM", OracleDbType.Varchar2, ParameterDirection.Input).Value = sSHORTNM;
@@ -2183,6 +2188,7 @@ namespace RMS.Import
                             }
                             if (nFi != 0)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add("parbCode", OracleDbType.Varchar2, ParameterDirection.Input).Value = sClientCode;
                                 cmd.Parameters.Add("parvdep1", OracleDbType.Decimal, ParameterDirection.Input).Value = sDep1Value;
                                 cmd.Parameters.Add("parvdep2", OracleDbType.Decimal, ParameterDirection.Input).Value = sDep2Value;
@@ -2331,6 +2337,7 @@ namespace RMS.Import
                             }
                             if (nFi != 0)
                             {
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.Add("pCode", OracleDbType.Varchar2, ParameterDirection.Input).Value = sClientCode;
                                 cmd.Parameters.Add("pSubBranch", OracleDbType.Varchar2, ParameterDirection.Input).Value = sSubBranchValue;
                                 cmd.Parameters.Add("pBranch", OracleDbType.Varchar2, ParameterDirection.Input).Value = sBranchValue;
