@@ -168,6 +168,78 @@ namespace RMS.Data.Tests
             }
         }
 
+        [Fact]
+        public void ReloadingTmCodesMapsEachAliasToItsNewDealerOnly()
+        {
+            RmsDatabase.Execute("delete from rmsc_tmcodemapping");
+            RmsDatabase.Execute("insert into rmsc_tmcodemapping(tmcode, clientcode, tmcodes) values(:p0, :p1, :p2)", "TM1", "TC1", "TA1,TA2");
+            Functions.LoadTmCode();
+            RmsDatabase.Execute("delete from rmsc_tmcodemapping");
+            RmsDatabase.Execute("insert into rmsc_tmcodemapping(tmcode, clientcode, tmcodes) values(:p0, :p1, :p2)", "TM2", "TC1", "TA1");
+
+            Functions.LoadTmCode();
+
+            Assert.Equal("TM2", Variables.cTmCodes["TA1"]);
+            Assert.False(Variables.cTmCodes.ContainsKey("TA2"));
+        }
+
+        [Fact]
+        public void AnMcxContractWithNoPreviousCloseGetsNoInfiniteSpecialMarginPercent()
+        {
+            RmsDatabase.Execute("delete from rmsc_spanratemcx");
+            RmsDatabase.Execute("delete from rmsc_spanrateCOMp");
+            var expiry = Variables.BusinessDate.Date.AddDays(30);
+            // A new contract: no previous-day row in rmsc_spanrateCOMp.
+            RmsDatabase.Execute("insert into rmsc_spanratemcx(token, instrument_type, symbol, expirydate, strikeprice, optiontype, ltp, mktlot) values(7002, 'FUTCOM', 'SILVER', :p0, 0, 'XX', 90000, 30)", expiry);
+            File.WriteAllText("MCX.TXT", "SILVER," + expiry.ToString("ddMMyyyy") + ",5000");
+            try
+            {
+                Functions.LoadMCXRate();
+            }
+            finally
+            {
+                File.Delete("MCX.TXT");
+            }
+
+            double percent = Variables.spmargin["SILVER" + expiry.ToString("ddMMyyyy")].Marginper;
+            Assert.False(double.IsInfinity(percent) || double.IsNaN(percent));
+        }
+
+        [Fact]
+        public void PositionLoadReactivatesAScripThatHasAPreviousClose()
+        {
+            RmsDatabase.Execute("delete from rmsc_spannserate");
+            RmsDatabase.Execute("delete from rmsc_spannseratep");
+            RmsDatabase.Execute("insert into rmsc_spannserate(token, symbol, series, isincode, ltp, active) values(2885, 'RELIANCE', 'BE', 'INE002A01018', 0, '0')");
+            RmsDatabase.Execute("insert into rmsc_spannseratep(symbol, series, ltp) values('RELIANCE', 'BE', 2500)");
+
+            Functions.loadPS03();
+
+            Assert.Equal("1", RmsDatabase.Query("select active from rmsc_spannserate where token = 2885").Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void AMarginInsertThatFailsLeavesTheSegmentsEarlierRows()
+        {
+            RmsDatabase.Execute("delete from rmsc_spanrateNSECD");
+            RmsDatabase.Execute("delete from rmsc_tblmargin");
+            RmsDatabase.Execute("insert into rmsc_spanrateNSECD(token, instrument_type, symbol, expirydate, strikeprice, optiontype, ltp, mktlot) values(5002, 'FUTCUR', 'EURINR', :p0, 0, 'XX', 90.5, 1000)", Variables.BusinessDate.Date.AddDays(30));
+            Functions.LoadNSECDRate();
+            Functions.insertmargin("NSECD");
+            // The server refuses the next insert.
+            RmsDatabase.Execute("create trigger rmsc_tblmargin_refuse before insert on rmsc_tblmargin for each row signal sqlstate '45000' set message_text = 'refused'");
+            try
+            {
+                Functions.insertmargin("NSECD");
+            }
+            finally
+            {
+                RmsDatabase.Execute("drop trigger rmsc_tblmargin_refuse");
+            }
+
+            Assert.Single(RmsDatabase.Query("select symbol from rmsc_tblmargin where segment = 'NSECD'").Rows);
+        }
+
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol
         // field marks a sell.
         private static string BseFoTrade(string tradeNo, string symbol, string pricePaise, string qty)

@@ -401,7 +401,7 @@ namespace RMS.Global
         }
         public static List<string> GetHighRiskClientlist()
         {
-            List<string> lstHRclient = null, lstHRclient1 = null, lsttemp3 = null;
+            List<string> lstHRclient = new List<string>(), lstHRclient1 = new List<string>(), lsttemp3 = new List<string>();
             try
             {
                 // The F&O positions are matched on Symbol against the same set that the equity
@@ -414,9 +414,8 @@ namespace RMS.Global
             {
                 LogWriter.Log(ex);
             }
-            // If any of the three queries throws, its list stays null and Union throws here; that
-            // exception is not caught. Duplicate client codes across and within the three sources
-            // collapse to one entry.
+            // If a query throws, its list and those after it stay empty. Duplicate client codes
+            // across and within the three sources collapse to one entry.
             return lstHRclient.Union(lstHRclient1).Union(lsttemp3).ToList();
         }
     }

@@ -89,11 +89,13 @@ namespace RMS.Global
                         // Composite key of instrument, symbol, ddMMyyyy expiry, option type and
                         // strike with two decimals. Duplicate tokens or keys keep the first row.
                         Variables.cMCXRateSymbol.TryAdd(mcx.InstrumentType + mcx.Symbol + mcx.ExpiryDate.ToString("ddMMyyyy") + mcx.OptionType + mcx.StrikePrice.ToString("0.00"), mcx);
-                        if (Variables.spmargin.ContainsKey(mcx.Symbol + mcx.ExpiryDate.ToString("ddMMyyyy")))
+                        // A contract with no previous close (0) has no lot value to take a
+                        // percent of, so it sets no percent.
+                        if (Variables.spmargin.ContainsKey(mcx.Symbol + mcx.ExpiryDate.ToString("ddMMyyyy")) && mcx.PreclosePrice != 0)
                         {
                             // Margin % is rate per lot over lot value. For example, 50000 / (100 ×
-                            // 1 × 5000) × 100 = 10. A zero lot, multiplier or preclose makes this
-                            // Infinity or NaN rather than throwing.
+                            // 1 × 5000) × 100 = 10. A zero lot or multiplier makes this Infinity or
+                            // NaN rather than throwing.
                             Variables.spmargin[mcx.Symbol + mcx.ExpiryDate.ToString("ddMMyyyy")].Marginper = Math.Round((Variables.spmargin[mcx.Symbol + mcx.ExpiryDate.ToString("ddMMyyyy")].Rateperlot / (mcx.MktLot * mcx.Comultipler * mcx.PreclosePrice)) * 100, 2);
 
 

@@ -35,7 +35,7 @@ namespace RMS.Global
                 new OracleCommand("UPDATE RMSC_RMSTRNFO a SET  INSTRUMENT_TYPE=(SELECT MAX(b.INSTRUMENT_TYPE) FROM rmsc_spanforate b where b.symbol= a.symbol and optiontype=b.option_type)  WHERE a.exchange='NSEFO'  and  a.TRN_SOURCE='POS' AND  (nvl(a.INSTRUMENT_TYPE,'X')='X' or a.INSTRUMENT_TYPE='') ", con).ExecuteNonQuery();
 
 
-                new OracleCommand("UPDATE  RMSC_SPANNSERATE SET ACTIVE=1 where trim(symbol)||trim(series) in (select  trim(symbol)||trim(series) from  rmsc_spannseratep minus select  trim(symbol)||trim(series) from  rmsc_spannserate)", con).ExecuteNonQuery();
+                new OracleCommand("UPDATE  RMSC_SPANNSERATE SET ACTIVE=1 where trim(symbol)||trim(series) in (select  trim(symbol)||trim(series) from  rmsc_spannseratep)", con).ExecuteNonQuery();
 
 
                 // In Oracle, TRUNCATE is DDL and commits on its own, so the emptied share master

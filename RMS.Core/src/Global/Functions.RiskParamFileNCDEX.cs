@@ -152,10 +152,8 @@ namespace RMS.Global
                         {
 
                             // When the contract row has no OCM_IM_MULT, both multipliers come from
-                            // the first OPM_LEG_PRIO node whose text contains the symbol. That
-                            // means a symbol that is contained in a longer one can match the
-                            // longer one's node.
-                            string s = "//root/OPM_LEG_PRIO[contains(., '" + oUnderlayingInfo.Symbol + "')]";
+                            // the first OPM_LEG_PRIO node with a field that is exactly the symbol.
+                            string s = "//root/OPM_LEG_PRIO[* = '" + oUnderlayingInfo.Symbol + "']";
                             oFutureInfo.OLP_IM_MULT = decimal.Parse(oXmlDocument.SelectSingleNode(s).SelectSingleNode("OLP_IM_MULT").InnerText);
                             oFutureInfo.OLP_EM_MULT = decimal.Parse(oXmlDocument.SelectSingleNode(s).SelectSingleNode("OLP_EM_MULT").InnerText);
 
@@ -244,7 +242,7 @@ namespace RMS.Global
                                 else
                                 {
 
-                                    string s = "//root/OPM_LEG_PRIO[contains(., '" + oUnderlayingInfo.Symbol + "')]";
+                                    string s = "//root/OPM_LEG_PRIO[* = '" + oUnderlayingInfo.Symbol + "']";
                                     oOptionInfo.OLP_IM_MULT = decimal.Parse(oXmlDocument.SelectSingleNode(s).SelectSingleNode("OLP_IM_MULT").InnerText);
                                     oOptionInfo.OLP_EM_MULT = decimal.Parse(oXmlDocument.SelectSingleNode(s).SelectSingleNode("OLP_EM_MULT").InnerText);
 

@@ -45,6 +45,7 @@ namespace RMS.Global
             Variables.cTmCode.Clear();
             Variables.cTmCodeSegs.Clear();
             Variables.cTmCodeSeg.Clear();
+            Variables.cTmCodes.Clear();
             RMS.DataAccess.OracleDataAccess.GetConnection(ref cn);
             try
             {
@@ -84,8 +85,7 @@ namespace RMS.Global
                     foreach (string tmcode in t.tmcodes)
                     {
                         // This builds a reverse lookup from each alias code to its main TmCode.
-                        // The first mapping wins for a duplicate alias. This map is never cleared
-                        // on reload, so entries left over from an earlier load remain.
+                        // The first mapping wins for a duplicate alias.
                         Variables.cTmCodes.TryAdd(tmcode, t.TmCode);
                     }
                 }
@@ -588,13 +588,14 @@ namespace RMS.Global
                         OracleConnection cm = null;
 
                         RMS.DataAccess.OracleDataAccess.GetConnection(ref cm);
+                        OracleTransaction txn = cm.BeginTransaction();
                         cr = new OracleCommand();
                         cr.CommandType = System.Data.CommandType.Text;
                         cr.Connection = cm;
                         cr.Parameters.Add("pSegment", OracleDbType.Varchar2, System.Data.ParameterDirection.Input).Value = seg;
-                        // All rows for the segment are deleted before the batch insert. If the
-                        // insert below fails, the error is only logged, so the segment is left
-                        // with no margin rows.
+                        // All rows for the segment are deleted before the batch insert, in one
+                        // transaction with it. If the insert below fails, the error is logged and
+                        // the delete rolled back, so the segment keeps its earlier margin rows.
                         cr.CommandText = "delete from Rmsc_Tblmargin where Segment=:pSegment";
                         cr.ExecuteNonQuery();
                         cr.Dispose();
@@ -626,9 +627,11 @@ namespace RMS.Global
                         try
                         {
                             cr.ExecuteNonQuery();
+                            txn.Commit();
                         }
                         catch (Exception exa)
                         {
+                            txn.Rollback();
                             LogWriter.Log(exa);
                         }
                         cr.Dispose();
