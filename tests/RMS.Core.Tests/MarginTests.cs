@@ -178,5 +178,143 @@ namespace RMS.Core.Tests
 
             Assert.Equal(15.5, Variables.cBSEEQRateToken[500999].VarRate);
         }
+
+        [Fact]
+        public void PositionFileReadsAShortOrLargeNetQuantity()
+        {
+            const string Np = "<np><exch>NSE</exch><pfCode>INFY</pfCode><pfType>FUT</pfType><pe>20250130</pe><net>{0}</net></np>";
+            string xml = "<posFile><fileFormat>4.00</fileFormat><created>20250105</created><pointInTime><date>20250105</date><isSetl>0</isSetl>"
+                + "<portfolio><firm>F1</firm><acctId>A1</acctId><ecPort><ec>NSE</ec><ccPort><cc>NSE</cc>"
+                + string.Format(Np, -300) + string.Format(Np, 1200)
+                + "</ccPort></ecPort></portfolio></pointInTime></posFile>";
+
+            var file = (posFile)new System.Xml.Serialization.XmlSerializer(typeof(posFile)).Deserialize(new StringReader(xml));
+
+            posFilePointInTimePortfolioEcPortCcPortNP[] np = file.pointInTime.portfolio.ecPort.ccPort.np;
+            Assert.Equal(-300, np[0].net);
+            Assert.Equal(1200, np[1].net);
+        }
+
+        [Fact]
+        public void PeakMarginLeastKeepsAZeroMargin()
+        {
+            Day.Start();
+            // The client's margin, span and exposure go 5, 0, 3; the segment's margin goes 0, 5, 3.
+            new PeakMarginClient("LZ01", "NSEFO", "10:00:00", 5, 5, 5);
+            new PeakMarginClient("LZ01", "NSEFO", "11:00:00", 0, 0, 0);
+            new PeakMarginClient("LZ01", "NSEFO", "12:00:00", 3, 3, 3);
+            new PeakMarginSegment("LZSEG", "10:00:00", 0);
+            new PeakMarginSegment("LZSEG", "11:00:00", 5);
+            new PeakMarginSegment("LZSEG", "12:00:00", 3);
+
+            PeakMarginClient c = Variables.cPeakMarginClient["NSEFOLZ01"];
+            Assert.Equal(0, c.LeastMargin);
+            Assert.Equal(0, c.LeastSpanMargin);
+            Assert.Equal(0, c.LeastExpMargin);
+            Assert.Equal("11:00:00", c.TradeTimeLeast);
+            Assert.Equal(0, Variables.cPeakMarginSegment["LZSEG"].LeastMargin);
+            Assert.Equal("10:00:00", Variables.cPeakMarginSegment["LZSEG"].TradeTimeLeast);
+        }
+
+        [Fact]
+        public void CurrencyAndCommodityModificationTakesTheTradeBack()
+        {
+            Day.Start();
+            var trades = new Dictionary<string, Func<int, FOTradeBase>>
+            {
+                { "MCXCD", q => new MCXCDTrade { Quantity = q, MarketRate = 83 } },
+                { "BSECD", q => new BSECDTrade { Quantity = q, MarketRate = 83 } },
+                { "DGCX", q => new DGCXTrade { Quantity = q, MarketRate = 83 } },
+                { "BSECOM", q => new BSECOMTrade { Quantity = q, MarketRate = 83 } },
+                { "NSECOM", q => new NSECOMTrade { Quantity = q, MarketRate = 83 } },
+            };
+            foreach (var seg in trades)
+            {
+                var pos = new FONETPosition { Client = "MD01", Segment = seg.Key, Symbol = "USDINR", InstrumentType = "FUTCUR", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1000, Comultiplier = 1 };
+                FOTradeBase buy = seg.Value(2), sell = seg.Value(-1);
+                pos.AddTrade(buy, seg.Key);
+                pos.AddTrade(sell, seg.Key);
+
+                // Modifying both trades takes them back out of the totals and the day figures.
+                buy.Modify = "MODI";
+                sell.Modify = "MODI";
+                pos.AddTrade(buy, seg.Key);
+                pos.AddTrade(sell, seg.Key);
+
+                Assert.True(0 == pos.BuyQty && 0 == pos.SellQty && 0 == pos.NetQty && 0 == pos.BuyUnit && 0 == pos.SellUnit, seg.Key + " quantities");
+                Assert.True(0 == pos.BuyValue && 0 == pos.SellValue && 0 == pos.DayBuyValue && 0 == pos.DaySellValue, seg.Key + " values");
+            }
+        }
+
+        static mcxCrossMarginNetpos CrossLeg(string client, string type, string symbol, int qty, int ratio)
+        {
+            var leg = new mcxCrossMarginNetpos { ClientCode = client, InstrumentType = type, Symbol = symbol, ExpiryDate = Day.Expiry.Date, OptionType = "FX", Segment = "MCX", Qty = qty, mktlot = 1, multiplier = 1, Ratio = ratio, cpn = new ConcurrentDictionary<string, mcxCrossMarginNetpos>() };
+            if (Variables.cMcxCrossNet == null) Variables.cMcxCrossNet = new ConcurrentDictionary<string, mcxCrossMarginNetpos>();
+            Variables.cMcxCrossNet[client + type + symbol + Day.Expiry.ToString("ddMMyyyy") + "FX0.00MCX"] = leg;
+            return leg;
+        }
+
+        static Dictionary<string, int> RemainUnits(string client, mcxCrossMarginNetpos index, params (string, int, int)[] legs)
+        {
+            foreach (var l in legs)
+                index.cpn[l.Item1] = CrossLeg(client, "FUTCOM", l.Item1, l.Item2, l.Item3);
+            var cm = new McxCrossMargin(client, "MCX");
+            cm.calc("CLIENT");
+            var remain = new Dictionary<string, int>();
+            foreach (mcxCrossMarginNetpostemp p in cm.pos.Values)
+                remain[p.Symbol] = p.RemainUnit;
+            return remain;
+        }
+
+        [Fact]
+        public void MetalIndexOffsetReachesTheUnderlyingsThatSpanReads()
+        {
+            Day.Start();
+            // Short 2 metal index units against 5 of each base metal; copper counts 2 units per index unit.
+            var index = CrossLeg("MX01", "FUTIDX", "MCXMETLDEX", -2, 1);
+            Dictionary<string, int> remain = RemainUnits("MX01", index, ("ALUMINIUM", 5, 1), ("COPPER", 10, 2), ("LEAD", 5, 1), ("NICKEL", 5, 1), ("ZINC", 5, 1));
+
+            Assert.Equal(0, remain["MCXMETLDEX"]);
+            Assert.Equal(3, remain["ALUMINIUM"]);
+            Assert.Equal(6, remain["COPPER"]);
+            Assert.Equal(3, remain["ZINC"]);
+        }
+
+        [Fact]
+        public void BullionIndexOffsetTakesTheSameUnitsOffEveryLeg()
+        {
+            Day.Start();
+            // Short 3 bullion index units against 5 gold and 2 silver: 2 units offset on each side.
+            var index = CrossLeg("BX01", "FUTIDX", "MCXBULLDEX", -3, 1);
+            Dictionary<string, int> remain = RemainUnits("BX01", index, ("GOLD", 5, 1), ("GOLDM", 0, 1), ("SILVER", 2, 1), ("SILVERM", 0, 1));
+
+            Assert.Equal(-1, remain["MCXBULLDEX"]);
+            Assert.Equal(3, remain["GOLD"]);
+            Assert.Equal(0, remain["SILVER"]);
+        }
+
+        [Theory]
+        [InlineData(4)]
+        [InlineData(6)]
+        [InlineData(7)]
+        [InlineData(8)]
+        public void FuturePriceRiskPairsTheWorstScenarioWithItsOppositeMove(int worst)
+        {
+            Day.Start();
+            // Scenarios pair as up and down moves of one step: 0-1, 2-3, ..., 12-13.
+            string symbol = "PAIR" + worst;
+            var rpf = new RPFMaster(symbol) { InterTire = DateTime.MaxValue };
+            var fut = new FutureInfo { Price = 1000, ExpiryDate = Day.Expiry.Date };
+            fut.cScanArray.Array[worst] = 100;
+            fut.cScanArray.Array[worst ^ 1] = 40;
+            rpf.cFutureInfo[Day.Expiry.Date] = fut;
+            if (Variables.cRiskParamFile == null) Variables.cRiskParamFile = new ConcurrentDictionary<string, Dictionary<string, RPFMaster>>();
+            Variables.cRiskParamFile.GetOrAdd("MCX", _ => new Dictionary<string, RPFMaster>())[symbol] = rpf;
+            var pos = new FONETPosition { Client = "FP01", Segment = "MCX", Symbol = symbol, InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", NetQty = 1, LotSize = 1, Comultiplier = 1 };
+
+            MarginCalculater m = new MarginCalculater().Calculate(new List<FONETPosition> { pos })["FP01MCX" + symbol];
+
+            Assert.Equal((100 + 40) / 2m, m.FuturePriceRisk);
+        }
     }
 }

@@ -192,8 +192,11 @@ namespace RMS.Masters
         private double _CurrSpanMargin;
 
         private double _LeastMargin;
+        private bool _LeastMarginSet;
         private double _LeastExpMargin;
+        private bool _LeastExpMarginSet;
         private double _LeastSpanMargin;
+        private bool _LeastSpanMarginSet;
 
 
 
@@ -271,10 +274,11 @@ namespace RMS.Masters
             {
                     return _CurrentMargin;
             }
-            // An unchanged value returns early and does not refresh any of the recorded times.
+            // Once the first value is kept, an unchanged value returns early and does not refresh
+            // any of the recorded times.
             set
             {
-                if ((this._CurrentMargin == value))
+                if ((this._CurrentMargin == value) && _LeastMarginSet)
                 {
                     return;
                 }
@@ -288,11 +292,11 @@ namespace RMS.Masters
                     _PeakMargin = this._CurrentMargin;
                     _TradeTimePeak = _TradeTime;
                 }
-                // Zero means "not set yet", so a margin of exactly 0 is never kept as the least.
-                // The next value then replaces it. Sequence 0, 5, 3 gives least 3, and sequence 5,
-                // 0, 3 also ends with least 3.
-                if (this._LeastMargin == 0 || this._CurrentMargin < _LeastMargin)
+                // The first value, 0 included, sets the least; after it only a lower value
+                // replaces it. Sequence 0, 5, 3 gives least 0, and sequence 5, 0, 3 also least 0.
+                if (!_LeastMarginSet || this._CurrentMargin < _LeastMargin)
                 {
+                    _LeastMarginSet = true;
                     _LeastMargin = this._CurrentMargin;
                     _TradeTimeLeast = _TradeTime;
                 }
@@ -327,7 +331,7 @@ namespace RMS.Masters
             }
             set
             {
-                if ((this._CurExpMargin == value))
+                if ((this._CurExpMargin == value) && _LeastExpMarginSet)
                 {
                     return;
                 }
@@ -339,8 +343,9 @@ namespace RMS.Masters
                     _PeakExpMargin = this._CurExpMargin;
                     _TradeTimePeakExp = _TradeTime;
                 }
-                if (this._LeastExpMargin == 0 || this._CurExpMargin < _LeastExpMargin)
+                if (!_LeastExpMarginSet || this._CurExpMargin < _LeastExpMargin)
                 {
+                    _LeastExpMarginSet = true;
                     _LeastExpMargin = this._CurExpMargin;
                     _TradeTimeLeastExp = _TradeTime;
                 }
@@ -362,7 +367,7 @@ namespace RMS.Masters
             }
             set
             {
-                if ((this._CurrSpanMargin == value))
+                if ((this._CurrSpanMargin == value) && _LeastSpanMarginSet)
                 {
                     return;
                 }
@@ -374,8 +379,9 @@ namespace RMS.Masters
                     _PeakSpanMargin = this._CurrSpanMargin;
                     _TradeTimePeakSpan = _TradeTime;
                 }
-                if (this._LeastSpanMargin == 0 || this._CurrSpanMargin < _LeastSpanMargin)
+                if (!_LeastSpanMarginSet || this._CurrSpanMargin < _LeastSpanMargin)
                 {
+                    _LeastSpanMarginSet = true;
                     _LeastSpanMargin = this._CurrSpanMargin;
                     _TradeTimeLeastSpan = _TradeTime;
                 }

@@ -28,8 +28,11 @@ namespace RMS.Masters
 
 
         private double _LeastMargin;
+        private bool _LeastMarginSet;
         private double _LeastExpMargin;
+        private bool _LeastExpMarginSet;
         private double _LeastSpanMargin;
+        private bool _LeastSpanMarginSet;
        
 
         private String _TradeTimeLeast;
@@ -243,7 +246,7 @@ namespace RMS.Masters
             }
             set
             {
-                if ((this._CurrentMargin == value))
+                if ((this._CurrentMargin == value) && _LeastMarginSet)
                 {
                     return;
                 }
@@ -253,10 +256,11 @@ namespace RMS.Masters
                     _PeakMargin = this._CurrentMargin;
                     _TradeTimePeak = _TradeTime;
                 }
-                // As in the client class, a zero least means "not set yet", so a zero margin never
-                // sticks as the least.
-                if (this._LeastMargin == 0 || this._CurrentMargin < _LeastMargin)
+                // As in the client class, the first value, 0 included, sets the least, and only a
+                // lower value replaces it.
+                if (!_LeastMarginSet || this._CurrentMargin < _LeastMargin)
                 {
+                    _LeastMarginSet = true;
                     _LeastMargin = this._CurrentMargin;
                     _TradeTimeLeast = _TradeTime;
                 }
@@ -290,7 +294,7 @@ namespace RMS.Masters
             }
             set
             {
-                if ((this._CurExpMargin == value))
+                if ((this._CurExpMargin == value) && _LeastExpMarginSet)
                 {
                     return;
                 }
@@ -302,8 +306,9 @@ namespace RMS.Masters
                     _PeakExpMargin = this._CurExpMargin;
                     _TradeTimePeakExp = _TradeTime;
                 }
-                if (this._LeastExpMargin == 0 || this._CurExpMargin < _LeastExpMargin)
+                if (!_LeastExpMarginSet || this._CurExpMargin < _LeastExpMargin)
                 {
+                    _LeastExpMarginSet = true;
                     _LeastExpMargin = this._CurExpMargin;
                     _TradeTimeLeastExp = _TradeTime;
                 }
@@ -325,7 +330,7 @@ namespace RMS.Masters
             }
             set
             {
-                if ((this._CurrSpanMargin == value))
+                if ((this._CurrSpanMargin == value) && _LeastSpanMarginSet)
                 {
                     return;
                 }
@@ -337,8 +342,9 @@ namespace RMS.Masters
                     _PeakSpanMargin = this._CurrSpanMargin;
                     _TradeTimePeakSpan = _TradeTime;
                 }
-                if (this._LeastSpanMargin == 0 || this._CurrSpanMargin < _LeastSpanMargin)
+                if (!_LeastSpanMarginSet || this._CurrSpanMargin < _LeastSpanMargin)
                 {
+                    _LeastSpanMarginSet = true;
                     _LeastSpanMargin = this._CurrSpanMargin;
                     _TradeTimeLeastSpan = _TradeTime;
                 }

@@ -4154,15 +4154,15 @@ namespace RMS.Reports
                         {
                             if (mcxcdTrd.Quantity > 0)
                             {
-                                BuyUnit += (mcxcdTrd.Quantity * LotSize);
-                                BuyQty += mcxcdTrd.Quantity;
-                                _nBuyValue += mcxcdTrd.Quantity * mcxcdTrd.MarketRate * LotSize * Comultiplier;
+                                BuyUnit -= (mcxcdTrd.Quantity * LotSize);
+                                BuyQty -= mcxcdTrd.Quantity;
+                                _nBuyValue -= mcxcdTrd.Quantity * mcxcdTrd.MarketRate * LotSize * Comultiplier;
                             }
                             else if (mcxcdTrd.Quantity < 0)
                             {
-                                SellUnit += (Math.Abs(mcxcdTrd.Quantity) * LotSize);
-                                SellQty += Math.Abs(mcxcdTrd.Quantity);
-                                _nSellValue += Math.Abs(mcxcdTrd.Quantity) * mcxcdTrd.MarketRate * LotSize * Comultiplier;
+                                SellUnit -= (Math.Abs(mcxcdTrd.Quantity) * LotSize);
+                                SellQty -= Math.Abs(mcxcdTrd.Quantity);
+                                _nSellValue -= Math.Abs(mcxcdTrd.Quantity) * mcxcdTrd.MarketRate * LotSize * Comultiplier;
                             }
                         }
                         else
@@ -4217,7 +4217,7 @@ namespace RMS.Reports
                                 {
                                     DayBuyUnit -= (mcxcdTrd.Quantity * LotSize);
                                     DayBuyQty -= mcxcdTrd.Quantity;
-                                    _nDayBuyValue += mcxcdTrd.Quantity * mcxcdTrd.MarketRate * LotSize * Comultiplier;
+                                    _nDayBuyValue -= mcxcdTrd.Quantity * mcxcdTrd.MarketRate * LotSize * Comultiplier;
                                 }
                                 else if (mcxcdTrd.Quantity < 0)
                                 {
@@ -4265,15 +4265,15 @@ namespace RMS.Reports
                         {
                             if (bsecdTrd.Quantity > 0)
                             {
-                                BuyUnit += (bsecdTrd.Quantity * LotSize);
-                                BuyQty += bsecdTrd.Quantity;
-                                _nBuyValue += bsecdTrd.Quantity * bsecdTrd.MarketRate * LotSize * Comultiplier;
+                                BuyUnit -= (bsecdTrd.Quantity * LotSize);
+                                BuyQty -= bsecdTrd.Quantity;
+                                _nBuyValue -= bsecdTrd.Quantity * bsecdTrd.MarketRate * LotSize * Comultiplier;
                             }
                             else if (bsecdTrd.Quantity < 0)
                             {
-                                SellUnit += (Math.Abs(bsecdTrd.Quantity) * LotSize);
-                                SellQty += Math.Abs(bsecdTrd.Quantity);
-                                _nSellValue += Math.Abs(bsecdTrd.Quantity) * bsecdTrd.MarketRate * LotSize * Comultiplier;
+                                SellUnit -= (Math.Abs(bsecdTrd.Quantity) * LotSize);
+                                SellQty -= Math.Abs(bsecdTrd.Quantity);
+                                _nSellValue -= Math.Abs(bsecdTrd.Quantity) * bsecdTrd.MarketRate * LotSize * Comultiplier;
                             }
                         }
                         else
@@ -4328,7 +4328,7 @@ namespace RMS.Reports
                                 {
                                     DayBuyUnit -= (bsecdTrd.Quantity * LotSize);
                                     DayBuyQty -= bsecdTrd.Quantity;
-                                    _nDayBuyValue += bsecdTrd.Quantity * bsecdTrd.MarketRate * LotSize * Comultiplier;
+                                    _nDayBuyValue -= bsecdTrd.Quantity * bsecdTrd.MarketRate * LotSize * Comultiplier;
                                 }
                                 else if (bsecdTrd.Quantity < 0)
                                 {
@@ -4373,15 +4373,15 @@ namespace RMS.Reports
                         {
                             if (dgcxTrd.Quantity > 0)
                             {
-                                BuyUnit += (dgcxTrd.Quantity * LotSize);
-                                BuyQty += dgcxTrd.Quantity;
-                                BuyValue += dgcxTrd.Quantity * dgcxTrd.MarketRate * LotSize * Comultiplier;
+                                BuyUnit -= (dgcxTrd.Quantity * LotSize);
+                                BuyQty -= dgcxTrd.Quantity;
+                                BuyValue -= dgcxTrd.Quantity * dgcxTrd.MarketRate * LotSize * Comultiplier;
                             }
                             else if (dgcxTrd.Quantity < 0)
                             {
-                                SellUnit += (Math.Abs(dgcxTrd.Quantity) * LotSize);
-                                SellQty += Math.Abs(dgcxTrd.Quantity);
-                                SellValue += Math.Abs(dgcxTrd.Quantity) * dgcxTrd.MarketRate * LotSize * Comultiplier;
+                                SellUnit -= (Math.Abs(dgcxTrd.Quantity) * LotSize);
+                                SellQty -= Math.Abs(dgcxTrd.Quantity);
+                                SellValue -= Math.Abs(dgcxTrd.Quantity) * dgcxTrd.MarketRate * LotSize * Comultiplier;
                             }
                         }
                         else
@@ -4426,7 +4426,7 @@ namespace RMS.Reports
                                 {
                                     DayBuyUnit -= (dgcxTrd.Quantity * LotSize);
                                     DayBuyQty -= dgcxTrd.Quantity;
-                                    DayBuyValue += dgcxTrd.Quantity * dgcxTrd.MarketRate * LotSize * Comultiplier;
+                                    DayBuyValue -= dgcxTrd.Quantity * dgcxTrd.MarketRate * LotSize * Comultiplier;
                                 }
                                 else if (dgcxTrd.Quantity < 0)
                                 {
@@ -4472,15 +4472,15 @@ namespace RMS.Reports
                         {
                             if (bsecomTrd.Quantity > 0)
                             {
-                                BuyUnit += (bsecomTrd.Quantity * LotSize);
-                                BuyQty += bsecomTrd.Quantity;
-                                BuyValue += bsecomTrd.Quantity * bsecomTrd.MarketRate * LotSize * Comultiplier;
+                                BuyUnit -= (bsecomTrd.Quantity * LotSize);
+                                BuyQty -= bsecomTrd.Quantity;
+                                BuyValue -= bsecomTrd.Quantity * bsecomTrd.MarketRate * LotSize * Comultiplier;
                             }
                             else if (bsecomTrd.Quantity < 0)
                             {
-                                SellUnit += (Math.Abs(bsecomTrd.Quantity) * LotSize);
-                                SellQty += Math.Abs(bsecomTrd.Quantity);
-                                SellValue += Math.Abs(bsecomTrd.Quantity) * bsecomTrd.MarketRate * LotSize * Comultiplier;
+                                SellUnit -= (Math.Abs(bsecomTrd.Quantity) * LotSize);
+                                SellQty -= Math.Abs(bsecomTrd.Quantity);
+                                SellValue -= Math.Abs(bsecomTrd.Quantity) * bsecomTrd.MarketRate * LotSize * Comultiplier;
                             }
                         }
                         else
@@ -4535,7 +4535,7 @@ namespace RMS.Reports
                                 {
                                     DayBuyUnit -= (bsecomTrd.Quantity * LotSize);
                                     DayBuyQty -= bsecomTrd.Quantity;
-                                    DayBuyValue += bsecomTrd.Quantity * bsecomTrd.MarketRate * LotSize * Comultiplier;
+                                    DayBuyValue -= bsecomTrd.Quantity * bsecomTrd.MarketRate * LotSize * Comultiplier;
                                 }
                                 else if (bsecomTrd.Quantity < 0)
                                 {
@@ -4594,15 +4594,15 @@ namespace RMS.Reports
                         {
                             if (nsecomTrd.Quantity > 0)
                             {
-                                BuyUnit += (nsecomTrd.Quantity * LotSize);
-                                BuyQty += nsecomTrd.Quantity;
-                                BuyValue += nsecomTrd.Quantity * nsecomTrd.MarketRate * LotSize * Comultiplier;
+                                BuyUnit -= (nsecomTrd.Quantity * LotSize);
+                                BuyQty -= nsecomTrd.Quantity;
+                                BuyValue -= nsecomTrd.Quantity * nsecomTrd.MarketRate * LotSize * Comultiplier;
                             }
                             else if (nsecomTrd.Quantity < 0)
                             {
-                                SellUnit += (Math.Abs(nsecomTrd.Quantity) * LotSize);
-                                SellQty += Math.Abs(nsecomTrd.Quantity);
-                                SellValue += Math.Abs(nsecomTrd.Quantity) * nsecomTrd.MarketRate * LotSize * Comultiplier;
+                                SellUnit -= (Math.Abs(nsecomTrd.Quantity) * LotSize);
+                                SellQty -= Math.Abs(nsecomTrd.Quantity);
+                                SellValue -= Math.Abs(nsecomTrd.Quantity) * nsecomTrd.MarketRate * LotSize * Comultiplier;
                             }
                         }
                         else
@@ -4657,7 +4657,7 @@ namespace RMS.Reports
                                 {
                                     DayBuyUnit -= (nsecomTrd.Quantity * LotSize);
                                     DayBuyQty -= nsecomTrd.Quantity;
-                                    DayBuyValue += nsecomTrd.Quantity * nsecomTrd.MarketRate * LotSize * Comultiplier;
+                                    DayBuyValue -= nsecomTrd.Quantity * nsecomTrd.MarketRate * LotSize * Comultiplier;
                                 }
                                 else if (nsecomTrd.Quantity < 0)
                                 {

@@ -1907,8 +1907,9 @@ namespace RMS.Reports
         }
 
         /// <summary>
-        /// Picks the scenario paired with the worst scenario. Ties resolve to the first maximum
-        /// because IndexOf returns the first match. Indexes 14 and 15 pair with themselves.
+        /// Picks the scenario paired with the worst scenario: the up and down moves of one price
+        /// step, indexes 0-1, 2-3, ... 12-13. Ties resolve to the first maximum because IndexOf
+        /// returns the first match. Indexes 14 and 15 pair with themselves.
         /// </summary>
         private decimal GetPairedLoss(ref decimal[] ar)
         {
@@ -1932,7 +1933,7 @@ namespace RMS.Reports
             }
             else if (Array.IndexOf(ar, ar.Max()) == 4)
             {
-                decRetVal = ar[3];
+                decRetVal = ar[5];
             }
             else if (Array.IndexOf(ar, ar.Max()) == 5)
             {
@@ -1940,15 +1941,15 @@ namespace RMS.Reports
             }
             else if (Array.IndexOf(ar, ar.Max()) == 6)
             {
-                decRetVal = ar[4];
+                decRetVal = ar[7];
             }
             else if (Array.IndexOf(ar, ar.Max()) == 7)
             {
-                decRetVal = ar[8];
+                decRetVal = ar[6];
             }
             else if (Array.IndexOf(ar, ar.Max()) == 8)
             {
-                decRetVal = ar[7];
+                decRetVal = ar[9];
             }
             else if (Array.IndexOf(ar, ar.Max()) == 9)
             {

@@ -298,6 +298,9 @@ namespace RMS.Reports
                         // and silver legs in turn. The full-size contract is used first, then the
                         // mini. Whatever is left after one leg carries over to the next.
                         int XUN = nn.GOLD; int Sun = nn.SILVER;
+                        // The offset is read once, here: booking units on the legs changes
+                        // offsetunit.
+                        double off = nn.offsetunit;
                         // The sign of the gold leg's remaining units picks the direction. With a
                         // short leg, both sides are compared as negatives.
                         if (gold != null && gold.RemainUnit.IsNegative())
@@ -342,7 +345,6 @@ namespace RMS.Reports
                         }
                         else
                         {
-                            XUN *= -1;
                             if (XUN != 0 && gold != null)
                             {
                                 if (gold.RemainUnit >= XUN)
@@ -374,9 +376,8 @@ namespace RMS.Reports
                                 }
                             }
                         }
-                        // The silver legs are handled the same way as gold. Unlike the gold
-                        // branch, the long-side branch here does not negate the units first.
-                        Sun = nn.SILVER;
+                        // The silver legs are handled the same way as gold, with the units taken
+                        // at the start.
                         if (silver != null && silver.RemainUnit.IsNegative())
                         {
                             Sun *= -1;
@@ -445,18 +446,22 @@ namespace RMS.Reports
                             }
                         }
                         // The index leg's own spread units are its offset units scaled by Ratio
-                        // and cut to an int.
-                        nn.SpreadUnit = (int)(nn.Ratio * nn.offsetunit);
+                        // and cut to an int, with the sign of its own units.
+                        nn.SpreadUnit = (int)(nn.Ratio * off) * Math.Sign(nn.TotalUnit);
                     }
                     else if (nn.Symbol == "MCXMETLDEX")
                     {
-                        // For the metal index, every underlying gets the same scaled units as the
-                        // index, with no per-leg balance check. These are set only on the copies
-                        // in cpn, not on the entries in pos.
-                        nn.SpreadUnit = (int)(nn.Ratio * nn.offsetunit);
+                        // For the metal index, the offset is read once, before any units are
+                        // booked (booking them changes offsetunit). The index and every underlying
+                        // take their own Ratio times it, with the sign of their own units, with no
+                        // per-leg balance check. Each underlying's units are also written onto its
+                        // position in pos, which is what the span runs read.
+                        double off = nn.offsetunit;
+                        nn.SpreadUnit = (int)(nn.Ratio * off) * Math.Sign(nn.TotalUnit);
                         foreach (mcxCrossMarginNetpostemp ncp in nn.cpn.Values)
                         {
-                            ncp.SpreadUnit = (int)(nn.Ratio * nn.offsetunit);
+                            ncp.SpreadUnit = (int)(ncp.Ratio * off) * Math.Sign(ncp.TotalUnit);
+                            pos[ncp.ClientCode + ncp.InstrumentType + ncp.Symbol + ncp.ExpiryDate.ToString("ddMMyyyy") + "FX0.00" + "MCX"].SpreadUnit = ncp.SpreadUnit;
                         }
                     }
                 }

@@ -512,7 +512,7 @@ namespace RMS.Reports
 
         private bool kFieldSpecified;
 
-        private byte netField;
+        private int netField;
 
         public string exch
         {
@@ -639,9 +639,9 @@ namespace RMS.Reports
         }
 
         /// <summary>
-        /// Declared as a byte, so a negative net quantity in the XML fails to deserialize.
+        /// A signed integer, so a short (negative) or large net quantity reads as it stands.
         /// </summary>
-        public byte net
+        public int net
         {
             get
             {
