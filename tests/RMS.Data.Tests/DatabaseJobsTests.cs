@@ -216,6 +216,10 @@ namespace RMS.Data.Tests
             Functions.loadPS03();
 
             Assert.Equal("1", RmsDatabase.Query("select active from rmsc_spannserate where token = 2885").Rows[0][0].ToString());
+            // The position-file load, the one a site without PS03 runs, does the same.
+            RmsDatabase.Execute("update rmsc_spannserate set active = '0'");
+            Functions.loadPOS();
+            Assert.Equal("1", RmsDatabase.Query("select active from rmsc_spannserate where token = 2885").Rows[0][0].ToString());
         }
 
         [Fact]

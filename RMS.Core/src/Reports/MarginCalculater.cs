@@ -1907,9 +1907,9 @@ namespace RMS.Reports
         }
 
         /// <summary>
-        /// Picks the scenario paired with the worst scenario: the up and down moves of one price
-        /// step, indexes 0-1, 2-3, ... 12-13. Ties resolve to the first maximum because IndexOf
-        /// returns the first match. Indexes 14 and 15 pair with themselves.
+        /// Picks the scenario paired with the worst scenario: the same price move with the other
+        /// volatility move, indexes 0-1, 2-3, ... 12-13. Ties resolve to the first maximum because
+        /// IndexOf returns the first match. Indexes 14 and 15 pair with themselves.
         /// </summary>
         private decimal GetPairedLoss(ref decimal[] ar)
         {
