@@ -310,11 +310,15 @@ namespace RMS.Core.Tests
             rpf.cFutureInfo[Day.Expiry.Date] = fut;
             if (Variables.cRiskParamFile == null) Variables.cRiskParamFile = new ConcurrentDictionary<string, Dictionary<string, RPFMaster>>();
             Variables.cRiskParamFile.GetOrAdd("MCX", _ => new Dictionary<string, RPFMaster>())[symbol] = rpf;
-            var pos = new FONETPosition { Client = "FP01", Segment = "MCX", Symbol = symbol, InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", NetQty = 1, LotSize = 1, Comultiplier = 1 };
+            var pos = new FONETPosition { Client = "FP01", Segment = "MCX", Symbol = symbol, InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1, Comultiplier = 1 };
+            // A bought lot reaches the live margin too, which reads the client's positions.
+            Variables.cFONETPosition[symbol] = pos;
+            pos.AddTrade(new MCXTrade { Quantity = 1, MarketRate = 1000 }, "MCX");
 
             MarginCalculater m = new MarginCalculater().Calculate(new List<FONETPosition> { pos })["FP01MCX" + symbol];
 
             Assert.Equal((100 + 40) / 2m, m.FuturePriceRisk);
+            Assert.Equal((100 + 40) / 2m, Variables.cMarginTable["FP01MCX" + symbol].FuturePriceRisk);
         }
     }
 }

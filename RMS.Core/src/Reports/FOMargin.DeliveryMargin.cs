@@ -164,11 +164,12 @@ namespace RMS.Reports
         }
 
         /// <summary>
-        /// Returns the loss paired with the worst (highest) scenario in ar. Slots are read as
-        /// partners: 0↔1, 2↔3, 7↔8, 10↔11, 12↔13; 4 and 9 take a neighbour, 5 and 6 both take 4,
-        /// and 14 and 15 return themselves. Example: ar[3] largest gives ar[2]. ar must be
-        /// non-empty, or Max throws; if the maximum sits at index 1 or more, ar needs at least that
-        /// many slots plus the partner, or indexing throws. A maximum beyond index 15 yields 0.
+        /// Returns the loss paired with the worst (highest) scenario in ar: the scenario with the
+        /// same price move and the other volatility move. Slots are read as partners: 0↔1, 2↔3,
+        /// 4↔5, 6↔7, 8↔9, 10↔11, 12↔13, and 14 and 15 return themselves. Example: ar[3] largest
+        /// gives ar[2]. ar must be non-empty, or Max throws; if the maximum sits at index 1 or
+        /// more, ar needs at least that many slots plus the partner, or indexing throws. A maximum
+        /// beyond index 15 yields 0.
         /// </summary>
         private decimal GetPairedLoss(ref decimal[] ar)
         {
@@ -192,7 +193,7 @@ namespace RMS.Reports
             }
             if (Array.IndexOf(ar, ar.Max()) == 4)
             {
-                return ar[3];
+                return ar[5];
             }
             if (Array.IndexOf(ar, ar.Max()) == 5)
             {
@@ -200,15 +201,15 @@ namespace RMS.Reports
             }
             if (Array.IndexOf(ar, ar.Max()) == 6)
             {
-                return ar[4];
+                return ar[7];
             }
             if (Array.IndexOf(ar, ar.Max()) == 7)
             {
-                return ar[8];
+                return ar[6];
             }
             if (Array.IndexOf(ar, ar.Max()) == 8)
             {
-                return ar[7];
+                return ar[9];
             }
             if (Array.IndexOf(ar, ar.Max()) == 9)
             {
