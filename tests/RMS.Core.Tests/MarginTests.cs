@@ -301,7 +301,7 @@ namespace RMS.Core.Tests
         public void FuturePriceRiskPairsTheWorstScenarioWithItsOppositeMove(int worst)
         {
             Day.Start();
-            // Scenarios pair as up and down moves of one step: 0-1, 2-3, ..., 12-13.
+            // Scenarios pair as the same price move with the other volatility move: 0-1, 2-3, ..., 12-13.
             string symbol = "PAIR" + worst;
             var rpf = new RPFMaster(symbol) { InterTire = DateTime.MaxValue };
             var fut = new FutureInfo { Price = 1000, ExpiryDate = Day.Expiry.Date };
