@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using RMS.Global;
 using RMS.Import;
 using RMS.Logs;
@@ -242,6 +244,27 @@ namespace RMS.Data.Tests
             }
 
             Assert.Single(RmsDatabase.Query("select symbol from rmsc_tblmargin where segment = 'NSECD'").Rows);
+        }
+
+        [Fact]
+        public void StopStartRestartsTheImportersOnlyOnceAnImportInFlightHasEnded()
+        {
+            var importer = new clTradeImportMaster1 { ThreadRunning = true };
+            bool ended = false;
+            Variables.objtrade1.Add(importer);
+            try
+            {
+                // An import in flight, which ends and clears its running flag a moment later.
+                Task.Run(() => { Thread.Sleep(500); ended = true; importer.ThreadRunning = false; });
+
+                Functions.stopstart();
+
+                Assert.True(ended);
+            }
+            finally
+            {
+                Variables.objtrade1.Remove(importer);
+            }
         }
 
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol

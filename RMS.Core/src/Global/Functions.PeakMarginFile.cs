@@ -519,9 +519,9 @@ namespace RMS.Global
         }
 
         /// <summary>
-        /// Stops every trade importer first and only then restarts them all, so that no importer
-        /// starts while another is still flagged to stop. BODInprogress stays true for the whole
-        /// pass.
+        /// Stops every trade importer first, waits until each one's file scan and import in flight
+        /// have ended, and only then restarts them all, so that no importer starts while another
+        /// is still flagged to stop or still reading. BODInprogress stays true for the whole pass.
         /// </summary>
         public static void stopstart()
         {
@@ -529,6 +529,11 @@ namespace RMS.Global
             foreach (clTradeImportMaster1 tr in Variables.objtrade1)
             {
                 tr.clf.bStartImport = false;
+            }
+            foreach (clTradeImportMaster1 tr in Variables.objtrade1)
+            {
+                while (tr.clf.mw.IsBusy || tr.ThreadRunning)
+                    System.Threading.Thread.Sleep(100);
             }
             foreach (clTradeImportMaster1 tr in Variables.objtrade1)
             {
