@@ -401,8 +401,8 @@ namespace RMS.Global
                     //global stored into to server if not exist;
 
                     OracleConnection cn = null;
-                    // A new connection is opened for each key. An error on one key is logged and
-                    // the loop moves on to the next key.
+                    // Every key uses the shared connection, which stays open for its other users.
+                    // An error on one key is logged and the loop moves on to the next key.
                     if (DataAccess.OracleDataAccess.GetConnection(ref cn))
                     {
                         using (OracleCommand cmd2 = cn.CreateCommand())
@@ -411,7 +411,7 @@ namespace RMS.Global
                             cmd2.CommandType = System.Data.CommandType.Text;
                             cmd2.Parameters.Add("pSettkey", OracleDbType.Varchar2, System.Data.ParameterDirection.Input).Value = key;
                             cmd2.CommandText = "select Settkey from Rmsc_Rmsconfig where Settkey=:pSettkey";
-                            OracleDataReader dbr = cmd2.ExecuteReader();
+                            using (OracleDataReader dbr = cmd2.ExecuteReader())
                             if (!dbr.Read() && action == "INS")
                             {
                                 //not exist insert variable
