@@ -81,6 +81,21 @@ namespace RMS.Data.Tests
         }
 
         [Fact]
+        public void ASecondBseCurrencyTradeFileLandsInTheTradeTable()
+        {
+            RmsDatabase.Execute("delete from rmsc_rmstrnfo where exchange = 'BSECD'");
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { BseCdTrade("301") });
+            Variables.TradeUpdateinDataBase = true;
+            // File ids count on by 11 a further instance of a segment: 22 is BSE currency's (11) second file.
+            var import = new clTradeImport { iFileId = 22, sFileName = file, Batch = 10, lfromoffset = -1, Dbname = "ORCL", dbUser = "SYSADM", dbPassword = "rms" };
+
+            import.importtradefile();
+
+            Assert.Single(RmsDatabase.Query("select tradeno from rmsc_rmstrnfo where exchange = 'BSECD' and tradeno = 301").Rows);
+        }
+
+        [Fact]
         public void NseCurrencyContractKeepsThePreviousCloseBesideTodaysLtp()
         {
             RmsDatabase.Execute("delete from rmsc_spanrateNSECD");
@@ -242,6 +257,26 @@ namespace RMS.Data.Tests
             }
 
             Assert.Single(RmsDatabase.Query("select symbol from rmsc_tblmargin where segment = 'NSECD'").Rows);
+        }
+
+        // One line of a BSE currency trade file as clTradeImport's file id 11 reads it: a buy.
+        private static string BseCdTrade(string tradeNo)
+        {
+            var f = Enumerable.Repeat("", 45).ToArray();
+            f[0] = tradeNo;
+            f[1] = "2026-12-11";
+            f[2] = "11";
+            f[5] = "USDINR";
+            f[10] = "T1";
+            f[12] = "5";
+            f[13] = "2026-12-11 10:15:30";
+            f[17] = "800001";
+            f[30] = "U";
+            f[31] = "1";
+            f[32] = "7";
+            f[40] = "C";
+            f[43] = "2026-12-11 10:15:00";
+            return string.Join(",", f);
         }
 
         // One line of a BSE F&O trade file as clTradeImport's file id 4 reads it; an empty symbol

@@ -242,12 +242,12 @@ namespace RMS.Import
         /// </summary>
         public void importfeed()
         {
-            // Ids from 12 to 9999 fold onto the base segment ids 1 to 11 by remainder. For
-            // example, 14 becomes 3 and 16 becomes 5. A multiple of 11 folds to 0 and matches no
-            // case. Ids of 10000 and up keep their own value.
+            // Ids from 12 to 9999 are further files of the base segments 1 to 11, counted on by
+            // 11: they fold back onto their segment. For example, 14 becomes 3, 16 becomes 5 and
+            // 22 becomes 11. Ids of 10000 and up keep their own value.
             if ((_iFileId > 11) && (_iFileId < 10000))
             {
-                fileidnew = (_iFileId % 11);
+                fileidnew = ((_iFileId - 1) % 11) + 1;
             }
             else
             {
@@ -405,7 +405,7 @@ namespace RMS.Import
                 // F&O layout.
                 if ((_iFileId > 11) && (_iFileId < 10000))
                 {
-                    fileidnew = (_iFileId % 11) ;
+                    fileidnew = ((_iFileId - 1) % 11) + 1;
                 }
                 else
                 {
