@@ -259,5 +259,45 @@ namespace RMS.Core.Tests
                 cmd.ExecuteNonQuery();
             }
         }
+
+        [Fact]
+        public void ArvDepositsLandFromTheColumnsTheHeaderNames()
+        {
+            Day.Start();
+            // The ARV layout names DEP3 before DEP2 and leaves DEP4 and DEP5 out.
+            Setting("ArvFile", "CODE,DEP1,DEP3,DEP2");
+            try
+            {
+                string file = Path.GetTempFileName();
+                File.WriteAllLines(file, new[] { "CODE,DEP1,DEP3,DEP2", "D001,100,30,20" });
+
+                new clGeneralImport { FileId = 34, FileName = file, DeleteBeforImport = true }.ImportFilearray();
+
+                Assert.Single(oraaccess.GetTable("select clientcd from rmsc_tempatemapping where clientcd = 'D001' and dep1 = 100 and dep2 = 20 and dep3 = 30 and dep4 = 0 and dep5 = 0").Rows);
+                var d001 = Variables.cClientMaster["D001"];
+                Assert.Equal(new[] { 100d, 20, 30, 0, 0 }, new[] { d001.DEP1, d001.DEP2, d001.DEP3, d001.DEP4, d001.DEP5 });
+            }
+            finally
+            {
+                Setting("ArvFile", "CODE,DEP1,DEP2,DEP3,DEP4,DEP5");
+            }
+        }
+
+        [Fact]
+        public void APositionRowTakesTheBuyPriceOrElseTheSellPrice()
+        {
+            Day.Start();
+            // The multi-exchange position file: a header, P001 bought 10 INFY at 1400 and sold none,
+            // P002 bought none (no buy price) and sold 4 at 1450.
+            string expiry = Day.Expiry.ToString("yyyy-MM-dd");
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "NO,CODE,INSTRUMENT,SYMBOL,EXPIRY,STRIKE,OPTION,BUYQTY,BUYPRICE,SELLQTY,SELLPRICE",
+                "1,P001,FUTSTK,INFY," + expiry + ",0,FF,10,1400,0,", "2,P002,FUTSTK,INFY," + expiry + ",0,FF,0,,4,1450" });
+
+            new clGeneralImport { FileId = 31, FileName = file, exchange = "NSEFO", DeleteBeforImport = true }.ImportFilearray();
+
+            Assert.Single(oraaccess.GetTable("select clientcode from rmsc_rmstrnfo where trn_source = 'POS' and clientcode = 'P001' and trn_qty = 10 and tradeprice = 1400 and netprice = 1400").Rows);
+            Assert.Single(oraaccess.GetTable("select clientcode from rmsc_rmstrnfo where trn_source = 'POS' and clientcode = 'P002' and trn_qty = -4 and tradeprice = 1450 and netprice = 1450").Rows);
+        }
     }
 }

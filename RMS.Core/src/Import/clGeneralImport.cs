@@ -1664,9 +1664,9 @@ namespace RMS.Import
                                     // caught.
                                     strQuantitym[nFi] = (Convert.ToInt32(sArray[7]) - Convert.ToInt32(sArray[9])).ToString(); // Quantity
 
-                                    // When column 8 is empty, that empty value becomes the price.
-                                    // Otherwise the price comes from column 10.
-                                    if (sArray[8].ToString() == string.Empty)
+                                    // The price is column 8; when column 8 is empty, it comes
+                                    // from column 10.
+                                    if (sArray[8].ToString() != string.Empty)
                                     {
                                         strTradePricem[nFi] = sArray[8];
                                         strNetPricem[nFi] = sArray[8];
@@ -2037,10 +2037,12 @@ namespace RMS.Import
                             _bRecordCheck = true;
                         }
 
-                        // ARV columns are matched by name: CODE and DEP1 to DEP5.
+                        // ARV columns are matched by name: CODE and DEP1 to DEP5. A DEP the
+                        // header leaves out keeps -1, not a slot of an earlier import.
                         sHeader = _sImportFileHeader.Split(',');
 
                         _iNofColInFile = 0;
+                        _columnid[2] = _columnid[3] = _columnid[4] = _columnid[5] = -1;
                         for (short g = 0; g < sHeader.Length; g++)
                         {
                             if (sHeader[g].Length > 0)
@@ -2135,10 +2137,9 @@ namespace RMS.Import
                                     {
                                         sClientCode[nFi] = sArray[(int)_columnid[0]].ToString();
                                         sDep1Value[nFi] = sArray[(int)_columnid[1]].ToString();
-                                        // DEP2 to DEP5 are read only when the header puts each one
-                                        // at its own index, for example DEP3 in column 3. In any
-                                        // other position the value is sent as "0".
-                                        if (_columnid[2] == 2)
+                                        // DEP2 to DEP5 are read from wherever the header puts
+                                        // them. One the header leaves out is sent as "0".
+                                        if (_columnid[2] >= 0)
                                         {
                                             sDep2Value[nFi] = sArray[(int)_columnid[2]].ToString();
                                         }
@@ -2146,7 +2147,7 @@ namespace RMS.Import
                                         {
                                             sDep2Value[nFi] = "0";
                                         }
-                                        if (_columnid[3] == 3)
+                                        if (_columnid[3] >= 0)
                                         {
                                             sDep3Value[nFi] = sArray[(int)_columnid[3]].ToString();
                                         }
@@ -2154,7 +2155,7 @@ namespace RMS.Import
                                         {
                                             sDep3Value[nFi] = "0";
                                         }
-                                        if (_columnid[4] == 4)
+                                        if (_columnid[4] >= 0)
                                         {
                                             sDep4Value[nFi] = sArray[(int)_columnid[4]].ToString();
                                         }
@@ -2162,7 +2163,7 @@ namespace RMS.Import
                                         {
                                             sDep4Value[nFi] = "0";
                                         }
-                                        if (_columnid[5] == 5)
+                                        if (_columnid[5] >= 0)
                                         {
                                             sDep5Value[nFi] = sArray[(int)_columnid[5]].ToString();
                                         }
@@ -2176,10 +2177,10 @@ namespace RMS.Import
                                         if (Variables.cClientMaster != null && Variables.cClientMaster.ContainsKey(sClientCode[nFi].Trim()))
                                         {
                                             Variables.cClientMaster[sClientCode[nFi].Trim()].DEP1 = System.Convert.ToDouble(sArray[(int)_columnid[1]].ToString());
-                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP2 = System.Convert.ToDouble(sArray[(int)_columnid[2]].ToString());
-                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP3 = System.Convert.ToDouble(sArray[(int)_columnid[3]].ToString());
-                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP4 = System.Convert.ToDouble(sArray[(int)_columnid[4]].ToString());
-                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP5 = System.Convert.ToDouble(sArray[(int)_columnid[5]].ToString());
+                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP2 = System.Convert.ToDouble(sDep2Value[nFi]);
+                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP3 = System.Convert.ToDouble(sDep3Value[nFi]);
+                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP4 = System.Convert.ToDouble(sDep4Value[nFi]);
+                                            Variables.cClientMaster[sClientCode[nFi].Trim()].DEP5 = System.Convert.ToDouble(sDep5Value[nFi]);
                                         }
 
                                         nFi++;
