@@ -246,6 +246,70 @@ namespace RMS.Core.Tests
             }
         }
 
+        [Fact]
+        public void CurrencyBroughtForwardValueIsScaledByTheReferenceRateOnce()
+        {
+            Day.Start();
+            var rates = Variables.cRbirefrate;
+            Variables.cRbirefrate = new ConcurrentDictionary<string, RMS.Rate.rbirate>();
+            Variables.cRbirefrate.TryAdd("USD", new RMS.Rate.rbirate(1, DateTime.Today, 83));
+            Functions.updateRbirefrate();
+            try
+            {
+                var trades = new Dictionary<string, Func<int, FOTradeBase>>
+                {
+                    { "NSECD", q => new NSECDTrade { Quantity = q, MarketRate = 1.1, TrnSource = "PS03" } },
+                    { "MCXCD", q => new MCXCDTrade { Quantity = q, MarketRate = 1.1, TrnSource = "PS03" } },
+                    { "BSECD", q => new BSECDTrade { Quantity = q, MarketRate = 1.1, TrnSource = "PS03" } },
+                };
+                foreach (var seg in trades)
+                {
+                    // EURUSD is quoted in USD: 2 lots of 1000 bought at 1.1 are 2200 USD, 182600 at 83.
+                    var pos = new FONETPosition { Client = "BF01", Segment = seg.Key, Symbol = "EURUSD", InstrumentType = "FUTCUR", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1000, Comultiplier = 1 };
+                    pos.AddTrade(seg.Value(2), seg.Key);
+                    pos.AddTrade(seg.Value(-1), seg.Key);
+                    Assert.Equal(182600, pos.BfBuyValue, 6);
+                    Assert.Equal(91300, pos.BfSellValue, 6);
+                }
+            }
+            finally
+            {
+                Variables.cRbirefrate = new ConcurrentDictionary<string, RMS.Rate.rbirate>();
+                Functions.updateRbirefrate();
+                Variables.cRbirefrate = rates;
+            }
+        }
+
+        [Fact]
+        public void NcdexBroughtForwardOptionSoldTodayIsMarkedInUnits()
+        {
+            Day.Start();
+            // NCDEX quantities are units: 20 brought forward, 10 of them sold today at the Ltp.
+            var pos = new FONETPosition { Client = "BF02", Segment = "NCDEX", Symbol = "GUARSEED", InstrumentType = "OPTFUT", ExpiryDate = Day.Expiry, OptionType = "CE", StrikePrice = 5000, LotSize = 10, Comultiplier = 1, Ltp = 100 };
+            pos.AddTrade(new NCDEXTrade { Quantity = 20, MarketRate = 90, TrnSource = "PS03" }, "NCDEX");
+            pos.AddTrade(new NCDEXTrade { Quantity = -10, MarketRate = 100 }, "NCDEX");
+            Assert.Equal(10, pos.BfSellQty);
+            Assert.Equal(0, pos.BFDayMTM);
+        }
+
+        [Fact]
+        public void DgcxTradeWithoutAConversionTableStillReachesItsMargin()
+        {
+            Day.Start();
+            var conv = Variables.cConverRate;
+            Variables.cConverRate = null;
+            try
+            {
+                var pos = new FONETPosition { Client = "DG01", Segment = "DGCX", Symbol = "DGOLD", InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1, Comultiplier = 1, SettlementCurrency = "INR" };
+                pos.AddTrade(new DGCXTrade { Quantity = 1, MarketRate = 2000 }, "DGCX");
+                Assert.NotNull(Variables.cMarginTable["DG01DGCXDGOLD"].evrg);
+            }
+            finally
+            {
+                Variables.cConverRate = conv;
+            }
+        }
+
         static mcxCrossMarginNetpos CrossLeg(string client, string type, string symbol, int qty, int ratio)
         {
             var leg = new mcxCrossMarginNetpos { ClientCode = client, InstrumentType = type, Symbol = symbol, ExpiryDate = Day.Expiry.Date, OptionType = "FX", Segment = "MCX", Qty = qty, mktlot = 1, multiplier = 1, Ratio = ratio, cpn = new ConcurrentDictionary<string, mcxCrossMarginNetpos>() };

@@ -4009,13 +4009,13 @@ namespace RMS.Reports
                             DayNetQty = DayBuyQty - DaySellQty;
                             DayNetValue = DaySellValue - DayBuyValue;
                             _nDayMTM = (DayNetQty * Ltp * Comultiplier) + DayNetValue;
-                            _nBFDayMTM = (BfSellQty * Ltp * Comultiplier * LotSize) - BfSellPremium;
+                            _nBFDayMTM = (BfSellQty * Ltp * Comultiplier) - BfSellPremium;
                         }
 
 
                         _nMTM = (NetQty * Ltp * Comultiplier) + NetValue;
                         _nDayMTM = (DayNetQty * Ltp * Comultiplier) + DayNetValue;
-                        _nBFDayMTM = (BfSellQty * Ltp * Comultiplier * LotSize) - BfSellPremium;
+                        _nBFDayMTM = (BfSellQty * Ltp * Comultiplier) - BfSellPremium;
 
                         if (Variables.cCttMaster != null && Variables.cCttMaster.ContainsKey(Segment + Symbol))
                         {
@@ -4083,8 +4083,8 @@ namespace RMS.Reports
                         _nMTM = (NetQty * Ltp * Comultiplier * LotSize) + _nNetValue;
                         if (nsecdTrd.TrnSource == "PS03")
                         {
-                            this.BfBuyValue = this.BuyValue;
-                            this.BfSellValue = this.SellValue;
+                            this._nBfBuyValue = this._nBuyValue;
+                            this._nBfSellValue = this._nSellValue;
                             this.BfQty = this.NetQty;
                             if (!RMS.Global.Variables.NetPositionAvgRate)
                             {
@@ -4190,8 +4190,8 @@ namespace RMS.Reports
                         _nMTM = (NetQty * Ltp * Comultiplier * LotSize) + _nNetValue;
                         if (mcxcdTrd.TrnSource == "PS03")
                         {
-                            this.BfBuyValue = this.BuyValue;
-                            this.BfSellValue = this.SellValue;
+                            this._nBfBuyValue = this._nBuyValue;
+                            this._nBfSellValue = this._nSellValue;
                             this.BfQty = this.NetQty;
                             if (!RMS.Global.Variables.NetPositionAvgRate)
                             {
@@ -4301,8 +4301,8 @@ namespace RMS.Reports
                         _nMTM = (NetQty * Ltp * Comultiplier * LotSize) + _nNetValue;
                         if (bsecdTrd.TrnSource == "PS03")
                         {
-                            this.BfBuyValue = this.BuyValue;
-                            this.BfSellValue = this.SellValue;
+                            this._nBfBuyValue = this._nBuyValue;
+                            this._nBfSellValue = this._nSellValue;
                             this.BfQty = this.NetQty;
                             if (!RMS.Global.Variables.NetPositionAvgRate)
                             {
@@ -4832,10 +4832,11 @@ namespace RMS.Reports
 
                 // For DGCX, the conversion factor is refreshed on every trade and pushed onto the
                 // margin object, so margin follows the current settlement-currency-to-USD factor.
-                // This reads cConverRate without a null check, unlike the constructors.
+                // With no conversion table loaded, the factor is left as it is, as the constructors
+                // do, and the margin binding below still runs.
                 if (Segment == "DGCX")
                 {
-                    if (SettlementCurrency != "USD" && Variables.cConverRate.ContainsKey(this.SettlementCurrency + "USD"))
+                    if (SettlementCurrency != "USD" && Variables.cConverRate != null && Variables.cConverRate.ContainsKey(this.SettlementCurrency + "USD"))
                     {
                         this.ConverRate = Variables.cConverRate[this.SettlementCurrency + "USD"].Factor;
                         fomargin.ConFactor = this.ConverRate;
