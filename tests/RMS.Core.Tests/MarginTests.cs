@@ -2,7 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using RMS.DataAccess;
 using RMS.Global;
 using RMS.Masters;
@@ -297,16 +299,27 @@ namespace RMS.Core.Tests
         {
             Day.Start();
             var conv = Variables.cConverRate;
+            var (books, tokens) = (Variables.cDGCXRateorderbookid, Variables.cDGCXRatetoken);
             Variables.cConverRate = null;
             try
             {
                 var pos = new FONETPosition { Client = "DG01", Segment = "DGCX", Symbol = "DGOLD", InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1, Comultiplier = 1, SettlementCurrency = "INR" };
                 pos.AddTrade(new DGCXTrade { Quantity = 1, MarketRate = 2000 }, "DGCX");
                 Assert.NotNull(Variables.cMarginTable["DG01DGCXDGOLD"].evrg);
+
+                // A drop-copy trade of a contract settled in INR is booked as well.
+                Variables.cSegmentInfo.TryAdd("DGCX", new SegmentInfo());
+                var rate = new RMS.Rate.DgcxRate { Token = "DG9", OrderBookid = "OB9", Symbol = "DINR", InstrumentType = "FUTCUR", OptionType = "FX", ExpiryDate = Day.Expiry, MktLot = 1, Comultipler = 1, SettleCurrency = "INR", FormonthToken = "", NearmonthToken = "" };
+                Variables.cDGCXRateorderbookid = new Dictionary<string, RMS.Rate.DgcxRate> { { "OB9", rate } };
+                Variables.cDGCXRatetoken = new Dictionary<string, RMS.Rate.DgcxRate> { { "DG9", rate } };
+                new DGCXTrade("7009,OB9,3,83.10,0," + DateTime.Today.ToString("dd-MMM-yyyy HH:mm:ss", CultureInfo.InvariantCulture) + ",1,DG02-CL,T1,,U9,,O19", "DROPCOPY");
+                Assert.Equal(3, Variables.cFONETPosition.Values.Where(p => p.Symbol == "DINR" && p.Segment == "DGCX").Sum(p => p.NetQty));
             }
             finally
             {
                 Variables.cConverRate = conv;
+                Variables.cSegmentInfo.TryRemove("DGCX", out _);
+                (Variables.cDGCXRateorderbookid, Variables.cDGCXRatetoken) = (books, tokens);
             }
         }
 

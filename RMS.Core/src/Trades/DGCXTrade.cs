@@ -398,7 +398,7 @@ namespace RMS.Trades
                         // A conversion factor is set only for non-USD currencies that have an
                         // entry keyed as currency plus "USD". Otherwise ConverRate keeps its
                         // default.
-                        if (temp.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(temp.SettlementCurrency + "USD"))
+                        if (temp.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(temp.SettlementCurrency + "USD"))
                         {
                             temp.ConverRate = Global.Variables.cConverRate[temp.SettlementCurrency + "USD"].Factor;
                         }
@@ -438,7 +438,7 @@ namespace RMS.Trades
                             temp2.Symbol = f.Symbol;
                             temp2.PositionType = "PS03";
                             temp2.SettlementCurrency = f.SettleCurrency;
-                            if (temp2.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(temp2.SettlementCurrency + "USD"))
+                            if (temp2.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(temp2.SettlementCurrency + "USD"))
                             {
                                 temp2.ConverRate = Global.Variables.cConverRate[temp2.SettlementCurrency + "USD"].Factor;
                             }
@@ -472,7 +472,7 @@ namespace RMS.Trades
                             nseposexch.LotSize = f.MktLot;
                             nseposexch.Symbol = f.Symbol;
                             nseposexch.SettlementCurrency = f.SettleCurrency;
-                            if (nseposexch.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(nseposexch.SettlementCurrency + "USD"))
+                            if (nseposexch.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(nseposexch.SettlementCurrency + "USD"))
                             {
                                 nseposexch.ConverRate = Global.Variables.cConverRate[nseposexch.SettlementCurrency + "USD"].Factor;
                             }
@@ -501,7 +501,7 @@ namespace RMS.Trades
                                 DTrngtFONETPosition.LotSize = f.MktLot;
                                 DTrngtFONETPosition.Symbol = f.Symbol;
                                 DTrngtFONETPosition.SettlementCurrency = f.SettleCurrency;
-                                if (DTrngtFONETPosition.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(DTrngtFONETPosition.SettlementCurrency + "USD"))
+                                if (DTrngtFONETPosition.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(DTrngtFONETPosition.SettlementCurrency + "USD"))
                                 {
                                     DTrngtFONETPosition.ConverRate = Global.Variables.cConverRate[DTrngtFONETPosition.SettlementCurrency + "USD"].Factor;
                                 }
@@ -592,7 +592,7 @@ namespace RMS.Trades
                             LotSize = f.MktLot;
                             CoMultiplier = f.Comultipler;
                             tempPeak.SettlementCurrency = f.SettleCurrency;
-                            if (tempPeak.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(tempPeak.SettlementCurrency + "USD"))
+                            if (tempPeak.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(tempPeak.SettlementCurrency + "USD"))
                             {
                                 tempPeak.ConverRate = Global.Variables.cConverRate[tempPeak.SettlementCurrency + "USD"].Factor;
                             }
@@ -626,7 +626,7 @@ namespace RMS.Trades
                             LotSize = f.MktLot;
                             CoMultiplier = f.Comultipler;
                             tempPeakExch.SettlementCurrency = f.SettleCurrency;
-                            if (tempPeakExch.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(tempPeakExch.SettlementCurrency + "USD"))
+                            if (tempPeakExch.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(tempPeakExch.SettlementCurrency + "USD"))
                             {
                                 tempPeakExch.ConverRate = Global.Variables.cConverRate[tempPeakExch.SettlementCurrency + "USD"].Factor;
                             }
@@ -676,7 +676,7 @@ namespace RMS.Trades
                         LotSize = f.MktLot;
                         CoMultiplier = f.Comultipler;
                         tempPeak.SettlementCurrency = f.SettleCurrency;
-                        if (tempPeak.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(tempPeak.SettlementCurrency + "USD"))
+                        if (tempPeak.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(tempPeak.SettlementCurrency + "USD"))
                         {
                             tempPeak.ConverRate = Global.Variables.cConverRate[tempPeak.SettlementCurrency + "USD"].Factor;
                         }
@@ -708,7 +708,7 @@ namespace RMS.Trades
                         LotSize = f.MktLot;
                         CoMultiplier = f.Comultipler;
                         tempPeakExch.SettlementCurrency = f.SettleCurrency;
-                        if (tempPeakExch.SettlementCurrency != "USD" && Global.Variables.cConverRate.ContainsKey(tempPeakExch.SettlementCurrency + "USD"))
+                        if (tempPeakExch.SettlementCurrency != "USD" && Global.Variables.cConverRate != null && Global.Variables.cConverRate.ContainsKey(tempPeakExch.SettlementCurrency + "USD"))
                         {
                             tempPeakExch.ConverRate = Global.Variables.cConverRate[tempPeakExch.SettlementCurrency + "USD"].Factor;
                         }
