@@ -259,5 +259,145 @@ namespace RMS.Core.Tests
                 cmd.ExecuteNonQuery();
             }
         }
+
+        // A link for the date-range report of C001, named by the given settings: its cotrnmast and
+        // fxtrnmast each hold C001's futures of the exchange and symbol as (quantity, price,
+        // multiplier, expiry) rows, traded on the first day of the range.
+        static void DateRange(string settings, string exchange, string symbol, params object[][] rows)
+        {
+            DateTime from = DateTime.Today.AddDays(-3);
+            Exec("create database dtrnglot");
+            try
+            {
+                Exec("create table dtrnglot.cotrnmast(clientcode varchar2(10), exchange varchar2(10), instrument_type varchar2(10), symbol varchar2(20), expirydate date,"
+                    + " strikeprice number(15,4), optiontype varchar2(2), trn_qty number(15), unit number(15), tradeprice number(15,4), multiplier number(15), trade_date date, tradestatus varchar2(2))");
+                foreach (object[] r in rows)
+                    Exec("insert into dtrnglot.cotrnmast values ('C001', :p0, :p1, :p2, :p3, 0, 'FF', :p4, :p5, :p6, :p7, :p8, null)",
+                        exchange, exchange == "MCX" ? "FUTCOM" : "FUTCUR", symbol, r[3], r[0], r[0], r[1], r[2], from);
+                Exec("create table dtrnglot.fxtrnmast as select * from dtrnglot.cotrnmast");
+                Setting("ARBITPOSITIONDTRNG", "Y");
+                foreach (string setting in settings.Split(' '))
+                    Setting(setting, "dtrnglot");
+                UpdatefromDatabase.UpdateNetposDtrng(from, DateTime.Today, DateTime.Now, DateTime.Now, "DTRNG", true, "CLIENT", "C001");
+            }
+            finally
+            {
+                Setting("ARBITPOSITIONDTRNG", "N");
+                foreach (string setting in settings.Split(' '))
+                    Setting(setting, null);
+                Exec("drop database dtrnglot");
+            }
+        }
+
+        [Fact]
+        public void DateRangePositionWithoutATradePriceKeepsItsQuantity()
+        {
+            Day.Start();
+            // C001's buy of 10 GOLD came without a price, so its value is NULL.
+            DateRange("ARBITDATACOM", "MCX", "GOLD", new object[] { 10, DBNull.Value, 1, Day.Expiry });
+
+            var gold = Variables.cFONETPositiondtrngback.Values.Single(p => p.Client == "C001");
+            Assert.Equal(10, gold.BuyQty);
+            Assert.Equal(0, gold.BuyValue);
+        }
+
+        [Fact]
+        public void DateRangeMCXPositionOfLotsAboveOneMarksEachLotOnce()
+        {
+            Day.Start();
+            // GOLD traded in lots of 10: C001 bought 2 lots at 75100.
+            var rate = Variables.cMCXRateSymbol.Values.Single(r => r.Symbol == "GOLD" && r.ExpiryDate == Day.Expiry);
+            int lot = rate.MktLot;
+            rate.MktLot = 10;
+            try
+            {
+                DateRange("ARBITDATACOM", "MCX", "GOLD", new object[] { 2, 75100, 10, Day.Expiry });
+
+                var gold = Variables.cFONETPositiondtrngback.Values.Single(p => p.Client == "C001");
+                Assert.Equal(2, gold.NetQty);
+                Assert.Equal(Math.Round(2 * rate.Ltp * rate.Comultipler * 10 - 2 * 75100 * 10, 2), gold.MTM);
+            }
+            finally
+            {
+                rate.MktLot = lot;
+            }
+        }
+
+        [Fact]
+        public void DateRangeCurrencyPositionMarksEachLotWhole()
+        {
+            Day.Start();
+            // USDINR quoted at 84 in lots of 1000: C001 bought 2 lots at 83.
+            var rate = new RMS.Rate.NSECDRate(9001, 84) { InstrumentType = "FUTCUR", Symbol = "USDINR", ExpiryDate = Day.Expiry, OptionType = "FX", MktLot = 1000, Comultipler = 1 };
+            string key = "FUTCURUSDINR" + Day.Expiry.ToString("ddMMyyyy") + "FX0.0000";
+            if (Variables.cNSECDRateSymbol == null)
+                Variables.cNSECDRateSymbol = new System.Collections.Concurrent.ConcurrentDictionary<string, RMS.Rate.NSECDRate>();
+            Variables.cNSECDRateSymbol[key] = rate;
+            try
+            {
+                DateRange("ARBITDATAFX", "NSE", "USDINR", new object[] { 2, 83, 1000, Day.Expiry });
+
+                Assert.Equal(2 * 84 * 1000 - 2 * 83 * 1000, Variables.cFONETPositiondtrngback.Values.Single(p => p.Client == "C001").MTM);
+            }
+            finally
+            {
+                Variables.cNSECDRateSymbol.TryRemove(key, out rate);
+            }
+        }
+
+        [Fact]
+        public void DateRangeCrossCurrencyPositionIsTurnedIntoRupeesOnce()
+        {
+            Day.Start();
+            // EURUSD quoted at 1.09 in lots of 1000, with the dollar at 83 rupees: C001 bought 2 lots
+            // at 1.08, as both the currency link and the combined link report.
+            var rate = new RMS.Rate.NSECDRate(9002, 1.09) { InstrumentType = "FUTCUR", Symbol = "EURUSD", ExpiryDate = Day.Expiry, OptionType = "FX", MktLot = 1000, Comultipler = 1 };
+            string key = "FUTCUREURUSD" + Day.Expiry.ToString("ddMMyyyy") + "FX0.0000";
+            if (Variables.cNSECDRateSymbol == null)
+                Variables.cNSECDRateSymbol = new System.Collections.Concurrent.ConcurrentDictionary<string, RMS.Rate.NSECDRate>();
+            if (Variables.cRbirefrate == null)
+                Variables.cRbirefrate = new System.Collections.Concurrent.ConcurrentDictionary<string, RMS.Rate.rbirate>();
+            Variables.cNSECDRateSymbol[key] = rate;
+            Variables.cRbirefrate["USD"] = new RMS.Rate.rbirate(1, DateTime.Today, 83);
+            Functions.updateRbirefrate();
+            try
+            {
+                DateRange("ARBITDATAFX ARBITDATASHILPI", "NSE", "EURUSD", new object[] { 2, 1.08, 1000, Day.Expiry });
+
+                var eur = Variables.cFONETPositiondtrngback.Values.Single(p => p.Segment == "NSECD");
+                Assert.Equal(4, eur.BuyQty);
+                Assert.Equal(-4320 * 83, eur.NetValue, 6);
+                Assert.Equal(2160 * 83, eur.BfBuyValue, 6);
+                Assert.Equal(Math.Round((4 * 1.09 * 1000 - 4320) * 83, 2), eur.MTM);
+            }
+            finally
+            {
+                Variables.cNSECDRateSymbol.TryRemove(key, out rate);
+                RMS.Rate.rbirate usd;
+                Variables.cRbirefrate.TryRemove("USD", out usd);
+                Functions.updateRbirefrate();
+            }
+        }
+
+        [Fact]
+        public void ContractsOfNextYearAreTheNextAndFarMonthsOfADecemberExpiry()
+        {
+            Day.Start();
+            // The current expiry is in December; C001 holds GOLD of January and February.
+            int year = DateTime.Today.Year;
+            string current = Variables.CurrentExpiry;
+            Variables.CurrentExpiry = new DateTime(year, 12, 26).ToString("ddMMyyyy");
+            try
+            {
+                DateRange("ARBITDATACOM", "MCX", "GOLD", new object[] { 1, 75000, 1, new DateTime(year + 1, 1, 29) }, new object[] { 1, 75000, 1, new DateTime(year + 1, 2, 26) });
+
+                Assert.Equal("1-NM", Variables.cFONETPositiondtrngback.Values.Single(p => p.ExpiryDate.Month == 1).MonthExpiry);
+                Assert.Equal("2-FM", Variables.cFONETPositiondtrngback.Values.Single(p => p.ExpiryDate.Month == 2).MonthExpiry);
+            }
+            finally
+            {
+                Variables.CurrentExpiry = current;
+            }
+        }
     }
 }

@@ -1034,10 +1034,10 @@ namespace RMS.Reports
                     Segment = dr["SEGMENT"].ToString();
                     BuyQty = Convert.ToInt32(dr["BUYQTY"]);
                     SellQty = Convert.ToInt32(dr["SELLQTY"]);
-                    BuyValue = Convert.ToDouble(dr["BUYVALUE"] ?? 0);
-                    SellValue = Convert.ToDouble(dr["SELLVALUE"] ?? 0);
+                    BuyValue = Convert.ToDouble(dr["BUYVALUE"] == DBNull.Value ? 0 : dr["BUYVALUE"]);
+                    SellValue = Convert.ToDouble(dr["SELLVALUE"] == DBNull.Value ? 0 : dr["SELLVALUE"]);
                     NetQty = BuyQty - SellQty;
-                    this.NetValue = (this.SellValue - this.BuyValue);
+                    this.NetValue = (this._nSellValue - this._nBuyValue);
                 }
 
                 // For options, fsymbol is the rate key of the matching future on the futrate
@@ -1199,7 +1199,7 @@ namespace RMS.Reports
                                 this.futererate = RMS.Global.Variables.cNSECDRateSymbol[fsymbol].Ltp;
                             }
                         }
-                        this._nMTM = ((this.NetQty * this.Ltp)) + this.NetValue;
+                        this._nMTM = (this.NetQty * this.Ltp * this.Comultiplier * this.LotSize) + this._nNetValue;
                     }
 
                 }
@@ -1222,7 +1222,7 @@ namespace RMS.Reports
                                 this.futererate = RMS.Global.Variables.cMCXCDRateSymbol[fsymbol].Ltp;
                             }
                         }
-                        this._nMTM = ((this.NetQty * this.Ltp)) + this.NetValue;
+                        this._nMTM = (this.NetQty * this.Ltp * this.Comultiplier * this.LotSize) + this._nNetValue;
                     }
                 }
                 else if (this.Segment == "BSECD")
@@ -1244,7 +1244,7 @@ namespace RMS.Reports
                                 this.futererate = RMS.Global.Variables.cBSECDRateSymbol[fsymbol].Ltp;
                             }
                         }
-                        this._nMTM = ((this.NetQty * this.Ltp)) + this.NetValue;
+                        this._nMTM = (this.NetQty * this.Ltp * this.Comultiplier * this.LotSize) + this._nNetValue;
                     }
 
                 }
@@ -1256,9 +1256,8 @@ namespace RMS.Reports
                         {
                             this.Comultiplier = _mcxrate.Comultipler;
                             this.LotSize = _mcxrate.MktLot;
-                            // MCX rows are scaled by LotSize here, and the MTM formula then
-                            // multiplies by LotSize again.
-                            this.NetQty = this.NetQty * this.LotSize;
+                            // MCX rows stay in lots, as AddTrade keeps them, so the MTM formula
+                            // multiplies by LotSize once.
                             this.Ltp = _mcxrate.Ltp;
                             this.PreLtp = _mcxrate.PreclosePrice;
                             this.TagMCXRate(ref _mcxrate);
@@ -1274,8 +1273,8 @@ namespace RMS.Reports
                     // bfbuyqty keeps the buy quantity and BfQty keeps the sell quantity, so the
                     // two sides can be read separately for this report type.
                     this.BfQty = this.SellQty;
-                    this.BfBuyValue = this.BuyValue;
-                    this.BfSellValue = this.SellValue;
+                    this.BfBuyValue = this._nBuyValue;
+                    this.BfSellValue = this._nSellValue;
                     this.BfRate = this.PreLtp;
                 }
 
@@ -1308,10 +1307,10 @@ namespace RMS.Reports
                     {
                         Variables.cFONETPositiondtrngback[key].BuyQty += this.BuyQty;
                         Variables.cFONETPositiondtrngback[key].SellQty += this.SellQty;
-                        Variables.cFONETPositiondtrngback[key].BuyValue += this.BuyValue;
-                        Variables.cFONETPositiondtrngback[key].SellValue += this.SellValue;
+                        Variables.cFONETPositiondtrngback[key]._nBuyValue += this._nBuyValue;
+                        Variables.cFONETPositiondtrngback[key]._nSellValue += this._nSellValue;
                         Variables.cFONETPositiondtrngback[key].NetQty += this.NetQty;
-                        Variables.cFONETPositiondtrngback[key].NetValue += this.NetValue;
+                        Variables.cFONETPositiondtrngback[key]._nNetValue += this._nNetValue;
                         Variables.cFONETPositiondtrngback[key]._nMTM += this._nMTM;
                     }
                 }
@@ -1325,10 +1324,10 @@ namespace RMS.Reports
                     {
                         Variables.cFONETPositiondtrng[key].BuyQty += this.BuyQty;
                         Variables.cFONETPositiondtrng[key].SellQty += this.SellQty;
-                        Variables.cFONETPositiondtrng[key].BuyValue += this.BuyValue;
-                        Variables.cFONETPositiondtrng[key].SellValue += this.SellValue;
+                        Variables.cFONETPositiondtrng[key]._nBuyValue += this._nBuyValue;
+                        Variables.cFONETPositiondtrng[key]._nSellValue += this._nSellValue;
                         Variables.cFONETPositiondtrng[key].NetQty += this.NetQty;
-                        Variables.cFONETPositiondtrng[key].NetValue += this.NetValue;
+                        Variables.cFONETPositiondtrng[key]._nNetValue += this._nNetValue;
                         Variables.cFONETPositiondtrng[key]._nMTM += this._nMTM;
                     }
 
@@ -1362,8 +1361,8 @@ namespace RMS.Reports
             this.DayBuyValue = Convert.ToDouble(dr["BUYPRICE"]);
             this.DaySellValue = Convert.ToDouble(dr["SELLPRICE"]);
 
-            this.BuyValue = Convert.ToDouble(dr["BUYVALUE"] ?? 0);
-            this.SellValue = Convert.ToDouble(dr["SELLVALUE"] ?? 0);
+            this.BuyValue = Convert.ToDouble(dr["BUYVALUE"] == DBNull.Value ? 0 : dr["BUYVALUE"]);
+            this.SellValue = Convert.ToDouble(dr["SELLVALUE"] == DBNull.Value ? 0 : dr["SELLVALUE"]);
 
             this.NetQty = BuyQty - SellQty;
             this.NetValue = this.SellValue - this.BuyValue;
@@ -2524,9 +2523,9 @@ namespace RMS.Reports
             }
         }
         /// <summary>
-        /// The expiry bucket compares months with CurrentExpiry's month (current, +1, +2, otherwise
-        /// 3-LM). The year is not considered, so a December base month never matches months 13 or
-        /// 14. An empty CurrentExpiry gives "NOM".
+        /// The expiry bucket compares the expiry's year and month with CurrentExpiry's (current,
+        /// +1, +2, otherwise 3-LM), so a December base month makes January and February of the
+        /// next year the next and far months. An empty CurrentExpiry gives "NOM".
         /// </summary>
         public string MonthExpiry
         {
@@ -2534,11 +2533,11 @@ namespace RMS.Reports
             {
                 if (RMS.Global.Variables.CurrentExpiry != null && RMS.Global.Variables.CurrentExpiry != string.Empty)
                 {
-                    if (ExpiryDate.Month == DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).Month)
+                    if (ExpiryDate.ToString("yyyyMM") == DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).ToString("yyyyMM"))
                         return "0-CM";
-                    else if (ExpiryDate.Month == (DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).Month) + 1)
+                    else if (ExpiryDate.ToString("yyyyMM") == DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).AddMonths(1).ToString("yyyyMM"))
                         return "1-NM";
-                    else if (ExpiryDate.Month == (DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).Month) + 2)
+                    else if (ExpiryDate.ToString("yyyyMM") == DateTime.ParseExact(RMS.Global.Variables.CurrentExpiry, "ddMMyyyy", CultureInfo.InvariantCulture).AddMonths(2).ToString("yyyyMM"))
                         return "2-FM";
                     else
                         return "3-LM";
