@@ -249,6 +249,36 @@ namespace RMS.Core.Tests
         }
 
         [Fact]
+        public void SpanPriceMarksCurrencyAndDgcxPositionsAsTheirTradesValueThem()
+        {
+            Day.Start();
+            var rates = Variables.cRbirefrate;
+            Variables.cRbirefrate = new ConcurrentDictionary<string, RMS.Rate.rbirate>();
+            Variables.cRbirefrate.TryAdd("USD", new RMS.Rate.rbirate(1, DateTime.Today, 83));
+            Functions.updateRbirefrate();
+            try
+            {
+                // EURUSD 2 lots of 1000 bought at 1.1 and priced 1.2 by the span file in rupees.
+                var eur = new FONETPosition { Client = "SM01", Segment = "MCXCD", Symbol = "EURUSD", InstrumentType = "FUTCUR", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 1000, Comultiplier = 1 };
+                eur.AddTrade(new MCXCDTrade { Quantity = 2, MarketRate = 1.1 }, "MCXCD");
+                eur.setmtm(1.2 * 83);
+                Assert.Equal(200 * 83, eur.MTM, 6);
+
+                // DGOLD 2 lots of 10 bought at 2000 and priced 2010.
+                var gold = new FONETPosition { Client = "SM01", Segment = "DGCX", Symbol = "DGOLD", InstrumentType = "FUTCOM", ExpiryDate = Day.Expiry, OptionType = "FX", LotSize = 10, Comultiplier = 1, SettlementCurrency = "USD" };
+                gold.AddTrade(new DGCXTrade { Quantity = 2, MarketRate = 2000 }, "DGCX");
+                gold.setmtm(2010);
+                Assert.Equal(200, gold.MTM, 6);
+            }
+            finally
+            {
+                Variables.cRbirefrate = new ConcurrentDictionary<string, RMS.Rate.rbirate>();
+                Functions.updateRbirefrate();
+                Variables.cRbirefrate = rates;
+            }
+        }
+
+        [Fact]
         public void CurrencyBroughtForwardValueIsScaledByTheReferenceRateOnce()
         {
             Day.Start();

@@ -3338,12 +3338,12 @@ namespace RMS.Reports
         }
 
         /// <summary>
-        /// setmtm re-marks from an externally supplied price. BSECD and NSECD prices are divided by
-        /// RbiRefRate first, so they are in contract currency like a feed Ltp.
+        /// setmtm re-marks from an externally supplied price. NSECD, BSECD and MCXCD prices are divided
+        /// by RbiRefRate first, so they are in contract currency like a feed Ltp.
         /// </summary>
         public void setmtm(double ltp)
         {
-            if (Segment == "NSECD" || Segment == "BSECD" || Segment == "NSECD")
+            if (Segment == "NSECD" || Segment == "BSECD" || Segment == "MCXCD")
             {
                 Ltp = ltp / RbiRefRate;
             }
@@ -3353,8 +3353,8 @@ namespace RMS.Reports
             }
 
             // The FO segments use quantity * price. Currency, MCX and commodity segments add the
-            // Comultiplier and, where a segment quotes per lot, the LotSize. NCDEX and DGCX omit
-            // LotSize.
+            // Comultiplier and, where a segment quotes per lot, the LotSize. NCDEX, whose quantities
+            // are units, omits LotSize.
             if (this.Segment == "NSEFO")
             {
                 this._nMTM = (this.NetQty * this.Ltp) + this._nNetValue;
@@ -3410,9 +3410,9 @@ namespace RMS.Reports
             }
             else if (this.Segment == "DGCX")
             {
-                this._nMTM = (this.NetQty * this.Ltp * this.Comultiplier) + this._nNetValue;
-                this._nDayMTM = (this.DayNetQty * this.Ltp * this.Comultiplier) + this._nDayNetValue;
-                _nBFDayMTM = (BfSellQty * Ltp * Comultiplier) - BfSellPremium;
+                this._nMTM = (this.NetQty * this.Ltp * this.Comultiplier * this.LotSize) + this._nNetValue;
+                this._nDayMTM = (this.DayNetQty * this.Ltp * this.Comultiplier * this.LotSize) + this._nDayNetValue;
+                _nBFDayMTM = (BfSellQty * Ltp * Comultiplier * LotSize) - BfSellPremium;
             }
         }
 
