@@ -303,6 +303,13 @@ namespace RMS.Core.Tests
                     Assert.Equal(182600, pos.BfBuyValue, 6);
                     Assert.Equal(91300, pos.BfSellValue, 6);
                 }
+
+                // The exchange's position of 2 EURUSD at 1.09 is worth 2.18 dollars, 180.94 rupees.
+                var row = new DataTable();
+                row.Columns.Add("Expirydate", typeof(DateTime));
+                foreach (string c in new[] { "ORGCLIENTID", "INSTRUMENT_TYPE", "SYMBOL", "OPTIONTYPE", "strikeprice", "EXCHANGE", "trn_qty", "tradeprice" })
+                    row.Columns.Add(c);
+                Assert.Equal(-180.94, new FONETPosition(row.Rows.Add(Day.Expiry, "BF03", "FUTCUR", "EURUSD", "FX", "0", "NSECD", "2", "1.09")).NetValue, 6);
             }
             finally
             {

@@ -635,7 +635,7 @@ namespace RMS.Reports
                     this.SellQty = (int)Math.Abs(this.NetQty);
                     this.SellValue = (this.Ltp * Math.Abs(this.NetQty));
                 }
-                this.NetValue = this.SellValue - this.BuyValue;
+                this.NetValue = this._nSellValue - this._nBuyValue;
                 if (Variables.cFONETPositionExchange == null)
                 {
                     Variables.cFONETPositionExchange = new ConcurrentDictionary<string, FONETPosition>();
@@ -968,7 +968,7 @@ namespace RMS.Reports
                     this.SellQty = (int)Math.Abs(this.NetQty);
                     this.SellValue = (this.Ltp * Math.Abs(this.NetQty));
                 }
-                this.NetValue = this.SellValue - this.BuyValue;
+                this.NetValue = this._nSellValue - this._nBuyValue;
                 if (Variables.cPFONETPositionExchange == null)
                 {
                     Variables.cPFONETPositionExchange = new ConcurrentDictionary<string, FONETPosition>();
